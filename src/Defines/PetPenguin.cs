@@ -1,0 +1,5 @@
+namespace Defines {
+	public class PetPenguin {
+		public const int PET_PENGUIN_1			= 1;
+	}
+}

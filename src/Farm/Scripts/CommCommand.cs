@@ -1,0 +1,375 @@
+namespace Farm
+{
+    public enum ClientPlatform
+    {
+        UNKNOWN = 0,
+        IOS = 1,
+        ANDROID = 2,
+        WINDOWS_PHONE = 3
+    }
+
+    public enum AccountType
+    {
+        GUEST = 0,
+        FACEBOOK = 1,
+        GOOGLE = 2,
+        TWITTER = 3,
+        ZING_ME = 4,
+        ZALO = 5,
+    }
+
+    public enum ConstantType
+    {
+        CONSTANT_POT = 1,
+        CONSTANT_PLANT = 2,
+        CONSTANT_SHOP = 3,
+        CONSTANT_GARDEN_SLOT = 4,
+        CONSTANT_QUEST = 5,
+        CONSTANT_STORAGE = 6,
+        CONSTANT_QUEST_CLOVER_GIFT = 7,
+        CONSTANT_PET = 8,
+        CONSTANT_TROPHY = 9,
+        CONSTANT_LEVEL = 10,
+        CONSTANT_DECOAUTO = 11,
+        CONSTANT_PET_ONLY = 12,
+        CONSTANT_PET_ITEM = 13,
+        CONSTANT_PET_WEAR = 14,
+        CONSTANT_PET_GENERAL = 15,
+        CONSTANT_PET_LEVEL = 16,
+        CONSTANT_POT_ID = 17,
+        CONSTANT_POT_ONLY = 18,
+        CONSTANT_POT_COMBO = 19,
+        CONSTANT_POT_COMBO_ARRANGEMENT = 20,
+        CONSTANT_GARDEN_UNLOCK = 21,
+        CONSTANT_PET_CAT_ONLY = 22,
+        CONSTANT_PET_CAT_ITEM = 23,
+        CONSTANT_PET_CAT_WEAR = 24,
+        CONSTANT_PET_CAT_LEVEL = 25,
+        CONSTANT_PET_BIRD = 26,
+        CONSTANT_PET_BIRD_GIFT = 27,
+        CONSTANT_EXCHANGE_ITEMS = 28,
+        CONSTANT_MYSTERY_CHEST = 29,
+        CONSTANT_GARDEN_BOOST = 30,
+        CONSTANT_LUCKY_ROULETTE = 31,
+        CONSTANT_PET_PENGUIN_ONLY = 32,
+        CONSTANT_PET_PENGUIN_ITEM = 33,
+        CONSTANT_PET_PENGUIN_WEAR = 34,
+        CONSTANT_PET_PENGUIN_LEVEL = 35,
+        CONSTANT_MIX_PLANT = 36
+    }
+
+    public enum CommandId
+    {
+        NONE = 0,
+        LOGIN = 1,
+        GET_TIME = 2,
+        EXIT = 3,
+        SYNC_DATA = 4,
+        GET_CONST = 5,
+        LEADER_BOARD = 6,
+        GARDEN_UNLOCK_SLOT = 7,
+        GARDEN_SET_POT = 8,
+        PLANT_START = 9,
+        PLANT_WATER = 10,
+        PLANT_GIVE_MUSIC = 11,
+        PLANT_HARVEST = 12,
+        PLANT_UNLOCK = 13,
+        MAIL_BOX = 14,
+        MAIL_ACCEPT = 15,
+        MAIL_SEND = 16,
+        MAIL_NOTIFY = 17,
+        MAIL_READ = 18,
+        ASK_HELP = 19,
+        GET_FRIEND_INFO = 20,
+        SHOP_BUY = 21,
+        STORAGE_UPGRADE = 22,
+        SNS_MAP_ACCOUNT = 23,
+        PRICE_LIST = 24,
+        QUEST_LOAD = 25,
+        QUEST_CANCEL = 26,
+        QUEST_COMPLETE = 27,
+        QUEST_GET_BONUS = 28,
+        QUEST_PASS_WAITING = 29,
+        QUEST_UNLOCK = 30,
+        QUEST_UPDATE_NOTIFY = 31,
+        QUEST_EXCHANGE_CLOVER = 32,
+        QUEST_ORDER_COMPLETE = 33,
+
+        SELL_PLANT = 34,
+        PET_SELECT = 35,
+        PET_BUY = 36,
+        FRIEND_VISIT = 37,
+        FRIEND_VISIT_GET_BONUS = 38,
+        CHEAT = 39,
+        REWARD = 40,
+        GET_TROPHY_BONUS = 41,
+        PLANT_CANCEL = 42,
+        PLANT_FERTILIZE = 43,
+        PLANT_SPRAY_PEST = 44,
+        PLANT_COLLECT_BUG = 45,
+        PET_DIED = 46,
+        CHANGE_BACKGROUND = 47,
+        PLANT_COLLECT_GOLD = 48,
+        POT_MOVE = 49,
+        POT_UPGRADE = 50,
+        LIST_GIFT = 51,
+        GIFT_FRIEND = 52,
+        GET_LEVEL_BONUS = 53,
+        GET_LEVEL_INFO = 54,
+        FRIEND_HELP_SPRAY = 55,
+        GIFT_BOX = 56,
+        HIRE_GIFT_BOX = 57,
+        ACCEPT_GIFT = 58,
+        REJECT_GIFT = 59,
+        FRIEND_COLLECT_GOLD = 60,
+        ZALO_PUSH_FEED = 61,
+        OPEN_GIFT_CHEST = 62,
+        ACCEPT_GIFT_CHEST = 63,
+        PET_ACTIVATE = 64,
+        ZALO_INFO = 65,
+        ZALO_TRANS = 66,
+        DAILY_GIFT_GET = 67,
+        FRIEND_PUT_WORM = 68,
+        FRIEND_WATER_PLANT = 69,
+        FRIEND_CATCH_BUG = 70,
+        QUEST_COMPLETE_ACTION = 71,
+        UNLOCK_GARDEN_SLOT = 72,
+        ZALO_INVITE_FRIEND = 73,
+        MAIL_INVITE_GAME = 74,
+        QUICK_BUY_LIST = 75,
+        PET_HOUSE_CHANGE = 76,
+        PET_FEED = 77,
+        DIARY_UPDATE = 78,
+        PET_RESCUE = 79,
+        BACKGROUND_UNLOCK = 80,
+        LOAD_PREVIOUS_ACCOUNT = 81,
+        PET_SNIFF = 82,
+        LIST_DMS = 83,
+        PET_GET_COLLECT_GOLD = 84,
+        LOAD_GARDEN_SLOT = 85,
+        QUEST_LOAD_PROGRESS = 86,
+
+        GARDEN_UPDATE_BY_FRIEND_NOTIFY = 87,
+        QUEST_ACTION_COMPLETE_UPDATE_NOTIFY = 88,
+        NOTIFY_FRIEND = 89,
+        DIARY_ENTRY_UPDATE = 90,
+        ADD_PET_RESCUER = 91,
+        IDLE = 92,
+        REDEEM_GIFT_CODE = 93,
+        PLANT_MIX = 94,
+        FACEBOOK_FEED = 95,
+        GARDEN_BOOST_USE = 96,
+        GET_STRANGER_FRIEND = 97,
+        REWARD_FACEBOOK_INVITE = 98,
+        LEVELUP_CHANGE_POT = 99,
+        LEVELUP_SHOW_POT = 100,
+        UPDATE_FEED_ACTION = 101,
+        PET_AUTO_CHANGE = 102,
+        PET_AUTO_FEED = 103,
+        PET_SNIFF_SRANGER = 104,
+        PET_CHANGE_SKIN = 105,
+        CONFIRM_APPLE_IAP = 106,
+        GET_SNS_INFO = 107,
+        GET_EVENT_INFO = 108,
+        GET_EVENT_GIFT_INFO = 109,
+        GET_EVENT_GIFT_EXCHANGE = 110,
+        GET_EVENT_SHOP_INFO = 111,
+        BUY_EVENT_ITEM = 112,
+        CHECK_DMS_BONUS = 113,
+        PROMOTION_BUY_SHOP = 114,
+        PROMOTION_GET_SPEND_DIAMOND_BONUS = 115,
+        CHECK_ITEM_INVITE = 116,
+        GET_ITEM_INVITE = 117,
+        SHOP_BUY_MULTI = 118,
+        CLEAR_SNS_INFO = 119,
+        GET_EVENT_POINT_EXCHANGE = 120,
+        PET_TAKE_BATH = 121,
+        PET_PLAY = 122,
+        PET_CHANGE_WEAR = 123,
+        PET_BUY_WEAR = 124,
+        PET_RESET_BATH = 125,
+        PET_RESET_PLAY = 126,
+        PET_COLLECT_EXP = 127,
+        GET_EVENT_LUCKY_DRAW_INFO = 128,
+        DO_EVENT_LUCKY_DRAW = 129,
+        GET_EVENT_SPECIAL_DAY_INFO = 130,
+        GET_EVENT_SPECIAL_DAY_GIFT = 131,
+        GET_ZALO_TOKEN = 132,
+        GET_SAVING_DMS_INFO = 133,
+        ZALO_FEED_USER_PHOTO = 134,
+        ZALO_COUNT_FEED_PHOTO = 135,
+        POT_UPDATE_COMBO = 136,
+        POT_UPDATE_COMBO_NOT_USE = 137,
+        SNS_UPDATE = 138,
+        GAME_RELEASE_CONNECTION = 139,
+        GAME_RESUME_CONNECTION = 140,
+        PET_WAKE_UP = 141,
+        SELECT_GARDEN = 142,
+        UPDATE_BROADCAST_MESSAGE_LIST = 143,
+        APPEND_BROADCAST_MESSAGE = 144,
+        SAVE_TUTORIAL_STEP = 145,
+        NEW_REGISTER_BONUS_BG = 146,
+        UPDATE_DOWNLOAD_SOURCE = 147,
+        PLANT_COLLECT_GOLD_MULTI_SLOT = 148,
+        LOAD_DATA_GARDEN = 149,
+        QUEST_ORDER_VIP_GENERATE = 150,
+
+        GET_BIRD_CONST = 151,
+        GET_BIRD_NEST_INFO = 152,
+        EXCHANGE_BIRD_EGG = 153,
+
+        LOAD_GARDEN_POT = 154,
+
+        LOAD_SERVER_LIST = 155,
+
+        EXCHANGE_ITEM = 156,
+        MYSTERY_CHEST_GET_GLOVES = 157,
+        MYSTERY_CHEST_UPDATE_STATUS = 158,
+        MYSTERY_CHEST_UPGRADE_CHEST = 159,
+        MYSTERY_CHEST_CANCEL_UPGRADE_CHEST = 160,
+        MYSTERY_CHEST_OPEN_CHEST = 161,
+        MYSTERY_CHEST_LIST_MISSION_COMPLETE = 162,
+
+        ACCOUNT_UNLINK_PLATFORM = 163,
+
+        GET_PROMOTION = 164,
+        ZALO_TRANS_2 = 165,
+
+        GARDEN_BOOST_UPDATE = 166,
+
+        LUCKY_ROULETTE_GET_INFO = 167,
+        LUCKY_ROULETTE_GET_FREE_CHIP = 168,
+        LUCKY_ROULETTE_PLAY = 169,
+        LUCKY_ROULETTE_OPEN_SPECIAL_GIFT = 170,
+
+        GET_RANKING = 171,
+        LUCKY_ROULETTE_GET_BONUS = 172,
+
+        GET_SERVER_LIST = 173,
+        SET_INFO = 174,
+
+        PET_PENGUIN_PLAY_FISHING = 175,
+        PET_PENGUIN_CANCEL_ORDER = 176,
+        PET_PENGUIN_EXCHANGE_ORDER = 177,
+        PET_PENGUIN_UPDATE_ORDER = 178,
+
+        MIX_PLANT_SLOT_UNLOCK = 179,
+        MIX_PLANT_SLOT_UPGRADE = 180,
+        MIX_PLANT_START = 181,
+        MIX_PLANT_COLLECT = 182,
+        MIX_PLANT_CANCEL = 183,
+        MIX_PLANT_SKIP_TIME = 184,
+
+        GET_GARDEN_INFO = 185,
+
+        PET_PENGUIN_SKIP_TIME_CANCEL_ORDER = 186,
+
+        GET_CURRENT_ZALO_ACCESS_TOKEN = 187
+    }
+
+    public enum DataType
+    {
+        DATA_TYPE_INDEXER = 1,
+        DATA_TYPE_GARDEN = 2,
+        DATA_TYPE_STORAGE = 3,
+        DATA_TYPE_GIFTBOX = 4,
+        DATA_TYPE_DIARY = 5,
+        DATA_TYPE_PET_HOUSE = 6,
+        DATA_TYPE_QUEST = 7,
+        DATA_TYPE_DAILYALLBONUS = 8,
+        DATA_TYPE_PROMOTION = 9,
+        DATA_TYPE_EVENT_LOGIN_GIFT = 10,
+        DATA_TYPE_BACK_GROUND = 11,
+        DATA_TYPE_PLANT_NURSERY = 12,
+    }
+
+    public enum DiaryAction
+    {
+        DIARY_ACTION_READ = 1,
+        DIARY_ACTION_DELETE = 2,
+        DIARY_ACTION_COLLECT_GOLD = 3,
+        DIARY_ACTION_FEED = 4,
+        DIARY_ACTION_READ_NEW = 5,
+        DIARY_ACTION_COUNT = 6,
+    }
+
+    public enum FriendAction
+    {
+        FRIEND_ACTION_VISIT = 1,
+        FRIEND_ACTION_COLLECT_GOLD = 2,
+        FRIEND_ACTION_COLLECT_BUG = 3,
+        FRIEND_ACTION_DROP_BUG = 4,
+        FRIEND_ACTION_DROP_WORM = 6,
+        FRIEND_ACTION_SPRAY_WORM = 5,
+    }
+
+    public enum FriendActionResult
+    {
+        FRIEND_ACTION_RESULT_SUCCESS = 1,
+        FRIEND_ACTION_RESULT_FAILED = 2,
+        FRIEND_ACTION_RESULT_BITEN_BY_DOG = 3
+    }
+
+    public enum ExitGameReason
+    {
+        EXIT_GAME_REASON_NONE = 1,
+        EXIT_GAME_REASON_DISCONNECT = 2,
+        EXIT_GAME_REASON_RELOGIN = 3,
+        EXIT_GAME_REASON_BAN = 4,
+        EXIT_GAME_REASON_SERVER_SHUTDOWN = 5,
+        EXIT_GAME_REASON_USER_REQUEST = 6,
+        EXIT_GAME_REASON_NETWORK_IDLE = 7,
+        EXIT_GAME_REASON_CHANNEL_CLOSE = 8,
+        EXIT_GAME_REASON_EXCEPTION = 9,
+        EXIT_GAME_REASON_LOGIN_FAIL = 10,
+        EXIT_GAME_REASON_SERVER_NOT_READY = 11,
+        EXIT_GAME_REASON_ACCOUNT_MAINTAIN = 12,
+        EXIT_GAME_REASON_INACTIVE = 13,
+        EXIT_GAME_REASON_NOT_LOGIN = 14,
+        EXIT_GAME_REASON_SERVER_MAINTENANCE = 15,
+        EXIT_GAME_REASON_ACCOUNT_DELETED = 16
+    }
+
+    public enum PlantStatus
+    {
+        STATUS_INVALID = 0,
+        STATUS_SEED = 1,
+        STATUS_GROWING_BUD = 2,
+        STATUS_GROWING_SMALL = 3,
+        STATUS_GROWING_MATURE = 4,
+        STATUS_RIPEN = 5
+    }
+
+    public enum PetSniffType
+    {
+        PET_SNIFF_FRIEND_HAS_GOLD = 1,
+        PET_SNIFF_FRIEND_HAS_BUG = 2,
+        PET_SNIFF_FRIEND_HAS_WORM = 3,
+        PET_DETECT_FRIEND_STEAL_GOLD = 4,
+        PET_DETECT_FRIEND_STEAL_BUG = 5,
+        PET_SNIFF_STRANGERFRIEND_HAS_GOLD = 6,
+        PET_SNIFF_STRANGERFRIEND_HAS_BUG = 7,
+        PET_SNIFF_STRANGERFRIEND_HAS_WORM = 8,
+        PET_ABILITY_DOUBLE_TIME_FULL = 9,
+        PET_ABILITY_CHANGE_SKIN = 10,
+        PET_SNIFF_FRIEND_HAS_HUNGRY_PET = 11,
+        PET_SNIFF_STRANGERFRIEND_HAS_HUNGRY_PET = 12,
+    }
+
+    public enum DMSType
+    {
+        DMS_ZALO = 1,
+        DMS_PLATFORM = 2,
+    }
+
+    public enum PromotionShopType
+    {
+        SELL_OFF_ALL_ITEMS = 1,
+        SELL_OFF_ITEMS = 2,
+        BUY_ITEM_GET_BONUS = 3,
+        USE_DIAMOND_GET_BONUS = 4,
+        SELL_OFF_ALL_SEED_ITEMS = 5,
+        SELL_OFF_ALL_BOOST_ITEMS = 6,
+        SELL_OFF_PET = 7,
+    }
+}

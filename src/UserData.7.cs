@@ -1,0 +1,866 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.IO;
+using Farm;
+using System.Net.Mime;
+using System;
+using ICSharpCode.SharpZipLib.GZip;
+using System.Security.Cryptography;
+
+using Cheat.Event;
+
+public partial class UserData : MonoBehaviour {
+	#region response member
+	#region Mystery Chest
+	public void SendRequestListMissionComplete(RequestListMissionComplete request)
+	{
+		sendRequest<RequestListMissionComplete>(CommandId.MYSTERY_CHEST_LIST_MISSION_COMPLETE, request);
+	}
+	
+	public void HandleResponseListMissionComplete(MemoryStream data)
+	{
+		ResponseListMissionComplete response = ResponseListMissionComplete.Deserialize(data);
+		SMysteryChestManager.Instance.HandleResponseNotifyStatus(response);
+	}
+	
+	// Get Glove
+	public void SendRequestGetGlove(RequestGetGloves request)
+	{
+		sendRequest<RequestGetGloves>(CommandId.MYSTERY_CHEST_GET_GLOVES, request);
+	}
+	
+	public void HandleResponseGetGlove(MemoryStream data)
+	{
+		ResponseGetGloves response = ResponseGetGloves.Deserialize(data);
+		SMysteryChestManager.Instance.HandleResponseGetGlove(response);
+	}
+	
+	// Update Status
+	public void SendRequestGetUpdateStatus(RequestMysteryChestUpdateStatus request)
+	{
+		sendRequest<RequestMysteryChestUpdateStatus>(CommandId.MYSTERY_CHEST_UPDATE_STATUS, request);
+	}
+	
+	public void HandleResponseGetUpdateStatus(MemoryStream data)
+	{
+		ResponseMysteryChestUpdateStatus response = ResponseMysteryChestUpdateStatus.Deserialize(data);
+		SMysteryChestManager.Instance.HandleResponseGetProgress(response);
+	}
+	
+	
+	// Open Chest
+	public void SendRequestOpenChest(RequestOpenMysteryChest request)
+	{
+		sendRequest<RequestOpenMysteryChest>(CommandId.MYSTERY_CHEST_OPEN_CHEST, request);
+	}
+	
+	public void HandleResponseOpenChest(MemoryStream data)
+	{
+		ResponseOpenMysteryChest response = ResponseOpenMysteryChest.Deserialize(data);
+		SMysteryChestManager.Instance.HandleResponseOpenChest(response);
+	}
+	
+	// Upgrade Mystery Chest
+	public void SendRequestUpgradeMysteryChest(RequestUpgradeMysteryChest request)
+	{
+		sendRequest<RequestUpgradeMysteryChest>(CommandId.MYSTERY_CHEST_UPGRADE_CHEST, request);
+	}
+	
+	public void HandleResponseUpgradeMysteryChest(MemoryStream data)
+	{
+		ResponseUpgradeMysteryChest response = ResponseUpgradeMysteryChest.Deserialize(data);
+		SMysteryChestManager.Instance.HandleResponseTradeChest(response);
+	}
+	
+	// Cancel Upgrade Mystery Chest
+	public void SendRequestCancelUpgradeMysteryChest(RequestCancelUpgradeMysteryChest request)
+	{
+		sendRequest<RequestCancelUpgradeMysteryChest>(CommandId.MYSTERY_CHEST_CANCEL_UPGRADE_CHEST, request);
+	}
+	
+	public void HandleResponseCancelUpgradeMysteryChest(MemoryStream data)
+	{
+		ResponseCancelUpgradeMysteryChest response = ResponseCancelUpgradeMysteryChest.Deserialize(data);
+		SMysteryChestManager.Instance.HandleResponseCancelTradeChest(response);
+	}
+	#endregion
+
+	#region Mix Plant
+	// Unlock MixPlant Slot
+	public void SendRequestUnlockMixPlantSlot(RequestMixPlantSlotUnlock request)
+	{
+		sendRequest<RequestMixPlantSlotUnlock>(CommandId.MIX_PLANT_SLOT_UNLOCK, request);
+	}
+	
+	public void HandleResponseUnlockMixPlantSlot(MemoryStream data)
+	{
+		ResponseMixPlantSlotUnlock response = ResponseMixPlantSlotUnlock.Deserialize(data);
+		SFusionSeedManager.Instance.HandleResponseUnlockMixPlantSlot(response);
+	}
+	
+	// Upgrade MixPlant Slot
+	public void SendRequestUpgradeMixPlantSlot(RequestUpgradeMixPlantSlot request)
+	{
+		sendRequest<RequestUpgradeMixPlantSlot>(CommandId.MIX_PLANT_SLOT_UPGRADE, request);
+	}
+	
+	public void HandleResponseUpgradeMixPlantSlot(MemoryStream data)
+	{
+		ResponseUpgradeMixPlantSlot response = ResponseUpgradeMixPlantSlot.Deserialize(data);
+		SFusionSeedManager.Instance.HandleResponseUpgradeMixPlantSlot(response);
+	}
+	
+	// Skip Time MixPlant
+	public void SendRequestSkipTimeMixPlant(RequestMixPlantSkipTime request)
+	{
+		sendRequest<RequestMixPlantSkipTime>(CommandId.MIX_PLANT_SKIP_TIME, request);
+	}
+	
+	public void HandleResponseSkipTimeMixPlant(MemoryStream data)
+	{
+		ResponseMixPlantSkipTime response = ResponseMixPlantSkipTime.Deserialize(data);
+		SFusionSeedManager.Instance.HandleResponseSkipTime(response);
+	}
+	
+	// Cancel MixPlant
+	public void SendRequestCancelMixPlant(RequestMixPlantCancel request)
+	{
+		sendRequest<RequestMixPlantCancel>(CommandId.MIX_PLANT_CANCEL, request);
+	}
+	
+	public void HandleResponseCancelMixPlant(MemoryStream data)
+	{
+		ResponseMixPlantCancel response = ResponseMixPlantCancel.Deserialize(data);
+		SFusionSeedManager.Instance.HandleResponseCancelMixPlant(response);
+	}
+	
+	// Start MixPlant
+	public void SendRequestStartMixPlant(RequestMixPlantStart request)
+	{
+		sendRequest<RequestMixPlantStart>(CommandId.MIX_PLANT_START, request);
+	}
+	
+	public void HandleResponseStartMixPlant(MemoryStream data)
+	{
+		ResponseMixPlantStart response = ResponseMixPlantStart.Deserialize(data);
+		SFusionSeedManager.Instance.HandleResponseStartMixPlant(response);
+	}
+	
+	// Collect MixPlant
+	public void SendRequestCollectMixPlant(RequestMixPlantCollect request)
+	{
+		sendRequest<RequestMixPlantCollect>(CommandId.MIX_PLANT_COLLECT, request);
+	}
+	
+	public void HandleResponseCollectMixPlant(MemoryStream data)
+	{
+		ResponseMixPlantCollect response = ResponseMixPlantCollect.Deserialize(data);
+		SFusionSeedManager.Instance.HandleResponseMixPlantCollect(response);
+	}
+	#endregion
+
+	private void HandleOnPlayModeChanged()
+	{
+
+	}
+	public void RequestGardenGetAllBoost()
+	{
+		RequestGetGardenInfo request = new RequestGetGardenInfo();
+		sendRequest(CommandId.GET_GARDEN_INFO, request);
+	}
+	void ResponseGardenBoost(MemoryStream data) {
+		ResponseGetGardenInfo response = ResponseGetGardenInfo.Deserialize(data);
+		if (response.Boosts != null) {
+			GardenManager.instance.LoadUserBoost (response.Boosts);
+		}
+	}
+
+	public void RequestGardenBoostUse(int itemID, int gardenID)
+	{
+		RequestGardenBoostUse request = new RequestGardenBoostUse();
+		request.BoostId = itemID;
+		request.GardenId = gardenID;
+		request.BoostSlotId = 1;
+		sendRequest<RequestGardenBoostUse>(CommandId.GARDEN_BOOST_USE, request);
+
+	}
+	void HandleResponseGardenBoostUse(MemoryStream data) {
+		ResponseGardenBoostUse response = ResponseGardenBoostUse.Deserialize(data);
+		if (response.Result == ResponseCode.SUCCESS) {
+			GardenManager.instance.LoadUserBoost (response.GardenId, response.GardenBoost);
+			ActiveDecorBuffDialogHandler.instance.ShowActivateDialog ();
+			DecorManager.instance.Reload ();
+		}
+		DecorManager.sIsSendingAutoActivate = false;
+	}
+
+	public void RequestGardenBoostUpdate(bool auto)
+	{
+		RequestGardenBoostUpdate request = new RequestGardenBoostUpdate();
+		request.AutoUseGardenBoost = auto;
+		request.UpdateConfig = true;
+		sendRequest<RequestGardenBoostUpdate>(CommandId.GARDEN_BOOST_UPDATE, request);
+	}
+	void HandleResponseGardenBoostUpdate(MemoryStream data) {
+		ResponseGardenBoostUpdate response = ResponseGardenBoostUpdate.Deserialize (data);
+		if (response.Result == ResponseCode.SUCCESS) {
+			DecorManager.SetAuto(response.AutoUseGardenBoost);
+		}
+	}
+	
+	#region change item
+	public void sendRequestItemChange(int id, CallbackParamResponseExchangeItem cb = null)
+	{
+		responseItemChangeCallback = cb;
+		RequestExchangeItem msg = new RequestExchangeItem();
+		msg.Id = id;
+		sendRequest<RequestExchangeItem> (CommandId.EXCHANGE_ITEM, msg);
+	}
+	void handleResponseItemChange(MemoryStream data)
+	{
+		ResponseExchangeItem resp = ResponseExchangeItem.Deserialize(data);
+		if (responseItemChangeCallback != null) {
+			responseItemChangeCallback(resp);
+			responseItemChangeCallback = null;
+		}
+	}
+	#endregion
+	
+	#region fishing
+	public void sendRequestFishing(int id, MoneyType mType, CallbackParamResponsePlayFishing cb)
+	{
+		responseFishingCallback = cb;
+		RequestPlayFishing msg = new RequestPlayFishing();
+		msg.IdExchange = id;
+		msg.MoneyType = mType;
+		sendRequest<RequestPlayFishing> (CommandId.PET_PENGUIN_PLAY_FISHING, msg);
+	}
+	void handleResponseFishing(MemoryStream data)
+	{
+		ResponsePlayFishing resp = ResponsePlayFishing.Deserialize(data);
+		if (responseFishingCallback != null) {
+			responseFishingCallback(resp);
+			responseFishingCallback = null;
+		}
+	}
+	public void requestCancelWaitTimeFishOrder(int id)
+	{
+		RequestPenguinSkipTimeCancelOrder msg = new RequestPenguinSkipTimeCancelOrder();
+		msg.OrderId = id;
+		sendRequest<RequestPenguinSkipTimeCancelOrder> (CommandId.PET_PENGUIN_SKIP_TIME_CANCEL_ORDER, msg);
+	}
+	void handleSkipFishOrder(MemoryStream data)
+	{
+		ResponsePenguinSkipTimeCancelOrder resp = ResponsePenguinSkipTimeCancelOrder.Deserialize (data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			UpdateDiamond (-resp.PriceDiamond.Amount, true);
+			refreshHUD();
+			foreach (ClientOrderHandler i in OrderManager.instance.orderHandlers)
+			{
+				if (i.orderID == resp.OrderId)
+				{
+					Global.SpamItem.SpamResource(3, 0, -resp.PriceDiamond.Amount,  OrderTopManager.instance.quickBuyImgs[i.clientID].gameObject.transform.position);
+					break;
+				}
+			}
+			
+			userListPenguinOrder = resp.PenguinOrder;
+			OrderManager.instance.UpdateOrderFish(resp.OrderId);
+		}
+	}
+	#endregion
+
+	#region event
+	public void InitEvent()
+	{
+		EventCollectController eventctrl = new EventCollectController ();
+		eventctrl.Init ();
+	}
+	public void requestOpenEventDialog(MsgEventCollectItem info)
+	{
+		RequestGetEventInfo request = new RequestGetEventInfo ();
+		request.EventId = info.EventId;
+		sendRequest(CommandId.GET_EVENT_INFO, request);
+	}
+	public void Event_getConstEventInfo()
+	{
+		isResponseGetEventConstInfo = false;
+		lastEventConstRequestTime = Time.realtimeSinceStartup;
+		RequestGetEventInfo request = new RequestGetEventInfo ();
+		sendRequest(CommandId.GET_EVENT_INFO, request);
+	}
+	
+	public void Event_getConstShopInfo()
+	{
+		isResponseGetEventConstShopInfo = false;
+		lastEventConstShopRequestTime = Time.realtimeSinceStartup;
+		RequestEventShop request = new RequestEventShop();
+		sendRequest(CommandId.GET_EVENT_SHOP_INFO, request);
+	}
+
+
+	public void handle_ConstEventInfo(MemoryStream data)
+	{
+		isResponseGetEventConstInfo = true;
+		lastEventConstRequestTime = 0;
+
+		ResponseGetEventInfo resp = new ResponseGetEventInfo ();
+		ResponseGetEventInfo.Deserialize (data, resp);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			EventCollectController.instance.UpdateEventInfo(resp.Event);
+			
+			EventInfo eventInfo = new EventInfo();
+			if (resp.Event != null && resp.Event.Count > 0)
+			{
+				eventInfo.eventname = resp.Event[0].EventId;
+				eventInfo.endTime = resp.Event[0].EndDate;
+				eventInfo.requireLevel = resp.Event[0].RequiredLevel;
+				EventCollectController.instance.AddEventInfoTolist(eventInfo);
+			}
+			
+			if(!isLoadEventInLoading && !isGetEventConst)
+			{
+				string eventid = resp.Event[0].EventId;
+				MsgEventCollectItem info = EventCollectController.instance.GetEventInfoConstFromEventid(eventid);
+				UIEventCollectManager.instance.Show(info);
+			}
+			if(isGetEventConst || isLoadEventInLoading)
+			{
+				instance.RequestTetLuckyGifts();
+			}
+		}
+		isGetEventConst = false;
+	}
+	
+	public void handle_ConstShopEvent(MemoryStream data)
+	{
+		isResponseGetEventConstShopInfo = true;
+		lastEventConstShopRequestTime = 0;
+
+		ResponseEventShop resp = new ResponseEventShop ();
+		ResponseEventShop.Deserialize (data, resp);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			if (resp.ShopItem != null)
+			{
+				EventCollectController.instance.UpdateEventShopInfo(resp.ShopItem);
+			}
+		}
+	}
+	
+	public void Event_sendBuyShopItem(int shopID, bool useGold, bool useStamp, int amount = 1)
+	{
+		RequestBuyEventItem request = new RequestBuyEventItem ();
+		request.ShopId = shopID;
+		request.UseGold = useGold;
+		request.UserStamp = useStamp;
+		request.Amount = amount;
+		sendRequest(CommandId.BUY_EVENT_ITEM, request);
+	}
+	
+	public void Event_handleBuyShopItem(MemoryStream data)
+	{
+		ResponseBuyEventItem resp = new ResponseBuyEventItem ();
+		ResponseBuyEventItem.Deserialize (data, resp);
+
+        if (resp.Result == ResponseCode.SUCCESS && resp.Currency.Category == 3)
+        {
+            FBManager.LogBuyEventItem(resp.Currency.Amount);
+        }
+		if (resp.CurrentBuyItem.Category == 19)
+		{
+			var allShopItems = EventCollectController.instance.GetEventShopInfo();
+			MsgEventItemSale msgShopItem;
+			for (var i = 0; i < allShopItems.Count; i++)
+			{
+				msgShopItem = allShopItems[i];
+				if (msgShopItem.MaxBuyPerDay <= 0
+				    || msgShopItem.EventItem.Category != 19
+				    || msgShopItem.EventItem.Type != resp.CurrentBuyItem.Type) continue;
+				msgShopItem.CurrentBuyPerDay += (int)resp.CurrentBuyItem.Amount;
+				break;
+			}
+		}
+		if (HaiLocHandler.instance != null && HaiLocHandler.instance.isShowed == true)
+		{
+			HaiLocHandler.instance.HandleShopBuy(resp, true);
+		}
+		else
+		{
+			if (HaiLocHandler.instance!=null)
+			{
+				HaiLocHandler.instance.HandleShopBuy(resp, false);
+			}
+			if (resp.Result == ResponseCode.SUCCESS)
+			{
+				EventCollectController.instance.UpdateEventCollectionItem (resp.ShopItem.EventId, resp.CurrentCollectedItem);
+				UIEventCollectManager.instance.UpdateCurrentItemCollection (resp.CurrentCollectedItem);
+				
+				readIndexer (resp.UserIndexer);
+				refreshHUD ();
+
+                if (ShopHandler.isShow == true)
+                {
+                    Global.shopControl.refeshBuyEventItem(resp);
+                }
+                else
+                {
+                    UIEventBuyitem.instance.DoneBuyItem(resp);
+                }
+            }
+		}
+	}
+	
+	
+	public void Event_sendExchangeGift(string EventID, string GiftID)
+	{
+		RequestEventGiftExchange request = new RequestEventGiftExchange ();
+		request.EventId = EventID;
+		request.GiftId = GiftID;
+		sendRequest(CommandId.GET_EVENT_GIFT_EXCHANGE, request);
+	}
+	
+	public void Event_handleExchangeGift(MemoryStream data)
+	{
+		ResponseEventGiftExchange resp = new ResponseEventGiftExchange ();
+		ResponseEventGiftExchange.Deserialize (data, resp);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			EventCollectController.instance.UpdateEventGiftInfos (resp.EventId, resp.GiftInfo);
+			EventCollectController.instance.UpdateEventCollectionItem (resp.EventId, resp.CollectedItems);
+			EventCollectController.instance.UpdateEventCurPoint (resp.EventId, resp.TotalGiftPoint);
+			
+			UIEventCollectManager.instance.UpdateCurrentGiftBoxInfo(resp.GiftInfo);
+			UIEventCollectManager.instance.UpdateCurrentItemCollection (resp.CollectedItems);
+			UIEventCollectManager.instance.UpdateEventTotalPoint (resp.TotalGiftPoint);
+			Vector3 pos = UIEventCollectManager.instance.GetgiftboxPos (resp.GiftId);
+			List<MsgItem> coins = new List<MsgItem> ();
+			List<MsgItem> petCrystal = new List<MsgItem> ();
+			List<MsgItem> normalitem = new List<MsgItem> ();
+			if (resp.GiftItem != null) {
+				foreach (MsgItem item in resp.GiftItem) {
+					if (item.Category == 4) {
+						petCrystal.Add (item);
+					} else {
+						coins.Add (item);
+					}
+					normalitem.Add (item);
+				}
+			}
+			
+			if (resp.GiftBonusItem != null) {
+				foreach (MsgItem item in resp.GiftBonusItem) {
+					if (item.Category == 4) {
+						petCrystal.Add (item);
+					} else {
+						coins.Add (item);
+					}
+					normalitem.Add (item);
+				}
+			}
+			Global.SpamItem.SpamResource (normalitem, UIEventCollectManager.instance.GetAddGiftPos (), 0f);
+			updateItemAmount (normalitem, true);
+			refreshHUD ();
+			
+			bool isPopFeedBonusItem = false;
+			foreach (MsgItem itemBonus in resp.GiftBonusItem)
+			{
+				for(int i = 0; i < resp.GiftInfo.Count;i++)
+				{
+					if(resp.GiftInfo[i].GiftId == resp.GiftId)
+					{
+						for(int j = 0; j< resp.GiftInfo[i].RareItem.Count ;j++)
+						{
+							if(resp.GiftInfo[i].RareItem[j].Category == itemBonus.Category && resp.GiftInfo[i].RareItem[j].Type == itemBonus.Type)
+							{
+								isPopFeedBonusItem = true;
+								break;
+							}
+						}
+					}
+				}
+				
+			}
+			
+			eventfeedid = resp.EventId.ToLower();
+			if(isPopFeedBonusItem)
+			{
+				haveFeedPopup = true;
+				string content = ResourceManager.getText(resp.EventId.ToLower()+"_feedrandomgift", Languages.Package.INGAME);
+				InteractiveDialogHandler.ShowFeed(content,ActionType.ZALO_FEED_EVENT_RARE_ITEM, "feed_eventrareitem");
+				PlayerPrefs.SetInt(resp.EventId.ToLower()+"_feednormalgift", 1);
+			}
+			else if(PlayerPrefs.GetInt(resp.EventId.ToLower()+"_feednormalgift") == 0)
+			{
+				haveFeedPopup = true;
+				string content = ResourceManager.getText(resp.EventId.ToLower()+"_feedeventgift", Languages.Package.INGAME);
+				InteractiveDialogHandler.ShowFeed(content,ActionType.ZALO_FEED_EVENT_ITEM, "feed_event"+resp.EventId.ToLower());
+				PlayerPrefs.SetInt(resp.EventId.ToLower()+"_feednormalgift", 1);
+			}
+
+			UIEventCollectManager.instance.UpdateBtnExchangeGift(resp.GiftId);
+			if (resp.PetHouse != null)
+				Pets = resp.PetHouse;
+		}
+	}
+	
+	
+	public void Event_sendExchangePointGift(string EventID, int PointMark)
+	{
+		RequestEventPointExchange request = new RequestEventPointExchange ();
+		request.EventId = EventID;
+		request.PointMark = PointMark;
+		sendRequest(CommandId.GET_EVENT_POINT_EXCHANGE, request);
+	}
+	
+	public void Event_handleExchangePointGift(MemoryStream data)
+	{
+		ResponseEventPointExchange resp = new ResponseEventPointExchange ();
+		ResponseEventPointExchange.Deserialize (data, resp);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			
+			Vector3 pos = UIEventTichluy.instance.GetPosOfPointMark(resp.PointMark);
+			List<MsgItem> coins = new List<MsgItem> ();
+			List<MsgItem> petCrystal = new List<MsgItem> ();
+			List<MsgItem> normalitem = new List<MsgItem> ();
+			if (resp.ListItem != null) {
+				foreach (MsgItem item in resp.ListItem) {
+					if (item.Category == 4) {
+						petCrystal.Add (item);
+					} else {
+						coins.Add (item);
+					}
+					normalitem.Add (item);
+				}
+			}
+			
+			Global.SpamItem.SpamResource (normalitem, UIEventCollectManager.instance.GetAddGiftPos (), 0f);
+			updateItemAmount (normalitem, true);
+			refreshHUD ();
+			
+			
+			UIEventTichluy.instance.updateCallbackwhenExchangeGift(resp);
+			
+		}
+	}
+	#endregion
+	
+	#region background time end
+	
+	public long GetBackgroundTimeEnd(int bgId)
+	{
+		if (backgroundEndInfo.ContainsKey(bgId)) {
+			return backgroundEndInfo[bgId];
+		}
+		return -1;
+	}
+	
+	public long GetBackgroundTimeEnd()
+	{
+		return GetBackgroundTimeEnd(curBackGround);
+	}
+	
+	public void updateBackgroundTimeEnd(int bgId, long timeEnd)
+	{
+		if (backgroundEndInfo.ContainsKey(bgId)) {
+			backgroundEndInfo[bgId] = timeEnd;
+		} else {
+			backgroundEndInfo.Add(bgId, timeEnd);
+		}
+	}
+	
+	public void RemoveEndtimeBackground(int bgId)
+	{
+		updateItemAmount(10, bgId, 1, false);
+		if(curBackGround == bgId)
+		{
+			curBackGround = 1;
+			Global.weather.changeToBackGround(curBackGround, false, false);
+		}
+		if(dicDecoautoList.ContainsKey(bgId))
+		{
+			MsgDecorautoConst decorInfo = dicDecoautoList[bgId];
+			if(decorInfo != null)
+			{
+				RemovePetautoId(decorInfo.MId);
+			}
+		}
+	}
+	
+	public void updateAllBackgroundEndTime()
+	{
+		Dictionary<int, long>.Enumerator denum = backgroundEndInfo.GetEnumerator();
+		while(denum.MoveNext())
+		{
+			long timeEnd = denum.Current.Value;
+			int keyBg = denum.Current.Key;
+			if (timeEnd > 0) {
+				int remainEvent = getRemainTime((int)timeEnd);
+				if (remainEvent < 0) {
+					RemoveEndtimeBackground(keyBg);
+					needremovefrombglist.Add(keyBg);
+				}
+			}
+		}
+		
+		if(needremovefrombglist.Count > 0)
+		{
+			for(int i=0;i < needremovefrombglist.Count;i++)
+			{
+				backgroundEndInfo.Remove(needremovefrombglist[i]);
+			}
+			needremovefrombglist.Clear();
+		}
+	}
+	
+	
+	#endregion
+	
+	#region Pet
+	public int Const_GetWearRequirePetID(int petType, int wearid)
+	{
+		List<MsgPetWearConst> listwear = GetPetWearConstList (petType);
+		if (listwear != null) {
+			for (int i = 0; i < listwear.Count; i++) {
+				if (listwear [i].Id == wearid) {
+					return listwear [i].RequirePetId;
+				}
+			}
+		}
+		return -1;
+	}
+	
+	public List<int> Const_GetListWearIdofPet(int petType, int petId)
+	{
+		List<MsgPetWearConst> listwear = GetPetWearConstList (petType);
+		List<int> list = new List<int> ();
+		if (listwear != null) {
+			for (int i = 0; i < listwear.Count; i++) {
+				if (listwear [i].RequirePetId == petId) {
+					list.Add (listwear [i].Id);
+				}
+			}
+		}
+		return list;
+	}
+	
+	public bool Pethouse_OwnerWearitem (int wearId) {
+		if (Pets != null && Pets.OwnWear != null)
+		{
+			for (int i = 0; i < Pets.OwnWear.Count; i++)
+			{
+				if (Pets.OwnWear[i] == wearId)
+				{
+					return true;
+				}
+			}
+		}
+		return false;
+	}
+	
+	public List<int> Pethouse_GetListWearItem () {
+		if (Pets != null && Pets.OwnWear != null)
+		{
+			return Pets.OwnWear;
+		}
+		return null;
+	}
+	
+	public List<MsgPetWearItem> Const_GetListWearitemOfPet(int petType, int petId)
+	{
+		List<MsgPetWearConst> listwear = GetPetWearConstList (petType);
+		List<MsgPetWearItem> list = new List<MsgPetWearItem> ();
+		if (listwear != null) {
+			for (int i = 0; i < listwear.Count; i++) {
+				if (listwear [i].RequirePetId == petId) {
+					MsgPetWearItem item = new MsgPetWearItem ();
+					item.Id = listwear [i].Id;
+					list.Add (item);
+				}
+			}
+		}
+		return list;
+	}
+	
+	public MsgPetWearConst Const_GetPetWearInfo(int petType, int wearID )
+	{
+		List<MsgPetWearConst> listwear = GetPetWearConstList (petType);
+		if (listwear != null) {
+			for (int i = 0; i < listwear.Count; i++) {
+				if (listwear [i].Id == wearID) {
+					return listwear [i];
+				}
+			}
+		}
+		return null;
+	}
+	
+	public int PetHouse_GetWearnumInStore(int wearID)
+	{
+		if (Pets != null && Pets.WearStore != null) {
+			for (int i = 0; i < Pets.WearStore.Count; i++) {
+				if (Pets.WearStore [i].Id == wearID) {
+					return 1;
+				}
+			}
+		}
+		return 0;
+	}
+	
+	public MsgPetWearInfo PetHouse_GetWearinforInStore(int wearID)
+	{
+		if (Pets != null && Pets.WearStore != null) {
+			for (int i = 0; i < Pets.WearStore.Count; i++) {
+				if (Pets.WearStore [i].Id == wearID) {
+					return Pets.WearStore [i];
+				}
+			}
+		}
+		return null;
+	}
+	
+	public MsgPetWearInfo Pet_GetActivepetWearinfo()
+	{
+		MsgPet pet = GetActivePet (0, false);
+		
+		if (pet != null) {
+			return pet.Wear;
+		}
+		return null;
+	}
+	
+	public MsgPetWearInfo Pet_GetPetWearinfo(int petId)
+	{
+		MsgPet pet = GetInfoPet(0, petId);
+		
+		if (pet != null) {
+			return pet.Wear;
+		}
+		return null;
+	}
+	
+	public MsgPetItemConst Const_GetListPetItem(int petType, int itemID)
+	{
+		List<MsgPetItemConst> listitem = GetPetItemConstList (petType);
+		MsgPetItemConst item = null;
+		if (listitem != null) {
+			for (int i = 0; i < listitem.Count; i++) {
+				if (listitem [i].Id == itemID) {
+					item = listitem [i];
+					break;
+				}
+			}
+		}
+		
+		
+		return item;
+	}
+	
+	public List<MsgPetItemConst> Const_GetListPetItemFood(int petType)
+	{
+		List<MsgPetItemConst> listitem = GetPetItemConstList (petType);
+		List<MsgPetItemConst> list = new List<MsgPetItemConst> ();
+		if (listitem != null) {
+			for (int i = 0; i < listitem.Count; i++) {
+				MsgPetItemConst item = listitem [i];
+				
+				if (item.SecPetFull > 0)
+				{
+					foreach (int type in item.SupportPetType)
+					{
+						if (type == petType)
+						{
+							list.Add (item);
+							break;
+						}
+					}
+				}
+			}
+		}
+		
+		return list;
+	}
+	
+	public List<MsgPetItemConst> Const_GetListPetItemBath(int petType)
+	{
+		List<MsgPetItemConst> listitem = GetPetItemConstList (petType);
+		List<MsgPetItemConst> list = new List<MsgPetItemConst> ();
+		if (listitem != null) {
+			for (int i = 0; i < listitem.Count; i++) {
+				MsgPetItemConst item = listitem [i];
+				
+				if (item.TidyGain > 0)
+				{
+					list.Add (item);
+				}
+			}
+		}
+		
+		return list;
+	}
+	
+	public List<MsgPetItemConst> Const_GetListPetItemHappy(int petType)
+	{
+		List<MsgPetItemConst> listitem = GetPetItemConstList (petType);
+		List<MsgPetItemConst> list = new List<MsgPetItemConst> ();
+		if (listitem != null) {
+			for (int i = 0; i < listitem.Count; i++) {
+				MsgPetItemConst item = listitem [i];
+				
+				if (item.HappyGain > 0)
+				{
+					list.Add (item);
+				}
+			}
+		}
+		
+		return list;
+	}
+	
+	public int WearStore_GetWearIndex(int Wearid)
+	{
+		if (Pets != null && Pets.WearStore != null) {
+			for (int i = 0; i < Pets.WearStore.Count; i++) {
+				if (Pets.WearStore [i].Id == Wearid) {
+					return i;
+				}
+			}
+		}
+		return -1;
+	}
+	
+	public bool Const_IsPetItemSupport(int petType, int petItemId)
+	{
+		Debug.Log ("petType:" + petType + " petItemId:" + petItemId);
+		List<MsgPetItemConst> listitem = GetPetItemConstList (petType);
+		List<MsgPetItemConst> list = new List<MsgPetItemConst> ();
+		if (listitem != null) {
+			for (int i = 0; i < listitem.Count; i++) {
+				MsgPetItemConst item = listitem [i];
+				
+				if (item.Id == petItemId)
+				{
+					foreach (int type in item.SupportPetType)
+					{
+						if (type == petType)
+						{
+							return true;
+						}
+					}
+				}
+			}
+		}
+		return false;
+	}
+	#endregion
+	#region request send Pet wear
+	public void Pet_sendRequestChangeWear(int petIndex, int petId, int wearIndex, int petType)
+	{
+		RequestPetChangeWear request = new RequestPetChangeWear ();
+		request.PetIndex = petIndex;
+		request.PetId = petId;
+		request.WearIndex = wearIndex;
+		request.PetType = petType;
+		sendRequest(CommandId.PET_CHANGE_WEAR, request);
+	}
+	#endregion
+	#endregion
+}
