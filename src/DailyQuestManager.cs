@@ -897,7 +897,7 @@ public class DailyQuestManager : MonoBehaviour
                 msg.Status = (int)QuestStatus.QUEST_PROGRESSING;// bring back to progressing/ pending
                 UserData.instance.requestUnlockQuest(currentProgress.Id, QuestType.QUEST_DAILY, MoneyType.USE_GOLD);
                 Global.SpamItem.SpamResource(MoneyType.USE_GOLD, -(int)currentProgress.PriceUnlockGold, instance.unlockQuestBtn.transform.position);
-                UserData.instance.updateItemAmount((int)Farm.Type.GOLD, 0, -(int)currentProgress.PriceUnlockGold);
+                UserData.instance.updateItemAmount((int)Farm.ItemCategory.GOLD, 0, -(int)currentProgress.PriceUnlockGold);
                 Global.sound.play(enumSound.SFX_coin);
                 UserData.instance.refreshHUD();
                 ReloadQuest();
@@ -911,7 +911,7 @@ public class DailyQuestManager : MonoBehaviour
                     msg.Status = (int)QuestStatus.QUEST_PROGRESSING;// bring back to progressing/ pending
                     UserData.instance.requestUnlockQuest(currentProgress.Id, QuestType.QUEST_DAILY, MoneyType.USE_DIAMOND);
                     Global.SpamItem.SpamResource(MoneyType.USE_DIAMOND, -priceGem, instance.unlockQuestBtn.transform.position);
-                    UserData.instance.updateItemAmount((int)Farm.Type.DIAMOND, 0, -priceGem);
+                    UserData.instance.updateItemAmount((int)Farm.ItemCategory.DIAMOND, 0, -priceGem);
                     Global.sound.play(enumSound.SFX_coin);
                     UserData.instance.refreshHUD();
                     ReloadQuest();

@@ -316,6 +316,43 @@ public partial class UserData : MonoBehaviour
 	{
 		InteractiveDialogHandler.HideLoading();
 	}
+
+	public void sendRequestSearchStranger()
+	{
+		RequestGetStrangerFriend request = new RequestGetStrangerFriend();
+		request.UserId = userGameID;
+		sendRequest<RequestGetStrangerFriend>(CommandId.GET_STRANGER_FRIEND, request);
+		InteractiveDialogHandler.ShowLoading(true);
+		Invoke("HideLoading", 5);
+	}
+
+	void handleRequestSearchStranger(MemoryStream data)
+	{
+		InteractiveDialogHandler.HideLoading();
+		ResponseGetStrangerFriend response = ResponseGetStrangerFriend.Deserialize(data);
+		if (response.Result == ResponseCode.SUCCESS)
+		{
+			readIndexer(response.Indexer);
+			refreshHUD();
+			remainFindStranger = response.VisitStrangerfriend;
+		}
+		if (response.Result == ResponseCode.SUCCESS && response.Strangers.Count > 0)
+		{
+			List<SNSFriendInfoDetail> strangers = new List<SNSFriendInfoDetail>();
+			foreach (MsgUserAvatar avatar in response.Strangers)
+			{
+				SNSFriendInfoDetail info = new SNSFriendInfoDetail(0, avatar.UserId, avatar.DisplayName, avatar.Avatar, true);
+				info.updateGameInfo(avatar);
+				strangers.Add(info);
+			}
+			SNSFriendInfo.instance.NeighborStrangerList = strangers;
+			FriendStrangerListPanel.instance.show();
+		}
+		else
+		{
+			NotifyController.printID("cant_find_stranger");
+		}
+	}
 	//end visit friend
 
 	//begin send gift 
@@ -620,6 +657,59 @@ public partial class UserData : MonoBehaviour
 			updateItemAmount(15, 1, 1);
 		}
 	}
+	//pet of friend bites
+	int GetPetTypeFromSlotId(int slotID)
+	{
+		return (slotID - 1) / GardenManager.POT_PER_GARDEN;
+	}
+
+	void petBite(int petType, int lostGold, int lostLadyBug, int slotID, MsgGardenSlot ownerSlot)
+	{
+		if (!bittenFriendIDs.Contains(currentFriendGameID))
+		{
+			bittenFriendIDs.Add(currentFriendGameID);
+		}
+		if (petType == global::PetType.PET_CAT)
+		{
+			BGObjectsHandler.instance.playCatAngry();
+		}
+		else if (petType == global::PetType.PET_PENGUIN)
+		{
+			BGObjectsHandler.instance.playPenguinAngry();
+		}
+		else
+		{
+			BGObjectsHandler.instance.playDogAngry();
+		}
+		Vector3 slotPosition = GardenManager.GetSlotPosition(slotID);
+		if (lostGold > 0)
+		{
+			Global.SpamItem.SpamResource(2, 0, -lostGold, slotPosition);
+			updateItemAmount(2, 0, -lostGold);
+		}
+		if (lostLadyBug > 0)
+		{
+			Global.SpamItem.SpamResource((int)ItemCategory.LADYBOSS, 1, -lostLadyBug, slotPosition);
+			updateItemAmount((int)ItemCategory.LADYBOSS, 1, -lostLadyBug);
+		}
+		refreshHUD();
+		if (ownerSlot != null)
+		{
+			GardenManager.LoadCoinStack(ownerSlot);
+		}
+	}
+
+	public bool isGetBittenByDogFriend(string friendID)
+	{
+		return bittenFriendIDs.Contains(friendID);
+	}
+
+	void resetBittenList()
+	{
+		bittenFriendIDs.Clear();
+	}
+	List<string> bittenFriendIDs = new List<string>();
+
 	//WATERING
 	public void sendWateringFriend(int slotID)
 	{

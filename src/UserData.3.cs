@@ -365,6 +365,14 @@ public partial class UserData : MonoBehaviour
 		Utils.debug("----- HandleNofityToFriends");
 	}
 
+	public void requestSingleReward(ActionType action)
+	{
+		RequestReward request=new RequestReward();
+		request.UserId=userGameID;
+		request.Action=action;
+		this.sendRequest(CommandId.REWARD,request);
+	}
+
 
 	public void sendUpdateFacebookInfo()
 	{
@@ -390,6 +398,17 @@ public partial class UserData : MonoBehaviour
 		if(response.Result==ResponseCode.SUCCESS)
 		{
 
+		}
+	}
+
+	private void HandleUpdateSNS(MemoryStream data)
+	{
+		ResponseSnsUpdate response=ResponseSnsUpdate.Deserialize(data);
+		Utils.debug("----- HandleUpdateSNS "+response.Result);
+		if(response.Result==ResponseCode.SUCCESS)
+		{
+			Zalo.getInstance().UpdateFriendsList();
+			FBManager.getInstance().UpdateFriendsList();
 		}
 	}
 

@@ -103,6 +103,10 @@ public partial class UserData : MonoBehaviour
         }
         isRequestUpdateLog = false;
     }
+	void send_UpdateLogNew()
+	{
+		send_SyncDataOne(Farm.DataType.DATA_TYPE_DIARY);
+	}
 	private void requestGardenSlotInfo(int slotIndex)
 	{
 		List<int> listIDs = new List<int>();
@@ -123,6 +127,25 @@ public partial class UserData : MonoBehaviour
 		ResponseLoadGardenSlot response = ResponseLoadGardenSlot.Deserialize(data);
 		GardenManager.instance.LoadSlots(response.Slots);
 	} 
+
+	public void GetGardenInfo(int gardenID)
+	{
+		RequestLoadDataGarden request = new RequestLoadDataGarden();
+		request.GardenId = gardenID;
+		sendRequest<RequestLoadDataGarden>(CommandId.LOAD_DATA_GARDEN, request);
+	}
+
+	private void HandleGardenInfo(MemoryStream data)
+	{
+		ResponseLoadDataGarden response = ResponseLoadDataGarden.Deserialize(data);
+		if (response.Result == ResponseCode.SUCCESS && response.Garden != null && GardenManager.instance != null)
+		{
+			foreach (MsgGardenSlot slot in response.Garden.Slots)
+			{
+				GardenManager.instance.SetSlotData(slot);
+			}
+		}
+	}
 	
 	public bool isGetThisAchievement(int AchievementID)
 	{
@@ -174,6 +197,43 @@ public partial class UserData : MonoBehaviour
 		else
 		{
 			return;
+		}
+	}
+	public bool isGetThisTrophy(int trophyID)
+	{
+		return listReceivedTrophy != null && listReceivedTrophy.Contains(7000 + trophyID);
+	}
+	public void send_getListRecievedTrophy()
+	{
+		RequestQuestLoad request = new RequestQuestLoad();
+		List<QuestType> questTypes = new List<QuestType>();
+		questTypes.Add(QuestType.QUEST_TROPHY_LEVEL);
+		request.QuestTypes = questTypes;
+		sendRequest<RequestQuestLoad>(CommandId.QUEST_LOAD, request);
+	}
+	public void handle_getListRecievedTrophy(Farm.ResponseQuestLoad response)
+	{
+		this.isLoadedTrophyQuest = true;
+		listReceivedTrophy = new List<int>(response.Quest.TrophyReceived);
+		UITrophyControl.checkHaveRewardNotify();
+	}
+	public void send_getTrophyBonus(int trophyID)
+	{
+		RequestTrophyBonus request = new RequestTrophyBonus();
+		request.TrophyId = 7000 + trophyID;
+		sendRequest<RequestTrophyBonus>(CommandId.GET_TROPHY_BONUS, request);
+	}
+	void handle_getTrophyBonus(MemoryStream data)
+	{
+		ResponseTrophyBonus response = ResponseTrophyBonus.Deserialize(data);
+		if (response.Result == ResponseCode.SUCCESS)
+		{
+			Global.UImanager.leaderboard.callBackFarmGetTrophy(response);
+		}
+		else
+		{
+			NotifyController.print(ResourceManager.getText("fail", Languages.Package.INGAME));
+			send_getListRecievedTrophy();
 		}
 	}
 	public void gardeningSeeding(int slotID, int plantID, MoneyType moneyType)
@@ -457,6 +517,50 @@ public partial class UserData : MonoBehaviour
 		}
 	}
 
+	public void SendRequestPlantCollectGoldsMultiSlots(RequestPlantCollectGoldsMultiSlots request)
+	{
+		sendRequest<RequestPlantCollectGoldsMultiSlots>(CommandId.PLANT_COLLECT_GOLD_MULTI_SLOT, request);
+	}
+
+	private void HandleResponsePlantCollectGoldsMultiSlots(MemoryStream data)
+	{
+		ResponsePlantCollectGoldsMultiSlots response = ResponsePlantCollectGoldsMultiSlots.Deserialize(data);
+		if (DragCollectingGoldHandler.GetInstance() != null)
+		{
+			DragCollectingGoldHandler.GetInstance().HandleResponse(response);
+		}
+		if (response.Slots.Count > 0)
+		{
+			requestGardenSlotInfo(response.Slots);
+		}
+	}
+
+	public void sendRequestPlantMix(int slotFromID, int slotToID, int mixItem)
+	{
+		RequestPlantMix request = new RequestPlantMix();
+		request.SlotFromId = slotFromID;
+		request.SlotToId = slotToID;
+		request.MixItem = mixItem;
+		request.GardenId = this.CurrentGardenId;
+
+		sendRequest<RequestPlantMix>(CommandId.PLANT_MIX, request);
+	}
+
+	private void handleRequestPlantMix(MemoryStream data)
+	{
+		ResponsePlantMix response = ResponsePlantMix.Deserialize(data);
+		if (response.Result == ResponseCode.SUCCESS)
+		{
+			updateItemAmount(13, response.MixItem, -1, true);
+			refreshHUD();
+		}
+		SlotHandler slot = GardenManager.instance.GetSlotHandler(response.SlotToId);
+		if (slot != null)
+		{
+			slot.mixRespone(response);
+		}
+	}
+
 	public void requestBuyPot(int from, int to, int potID, bool buyPot, MoneyType mType)
 	{
 		RequestPotMove request = new RequestPotMove();
@@ -558,6 +662,240 @@ public partial class UserData : MonoBehaviour
 			CancelInvoke("releaseUpgradePotLock");
 		}
 		
+	}
+	
+	public void ComboPot_UpdateSend(int comboID)
+	{
+		RequestPotUpdateCombo request = new RequestPotUpdateCombo();
+		request.ComboId = comboID;
+		request.GardenId = this.CurrentGardenId;
+
+		sendRequest<RequestPotUpdateCombo>(CommandId.POT_UPDATE_COMBO, request);
+	}
+
+	private void ComboPot_UpdateHandle(MemoryStream data)
+	{
+		ResponsePotUpdateCombo response = ResponsePotUpdateCombo.Deserialize(data);
+		if (response.Result == ResponseCode.SUCCESS)
+		{
+			userGarden.PotCombo = response.PotCombo;
+			GardenManager.instance.CheckPotComboEffect();
+			if (ComboHintControl.instance != null)
+			{
+				ComboHintControl.instance.UpdateStatusCheck();
+			}
+		}
+		else
+		{
+			NotifyController.print(ResourceManager.getText("fail", Languages.Package.INGAME));
+		}
+	}
+
+	public List<MsgPotComboRequirement> Combo_GetComboRequireMent(int comboID)
+	{
+		List<MsgPotComboRequirement> list = new List<MsgPotComboRequirement>();
+		if (potComboRequirement != null)
+		{
+			foreach (MsgPotComboRequirement requirement in potComboRequirement.Items)
+			{
+				if (requirement.ComboId == comboID)
+				{
+					list.Add(requirement);
+				}
+			}
+		}
+		return list;
+	}
+
+	public int Combo_GetcurEffect(int comboID)
+	{
+		if (potCombo != null)
+		{
+			foreach (MsgPotComboConst combo in potCombo.Items)
+			{
+				if (combo.Id == comboID)
+				{
+					return combo.Effect;
+				}
+			}
+		}
+		return 0;
+	}
+
+	public bool ComboPot_hasEffect(int comboID)
+	{
+		return ComboPot_IsEffectReady(comboID, false);
+	}
+
+	public bool ComboPot_FriendhasEffect(int comboID)
+	{
+		return ComboPot_IsEffectReady(comboID, true);
+	}
+
+	// the effect needs EffectRequire: Key = pot id, Value = pots of that id in the garden
+	bool ComboPot_IsEffectReady(int comboID, bool friendGarden)
+	{
+		if (Combo_GetcurEffect(comboID) <= 0)
+		{
+			return false;
+		}
+		foreach (MsgPotComboRequirement requirement in Combo_GetComboRequireMent(comboID))
+		{
+			foreach (MsgIntMapEntry entry in requirement.EffectRequire)
+			{
+				int potCount = friendGarden ? GardenManager.instance.GetNumPotinFriendGarden(entry.Key) : GardenManager.instance.GetNumPotinGarden(entry.Key);
+				if (potCount < entry.Value)
+				{
+					return false;
+				}
+			}
+		}
+		return true;
+	}
+
+	//////////////// Level up: change pot ////////////////
+	public void sendRequestLevelUpChangePotShow()
+	{
+		RequestLevelUpShowPot request = new RequestLevelUpShowPot();
+		sendRequest<RequestLevelUpShowPot>(CommandId.LEVELUP_SHOW_POT, request);
+	}
+
+	private void handleLevelupChangePotShow(MemoryStream data)
+	{
+		ResponseLevelUpShowPot response = ResponseLevelUpShowPot.Deserialize(data);
+		if (response.Result == ResponseCode.SUCCESS && response.NewPot != null)
+		{
+			infoChangePot = response;
+			if (LevelUpControl.isShow)
+			{
+				Global.UImanager.levelup.showChangePot(response);
+			}
+			else if (Global.interfaceHandler != null)
+			{
+				Global.interfaceHandler.ShowChangePotClock(response.RemainTime);
+			}
+			if (Global.UImanager.ChangePotControl.isShow)
+			{
+				Global.UImanager.ChangePotControl.init();
+			}
+		}
+		else
+		{
+			infoChangePot = null;
+			if (Global.UImanager.ChangePotControl.isShow)
+			{
+				Global.UImanager.ChangePotControl.hide();
+			}
+		}
+	}
+
+	public void sendRequestLevelUpChangePot(bool fromGarden, int slotID)
+	{
+		RequestLevelUpChangePot request = new RequestLevelUpChangePot();
+		request.FromGarden = fromGarden;
+		request.SlotId = slotID;
+		request.GardenId = this.CurrentGardenId;
+
+		sendRequest<RequestLevelUpChangePot>(CommandId.LEVELUP_CHANGE_POT, request);
+	}
+
+	private void handleLevelupChangePot(MemoryStream data)
+	{
+		ResponseLevelUpChangePot response = ResponseLevelUpChangePot.Deserialize(data);
+		if (response.Result == ResponseCode.SUCCESS)
+		{
+			if (response.Slot != null)
+			{
+				GardenManager.LoadSlot(response.Slot);
+				if (infoChangePot != null && infoChangePot.SlotPot != null)
+				{
+					infoChangePot.SlotPot.Amount -= 1;
+				}
+			}
+			else if (infoChangePot != null)
+			{
+				updateItemAmount(5, infoChangePot.RequiredPot.Type, -1, true);
+				updateItemAmount(5, infoChangePot.NewPot.Type, 1, true);
+				if (infoChangePot.StoragePot != null)
+				{
+					infoChangePot.StoragePot.Amount -= 1;
+				}
+			}
+			Global.UImanager.ChangePotControl.callBack(response);
+		}
+		else
+		{
+			NotifyController.print(ResourceManager.getText("fail", Languages.Package.INGAME));
+			Global.UImanager.ChangePotControl.init();
+		}
+	}
+
+	//////////////// Garden location ////////////////
+	public void SelectGardenLocation(int location)
+	{
+		InteractiveDialogHandler.ShowLoading(true);
+		Invoke("HideLoading", 5f);
+		RequestSelectGarden request = new RequestSelectGarden();
+		request.GardenId = location;
+
+		sendRequest<RequestSelectGarden>(CommandId.SELECT_GARDEN, request);
+	}
+
+	private void handleSelectGarden(MemoryStream data)
+	{
+		ResponseSelectGarden response = ResponseSelectGarden.Deserialize(data);
+		InteractiveDialogHandler.HideLoading();
+		if (response.Result != ResponseCode.SUCCESS)
+		{
+			NotifyController.print(ResourceManager.getText("fail", Languages.Package.INGAME));
+			return;
+		}
+		readIndexer(response.Indexer);
+		curBackGround = GetBackgroundGardenUse(CurrentGardenId);
+		refreshHUD();
+		if (UIMinimapController.instance != null && UIMinimapController.instance.isShow)
+		{
+			if (s_isInPetHouse)
+			{
+				SetInPetHouse(false);
+				PetRoomController.instance.CloseDogfeed();
+			}
+			returnHomeGarden();
+			if (!UIMinimapController.instance.requestGotoGarden)
+			{
+				UIMinimapController.instance.onChooseLocation(CurrentGardenId, UIMinimapController.PET_HOUSE);
+			}
+		}
+		else if (s_isInPetHouse)
+		{
+			List<Farm.DataType> typeList = new List<Farm.DataType>();
+			typeList.Add(Farm.DataType.DATA_TYPE_GARDEN);
+			typeList.Add(Farm.DataType.DATA_TYPE_GIFTBOX);
+			send_SyncDataList(typeList);
+		}
+		else
+		{
+			returnHomeGarden();
+		}
+		Global.interfaceHandler.LoadInterface();
+	}
+
+	public MsgGardenUnlockConst GetGardenUnlockinfo(int location)
+	{
+		if (dicMsgGardenUnlockList.ContainsKey(location))
+		{
+			return dicMsgGardenUnlockList[location];
+		}
+		return null;
+	}
+
+	public int GetFirstDecorForLocation(int location)
+	{
+		if (lstBackgroundUsing != null && location > 0 && location <= lstBackgroundUsing.Count)
+		{
+			return lstBackgroundUsing[location - 1];
+		}
+		return 0;
 	}
 	
 	//////////////// Quests ////////////////
@@ -738,6 +1076,200 @@ public partial class UserData : MonoBehaviour
 			FBManager.BuyDailyQuest();
 			DailyQuestManager.instance.UpdateUnlockNextDailyQuest(response.TimeUnlockNextDailyQuest);
 			DailyQuestManager.instance.ReloadQuest(response.Progress);
+		}
+	}
+
+	//////////////// Orders ////////////////
+	public void requestOrderQuestData()
+	{
+		lastRequestOrderDataTime = Time.realtimeSinceStartup;
+		List<QuestType> listQuest = new List<QuestType>();
+		listQuest.Add(QuestType.QUEST_ORDER);
+		requestQuestInfo(listQuest);
+	}
+
+	private void handleRequestOrderInfo(ResponseQuestLoad response)
+	{
+		userOrderQuestData = response.Quest;
+		s_isOrderDataLoaded = true;
+		lastRequestOrderDataTime = 0f;
+		if (OrderManager.instance != null)
+		{
+			OrderManager.instance.UpdateOrderBag();
+		}
+	}
+
+	// useDiamond is not sent: the missing items are bought before (sendShopBuyMultiItem)
+	public void requestDelivery(int orderIndex, bool useDiamond)
+	{
+		deliveringOrderIndex = orderIndex;
+		requestQuestReward(QuestType.QUEST_ORDER, orderIndex);
+	}
+	int deliveringOrderIndex;
+
+	private void handleGetOrderReward(ResponseQuestGetBonus response)
+	{
+		if (response.Result != ResponseCode.SUCCESS)
+		{
+			requestOrderQuestData();
+			return;
+		}
+		MsgQuestProgress order = GetOrderQuest(deliveringOrderIndex);
+		if (order != null)
+		{
+			foreach (MsgQuestAction action in order.Actions)
+			{
+				int category = GetOrderItemCategory(action.Requirement.Params[0]);
+				if (category > 0)
+				{
+					updateItemAmount(category, action.Requirement.Params[1], -(int)action.Requirement.Value, true);
+				}
+			}
+			order.Status = MsgQuestProgress.STATUS_REDEEMED;
+		}
+		List<MsgItem> normalItems = new List<MsgItem>();
+		foreach (MsgItem item in response.Bonus)
+		{
+			if (item.Category == (int)ItemCategory.EVENT_ITEM)
+			{
+				EventCollectController.instance.IncreaseEventItem(item.Type, (int)item.Amount);
+			}
+			else
+			{
+				normalItems.Add(item);
+			}
+		}
+		updateItemAmount(normalItems, true);
+		refreshHUD();
+		if (deliveringOrderIndex == CAT_VIP_ORDER_INDEX)
+		{
+			CatSkillOrderManager.GetInstance().HandleResponseGetReward(response);
+		}
+		else if (OrderManager.instance != null)
+		{
+			foreach (ClientOrderHandler handler in OrderManager.instance.orderHandlers)
+			{
+				if (handler.clientID == deliveringOrderIndex - 1)
+				{
+					handler.SpawnReward(response.Bonus);
+					break;
+				}
+			}
+		}
+	}
+	const int CAT_VIP_ORDER_INDEX = 201;
+
+	// item category of an order action (Params[0]); cat VIP orders use 34/35/36
+	int GetOrderItemCategory(int function)
+	{
+		if (function == (int)FunctionType.PLANTBAG_COLLECTION) return ResourceManager.CATEGORY_FLOWER;
+		if (function == (int)FunctionType.EGG_COLLECTION) return ResourceManager.CATEGORY_EGG;
+		if (function == (int)FunctionType.SEEDBAG_COLLECTION) return ResourceManager.CATEGORY_SEED;
+		if (function == 34) return 20;
+		if (function == 35) return (int)ItemCategory.LADYBOSS;
+		if (function == 36) return (int)ItemCategory.SPECIAL_POT;
+		return 0;
+	}
+
+	MsgQuestProgress GetOrderQuest(int orderIndex)
+	{
+		if (userOrderQuestData != null && userOrderQuestData.Quest != null)
+		{
+			foreach (MsgQuestProgress order in userOrderQuestData.Quest.DailyOrders)
+			{
+				if (order.Id == orderIndex)
+				{
+					return order;
+				}
+			}
+		}
+		return null;
+	}
+
+	void ReplaceOrderQuest(MsgQuestProgress progress)
+	{
+		if (progress == null || userOrderQuestData == null || userOrderQuestData.Quest == null)
+		{
+			return;
+		}
+		List<MsgQuestProgress> orders = userOrderQuestData.Quest.DailyOrders;
+		for (int i = 0; i < orders.Count; i++)
+		{
+			if (orders[i].Id == progress.Id)
+			{
+				orders[i] = progress;
+				return;
+			}
+		}
+		orders.Add(progress);
+	}
+
+	public void cancelOrder(QuestType qType, int orderIndex)
+	{
+		RequestQuestCancel request = new RequestQuestCancel();
+		request.Type = qType;
+		request.Index = orderIndex;
+		sendRequest<RequestQuestCancel>(CommandId.QUEST_CANCEL, request);
+	}
+
+	private void handleCancelOrder(MemoryStream data)
+	{
+		ResponseQuestCancel response = ResponseQuestCancel.Deserialize(data);
+		if (response.Result == ResponseCode.SUCCESS && response.Progress != null)
+		{
+			ReplaceOrderQuest(response.Progress);
+			if (OrderManager.instance != null)
+			{
+				OrderManager.instance.UpdateOrderBag();
+			}
+		}
+		else
+		{
+			requestOrderQuestData();
+		}
+	}
+
+	// skip the wait of a cancelled order with diamonds (OrderTopManager.quickBuyImgs)
+	public void requestCancelWaitTimeOrder(int orderIndex)
+	{
+		RequestQuestPassWaiting request = new RequestQuestPassWaiting();
+		request.Type = QuestType.QUEST_ORDER;
+		request.Index = orderIndex;
+		request.MoneyType = MoneyType.USE_DIAMOND;
+		sendRequest<RequestQuestPassWaiting>(CommandId.QUEST_PASS_WAITING, request);
+	}
+
+	private void handleQuickBuyOrder(MemoryStream data)
+	{
+		ResponseQuestPassWaiting response = ResponseQuestPassWaiting.Deserialize(data);
+		if (response.Result == ResponseCode.SUCCESS && response.Progress != null)
+		{
+			UpdateDiamond(-response.PriceDiamond, true);
+			refreshHUD();
+			ReplaceOrderQuest(response.Progress);
+			if (OrderManager.instance != null && OrderTopManager.instance != null)
+			{
+				Global.SpamItem.SpamResource(3, 0, -response.PriceDiamond, OrderTopManager.instance.quickBuyImgs[response.Progress.Id - 1].gameObject.transform.position);
+				OrderManager.instance.UpdateOrderBag();
+			}
+		}
+	}
+
+	public void SendRequestQuestOrderVipGenerate(RequestQuestOrderVipGenerate request)
+	{
+		sendRequest<RequestQuestOrderVipGenerate>(CommandId.QUEST_ORDER_VIP_GENERATE, request);
+	}
+
+	private void HandleResponseQuestOrderVipGenerate(MemoryStream data)
+	{
+		ResponseQuestOrderVipGenerate response = ResponseQuestOrderVipGenerate.Deserialize(data);
+		if (response.Result == ResponseCode.SUCCESS)
+		{
+			ReplaceOrderQuest(response.NewOrder);
+		}
+		if (CatSkillOrderManager.GetInstance() != null)
+		{
+			CatSkillOrderManager.GetInstance().HandleResponseGenerateQuestOrderVip(response);
 		}
 	}
 

@@ -1129,4 +1129,102 @@ public partial class UserData : MonoBehaviour
         readStorage(response.Storage);
         Global.storageControl.callBackFormUpgrade();
     }
+
+	#region const getters
+	public Farm.MsgPetConst GetConstPet(int petType, int petID)
+	{
+		Dictionary<int, Farm.MsgPetConst> pets;
+		Farm.MsgPetConst petConst;
+		if (dictPetsConst.TryGetValue(petType, out pets) && pets.TryGetValue(petID, out petConst))
+		{
+			return petConst;
+		}
+		return null;
+	}
+
+	public Dictionary<int, Farm.MsgPetLevelConst> GetLevelConstPet(int petType)
+	{
+		Dictionary<int, Farm.MsgPetLevelConst> levels;
+		dictPetsLevelConst.TryGetValue(petType, out levels);
+		return levels;
+	}
+
+	public Farm.MsgPetLevelConst GetLevelConstPet(int petType, int petLevel)
+	{
+		Dictionary<int, Farm.MsgPetLevelConst> levels = GetLevelConstPet(petType);
+		Farm.MsgPetLevelConst levelConst;
+		if (levels != null && levels.TryGetValue(petLevel, out levelConst))
+		{
+			return levelConst;
+		}
+		return null;
+	}
+
+	public Farm.MsgPetLevelSkill GetPetLevelSkill(int petLevel, int petType, int petID)
+	{
+		return getPetLevelSkill(petType, petID, petLevel);
+	}
+
+	public List<Farm.MsgPetItemConst> GetPetItemConstList(int petType)
+	{
+		List<Farm.MsgPetItemConst> items;
+		dictPetsItemConst.TryGetValue(petType, out items);
+		return items;
+	}
+
+	public List<Farm.MsgPetWearConst> GetPetWearConstList(int petType)
+	{
+		List<Farm.MsgPetWearConst> wears;
+		dictPetsWearConst.TryGetValue(petType, out wears);
+		return wears;
+	}
+
+	Farm.MsgPetItemConst GetPetItemConst(int itemID)
+	{
+		foreach (List<Farm.MsgPetItemConst> items in dictPetsItemConst.Values)
+		{
+			foreach (Farm.MsgPetItemConst item in items)
+			{
+				if (item.Id == itemID)
+				{
+					return item;
+				}
+			}
+		}
+		return null;
+	}
+
+	// a pet item priced by level costs its gold price once per user level
+	public long GetItempetPriceGoldbyLevel(int itemID, int userLevel)
+	{
+		Farm.MsgPetItemConst item = GetPetItemConst(itemID);
+		return item != null ? (long)item.PriceGold * userLevel : 0;
+	}
+
+	public Farm.MsgPetHouseConst GetPetHouseConst(int houseID)
+	{
+		foreach (Farm.MsgPetHouseConst house in listConstPetHouse)
+		{
+			if (house.Id == houseID)
+			{
+				return house;
+			}
+		}
+		return null;
+	}
+
+	public Farm.MsgBirdsConst GetBirdConst(int birdID)
+	{
+		Farm.MsgBirdsConst bird;
+		dicBirdsConst.TryGetValue(birdID, out bird);
+		return bird;
+	}
+
+	public Farm.MsgBirdGift GetBirdgiftConst(int birdID)
+	{
+		Farm.MsgBirdGift gift;
+		dicBirdsGiftConst.TryGetValue(birdID, out gift);
+		return gift;
+	}
+	#endregion
 }

@@ -891,4 +891,11 @@ public partial class UserData : MonoBehaviour
     }
     #endregion
 
+	public void ShowLevelUp()
+	{
+		if (level > levelReceive && !LevelUpControl.isShow && Global.UImanager != null && Global.UImanager.levelup != null)
+		{
+			Global.UImanager.levelup.show();
+		}
+	}
 }

@@ -863,4 +863,261 @@ public partial class UserData : MonoBehaviour {
 	}
 	#endregion
 	#endregion
+
+	#region pet getters
+	public MsgUserPetHouse GetPetHouse(bool isFriend = false)
+	{
+		return isFriend ? PetsFriend : Pets;
+	}
+
+	public void SetPetHouse(MsgUserPetHouse petHouse)
+	{
+		if (petHouse != null)
+		{
+			Pets = petHouse;
+		}
+	}
+
+	// the cats are PetCollection[0], the penguins PetCollection[1]
+	public MsgPetCollection GetPetCollection(int petType, bool isFriend = false)
+	{
+		MsgUserPetHouse house = GetPetHouse(isFriend);
+		int index = petType - 1;
+		if (house == null || index < 0 || index >= house.PetCollection.Count)
+		{
+			return null;
+		}
+		return house.PetCollection[index];
+	}
+
+	List<MsgPet> GetPetList(int petType, bool isFriend)
+	{
+		if (petType == 0)
+		{
+			MsgUserPetHouse house = GetPetHouse(isFriend);
+			return house != null ? house.Pets : null;
+		}
+		MsgPetCollection collection = GetPetCollection(petType, isFriend);
+		return collection != null ? collection.Pets : null;
+	}
+
+	public MsgPet GetPetWithIndex(int petType, bool isFriend = false, int index = 0)
+	{
+		List<MsgPet> pets = GetPetList(petType, isFriend);
+		if (pets == null || index < 0 || index >= pets.Count)
+		{
+			return null;
+		}
+		return pets[index];
+	}
+
+	// the dog in use is Pets[ActivePetIndex]; a cat or a penguin is the first of its collection
+	public MsgPet GetActivePet(int petType, bool isFriend = false)
+	{
+		if (petType == 0)
+		{
+			MsgUserPetHouse house = GetPetHouse(isFriend);
+			if (house == null || house.Pets.Count == 0)
+			{
+				return null;
+			}
+			return house.Pets[Mathf.Clamp(house.ActivePetIndex, 0, house.Pets.Count - 1)];
+		}
+		return GetPetWithIndex(petType, isFriend, 0);
+	}
+
+	public MsgPet GetInfoPet(int petType, int petID, bool isFriend = false)
+	{
+		List<MsgPet> pets = GetPetList(petType, isFriend);
+		if (pets != null)
+		{
+			foreach (MsgPet pet in pets)
+			{
+				if (pet.Id == petID)
+				{
+					return pet;
+				}
+			}
+		}
+		return null;
+	}
+
+	// orActive: a pet that is not found stands for the pet in use (feeding always has one)
+	public int getIndexOfPet(int petType, int petID, bool orActive = false)
+	{
+		List<MsgPet> pets = GetPetList(petType, false);
+		if (pets != null)
+		{
+			for (int i = 0; i < pets.Count; i++)
+			{
+				if (pets[i].Id == petID)
+				{
+					return i;
+				}
+			}
+		}
+		if (orActive)
+		{
+			return petType == 0 ? Pets.ActivePetIndex : 0;
+		}
+		return -1;
+	}
+
+	public bool IsUserHaveAPet(int petType, bool isFriend = false)
+	{
+		List<MsgPet> pets = GetPetList(petType, isFriend);
+		if (pets == null || pets.Count == 0)
+		{
+			return false;
+		}
+		return petType != 0 || GetPetHouse(isFriend).Activated;
+	}
+
+	public bool isGotDog(int dogID)
+	{
+		return GetInfoPet(0, dogID) != null;
+	}
+
+	public bool isUseThisDog(int dogID)
+	{
+		MsgPet dog = GetActivePet(0);
+		return dog != null && dog.Id == dogID;
+	}
+
+	// makes the dog the one in use; returns its index
+	public int SetUseThisDog(int dogID)
+	{
+		int index = getIndexOfPet(0, dogID);
+		if (index >= 0)
+		{
+			Pets.ActivePetIndex = index;
+		}
+		return Pets.ActivePetIndex;
+	}
+
+	public bool isGotHouse(int houseID)
+	{
+		return Pets.HouseStore.Contains(houseID);
+	}
+
+	// house in use for each pet type (dog, cat, penguin); 0 when none is set
+	public int GetPetHouseID(int petType, bool isFriend = false)
+	{
+		MsgUserPetHouse house = GetPetHouse(isFriend);
+		if (house == null || petType < 0 || petType >= house.HouseUsing.Count)
+		{
+			return 0;
+		}
+		return house.HouseUsing[petType];
+	}
+
+	public void SetPetHouseID(int petType, int houseID)
+	{
+		while (Pets.HouseUsing.Count <= petType)
+		{
+			Pets.HouseUsing.Add(0);
+		}
+		Pets.HouseUsing[petType] = houseID;
+	}
+
+	public long getPetHeartCount()
+	{
+		return Pets.Heart;
+	}
+
+	public void UpdateNumFoodbuy(int foodID, int buyGoldToday)
+	{
+		foodBuyGoldToday[foodID] = buyGoldToday;
+	}
+
+	public bool CanBuyFoodGold(int foodID)
+	{
+		MsgPetItemConst food = GetPetItemConst(foodID);
+		int bought;
+		foodBuyGoldToday.TryGetValue(foodID, out bought);
+		return food == null || food.BuyGoldMaxDaily <= 0 || bought < food.BuyGoldMaxDaily;
+	}
+
+	public MsgBird GetUserBird(int birdID)
+	{
+		foreach (MsgBird bird in userBirds)
+		{
+			if (bird.BirdId == birdID)
+			{
+				return bird;
+			}
+		}
+		return null;
+	}
+	#endregion
+
+	#region pet auto
+	public bool HasPetAuto()
+	{
+		return curPetAuto != null;
+	}
+
+	public MsgDecorautoConst GetAutoPet(int petAutoID)
+	{
+		MsgDecorautoConst decor;
+		dicDecoautoList.TryGetValue(petAutoID, out decor);
+		return decor;
+	}
+
+	public int PetIndex(int petAutoID)
+	{
+		if (listPetAuto != null)
+		{
+			for (int i = 0; i < listPetAuto.Pets.Count; i++)
+			{
+				if (listPetAuto.Pets[i].Id == petAutoID)
+				{
+					return i;
+				}
+			}
+		}
+		return -1;
+	}
+
+	public bool PetIsHungry(int petAutoID)
+	{
+		int index = PetIndex(petAutoID);
+		return index >= 0 && listPetAuto.Pets[index].TimeFull <= getServerTimeLong();
+	}
+
+	// the background that brought this pet auto is gone: the pet auto goes with it
+	void RemovePetautoId(int petAutoID)
+	{
+		int index = PetIndex(petAutoID);
+		if (index >= 0)
+		{
+			listPetAuto.Pets.RemoveAt(index);
+		}
+		if (curPetAuto != null && curPetAuto.Id == petAutoID)
+		{
+			curPetAuto = listPetAuto != null && listPetAuto.Pets.Count > 0 ? listPetAuto.Pets[0] : null;
+			if (curPetAuto == null && AutoBehavior._instance != null)
+			{
+				AutoBehavior._instance.DisablePet();
+			}
+		}
+	}
+	#endregion
+
+	#region backgrounds
+	// the background in use in each garden (gardens count from 1)
+	public int GetBackgroundGardenUse(int gardenID)
+	{
+		if (gardenID >= 1 && gardenID <= lstBackgroundUsing.Count && lstBackgroundUsing[gardenID - 1] > 0)
+		{
+			return lstBackgroundUsing[gardenID - 1];
+		}
+		return 1;
+	}
+
+	public Dictionary<int, long> GetListBackgroundEndTimeInfo()
+	{
+		return backgroundEndInfo;
+	}
+	#endregion
 }

@@ -74,6 +74,13 @@ public partial class UserData : MonoBehaviour {
 				break;
 			}
 			case CommandId.PLANT_PLANT: 
+			case CommandId.PLANT_WATER:
+			case CommandId.PLANT_HARVEST:
+			case CommandId.PLANT_FERTILIZE:
+			case CommandId.PLANT_CANCEL:
+			case CommandId.PLANT_SPRAY_PEST:
+			case CommandId.PLANT_COLLECT_BUG:
+			case CommandId.UNLOCK_GARDEN_SLOT:
 			case CommandId.PLANT_COLLECT_GOLD: 
 			case CommandId.PLANT_COLLECT_GOLD_NOFITY: 
 			case CommandId.PLANT_FEED_NOFITY: 
@@ -106,7 +113,7 @@ public partial class UserData : MonoBehaviour {
 				handleChangePot(data);
 				break;
 			}
-			case CommandId.STORAGE_UPGRADE: {
+			case CommandId.POT_UPGRADE: {
 				handleUpgradePot(data);
 				break;
 			}
@@ -334,7 +341,7 @@ public partial class UserData : MonoBehaviour {
                 handleRewardFacebookInvite(data);
                 break;
             }
-            case CommandId.QUEST_ACTION_COMPLETE_UPDATE_NOTIFY: {
+            case CommandId.UPDATE_FEED_ACTION: {
                 responseCompleteAchievement(data);
                 break;
             }
@@ -442,7 +449,7 @@ public partial class UserData : MonoBehaviour {
                 sendHandleGetItemInvite(data);
 				break;
 			}
-			case CommandId.PET_CHANGE_SKIN: {
+			case CommandId.PET_CHANGE_WEAR: {
 				Pet_handleChangeWear(data);
 				break;
 			}
@@ -1086,4 +1093,868 @@ public partial class UserData : MonoBehaviour {
 		chooseSnsTypeDialog.SetActive(false);
 		relogDialog.SetActive(true);
 	}
+
+	#region state
+	public static UserData instance;
+	public const int CURRENT_MAX_USER_LEVEL = 1000;
+	public const int PET_CAT_INDEX = 1;
+	public const int PET_PENGUIN_INDEX = 2;
+	public const string KEY_USER_ID = "USER_ID";
+	public const string KEY_USER_PASS = "USER_SESSION";
+	public const string KEY_USER_FBID = "USER_FBID";
+	public const string KEY_USER_ZALOID = "USER_ZALOID";
+	public const string KEY_USER_ZINGID = "USER_ZINGID";
+	public const string KEY_USER_ACC_TYPE = "USER_ACC_TYPE";
+	const float CONNECT_RETRY_TIME = 3f;
+	const int MAX_CONNECT_RETRY = 3;
+	const float LOGIN_TIMEOUT = 10f;
+	const float STUCK_REQUEST_TIME = 10f;
+	const float SECONDS_PER_DAY = 86400f;
+
+	public enum Gender {
+		MALE = 1,
+		FEMALE = 2
+	}
+
+	// the constants asked one type at a time while loading (handle_RequestConst moves to the next one)
+	public static readonly ConstantType[] LIST_CONST = {
+		ConstantType.CONSTANT_POT, ConstantType.CONSTANT_PLANT, ConstantType.CONSTANT_SHOP, ConstantType.CONSTANT_GARDEN_SLOT,
+		ConstantType.CONSTANT_QUEST, ConstantType.CONSTANT_STORAGE, ConstantType.CONSTANT_TROPHY, ConstantType.CONSTANT_LEVEL,
+		ConstantType.CONSTANT_DECOAUTO, ConstantType.CONSTANT_PET_ONLY, ConstantType.CONSTANT_PET_ITEM, ConstantType.CONSTANT_PET_WEAR,
+		ConstantType.CONSTANT_PET_GENERAL, ConstantType.CONSTANT_PET_LEVEL, ConstantType.CONSTANT_GARDEN_UNLOCK,
+		ConstantType.CONSTANT_PET_CAT_ONLY, ConstantType.CONSTANT_PET_CAT_ITEM, ConstantType.CONSTANT_PET_CAT_WEAR, ConstantType.CONSTANT_PET_CAT_LEVEL,
+		ConstantType.CONSTANT_PET_BIRD, ConstantType.CONSTANT_PET_BIRD_GIFT, ConstantType.CONSTANT_EXCHANGE_ITEMS, ConstantType.CONSTANT_MYSTERY_CHEST,
+		ConstantType.CONSTANT_GARDEN_BOOST, ConstantType.CONSTANT_LUCKY_ROULETTE, ConstantType.CONSTANT_PET_PENGUIN_ONLY,
+		ConstantType.CONSTANT_PET_PENGUIN_ITEM, ConstantType.CONSTANT_PET_PENGUIN_WEAR, ConstantType.CONSTANT_PET_PENGUIN_LEVEL,
+		ConstantType.CONSTANT_MIX_PLANT
+	};
+	// item categories kept in the warehouse (the silo keeps 9 and 20, the barn 5)
+	public static readonly int[] tagItemCountInStorage_Other = { 7, 13, 14, 15, 17 };
+
+	public static string serverIP = string.Empty;
+	public static int serverPort;
+	public static List<string> serverIPList = new List<string>();
+	public static List<int> serverPortList = new List<int>();
+	public static int serverListIndex;
+	public static SocketClient s_sock;
+	public static bool pauseAutoLogin = true;
+	public static bool isBlockCallLogin;
+	public static bool sUseGoogleAnalysis;
+	public static string conversionData = string.Empty;
+	public static string MTOref = string.Empty;
+	public static string sAndroidID = string.Empty;
+	public static string sImeiID = string.Empty;
+	public static string s_sConnectionType = string.Empty;
+	public static AssetBundles.LoadedAssetBundle bundle;
+	public static MailManager s_mailManager = new MailManager();
+	public static int s_iServerVersion;
+	public static int s_iServerSubVersion;
+	public static int s_iServerTime;
+	public static long s_iServerTimeLong;
+	public static float s_fStartTime;
+	public static DateTime s_lastLogDateTime;
+	public static DateTime s_nextDateTime;
+	public static bool s_bDmsOn;
+	public static bool s_bDmsGoogleOn;
+	public static bool s_bDmsZaloOn;
+	public static bool s_bHaveCheat;
+	public static bool s_bCanSendFacebookInvite;
+	public static bool s_isInFriendGarden;
+	public static bool s_isInPetHouse;
+	public static bool s_isGettingFriendsInfo;
+	public static bool isJennyInfoLoaded;
+	public static bool s_isConstFriendRequestLoaded;
+	public static bool s_isOrderDataLoaded;
+	public static bool s_isBirdNestInfoLoaded;
+	public static string sCurrentStrangerID = string.Empty;
+	public static float lastSyncRequestTime;
+	public static float lastConstLoadTime;
+	public static float lastEventConstRequestTime;
+	public static float lastEventConstShopRequestTime;
+	public static float lastRequestJennyTime;
+	public static float lastRequestConstFriendRequestTime;
+	public static float lastRequestOrderDataTime;
+	public static float lastRequestBirdNestTime;
+
+	public static bool s_isSDMode {
+		get { return Global.is_BUILDSD; }
+	}
+	public static bool s_isSimpleGraphicsMode {
+		get { return Global.is_BUILDSD; }
+	}
+
+	public UnityEngine.UI.Text errorText;
+	public GameObject chooseSnsTypeDialog;
+	public GameObject relogDialog;
+	public GoogleAnalyticsV3 googleAnalytics;
+	public WebViewHandler webView;
+
+	public bool isConnectServer;
+	public int connectServerRetryTimes;
+	public float lastConnectingTime = -CONNECT_RETRY_TIME;
+	public bool isLogin;
+	public bool isCallLogin;
+	public float lastLoginTime;
+	public bool isAllDataSynced;
+	public bool needCheckAutoMapSNS;
+	public LoginRequest currentLoginInfo;
+	public string loginTest_ID = string.Empty;
+	public string loginTest_PASS = string.Empty;
+	public int ClientDataFromServer;
+	public float nextNewday;
+	bool isShowingDisconnect;
+	readonly object receivedMessageLock = new object();
+	List<CommandMemoryStream> receivedMessageList = new List<CommandMemoryStream>();
+	public Queue<CommandMemoryStream> handleMessageList = new Queue<CommandMemoryStream>();
+	public Queue<CommandId> requestMessageListID = new Queue<CommandId>();
+	public Queue<object> requestMessageListContent = new Queue<object>();
+	public Queue<System.Type> requestMessageListContentType = new Queue<System.Type>();
+	public Queue<float> requestMessageListTimeStamp = new Queue<float>();
+	public bool isPumpingStuckRequest;
+	public float lastQueueRequestSentTime;
+	readonly Queue<List<DataType>> syncRequestTypes = new Queue<List<DataType>>();
+
+	public string userGameID = string.Empty;
+	public string userGamePassword = string.Empty;
+	public AccountType userAccountType;
+	public string userFacebookID = string.Empty;
+	public string userZaloID = string.Empty;
+	public string userZingID = string.Empty;
+	public string userFacebookDisplayName = string.Empty;
+	public string userZaloDisplayName = string.Empty;
+	public UserIndexerMsg currentUserIndexer;
+	public long gold;
+	public long goldMax;
+	public long diamond;
+	public long exp;
+	public long expNext;
+	public int level;
+	public int levelReceive;
+	public int clover;
+	public int transactionTimes;
+	public int remainFindStranger;
+	public int CurrentGardenId = 1;
+	public int CurrentGardenUnlocked = 1;
+	public List<int> lstBackgroundUsing = new List<int>();
+	public int curBackGround = 1;
+	public bool useDailyBonus;
+	public MsgDailyAllBonusInfo bonusInfo;
+	public event Action<bool> onChangeProperties;
+
+	public Dictionary<int, Dictionary<int, long>> inventory = new Dictionary<int, Dictionary<int, long>>();
+	public int capacityPlantLevel;
+	public int capacityWareHouseLevel;
+	public int capacityBarnLevel;
+	public Dictionary<int, int> userBasisPointNextUpgrade = new Dictionary<int, int>();
+	public Dictionary<int, int> ShopBuyCounters = new Dictionary<int, int>();
+	readonly Dictionary<int, int> foodBuyGoldToday = new Dictionary<int, int>();
+
+	public MsgUserGarden userGarden;
+	public MsgUserGiftBox usergiftbox;
+	public MsgUserPlantNursery plantNursery;
+	public MsgUserPetHouse Pets = new MsgUserPetHouse();
+	public MsgUserPetHouse PetsFriend;
+	public MsgPetAuto curPetAuto;
+	public MsgPetAutoList listPetAuto = new MsgPetAutoList();
+	public MsgUserDiary petDiary;
+	public Dictionary<int, long> backgroundEndInfo = new Dictionary<int, long>();
+	public List<int> needremovefrombglist = new List<int>();
+	public MsgUserBirdNest userNest;
+	public List<MsgBird> userBirds = new List<MsgBird>();
+	public List<MsgPenguinOrder> userListPenguinOrder = new List<MsgPenguinOrder>();
+	public MsgUserQuest userOrderQuestData;
+	public bool isSendingFishOrder;
+	public bool needOpenBirdGarden;
+
+	public string currentFriendGameID = string.Empty;
+	public string lastFriendGameID = string.Empty;
+	public string lastFriendName = string.Empty;
+	public int CurrentFriendGardenId;
+	public int CurrentFriendLevel;
+	public bool isStranger;
+	public bool forceGradenFriend;
+	public bool isLoadingFriend;
+	public int loadingFriendStep;
+	public int lastFriendStealGold;
+
+	public bool isConstantsLoaded;
+	public float loadConstRatio;
+	public int currentConstIndex;
+	public int petLevelStartIdx = 1;
+	public int countStateConst;
+	public List<MsgShopItem> constItemShopList = new List<MsgShopItem>();
+	public Dictionary<int, MsgShopItem> dictItemShop = new Dictionary<int, MsgShopItem>();
+	public Dictionary<int, Dictionary<string, MsgShopItem>> dictCategoryItemShop = new Dictionary<int, Dictionary<string, MsgShopItem>>();
+	public List<MsgStorageConst> constStorageSiloUpgrade = new List<MsgStorageConst>();
+	public List<MsgStorageConst> constStorageWareHouseUpgrade = new List<MsgStorageConst>();
+	public List<MsgStorageConst> constStorageBarnUpgrade = new List<MsgStorageConst>();
+	public MsgPotConstList potConst;
+	public MsgPotComboConstList potCombo;
+	public MsgPotComboRequirementList potComboRequirement;
+	public MsgPlantConstList plantConst;
+	public MsgGardenSlotConstList slotConst;
+	public MsgLevelConstList levelConsts;
+	public MsgQuestConfigConst questConst;
+	public MsgGardenBoostConstList boostConstList;
+	public MsgExchangeConstList exchangeConstList;
+	public MsgPetGeneralConst constPetGeneral;
+	public List<MsgPetHouseConst> listConstPetHouse = new List<MsgPetHouseConst>();
+	public Dictionary<int, Dictionary<int, MsgPetConst>> dictPetsConst = new Dictionary<int, Dictionary<int, MsgPetConst>>();
+	public Dictionary<int, List<MsgPetWearConst>> dictPetsWearConst = new Dictionary<int, List<MsgPetWearConst>>();
+	public Dictionary<int, List<MsgPetItemConst>> dictPetsItemConst = new Dictionary<int, List<MsgPetItemConst>>();
+	public Dictionary<int, Dictionary<int, MsgPetLevelConst>> dictPetsLevelConst = new Dictionary<int, Dictionary<int, MsgPetLevelConst>>();
+	public Dictionary<int, MsgDecorautoConst> dicDecoautoList = new Dictionary<int, MsgDecorautoConst>();
+	public Dictionary<int, MsgGardenUnlockConst> dicMsgGardenUnlockList = new Dictionary<int, MsgGardenUnlockConst>();
+	public Dictionary<int, MsgBirdsConst> dicBirdsConst = new Dictionary<int, MsgBirdsConst>();
+	public Dictionary<int, MsgBirdGift> dicBirdsGiftConst = new Dictionary<int, MsgBirdGift>();
+	public List<MsgConstantDefine> lstBirdDefine = new List<MsgConstantDefine>();
+	public List<MsgTrophyConst> GoldTrophyConst = new List<MsgTrophyConst>();
+	public List<MsgTrophyConst> TrophyConst = new List<MsgTrophyConst>();
+	public Dictionary<int, MsgTrophyConst> dicTrophyConst = new Dictionary<int, MsgTrophyConst>();
+	public List<MsgLuckyRouletteConst> constLuckyRoulette = new List<MsgLuckyRouletteConst>();
+	public List<MsgLuckyRouletteFreeChipConst> constLuckyRouletteFreeChip = new List<MsgLuckyRouletteFreeChipConst>();
+	public List<MsgLuckyRouletteShopConst> constLuckyRouletteShop = new List<MsgLuckyRouletteShopConst>();
+	public List<MsgLuckyRouletteBonusConst> constLuckyRouletteBonusConstLst = new List<MsgLuckyRouletteBonusConst>();
+	public int constYellowMaxSpin;
+	public int constPuprleMaxSpin;
+	public int constYellowChipScore;
+	public int constPurpleChipScore;
+
+	public bool isLoadedAchievementQuest;
+	public bool isLoadedTrophyQuest;
+	public List<MsgQuestProgressAchievement> listAchievement = new List<MsgQuestProgressAchievement>();
+	public List<int> listReceivedTrophy = new List<int>();
+	public bool isRequestUpdateLog;
+	public bool isWaitingUpgradeRequestResponse;
+	public bool isResponseGetEventConstInfo;
+	public bool isResponseGetEventConstShopInfo;
+	public bool isResponseGetEventLuckyConstInfo;
+	public bool isLoadEventInLoading = true;
+	public bool isLoadEventLuckyInLoading = true;
+	public bool isEventLuckyDrawGetInfoOnly;
+	public bool isGetEventConst;
+	public MsgEventCollectItem eventLuckyDrawInfo;
+	public List<MsgItem> eventDailyBonusItem;
+	public bool eventHasDailyBonus;
+	public string eventfeedid = string.Empty;
+	public bool haveFeedPopup;
+	public bool haveToShowPopUp;
+	public List<MsgUserPromotionShop> PromoShop = new List<MsgUserPromotionShop>();
+	public Dictionary<int, MsgPromotionShopItemConst> PromoShopDict = new Dictionary<int, MsgPromotionShopItemConst>();
+	public Dictionary<int, MsgUserPromotionShop> PromoIDDict = new Dictionary<int, MsgUserPromotionShop>();
+	public ResponseSavingPayInfo savingPayInfo;
+	public ResponseItemInvite ItemInviteList;
+	public ResponseLevelUpShowPot infoChangePot;
+	public List<string> feedMessages = new List<string>();
+	public List<ActionType> feedActionTypes = new List<ActionType>();
+	public List<string> feedImageNames = new List<string>();
+	public Vector3 acceptMailItemPos;
+	public Vector3 spawnItemsPosition;
+	public CallbackBuyMultiItems o_callbackBuyMultiItems;
+	public CallbackParamMsgItems cbGetDailyGift;
+	public CallbackNonParam callbackFishOrder;
+	public CallbackParamResponsePlayFishing responseFishingCallback;
+	public CallbackParamResponseExchangeItem responseItemChangeCallback;
+
+	public MsgDailyAllBonusInfo BonusInfo {
+		get { return bonusInfo; }
+	}
+
+	public bool isOnline {
+		get { return s_sock != null && s_sock.connected; }
+	}
+	#endregion
+
+	#region run
+	void Awake() {
+		if (instance != null && instance != this) {
+			Destroy(gameObject);
+			return;
+		}
+		instance = this;
+		DontDestroyOnLoad(gameObject);
+		Global.isLoadingDone = false;
+		Global.isInPlayScene = false;
+	}
+
+	void OnDestroy() {
+		if (instance == this) {
+			instance = null;
+			CloseConnection();
+		}
+	}
+
+	void Update() {
+		UpdateConnection();
+		HandleReceivedMessages();
+		if (!isLogin) {
+			return;
+		}
+		PumpStuckRequests();
+		if (nextNewday > 0f && Time.realtimeSinceStartup - s_fStartTime > nextNewday) {
+			nextNewday += SECONDS_PER_DAY;
+			NewDayReload();
+		}
+	}
+
+	// keeps the connection up and logs in once connected, as far as pauseAutoLogin and isBlockCallLogin allow
+	void UpdateConnection() {
+		if (s_sock != null) {
+			if (s_sock.connecting) {
+				return;
+			}
+			if (s_sock.connected) {
+				if (!isConnectServer) {
+					isConnectServer = true;
+					connectServerRetryTimes = 0;
+					Utils.debug("Connected to " + serverIP + ":" + serverPort);
+				}
+				if (!isLogin && !pauseAutoLogin && !isBlockCallLogin && (!isCallLogin || Time.realtimeSinceStartup - lastLoginTime > LOGIN_TIMEOUT)) {
+					isCallLogin = true;
+					login();
+				}
+				if (isLogin && isShowingDisconnect) {
+					isShowingDisconnect = false;
+					InteractiveDialogHandler.HideDisconnect();
+				}
+				return;
+			}
+			Utils.debugWarning("Connection to " + serverIP + ":" + serverPort + " closed: " + s_sock.error);
+			if (!isConnectServer) {
+				connectServerRetryTimes++;
+			}
+			CloseConnection();
+			if (connectServerRetryTimes >= MAX_CONNECT_RETRY) {
+				ShowConnectionError();
+			}
+		}
+		if (string.IsNullOrEmpty(serverIP) || connectServerRetryTimes >= MAX_CONNECT_RETRY || Time.realtimeSinceStartup - lastConnectingTime < CONNECT_RETRY_TIME) {
+			return;
+		}
+		lastConnectingTime = Time.realtimeSinceStartup;
+		Utils.debug("Connecting to " + serverIP + ":" + serverPort);
+		s_sock = new SocketClient(OnSocketResponse);
+		s_sock.Connect(serverIP, serverPort);
+	}
+
+	void CloseConnection() {
+		if (s_sock != null) {
+			s_sock.Close();
+			s_sock = null;
+		}
+		isConnectServer = false;
+		isLogin = false;
+		isCallLogin = false;
+		isAllDataSynced = false;
+	}
+
+	void ShowConnectionError() {
+		if (!Global.isLoadingDone) {
+			if (LoadingSceneController.instance != null) {
+				LoadingSceneController.instance.errorWindow.SetActive(true);
+			}
+		} else {
+			isShowingDisconnect = true;
+			InteractiveDialogHandler.ShowDisconnect();
+		}
+	}
+
+	// reader thread: keep the frame for the main thread
+	void OnSocketResponse(short commandID, MemoryStream data) {
+		lock (receivedMessageLock) {
+			receivedMessageList.Add(new CommandMemoryStream(commandID, data));
+		}
+	}
+
+	void HandleReceivedMessages() {
+		List<CommandMemoryStream> received = null;
+		lock (receivedMessageLock) {
+			if (receivedMessageList.Count > 0) {
+				received = receivedMessageList;
+				receivedMessageList = new List<CommandMemoryStream>();
+			}
+		}
+		if (received != null) {
+			foreach (CommandMemoryStream message in received) {
+				handleResponse(message.commandID, message.data);
+			}
+		}
+		while (handleMessageList != null && handleMessageList.Count > 0) {
+			CommandMemoryStream message = handleMessageList.Dequeue();
+			try {
+				HandleResponse(message.commandID, message.data);
+			} catch (Exception e) {
+				Debug.LogError("HandleResponse " + message.commandID + ": " + e);
+			}
+		}
+	}
+
+	// after a relogin, sends again what got no reply; with no reply for a long time, reconnects
+	void PumpStuckRequests() {
+		if (requestMessageListID == null || requestMessageListID.Count == 0) {
+			isPumpingStuckRequest = false;
+			return;
+		}
+		if (isPumpingStuckRequest) {
+			CommandId[] ids = requestMessageListID.ToArray();
+			object[] contents = requestMessageListContent.ToArray();
+			System.Type[] types = requestMessageListContentType.ToArray();
+			for (int i = 0; i < ids.Length && isOnline; i++) {
+				Utils.debug("Resend " + ids[i]);
+				BinaryWriter writerMsg = s_sock.GetWriter((int)ids[i]);
+				types[i].GetMethod("Serialize").Invoke(null, new object[] {writerMsg.BaseStream, contents[i]});
+				s_sock.SendWriter(writerMsg);
+			}
+			isPumpingStuckRequest = false;
+			lastQueueRequestSentTime = Time.realtimeSinceStartup;
+		} else if (lastQueueRequestSentTime > 0f && Time.realtimeSinceStartup - lastQueueRequestSentTime > STUCK_REQUEST_TIME) {
+			Utils.debugWarning("No reply to " + requestMessageListID.Peek() + ": reconnecting");
+			lastQueueRequestSentTime = 0f;
+			DisconnectFromServer();
+		}
+	}
+
+	public void DisconnectFromServer() {
+		CloseConnection();
+		connectServerRetryTimes = 0;
+		lastConnectingTime = Time.realtimeSinceStartup - CONNECT_RETRY_TIME;
+	}
+
+	public void ResetRetryTimes() {
+		connectServerRetryTimes = 0;
+		pauseAutoLogin = false;
+		isCallLogin = false;
+		lastConnectingTime = Time.realtimeSinceStartup - CONNECT_RETRY_TIME;
+	}
+
+	// forgets the saved account and starts again from a new connection and login
+	public void RestartGame() {
+		PlayerPrefs.DeleteKey(KEY_USER_ID);
+		PlayerPrefs.DeleteKey(KEY_USER_PASS);
+		PlayerPrefs.DeleteKey(KEY_USER_FBID);
+		PlayerPrefs.DeleteKey(KEY_USER_ZALOID);
+		PlayerPrefs.DeleteKey(KEY_USER_ZINGID);
+		PlayerPrefs.DeleteKey(KEY_USER_ACC_TYPE);
+		PlayerPrefs.Save();
+		DisconnectFromServer();
+	}
+
+	public void ExitGame() {
+		pauseAutoLogin = true;
+		DisconnectFromServer();
+		Application.Quit();
+	}
+
+	void handle_exit(MemoryStream data) {
+		ResponseExitGame response = ResponseExitGame.Deserialize(data);
+		Utils.debugWarning("handle_exit " + response.Reason);
+		pauseAutoLogin = true;
+		DisconnectFromServer();
+		string content = ResourceManager.getText("exit_reason_" + (int)response.Reason, Languages.Package.INGAME, Languages.Lang.NONE);
+		if (Global.isLoadingDone) {
+			InteractiveDialogHandler.ShowForceOkDialog(ResourceManager.getText("notice", Languages.Package.INGAME, Languages.Lang.NONE), content,
+			                                           ResourceManager.getText("exit_game", Languages.Package.INGAME, Languages.Lang.NONE), new CallbackNonParam(ExitGame));
+		} else {
+			errorText.gameObject.SetActive(true);
+			errorText.text = content;
+		}
+	}
+
+	public void NewDayReload() {
+		foodBuyGoldToday.Clear();
+		sendSyncDataAll();
+	}
+
+	public void OnLoginZaloCallback(bool result) {
+		OnLoginSNSCallback(result, AccountType.ZALO, KEY_USER_ZALOID, Zalo.s_UserID);
+	}
+
+	public void OnLoginFacebookCallback(bool result) {
+		OnLoginSNSCallback(result, AccountType.FACEBOOK, KEY_USER_FBID, FBManager.s_UserID);
+	}
+
+	// after the SNS login that the login reply asked for: log in again as that account
+	void OnLoginSNSCallback(bool result, AccountType accountType, string key, string snsID) {
+		Utils.debug("OnLoginSNSCallback " + accountType + " " + result);
+		if (isLogin) {
+			return;
+		}
+		if (!result) {
+			relogDialog.SetActive(true);
+			return;
+		}
+		PlayerPrefs.SetInt(KEY_USER_ACC_TYPE, (int)accountType);
+		PlayerPrefs.SetString(key, snsID);
+		PlayerPrefs.Save();
+		relogDialog.SetActive(false);
+		isCallLogin = true;
+		login();
+	}
+	#endregion
+
+	#region sync
+	public void sendSyncDataAll() {
+		List<DataType> types = new List<DataType>();
+		foreach (DataType type in Enum.GetValues(typeof(DataType))) {
+			types.Add(type);
+		}
+		isAllDataSynced = false;
+		send_SyncDataList(types);
+	}
+
+	public void SendSyncData() {
+		sendSyncDataAll();
+	}
+
+	public void send_SyncDataOne(DataType type) {
+		List<DataType> types = new List<DataType>();
+		types.Add(type);
+		send_SyncDataList(types);
+	}
+
+	public void send_SyncDataList(List<DataType> types) {
+		RequestSyncData request = new RequestSyncData();
+		request.Action = SyncDataAction.LOAD;
+		request.Types = types;
+		syncRequestTypes.Enqueue(types);
+		lastSyncRequestTime = Time.realtimeSinceStartup;
+		sendRequest<RequestSyncData>(CommandId.SYNC_DATA, request);
+	}
+
+	// the reply tells what it holds; replies come in the order of the requests, so the oldest request tells it too
+	void handle_SyncData(MemoryStream data) {
+		ResponseSyncData response = ResponseSyncData.Deserialize(data);
+		List<DataType> types = syncRequestTypes.Count > 0 ? syncRequestTypes.Dequeue() : new List<DataType>();
+		if (response.Types.Count > 0) {
+			types = response.Types;
+		}
+		lastSyncRequestTime = 0f;
+		Utils.debug("handle_SyncData " + response.Result + " types:" + types.Count);
+		if (response.Result != ResponseCode.SUCCESS) {
+			return;
+		}
+		bool showGarden = Global.isLoadingDone && !s_isInFriendGarden;
+		if (types.Contains(DataType.DATA_TYPE_INDEXER) && response.Indexer != null) {
+			readIndexer(response.Indexer);
+			curBackGround = GetBackgroundGardenUse(CurrentGardenId);
+		}
+		if (types.Contains(DataType.DATA_TYPE_STORAGE) && response.Storage != null) {
+			readStorage(response.Storage);
+		}
+		if (types.Contains(DataType.DATA_TYPE_PET_HOUSE) && response.PetHouse != null) {
+			SetPetHouse(response.PetHouse);
+			if (Global.isLoadingDone && CatSkillOrderManager.GetInstance() != null) {
+				CatSkillOrderManager.GetInstance().HandleSyncDataPetHouse();
+			}
+		}
+		if (types.Contains(DataType.DATA_TYPE_GARDEN) && response.Garden != null) {
+			userGarden = response.Garden;
+			if (showGarden && GardenManager.instance != null) {
+				GardenManager.instance.LoadGarden(userGarden, false);
+			}
+		}
+		if (types.Contains(DataType.DATA_TYPE_GIFTBOX) && response.GiftBox != null) {
+			usergiftbox = response.GiftBox;
+			if (showGarden && BGObjectsHandler.instance != null) {
+				BGObjectsHandler.instance.LoadGiftboxes(usergiftbox);
+			}
+		}
+		if (types.Contains(DataType.DATA_TYPE_DIARY)) {
+			petDiary = response.Diary;
+		}
+		if (types.Contains(DataType.DATA_TYPE_QUEST) && response.Quest != null) {
+			userOrderQuestData = response.Quest;
+			if (Global.isLoadingDone && DailyQuestManager.instance != null) {
+				DailyQuestManager.instance.LoadUserQuest(response.Quest);
+			}
+		}
+		if (types.Contains(DataType.DATA_TYPE_DAILYALLBONUS)) {
+			bonusInfo = response.DailyAllBonusInfo;
+		}
+		if (types.Contains(DataType.DATA_TYPE_PROMOTION)) {
+			LoadPromotionShop(response.Promotion);
+		}
+		if (types.Contains(DataType.DATA_TYPE_BACK_GROUND)) {
+			backgroundEndInfo.Clear();
+			foreach (MsgLongMapEntry entry in response.Backgrounds) {
+				backgroundEndInfo[entry.Key] = entry.Value;
+			}
+		}
+		if (types.Contains(DataType.DATA_TYPE_PLANT_NURSERY) && response.PlantNursery != null) {
+			plantNursery = response.PlantNursery;
+		}
+		if (types.Count >= Enum.GetValues(typeof(DataType)).Length) {
+			isAllDataSynced = true;
+		}
+		refreshHUD();
+	}
+
+	// the all-day bonus (double gold, exp...) is on between its start and end
+	public bool HasBonus() {
+		if (!useDailyBonus || bonusInfo == null) {
+			return false;
+		}
+		long now = getServerTimeLong();
+		return bonusInfo.TimeStart <= now && now < bonusInfo.TimeEnd;
+	}
+
+	// the promotion on sale: what each shop item costs in it (PromoShopDict) and the promotion itself (PromoIDDict), by shop item id
+	void LoadPromotionShop(MsgUserPromotionShop promotion) {
+		PromoShop.Clear();
+		PromoShopDict.Clear();
+		PromoIDDict.Clear();
+		if (promotion == null) {
+			return;
+		}
+		PromoShop.Add(promotion);
+		foreach (MsgPromotionShopItemConst item in promotion.PromoItems) {
+			PromoShopDict[item.ShopId] = item;
+			PromoIDDict[item.ShopId] = promotion;
+		}
+	}
+	#endregion
+
+	#region inventory
+	public Dictionary<int, Dictionary<int, long>> GetInventory() {
+		return inventory;
+	}
+
+	public Dictionary<int, long> getCategogy(int category, bool create) {
+		Dictionary<int, long> items;
+		if (!inventory.TryGetValue(category, out items) && create) {
+			items = new Dictionary<int, long>();
+			inventory.Add(category, items);
+		}
+		return items;
+	}
+
+	public long getItemCount(int category, int type) {
+		if (category == (int)ItemCategory.GOLD) {
+			return gold;
+		}
+		if (category == (int)ItemCategory.DIAMOND) {
+			return diamond;
+		}
+		Dictionary<int, long> items = getCategogy(category, false);
+		long amount;
+		if (items != null && items.TryGetValue(type, out amount)) {
+			return amount;
+		}
+		return 0;
+	}
+
+	public long getItemCount(MsgItem item) {
+		return getItemCount(item.Category, item.Type);
+	}
+
+	public void saveItemToData(int category, int type, long amount) {
+		getCategogy(category, true)[type] = amount;
+	}
+
+	public void setItemAmount(int category, int type, long amount, bool refresh = false) {
+		if (category == (int)ItemCategory.GOLD) {
+			gold = amount;
+		} else if (category == (int)ItemCategory.DIAMOND) {
+			diamond = amount;
+		} else {
+			saveItemToData(category, type, amount);
+		}
+		if (refresh) {
+			refreshHUD();
+		}
+	}
+
+	// isAdd false takes the amount away (a price paid in items)
+	public void updateItemAmount(int category, int type, long amount, bool isAdd = true) {
+		if (!isAdd) {
+			amount = -amount;
+		}
+		if (category == (int)ItemCategory.GOLD) {
+			UpdateGold(amount);
+		} else if (category == (int)ItemCategory.DIAMOND) {
+			UpdateDiamond(amount);
+		} else {
+			long count = getItemCount(category, type) + amount;
+			saveItemToData(category, type, count < 0 ? 0 : count);
+		}
+	}
+
+	public void updateItemAmount(MsgItem item, bool isAdd = true) {
+		if (item != null) {
+			updateItemAmount(item.Category, item.Type, item.Amount, isAdd);
+		}
+	}
+
+	public void updateItemAmount(List<MsgItem> items, bool isAdd = true) {
+		if (items != null) {
+			foreach (MsgItem item in items) {
+				updateItemAmount(item, isAdd);
+			}
+		}
+	}
+
+	// gifts put in a friend's gift box leave the inventory (event items are counted by EventCollectController)
+	public void updateItemAmount(List<MsgGiftVisitConst> gifts) {
+		foreach (MsgGiftVisitConst gift in gifts) {
+			if (gift.Gift != null && gift.Gift.Category != (int)ItemCategory.EVENT_ITEM) {
+				updateItemAmount(gift.Gift, false);
+			}
+		}
+	}
+
+	public void UpdateGold(long amount, bool refresh = false) {
+		gold += amount;
+		if (gold > goldMax) {
+			goldMax = gold;
+		}
+		if (refresh) {
+			refreshHUD();
+		}
+	}
+
+	public void UpdateDiamond(long amount, bool refresh = false) {
+		diamond += amount;
+		if (refresh) {
+			refreshHUD();
+		}
+	}
+
+	public void updateExp(long amount, bool refresh = false) {
+		exp += amount;
+		if (refresh) {
+			refreshHUD();
+		}
+	}
+
+	public void refreshHUD() {
+		if (gold > goldMax) {
+			goldMax = gold;
+		}
+		if (onChangeProperties != null) {
+			onChangeProperties(true);
+		}
+	}
+
+	public bool isEnoughGold(long amount, bool showNotify = false) {
+		if (gold >= amount) {
+			return true;
+		}
+		if (showNotify) {
+			NotifyController.printID("not_enough_gold");
+		}
+		return false;
+	}
+
+	public bool isEnoughDiamond(long amount, bool showNotify = false) {
+		if (diamond >= amount) {
+			return true;
+		}
+		if (showNotify) {
+			NotifyController.printID("not_enough_diamond");
+		}
+		return false;
+	}
+
+	// showQuickBuy offers the item for sale when there is not enough of it
+	public bool isEnoughItem(int category, int type, long amount, bool showQuickBuy = false) {
+		if (category == (int)ItemCategory.GOLD) {
+			return isEnoughGold(amount, showQuickBuy);
+		}
+		if (category == (int)ItemCategory.DIAMOND) {
+			return isEnoughDiamond(amount, showQuickBuy);
+		}
+		if (getItemCount(category, type) >= amount) {
+			return true;
+		}
+		if (showQuickBuy && QuickGetItemHandler.instance != null) {
+			QuickGetItemHandler.instance.Show(category, type);
+		}
+		return false;
+	}
+
+	public bool isEnoughItem(MsgItem item) {
+		return item == null || isEnoughItem(item.Category, item.Type, item.Amount);
+	}
+
+	public bool isEnoughItemL(int category, int type, long amount) {
+		return isEnoughItem(category, type, amount);
+	}
+
+	public bool isEnoughtAmount(int category, int type, long amount, bool showQuickBuy) {
+		return isEnoughItem(category, type, amount, showQuickBuy);
+	}
+
+	// what a storage holds (StorageController.SILO, GENERAL, POT or DECORD); the fishing counters of 17 are not items
+	public long getCountStorage(int storageType) {
+		int[] categories;
+		if (storageType == StorageController.SILO) {
+			categories = new int[] { 9, 20 };
+		} else if (storageType == StorageController.GENERAL) {
+			categories = tagItemCountInStorage_Other;
+		} else if (storageType == StorageController.POT) {
+			categories = new int[] { 5 };
+		} else {
+			categories = new int[] { 10 };
+		}
+		long count = 0;
+		foreach (int category in categories) {
+			Dictionary<int, long> items = getCategogy(category, false);
+			if (items == null) {
+				continue;
+			}
+			foreach (KeyValuePair<int, long> item in items) {
+				if (category != 17 || item.Key < 605 || item.Key > 608) {
+					count += item.Value;
+				}
+			}
+		}
+		return count;
+	}
+
+	public int getCapacitySilo() {
+		return GetStorageCapacity(constStorageSiloUpgrade, capacityPlantLevel);
+	}
+
+	public int getCapacityWareHouse() {
+		return GetStorageCapacity(constStorageWareHouseUpgrade, capacityWareHouseLevel);
+	}
+
+	public int getCapacityBarn() {
+		return GetStorageCapacity(constStorageBarnUpgrade, capacityBarnLevel);
+	}
+
+	// levels start at 1: entry level-1 is the current level, entry level the next upgrade
+	int GetStorageCapacity(List<MsgStorageConst> levels, int storageLevel) {
+		if (levels == null || levels.Count == 0) {
+			return 0;
+		}
+		return levels[Mathf.Clamp(storageLevel - 1, 0, levels.Count - 1)].Capacity;
+	}
+	#endregion
+
+	#region time
+	public static int getServerTime() {
+		return s_iServerTime + (int)(Time.realtimeSinceStartup - s_fStartTime);
+	}
+
+	public static long getServerTimeLong() {
+		return s_iServerTimeLong + (long)(Time.realtimeSinceStartup - s_fStartTime);
+	}
+
+	public static int getRemainTime(int time) {
+		return time - getServerTime();
+	}
+
+	public static int getElapseTime(int time) {
+		return getServerTime() - time;
+	}
+
+	public static DateTime getTimeNow() {
+		return DateTimeFromUnixTimestamp(getServerTimeLong());
+	}
+
+	public static DateTime DateTimeFromUnixTimestamp(long timestamp) {
+		return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(timestamp).ToLocalTime();
+	}
+	#endregion
 }

@@ -1,0 +1,149 @@
+// Stand-in for the game's server and its CDN: the data files (starting player, constants) and one in-memory player.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using Farm;
+
+namespace GameServer
+{
+	static class Data
+	{
+		public static readonly string Dir = Path.Combine(AppContext.BaseDirectory, "data");
+		static readonly JsonSerializerOptions json = new JsonSerializerOptions {
+			PreferredObjectCreationHandling = JsonObjectCreationHandling.Populate,
+			ReadCommentHandling = JsonCommentHandling.Skip,
+			AllowTrailingCommas = true,
+			Converters = { new JsonStringEnumConverter() }
+		};
+		static Dictionary<ConstantType, ResponseGetConst> consts;
+
+		// player.json: one object per state message, keyed by its Farm type name ("MsgX[]" for a list of MsgX)
+		public static Dictionary<Type, object> NewPlayerState()
+		{
+			Dictionary<Type, object> state = new Dictionary<Type, object>();
+			foreach (KeyValuePair<string, JsonElement> e in Read("player.json")) {
+				bool list = e.Key.EndsWith("[]");
+				Type t = typeof(ResponseGetConst).Assembly.GetType("Farm." + e.Key.TrimEnd('[', ']'), true);
+				if (list) t = typeof(List<>).MakeGenericType(t);
+				state[t] = e.Value.Deserialize(t, json);
+			}
+			return state;
+		}
+
+		// const.json: per ConstantType name, the ResponseGetConst members that the client reads for it
+		public static ResponseGetConst Const(ConstantType type)
+		{
+			lock (json) {
+				if (consts == null) {
+					consts = new Dictionary<ConstantType, ResponseGetConst>();
+					foreach (KeyValuePair<string, JsonElement> e in Read("const.json")) {
+						consts[Enum.Parse<ConstantType>(e.Key)] = e.Value.Deserialize<ResponseGetConst>(json);
+					}
+				}
+			}
+			return consts.TryGetValue(type, out ResponseGetConst c) ? c : null;
+		}
+
+		static Dictionary<string, JsonElement> Read(string file)
+		{
+			return JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(Path.Combine(Dir, file)), json);
+		}
+
+		// copies what is set in one message onto another of the same type (null members and empty lists are left out)
+		public static void Merge(object from, object to)
+		{
+			foreach (var p in from.GetType().GetProperties()) {
+				object v = p.GetValue(from);
+				if (v == null || p.GetIndexParameters().Length > 0 || (v is IList l && l.Count == 0) || (v is ValueType && v.Equals(Activator.CreateInstance(p.PropertyType)))) continue;
+				if (p.CanWrite) p.SetValue(to, v);
+				else if (v is IList src && p.GetValue(to) is IList dst) foreach (object o in src) dst.Add(o);
+			}
+		}
+	}
+
+	class Player
+	{
+		public string Id, Pass;
+		public readonly Dictionary<Type, object> State = Data.NewPlayerState();
+		public readonly Dictionary<int, long> Planted = new Dictionary<int, long>();
+
+		public T Get<T>() where T : class
+		{
+			return State.TryGetValue(typeof(T), out object v) ? (T)v : null;
+		}
+
+		public UserIndexerMsg Indexer { get { return Get<UserIndexerMsg>(); } }
+		public MsgUserStorage Storage { get { return Get<MsgUserStorage>(); } }
+		public MsgUserPetHouse PetHouse { get { return Get<MsgUserPetHouse>(); } }
+		public MsgUserGarden Garden { get { return Get<MsgUserGarden>(); } }
+
+		// storage sets as the client reads them: pots in the barn, seeds in the silo, the rest in the warehouse
+		MsgItemSetValue Stock(int cat, int type, bool create)
+		{
+			MsgItemSet set = cat == 5 ? Storage.Barn : cat == 9 ? Storage.Silo : Storage.Warehouse;
+			MsgItemSetCategory c = set.Categories.Find(x => x.Category == cat);
+			if (c == null && create) set.Categories.Add(c = new MsgItemSetCategory { Category = cat });
+			MsgItemSetValue v = c?.Items.Find(x => x.Type == type);
+			if (v == null && create) c.Items.Add(v = new MsgItemSetValue { Type = type });
+			return v;
+		}
+
+		public long Count(int cat, int type)
+		{
+			switch (cat) {
+				case 2: return Indexer.Gold;
+				case 3: return Indexer.Diamond;
+				case 22: return PetHouse.Heart;
+				default: return Stock(cat, type, false)?.Amount ?? 0;
+			}
+		}
+
+		// adds (or with a negative amount takes) an item as the client counts it; false when there is not enough
+		public bool Add(int cat, int type, long amount)
+		{
+			if (amount < 0 && Count(cat, type) < -amount) return false;
+			UserIndexerMsg ix = Indexer;
+			switch (cat) {
+				case 2: ix.Gold += amount; break;
+				case 3: ix.Diamond += (int)amount; break;
+				case 4: AddExp(amount); break;
+				case 11: PetHouse.Pets.Add(new MsgPet { Id = type, Level = 1, Status = 3 }); break;
+				case 18: PetHouse.HouseStore.Add(type); break;
+				case 22: PetHouse.Heart += (int)amount; break;
+				default: Stock(cat, type, true).Amount += amount; break;
+			}
+			return true;
+		}
+
+		public bool Add(IEnumerable<MsgItem> items, int times = 1)
+		{
+			bool ok = true;
+			if (items != null) foreach (MsgItem i in items) ok &= Add(i.Category, i.Type, i.Amount * times);
+			return ok;
+		}
+
+		// exp counts within the level, as PropertyController does: a full bar moves to the next level
+		public void AddExp(long amount)
+		{
+			UserIndexerMsg ix = Indexer;
+			ix.Exp += amount;
+			List<MsgLevelConst> levels = Data.Const(ConstantType.CONSTANT_LEVEL)?.Levels?.Items;
+			while (ix.ExpNextLevel > 0 && ix.Exp >= ix.ExpNextLevel) {
+				MsgLevelConst next = levels?.Find(l => l.Level == ix.Level + 1);
+				if (next == null) break;
+				ix.Exp -= ix.ExpNextLevel;
+				ix.Level = next.Level;
+				ix.ExpNextLevel = next.ExpNextLevel;
+			}
+		}
+	}
+
+	class Session
+	{
+		public GameServerHost Host;
+		public Player Player;
+	}
+}
