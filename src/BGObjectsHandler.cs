@@ -67,6 +67,7 @@ public class BGObjectsHandler : MonoBehaviour {
     #endregion
 
     public static int s_currentGarden;
+    public const int GDN_DOG = 1, GDN_CAT = 2, GDN_PENGUIN = 3;
 
     #region Gift
     public SkeletonAnimation giftBoxSke;

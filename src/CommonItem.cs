@@ -8,6 +8,8 @@ using UnityEngine;
      
      public int price;
      public int priceType;
+     public enum CATEGORY { FOOT_BATH_ITEM = Defines.Category.CATEGORY_BOOST }
+     public enum FOOT_BATH_ITEM_TYPE { FERT = Defines.Boost.BOOST_FERTILIZER, SPRAY = Defines.Boost.BOOST_SPRAY }
      
      public CommonItem(int cat_ = 0, int type_ = 0, long amount_ = 0, int price_ = 0, int pricetype_ = 0)
      {

@@ -29,6 +29,7 @@ public class ConnectSocialPanel : MonoBehaviour
 	
 	public Text titleText;
 	
+	public class PANEL_TYPE { public const int ZALO = 0, FACEBOOK = 1; }
 	int currentSNSType = 0;
 	float requestTime = 0f;
 

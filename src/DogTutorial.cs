@@ -53,4 +53,9 @@ public class DogTutorial : MonoBehaviour
     public bool isShow = false;
 
     private long curTime;
+
+    void Awake()
+    {
+        Global.dogTutorial = this;
+    }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Languages;
+using static Languages;
 
 public class DogfeedPethintManager : MonoBehaviour
 {

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using Spine.Unity;
 using Spine;
-using Languages;
+using static Languages;
 using Farm;
 
 public class EggShopItemHandler : MonoBehaviour

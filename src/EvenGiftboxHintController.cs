@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
-using Languages;
+using static Languages;
 using Farm;
 
 public class EvenGiftboxHintController : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Farm;
-using Languages;
+using static Languages;
 
 public class FS_ChooseSeedDialogHandler : MonoBehaviour {
 

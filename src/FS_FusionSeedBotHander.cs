@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Farm;
-using Languages;
+using static Languages;
 using System.Collections.Generic;
 using UnityEngine.UI;
 

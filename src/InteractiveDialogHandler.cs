@@ -265,7 +265,7 @@ public class InteractiveDialogHandler : MonoBehaviour
     #endregion
 
     #region Feed
-    public static void ShowFeed(string message, ActionType aType, string iconID, int bonusGold, Callback cb = null, Callback closecb = null)
+    public static void ShowFeed(string message, ActionType aType, string iconID, int bonusGold = 0, Callback cb = null, Callback closecb = null)
     {
         if (instance != null)
         {
@@ -820,7 +820,7 @@ public class InteractiveDialogHandler : MonoBehaviour
         diamondImage.gameObject.SetActive(true);
     }
 
-    public void InstanceShowYesNoDialog(string title, string content, string yesText, string noText, CallbackNonParam yesCb, CallbackNonParam noCb, string yesTextSale = "", string noTextSale = "")
+    public void InstanceShowYesNoDialog(string title, string content, string yesText, string noText, CallbackNonParam yesCb, CallbackNonParam noCb = null, string yesTextSale = "", string noTextSale = "")
     {
         titleText.text = title;
         contentText.gameObject.SetActive(true);

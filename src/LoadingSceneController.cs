@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Languages;
+using static Languages;
 using AssetBundles;
 using System;
 using SimpleJSON;

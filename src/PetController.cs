@@ -443,7 +443,7 @@ public class PetController : MonoBehaviour
 
     void ShowDialogSkill()
     {
-        CatSkillManager.GetInstance().Show();
+        CatSkillOrderManager.GetInstance().Show();
     }
 
 

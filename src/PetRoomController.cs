@@ -325,7 +325,7 @@ public class PetRoomController : MonoBehaviour
 			return;
 		}
 		
-		if (roomName == DogPlayHouseHandler.RoomName.MainRoom)
+		if (roomName == DogPlayHouseHandler.RoomName.None)
 		{
 			mainRoomControl.SelectPet(curType, curId);
 

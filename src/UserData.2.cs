@@ -8,7 +8,7 @@ using Farm;
 public partial class UserData : MonoBehaviour
 {
 	//visit friFend
-	public void send_visitFriend(string friendID, int friendCode, bool isStranger_ = false)
+	public void send_visitFriend(string friendID, int friendCode = 0, bool isStranger_ = false)
 	{
 		if(InterfaceHandler.IsTweenStop() == false){
 			return;

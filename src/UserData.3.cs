@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Farm;
-using Languages;
+using static Languages;
 using System;
 using System.IO;
 using UnityEngine;

@@ -1038,6 +1038,12 @@ public partial class UserData : MonoBehaviour
 		return userGameID.ToString();
 	}
 
+	// VIP is not open yet (DailyQuestManager.GetVip shows "comming_soon"): every player is at VIP level 0
+	public int GetVipLevel()
+	{
+		return 0;
+	}
+
 	public void requestBuyQuestAction(QuestType qType, int questID, int actionIndex, MoneyType mType)
 	{
 		RequestQuestCompleteAction request = new RequestQuestCompleteAction();

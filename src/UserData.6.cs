@@ -50,6 +50,15 @@ public partial class UserData : MonoBehaviour
             }
         }
     }
+
+    public void SendRequestBonusBackground()
+    { // the temporary background given to a new player: the reply comes as a background change
+        RequestChangeBackground requestChangeBackGround = new RequestChangeBackground();
+        requestChangeBackGround.IsBonus = true;
+        requestChangeBackGround.UserId = userGameID;
+        requestChangeBackGround.GardenId = CurrentGardenId;
+        this.sendRequest<RequestChangeBackground>(CommandId.CHANGE_BACKGROUND, requestChangeBackGround);
+    }
     #endregion
 
     #region LEVEL_UP
@@ -291,6 +300,112 @@ public partial class UserData : MonoBehaviour
                     break;
             }
         }
+    }
+    #endregion
+
+    #region ACCOUNT
+    public void requestChangeAccount(AccountType snsType, ActionType action)
+    { // ACCEPT_PREVIOUS_ACCOUNT: play the account the SNS id belongs to; REJECT_PREVIOUS_ACCOUNT: keep this one
+        RequestLoadPreviousAccount request = new RequestLoadPreviousAccount();
+        request.SnsType = snsType;
+        request.Action = action;
+        this.sendRequest<RequestLoadPreviousAccount>(CommandId.LOAD_PREVIOUS_ACCOUNT, request);
+    }
+
+    void handleChangeAccount(MemoryStream data)
+    {
+        Utils.debug("handleChangeAccount");
+        ResponseLoadPreviousAccount response = ResponseLoadPreviousAccount.Deserialize(data);
+        if (response.Result == ResponseCode.SUCCESS)
+        {
+            PlayerPrefs.SetString(KEY_USER_ID, response.UserId);
+            PlayerPrefs.SetString(KEY_USER_PASS, response.LoginPass);
+            PlayerPrefs.SetInt(KEY_USER_ACC_TYPE, (int)response.AccountType);
+            PlayerPrefs.Save();
+            if (ChangeAccountHandler.instance != null)
+            {
+                ChangeAccountHandler.instance.Relogin();
+            }
+            else
+            {
+                DisconnectFromServer();
+            }
+        }
+        else if (ChangeAccountHandler.instance != null)
+        {
+            ChangeAccountHandler.instance.EnableChooseButtons(true);
+        }
+    }
+
+    public void OnPlayNewGame()
+    { // a new guest account instead of the saved one
+        userGameID = string.Empty;
+        userGamePassword = string.Empty;
+        RestartGame();
+    }
+
+    public void UpdateRegisterDownloadSource()
+    { // the install source in the conversion data goes with the login as ThirdpartySource
+        if (string.IsNullOrEmpty(conversionData))
+        {
+            return;
+        }
+        Dictionary<string, object> conversion = Facebook.MiniJSON.Json.Deserialize(conversionData) as Dictionary<string, object>;
+        object mediaSource;
+        if (conversion != null && conversion.TryGetValue("media_source", out mediaSource) && mediaSource != null)
+        {
+            MTOref = mediaSource.ToString();
+        }
+    }
+
+    public void SendInitNotify()
+    { // in the play scene: the mail box, then MAIL_NOTIFY keeps it up to date
+        send_MailBoxInfo();
+    }
+
+    public void SavePlayTime()
+    {
+        RequestSetInfo request = new RequestSetInfo();
+        request.PlayTime = TimeLimitHandler.sTodayPlaytimeRemain;
+        this.sendRequest<RequestSetInfo>(CommandId.SET_INFO, request);
+    }
+
+    void handleSaveTutorialStep(MemoryStream data)
+    {
+        ResponseSaveTutorialStep response = ResponseSaveTutorialStep.Deserialize(data);
+        if (response.Result == ResponseCode.SUCCESS)
+        {
+            TutorialManager.s_iServerSaveStep = response.Step;
+        }
+    }
+
+    void handleGiftCode(MemoryStream data)
+    {
+        ResponseRedeemGiftCode response = ResponseRedeemGiftCode.Deserialize(data);
+        if (response.Result == ResponseCode.SUCCESS)
+        {
+            Global.SpamItem.SpamResource(response.Items, Vector3.zero);
+            updateItemAmount(response.Items, true);
+            refreshHUD();
+        }
+        else
+        {
+            Utils.debugError("handleGiftCode fail " + response.Result);
+        }
+    }
+
+    void HandleBroadcastMessage(MemoryStream data)
+    {
+        ResponseBroadcastMessage response = ResponseBroadcastMessage.Deserialize(data);
+        foreach (MsgBroadcastMessage message in response.Messages)
+        {
+            NotifySystemScript.GetInstance().pushMessage(message.Content, message.Id, (int)message.TimeStart, (int)message.TimeEnd, 0);
+        }
+    }
+
+    void HandleAppendBroadcastMessage(MemoryStream data)
+    {
+        HandleBroadcastMessage(data);
     }
     #endregion
 
@@ -888,6 +1003,244 @@ public partial class UserData : MonoBehaviour
         requestPlayPet.PetIndex = getIndexOfPet(pet.Type, pet.Id, false);
         requestPlayPet.BuyType = bType;
         this.sendRequest<RequestPetPlay>(CommandId.PET_PLAY, requestPlayPet);
+    }
+
+    void handle_PlayPet(MemoryStream data)
+    {
+        Utils.debug("handle_PlayPet");
+        ResponsePetPlay responsePlayPet = ResponsePetPlay.Deserialize(data);
+        if (responsePlayPet.Result == ResponseCode.SUCCESS)
+        {
+            if (responsePlayPet.BuyType == Farm.MoneyType.USE_DIAMOND)
+            {
+                Global.SpamItem.SpamResource(ItemTypeId.ITEM_INGAME_CURRENCY2, 0, -(int)responsePlayPet.SpentMoney, Vector3.zero);
+                UpdateDiamond((int)-responsePlayPet.SpentMoney);
+            }
+            else if (responsePlayPet.BuyType == Farm.MoneyType.USE_GOLD)
+            {
+                Global.SpamItem.SpamResource(ItemTypeId.ITEM_INGAME_CURRENCY1, 0, -(int)responsePlayPet.SpentMoney, Vector3.zero);
+                UpdateGold((int)-responsePlayPet.SpentMoney);
+            }
+            else if (responsePlayPet.BuyType == Farm.MoneyType.USE_ITEM)
+            {
+                updateItemAmount((int)ItemTypeId.ITEM_FEED_DOMESTIC_BIRD, responsePlayPet.ItemId, -1);
+            }
+
+            List<MsgPet> pets;
+            if (responsePlayPet.PetType == 0)
+            {
+                Global.sound.play(enumSound.SFX_Dog);
+                pets = Pets.Pets;
+            }
+            else
+            {
+                Global.sound.play(enumSound.SFX_Cat);
+                pets = Pets.PetCollection[responsePlayPet.PetType == (int)PetType.PENGUIN ? 1 : 0].Pets;
+            }
+            if (responsePlayPet.PetIndex < pets.Count && pets[responsePlayPet.PetIndex].Id == responsePlayPet.PetId)
+            {
+                PetInfo.lockLevelUpPopUp = true;
+                int level = pets[responsePlayPet.PetIndex].Level;
+                int newLevel = responsePlayPet.TargetPet.Level;
+                pets[responsePlayPet.PetIndex] = responsePlayPet.TargetPet;
+                if (level < newLevel)
+                {
+                    InteractiveDialogHandler.ShowPopUpLevelUp(responsePlayPet.PetType, responsePlayPet.PetId, newLevel);
+                }
+            }
+
+            if (DogPlayHouseHandler.instance != null)
+            {
+                DogPlayHouseHandler.instance.OnResponsePlayDog(responsePlayPet);
+            }
+
+            if (PetRoomController.instance != null)
+            {
+                PetRoomController.instance.OnSelectPet(responsePlayPet.PetType, responsePlayPet.PetId);
+            }
+            refreshHUD();
+        }
+        else
+        {
+            Utils.debugError("handle_PlayPet fail");
+        }
+    }
+    #endregion
+
+    #region PET_SKILL
+    public void send_PetSniff(PetSniffType sniffType)
+    { // the dog looks for friends with gold, bugs, worms or a hungry pet
+        RequestPetSniff requestPetSniff = new RequestPetSniff();
+        requestPetSniff.PetSniffType = (int)sniffType;
+        requestPetSniff.PetIndex = Pets.ActivePetIndex;
+        this.sendRequest<RequestPetSniff>(CommandId.PET_SNIFF, requestPetSniff);
+    }
+
+    void handle_PetSniff(MemoryStream data)
+    {
+        ResponsePetSniff response = ResponsePetSniff.Deserialize(data);
+        if (response.Result == ResponseCode.SUCCESS)
+        {
+            BGObjectsHandler.instance.callbackDogSniff(response);
+        }
+        else
+        {
+            BGObjectsHandler.instance.dogStatus.hide();
+        }
+    }
+
+    public void send_PetStrangerSniff(PetSniffType sniffType)
+    {
+        RequestPetSniffStranger requestPetSniff = new RequestPetSniffStranger();
+        requestPetSniff.PetSniffType = (int)sniffType;
+        requestPetSniff.PetIndex = Pets.ActivePetIndex;
+        this.sendRequest<RequestPetSniffStranger>(CommandId.PET_SNIFF_SRANGER, requestPetSniff);
+    }
+
+    void handle_PetStrangerSniff(MemoryStream data)
+    {
+        ResponsePetSniffStranger response = ResponsePetSniffStranger.Deserialize(data);
+        BGObjectsHandler.instance.dogStatus.hide();
+        if (response.Result == ResponseCode.SUCCESS)
+        {
+            FriendStrangerListPanel.instance.showWithOrder(response);
+        }
+    }
+
+    public void send_PetChangeSkin(int skinID)
+    { // the skin of the dog in use; its own id takes it back to its own look
+        RequestPetChangeSkin requestChangeSkin = new RequestPetChangeSkin();
+        requestChangeSkin.PetIndex = Pets.ActivePetIndex;
+        requestChangeSkin.SkinId = skinID;
+        this.sendRequest<RequestPetChangeSkin>(CommandId.PET_CHANGE_SKIN, requestChangeSkin);
+    }
+
+    void handle_PetChangeSkin(MemoryStream data)
+    {
+        ResponsePetChangeSkin response = ResponsePetChangeSkin.Deserialize(data);
+        if (response.Result == ResponseCode.SUCCESS)
+        {
+            if (response.PetIndex < Pets.Pets.Count)
+            {
+                Pets.Pets[response.PetIndex] = response.TargetPet;
+            }
+            BGObjectsHandler.instance.refreshDogSkin();
+        }
+    }
+    #endregion
+
+    #region PET_DIARY
+    public void send_collectGoldPet()
+    { // what the pets kept from thieves (gold, ladybugs)
+        send_updateDiary(DiaryAction.DIARY_ACTION_COLLECT_GOLD, new List<string>());
+    }
+
+    public void send_countEntry(List<string> entryIDs)
+    {
+        send_updateDiary(DiaryAction.DIARY_ACTION_COUNT, entryIDs);
+    }
+
+    public void send_readLog(string entryID)
+    {
+        send_updateDiary(DiaryAction.DIARY_ACTION_READ, new List<string> { entryID });
+    }
+
+    public void send_deleteEntry(string entryID)
+    {
+        send_updateDiary(DiaryAction.DIARY_ACTION_DELETE, new List<string> { entryID });
+    }
+
+    public void send_feedLog(string entryID)
+    {
+        send_updateDiary(DiaryAction.DIARY_ACTION_FEED, new List<string> { entryID });
+    }
+
+    void send_updateDiary(DiaryAction action, List<string> entryIDs)
+    {
+        RequestDiaryUpdate requestDiaryUpdate = new RequestDiaryUpdate();
+        requestDiaryUpdate.Action = action;
+        requestDiaryUpdate.EntryIds = entryIDs;
+        this.sendRequest<RequestDiaryUpdate>(CommandId.DIARY_UPDATE, requestDiaryUpdate);
+    }
+
+    void handle_daiary_update(MemoryStream data)
+    {
+        ResponseDiaryUpdate response = ResponseDiaryUpdate.Deserialize(data);
+        if (response.Result == ResponseCode.SUCCESS)
+        {
+            if (response.Action == DiaryAction.DIARY_ACTION_COLLECT_GOLD && response.CollectedItems.Count > 0)
+            {
+                Global.SpamItem.SpamResource(response.CollectedItems, Vector3.zero);
+                updateItemAmount(response.CollectedItems, true);
+                refreshHUD();
+            }
+            if (response.Diary != null)
+            {
+                petDiary = response.Diary;
+                BGObjectsHandler.instance.UpdateBowl();
+            }
+            if (response.Action == DiaryAction.DIARY_ACTION_DELETE)
+            {
+                MailPanelHandler.StaticLoadLog();
+            }
+        }
+    }
+    #endregion
+
+    #region PET_AUTO
+    public void sendRequestFeedAutoPet(int petAutoID, int petIndex, int foodID)
+    {
+        RequestPetAutoFeed request = new RequestPetAutoFeed();
+        request.PetId = petAutoID;
+        request.PetIndex = petIndex;
+        request.FoodId = foodID;
+        this.sendRequest<RequestPetAutoFeed>(CommandId.PET_AUTO_FEED, request);
+    }
+
+    void handlePetAutoFeed(MemoryStream data)
+    {
+        ResponsePetAutoFeed response = ResponsePetAutoFeed.Deserialize(data);
+        if (response.Result == ResponseCode.SUCCESS)
+        {
+            updateItemAmount((int)ItemTypeId.ITEM_FEED_DOMESTIC_BIRD, response.FoodId, -1);
+            int index = PetIndex(response.PetAuto.Id);
+            if (index >= 0)
+            {
+                listPetAuto.Pets[index] = response.PetAuto;
+            }
+            if (curPetAuto != null && curPetAuto.Id == response.PetAuto.Id)
+            {
+                curPetAuto = response.PetAuto;
+            }
+            refreshHUD();
+        }
+    }
+
+    public void sendRequestChangeAutoPet(int petAutoID, int petIndex)
+    {
+        RequestPetAutoChange request = new RequestPetAutoChange();
+        request.PetId = petAutoID;
+        request.PetIndex = petIndex;
+        request.GardenId = CurrentGardenId;
+        this.sendRequest<RequestPetAutoChange>(CommandId.PET_AUTO_CHANGE, request);
+    }
+
+    void handlePetAutoChange(MemoryStream data)
+    {
+        ResponsePetAutoChange response = ResponsePetAutoChange.Deserialize(data);
+        if (response.Result == ResponseCode.SUCCESS)
+        {
+            curPetAuto = response.CurPetauto;
+            listPetAuto = response.Petautos;
+            if (curPetAuto == null)
+            {
+                AutoBehavior._instance.DisablePet();
+            }
+            else
+            {
+                AutoBehavior._instance.EnablePet();
+            }
+        }
     }
     #endregion
 

@@ -226,6 +226,90 @@ public partial class UserData : MonoBehaviour {
 	}
 	#endregion
 	
+	#region bird
+	public void Bird_GetUserBirdNestInfo()
+	{
+		lastRequestBirdNestTime = Time.realtimeSinceStartup;
+		RequestGetBirdNestInfo request = new RequestGetBirdNestInfo();
+		sendRequest(CommandId.GET_BIRD_NEST_INFO, request);
+	}
+
+	// from the minimap: the bird garden opens once its birds and eggs are known
+	public void Bird_GetUserBirdNestInfo2()
+	{
+		needOpenBirdGarden = true;
+		Bird_GetUserBirdNestInfo();
+	}
+
+	void Bird_HandleUserBirdNestInfo(MemoryStream data)
+	{
+		lastRequestBirdNestTime = 0;
+		s_isBirdNestInfoLoaded = true;
+		ResponseGetBirdNestInfo resp = ResponseGetBirdNestInfo.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			userBirds = resp.Birds;
+			if (resp.Nest != null) {
+				userNest = resp.Nest;
+			}
+		}
+		if (BirdsBankHandler.instance != null) {
+			if (BirdsBankHandler.instance.isShow) {
+				BirdsBankHandler.instance.LoadBirds();
+				BirdsBankHandler.instance.LoadEggs();
+			} else if (needOpenBirdGarden) {
+				BirdsBankHandler.instance.ShowBirdZone();
+			}
+		}
+		needOpenBirdGarden = false;
+	}
+
+	public void Bird_SendExchangeEgg(string nestKey)
+	{
+		RequestExchangeBirdEgg request = new RequestExchangeBirdEgg();
+		request.NestKey = nestKey;
+		sendRequest(CommandId.EXCHANGE_BIRD_EGG, request);
+	}
+
+	void Bird_HandleExchangeEgg(MemoryStream data)
+	{
+		ResponseExchangeBirdEgg resp = ResponseExchangeBirdEgg.Deserialize(data);
+		if (resp.Result != ResponseCode.SUCCESS) {
+			return;
+		}
+		// the nest key of an egg is "<bird id>_<spawning time>" (BirdNestEggItem.init)
+		userNest.Nest.RemoveAll(egg => egg.BirdId + "_" + egg.SpawningTime == resp.NestKey);
+		BirdNestEggItem eggItem = null;
+		if (BirdNestEggControl.instance != null) {
+			foreach (BirdNestEggItem item in BirdNestEggControl.instance.GetComponentsInChildren<BirdNestEggItem>()) {
+				if (item.Nest_Key == resp.NestKey) {
+					eggItem = item;
+					break;
+				}
+			}
+		}
+		if (eggItem != null) {
+			eggItem.CallBackOpenEgg(resp.Gifts);
+		} else {
+			updateItemAmount(resp.Gifts, true);
+			refreshHUD();
+		}
+		if (BirdsBankHandler.instance != null && BirdsBankHandler.instance.isShow) {
+			BirdsBankHandler.instance.LoadEggs();
+		}
+	}
+
+	// the level that opens the bird garden, from the bird constants
+	public int GetLevelUnlockBirdsBank()
+	{
+		foreach (MsgConstantDefine define in lstBirdDefine) {
+			if (define.Name == "LEVEL_UNLOCK_BIRDS_BANK") {
+				return define.Value;
+			}
+		}
+		return CURRENT_MAX_USER_LEVEL;
+	}
+	#endregion
+	
 	#region fishing
 	public void sendRequestFishing(int id, MoneyType mType, CallbackParamResponsePlayFishing cb)
 	{
@@ -541,6 +625,342 @@ public partial class UserData : MonoBehaviour {
 			
 		}
 	}
+	
+	#region Tet lucky money
+	public void RequestTetLuckyGifts()
+	{
+		RequestEventLuckyDrawInfo request = new RequestEventLuckyDrawInfo();
+		sendRequest(CommandId.GET_EVENT_LUCKY_DRAW_INFO, request);
+	}
+
+	void ResponseTetLuckyGifts(MemoryStream data)
+	{
+		ResponseEventLuckyDrawInfo resp = ResponseEventLuckyDrawInfo.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			eventLuckyDrawInfo = resp.Event;
+			if (HaiLocHandler.instance != null) {
+				HaiLocHandler.instance.LoadGifts(resp.Gifts);
+			}
+			if (Global.interfaceHandler != null) {
+				Global.interfaceHandler.checkVisibleHaiLoc();
+			}
+		}
+	}
+
+	// a lucky money envelope opened: its gifts, for the event item it cost
+	void ResponseLixi(MemoryStream data)
+	{
+		ResponseEventLuckyDraw resp = ResponseEventLuckyDraw.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			if (resp.UsedItem != null) {
+				if (resp.UsedItem.Category == (int)ItemCategory.EVENT_ITEM) {
+					EventCollectController.instance.IncreaseEventItem(resp.UsedItem.Type, -(int)resp.UsedItem.Amount);
+				} else {
+					updateItemAmount(resp.UsedItem, false);
+				}
+			}
+			updateItemAmount(resp.Items, true);
+			refreshHUD();
+		}
+		if (HaiLocHandler.instance != null) {
+			HaiLocHandler.instance.HandleLixi(resp);
+		}
+	}
+	#endregion
+
+	#region lucky draw (roulette)
+	public void LuckyDraw_getEventInfo()
+	{
+		isResponseGetEventLuckyConstInfo = false;
+		lastEventConstRequestTime = Time.realtimeSinceStartup;
+		RequestLuckyRouletteInfo request = new RequestLuckyRouletteInfo();
+		sendRequest(CommandId.LUCKY_ROULETTE_GET_INFO, request);
+	}
+
+	public void LuckyDraw_handleEventInfo(MemoryStream data)
+	{
+		isResponseGetEventLuckyConstInfo = true;
+		lastEventConstRequestTime = 0;
+		ResponseLuckyRouletteInfo resp = ResponseLuckyRouletteInfo.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS && UIEventCollectManager.instance != null) {
+			UIEventCollectManager.instance.Lucky_UpdateEventInfo(resp);
+			if (!isLoadEventLuckyInLoading && !isEventLuckyDrawGetInfoOnly) {
+				UIEventCollectManager.instance.ShowLucky();
+			}
+		}
+		isEventLuckyDrawGetInfoOnly = false;
+	}
+
+	public void LuckyDraw_handleGetFreeChip(MemoryStream data)
+	{
+		ResponseLuckyRouletteFreeChip resp = ResponseLuckyRouletteFreeChip.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			Global.SpamItem.SpamResource(resp.Chips, Vector3.zero);
+			updateItemAmount(resp.Chips, true);
+			refreshHUD();
+		}
+		if (UIEventCollectManager.instance != null) {
+			UIEventCollectManager.instance.Lucky_HandleFreeChip(resp);
+		}
+	}
+
+	// the wheel turns for a chip; its gifts fly out when it stops
+	public void LuckyDraw_handleDrawLuckyChip(MemoryStream data)
+	{
+		ResponseLuckyRoulettePlay resp = ResponseLuckyRoulettePlay.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			updateItemAmount(resp.UsedChip, false);
+			updateItemAmount(resp.Gifts, true);
+			refreshHUD();
+		}
+		if (UIEventCollectManager.instance != null) {
+			UIEventCollectManager.instance.Lucky_HandleDraw(resp);
+		}
+	}
+
+	public void LuckyDraw_handleLuckyOpenChest(MemoryStream data)
+	{
+		ResponseLuckyRouletteOpenSpecialGift resp = ResponseLuckyRouletteOpenSpecialGift.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			Global.SpamItem.SpamResource(resp.Gifts, Vector3.zero);
+			updateItemAmount(resp.Gifts, true);
+			refreshHUD();
+		}
+		if (UIEventCollectManager.instance != null) {
+			UIEventCollectManager.instance.Lucky_HandleOpenChest(resp);
+		}
+	}
+
+	public void LuckyDraw_handleRankInfo(MemoryStream data)
+	{
+		ResponseGetRanking resp = ResponseGetRanking.Deserialize(data);
+		if (UIEventCollectManager.instance != null) {
+			UIEventCollectManager.instance.Lucky_HandleRank(resp);
+		}
+	}
+
+	// the gift of a reached score (tich luy)
+	public void LuckyDraw_handleTichLuyGift(MemoryStream data)
+	{
+		ResponseLuckyRouletteGetBonus resp = ResponseLuckyRouletteGetBonus.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			Global.SpamItem.SpamResource(resp.Gifts, Vector3.zero);
+			updateItemAmount(resp.Gifts, true);
+			refreshHUD();
+		}
+		if (UIEventCollectManager.instance != null) {
+			UIEventCollectManager.instance.Lucky_HandleTichLuyGift(resp);
+		}
+	}
+	#endregion
+
+	#region special day, diamond bonus, item invite, promotion
+	public void sendRequestGetSpecialDayInfo()
+	{
+		RequestSpecialDayInfo request = new RequestSpecialDayInfo();
+		sendRequest(CommandId.GET_EVENT_SPECIAL_DAY_INFO, request);
+	}
+
+	void handleRequestSpecialDayInfo(MemoryStream data)
+	{
+		ResponseSpecialDayInfo resp = ResponseSpecialDayInfo.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			eventHasDailyBonus = resp.HasBonus;
+			if (eventHasDailyBonus) {
+				Global.interfaceHandler.ActiveEventDailyBonusIcon();
+			}
+		}
+	}
+
+	// the day's gift waits in the gift box icon until the player takes it (InterfaceHandler.onEventdailybonusclick)
+	void handleRequestSpecialDayGift(MemoryStream data)
+	{
+		ResponseSpecialDayGift resp = ResponseSpecialDayGift.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			eventDailyBonusItem = resp.Items;
+			UIEventDailyBonusManager.instance.state = UIEventDailyBonusManager.STATE.GIFT_BOX;
+			Global.interfaceHandler.ActiveEventDailyGetBonusIcon();
+		}
+	}
+
+	// diamondMark -1: the saving event's state only; a mark: its reward too
+	public void sendRequestGetDiamonBonus(int diamondMark)
+	{
+		RequestSavingPayInfo request = new RequestSavingPayInfo();
+		request.DiamondMark = diamondMark;
+		sendRequest(CommandId.GET_SAVING_DMS_INFO, request);
+	}
+
+	void handleRequestGetDiamonBonus(MemoryStream data)
+	{
+		ResponseSavingPayInfo resp = ResponseSavingPayInfo.Deserialize(data);
+		if (resp.Result != ResponseCode.SUCCESS) {
+			return;
+		}
+		savingPayInfo = resp;
+		if (resp.DiamondMark > 0) {
+			foreach (MsgSavingPayItem mark in resp.ListMark) {
+				if (mark.DiamondMark == resp.DiamondMark) {
+					updateItemAmount(mark.ListReward, true);
+					refreshHUD();
+					break;
+				}
+			}
+		}
+		if (BonusDiamonController.instance != null && BonusDiamonController.instance.isShow) {
+			BonusDiamonController.instance.ReposeUpdate();
+			if (resp.DiamondMark > 0) {
+				BonusDiamonController.instance.ReposeGetDiamonBonus(resp.DiamondMark);
+			}
+		}
+		Global.interfaceHandler.showButtonBonusDiamon();
+	}
+
+	public void sendRequestItemInvite()
+	{
+		RequestCheckItemInvite request = new RequestCheckItemInvite();
+		sendRequest(CommandId.CHECK_ITEM_INVITE, request);
+	}
+
+	void HandleRequestItemInvite(MemoryStream data)
+	{
+		ResponseItemInvite resp = ResponseItemInvite.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			ItemInviteList = resp;
+			if (Global.interfaceHandler != null) {
+				Global.interfaceHandler.checkInviteItemEvent();
+			}
+		}
+	}
+
+	// the gifts of the item invite event
+	void sendHandleGetItemInvite(MemoryStream data)
+	{
+		ResponseGetItemInvite resp = ResponseGetItemInvite.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			Global.SpamItem.SpamResource(resp.Items, Vector3.zero);
+			updateItemAmount(resp.Items, true);
+			refreshHUD();
+		}
+	}
+
+	// after a level up: the server may open a promotion (the promotion button of the HUD)
+	public void sendRequestCheckDMSBonus()
+	{
+		RequestCheckDMSBonus request = new RequestCheckDMSBonus();
+		sendRequest(CommandId.CHECK_DMS_BONUS, request);
+	}
+
+	void handleResponseCheckDMSBonus(MemoryStream data)
+	{
+		ResponseCheckDMSBonus resp = ResponseCheckDMSBonus.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS && resp.Promotion != null && resp.Promotion.PromoItems.Count > 0) {
+			LoadPromotionShop(resp.Promotion);
+			MsgShopItem shopItem = getShopItem(resp.Promotion.PromoItems[0].ShopId);
+			if (shopItem != null) {
+				Global.interfaceHandler.setClockPromotion(resp.Promotion.TimeEnd, resp.Promotion.PromoId, shopItem.SellItem.Category, shopItem.SellItem.Type);
+			}
+		}
+	}
+	#endregion
+
+	#region payment
+	public void requestDMSConst()
+	{
+		RequestDMSConst request = new RequestDMSConst();
+		sendRequest(CommandId.LIST_DMS, request);
+	}
+
+	void responseDMSConst(MemoryStream data)
+	{
+		ResponseDMSConst resp = ResponseDMSConst.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS && DMSManager.instance != null) {
+			DMSManager.instance.UpdateConst(resp);
+		}
+	}
+
+	// amount and product as DMSManager gives them for the channel (GOOGLE_WALLET, SMS, TELCO_*, ZING_CARD, ATM)
+	public void requestConfirmDMS(string amount, string channel, string productID)
+	{
+		RequestZaloTrans request = new RequestZaloTrans();
+		request.Amount = amount;
+		request.Channel = channel;
+		request.ProductId = productID;
+		sendRequest(CommandId.ZALO_TRANS_2, request);
+	}
+
+	void handleConfirmDMS(MemoryStream data)
+	{
+		ResponseZaloTrans resp = ResponseZaloTrans.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			if (resp.Indexer != null) {
+				readIndexer(resp.Indexer);
+				refreshHUD();
+			}
+		} else {
+			NotifyController.printID("payment_not_available");
+		}
+	}
+
+	// the first step of the same transaction answers in the same form
+	void handle_ZaloTrans(MemoryStream data)
+	{
+		handleConfirmDMS(data);
+	}
+
+	public void sendRequestConfirmAppleIPA(string productID, string transactionID, string receipt)
+	{
+		RequestConfirmAppleIAP request = new RequestConfirmAppleIAP();
+		request.ProductId = productID;
+		request.TransactionId = transactionID;
+		request.Receipt = receipt;
+		sendRequest(CommandId.CONFIRM_APPLE_IAP, request);
+	}
+
+	// a confirmed receipt is not retried any more (DMSManager keeps the others)
+	void handleRequestConfirmAppleIPA(MemoryStream data)
+	{
+		ResponseConfirmAppleIAP resp = ResponseConfirmAppleIAP.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			if (resp.Indexer != null) {
+				readIndexer(resp.Indexer);
+				refreshHUD();
+			}
+			if (DMSManager.instance != null) {
+				DMSManager.instance.HandleconfirmAppleIAP(resp.TransactionId);
+			}
+		} else {
+			NotifyController.printID("payment_not_available");
+		}
+	}
+	#endregion
+
+	#region screenshot share
+	public void ScreenShot_getInfo()
+	{
+		RequestZaloFeedUserPhoto request = new RequestZaloFeedUserPhoto();
+		sendRequest(CommandId.ZALO_FEED_USER_PHOTO, request);
+	}
+
+	void ScreenShot_handleInfo(MemoryStream data)
+	{
+		ResponseZaloFeedUserPhoto resp = ResponseZaloFeedUserPhoto.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			Global.UImanager.takeScreenshot.Show(resp);
+		}
+	}
+
+	// a shared photo counted: its bonus
+	void ScreenShot_handleCountFeed(MemoryStream data)
+	{
+		ResponseZaloCountFeedPhoto resp = ResponseZaloCountFeedPhoto.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS && resp.Bonus.Count > 0) {
+			Global.SpamItem.SpamResource(resp.Bonus, Vector3.zero);
+			updateItemAmount(resp.Bonus, true);
+			refreshHUD();
+		}
+	}
+	#endregion
 	#endregion
 	
 	#region background time end
@@ -860,6 +1280,51 @@ public partial class UserData : MonoBehaviour {
 		request.WearIndex = wearIndex;
 		request.PetType = petType;
 		sendRequest(CommandId.PET_CHANGE_WEAR, request);
+	}
+
+	void Pet_handleChangeWear(MemoryStream data)
+	{
+		ResponsePetChangeWear resp = ResponsePetChangeWear.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			if (resp.PetHouse != null) {
+				Pets = resp.PetHouse;
+			}
+			if (DogPlayHouseHandler.instance != null) {
+				DogPlayHouseHandler.instance.Wear_changeWearCallBack(resp);
+			}
+		}
+	}
+
+	public void Pet_sendRequestBuyWear(int wearID, MoneyType moneyType, int petIndex, int petId, int petType)
+	{
+		RequestPetBuyWear request = new RequestPetBuyWear();
+		request.WearId = wearID;
+		request.MoneyType = moneyType;
+		request.PetIndex = petIndex;
+		request.PetId = petId;
+		request.PetType = petType;
+		sendRequest(CommandId.PET_BUY_WEAR, request);
+	}
+
+	// a bought wear is put on at once (DogPlayHouseHandler.Wear_buyWearCallBack)
+	void Pet_handleBuyWear(MemoryStream data)
+	{
+		ResponsePetBuyWear resp = ResponsePetBuyWear.Deserialize(data);
+		if (resp.Result == ResponseCode.SUCCESS) {
+			if (resp.MoneyType == MoneyType.USE_DIAMOND) {
+				Global.SpamItem.SpamResource(resp.MoneyType, -(int)resp.SpendMoney, Vector3.zero);
+				UpdateDiamond(-resp.SpendMoney, true);
+			} else if (resp.MoneyType == MoneyType.USE_GOLD) {
+				Global.SpamItem.SpamResource(resp.MoneyType, -(int)resp.SpendMoney, Vector3.zero);
+				UpdateGold(-resp.SpendMoney, true);
+			}
+			if (resp.PetHouse != null) {
+				Pets = resp.PetHouse;
+			}
+			if (DogPlayHouseHandler.instance != null) {
+				DogPlayHouseHandler.instance.Wear_buyWearCallBack(resp);
+			}
+		}
 	}
 	#endregion
 	#endregion

@@ -257,7 +257,7 @@ namespace GameServer
 			foreach (KeyValuePair<DataType, string> m in syncMembers) {
 				if (q.Types.Count > 0 && !q.Types.Contains(m.Key)) a.GetType().GetProperty(m.Value).SetValue(a, null);
 			}
-			if (q.Types.Count == 0) a.Types.AddRange(syncMembers.Keys);
+			if (q.Types.Count == 0) a.Types.AddRange(Enum.GetValues<DataType>());
 		}
 
 		// the constants of each asked type, from const.json

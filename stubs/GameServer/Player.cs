@@ -80,10 +80,10 @@ namespace GameServer
 		public MsgUserPetHouse PetHouse { get { return Get<MsgUserPetHouse>(); } }
 		public MsgUserGarden Garden { get { return Get<MsgUserGarden>(); } }
 
-		// storage sets as the client reads them: pots in the barn, seeds in the silo, the rest in the warehouse
+		// storage sets as the client reads them: pots in the barn, seeds and plant products in the silo, the rest in the warehouse
 		MsgItemSetValue Stock(int cat, int type, bool create)
 		{
-			MsgItemSet set = cat == 5 ? Storage.Barn : cat == 9 ? Storage.Silo : Storage.Warehouse;
+			MsgItemSet set = cat == 5 ? Storage.Barn : cat == 9 || cat == 20 ? Storage.Silo : Storage.Warehouse;
 			MsgItemSetCategory c = set.Categories.Find(x => x.Category == cat);
 			if (c == null && create) set.Categories.Add(c = new MsgItemSetCategory { Category = cat });
 			MsgItemSetValue v = c?.Items.Find(x => x.Type == type);

@@ -71,4 +71,32 @@ namespace Farm
 		public static ResponseExchangeBirdEgg Deserialize(Stream stream) { return Serializer.Deserialize<ResponseExchangeBirdEgg>(stream); }
 		public static ResponseExchangeBirdEgg Deserialize(Stream stream, ResponseExchangeBirdEgg instance) { return Serializer.Merge(stream, instance); }
 	}
+
+	[ProtoContract]
+	public class RequestGetBirdNestInfo
+	{
+		public static void Serialize(Stream stream, RequestGetBirdNestInfo instance) { Serializer.Serialize(stream, instance); }
+		public static RequestGetBirdNestInfo Deserialize(Stream stream) { return Serializer.Deserialize<RequestGetBirdNestInfo>(stream); }
+		public static RequestGetBirdNestInfo Deserialize(Stream stream, RequestGetBirdNestInfo instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseGetBirdNestInfo
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public List<MsgBird> Birds { get; set; } = new List<MsgBird>();
+		[ProtoMember(3)] public MsgUserBirdNest Nest { get; set; }
+		public static void Serialize(Stream stream, ResponseGetBirdNestInfo instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseGetBirdNestInfo Deserialize(Stream stream) { return Serializer.Deserialize<ResponseGetBirdNestInfo>(stream); }
+		public static ResponseGetBirdNestInfo Deserialize(Stream stream, ResponseGetBirdNestInfo instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestExchangeBirdEgg
+	{
+		[ProtoMember(1)] public string NestKey { get; set; }
+		public static void Serialize(Stream stream, RequestExchangeBirdEgg instance) { Serializer.Serialize(stream, instance); }
+		public static RequestExchangeBirdEgg Deserialize(Stream stream) { return Serializer.Deserialize<RequestExchangeBirdEgg>(stream); }
+		public static RequestExchangeBirdEgg Deserialize(Stream stream, RequestExchangeBirdEgg instance) { return Serializer.Merge(stream, instance); }
+	}
 }

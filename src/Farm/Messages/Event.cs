@@ -79,6 +79,7 @@ namespace Farm
 		[ProtoMember(6)] public int MaxExchangeTime { get; set; }
 		[ProtoMember(7)] public List<MsgSavingPayItem> ListMark { get; set; } = new List<MsgSavingPayItem>();
 		[ProtoMember(8)] public int RequiredLevel { get; set; }
+		[ProtoMember(9)] public int DiamondMark { get; set; }
 		public static void Serialize(Stream stream, ResponseSavingPayInfo instance) { Serializer.Serialize(stream, instance); }
 		public static ResponseSavingPayInfo Deserialize(Stream stream) { return Serializer.Deserialize<ResponseSavingPayInfo>(stream); }
 		public static ResponseSavingPayInfo Deserialize(Stream stream, ResponseSavingPayInfo instance) { return Serializer.Merge(stream, instance); }
@@ -129,6 +130,10 @@ namespace Farm
 		[ProtoMember(2)] public long StartDate { get; set; }
 		[ProtoMember(3)] public long EndDate { get; set; }
 		[ProtoMember(4)] public int RequiredLevel { get; set; }
+		[ProtoMember(5)] public List<MsgEventGift> GiftInfo { get; set; } = new List<MsgEventGift>();
+		[ProtoMember(6)] public int TotalGiftPoint { get; set; }
+		[ProtoMember(7)] public List<MsgEventSaving> SavingGifts { get; set; } = new List<MsgEventSaving>();
+		[ProtoMember(8)] public List<MsgItem> CollectedItems { get; set; } = new List<MsgItem>();
 	}
 
 	[ProtoContract]
@@ -270,5 +275,251 @@ namespace Farm
 		public static void Serialize(Stream stream, ResponseEventPointExchange instance) { Serializer.Serialize(stream, instance); }
 		public static ResponseEventPointExchange Deserialize(Stream stream) { return Serializer.Deserialize<ResponseEventPointExchange>(stream); }
 		public static ResponseEventPointExchange Deserialize(Stream stream, ResponseEventPointExchange instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestSavingPayInfo
+	{
+		[ProtoMember(1)] public int DiamondMark { get; set; }
+		public static void Serialize(Stream stream, RequestSavingPayInfo instance) { Serializer.Serialize(stream, instance); }
+		public static RequestSavingPayInfo Deserialize(Stream stream) { return Serializer.Deserialize<RequestSavingPayInfo>(stream); }
+		public static RequestSavingPayInfo Deserialize(Stream stream, RequestSavingPayInfo instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestCheckItemInvite
+	{
+		public static void Serialize(Stream stream, RequestCheckItemInvite instance) { Serializer.Serialize(stream, instance); }
+		public static RequestCheckItemInvite Deserialize(Stream stream) { return Serializer.Deserialize<RequestCheckItemInvite>(stream); }
+		public static RequestCheckItemInvite Deserialize(Stream stream, RequestCheckItemInvite instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestEventLuckyDraw
+	{
+		public static void Serialize(Stream stream, RequestEventLuckyDraw instance) { Serializer.Serialize(stream, instance); }
+		public static RequestEventLuckyDraw Deserialize(Stream stream) { return Serializer.Deserialize<RequestEventLuckyDraw>(stream); }
+		public static RequestEventLuckyDraw Deserialize(Stream stream, RequestEventLuckyDraw instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestGetItemInvite
+	{
+		public static void Serialize(Stream stream, RequestGetItemInvite instance) { Serializer.Serialize(stream, instance); }
+		public static RequestGetItemInvite Deserialize(Stream stream) { return Serializer.Deserialize<RequestGetItemInvite>(stream); }
+		public static RequestGetItemInvite Deserialize(Stream stream, RequestGetItemInvite instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseGetItemInvite
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public List<MsgItem> Items { get; set; } = new List<MsgItem>();
+		public static void Serialize(Stream stream, ResponseGetItemInvite instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseGetItemInvite Deserialize(Stream stream) { return Serializer.Deserialize<ResponseGetItemInvite>(stream); }
+		public static ResponseGetItemInvite Deserialize(Stream stream, ResponseGetItemInvite instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestSpecialDayInfo
+	{
+		public static void Serialize(Stream stream, RequestSpecialDayInfo instance) { Serializer.Serialize(stream, instance); }
+		public static RequestSpecialDayInfo Deserialize(Stream stream) { return Serializer.Deserialize<RequestSpecialDayInfo>(stream); }
+		public static RequestSpecialDayInfo Deserialize(Stream stream, RequestSpecialDayInfo instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseSpecialDayInfo
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public bool HasBonus { get; set; }
+		public static void Serialize(Stream stream, ResponseSpecialDayInfo instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseSpecialDayInfo Deserialize(Stream stream) { return Serializer.Deserialize<ResponseSpecialDayInfo>(stream); }
+		public static ResponseSpecialDayInfo Deserialize(Stream stream, ResponseSpecialDayInfo instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseSpecialDayGift
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public List<MsgItem> Items { get; set; } = new List<MsgItem>();
+		public static void Serialize(Stream stream, ResponseSpecialDayGift instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseSpecialDayGift Deserialize(Stream stream) { return Serializer.Deserialize<ResponseSpecialDayGift>(stream); }
+		public static ResponseSpecialDayGift Deserialize(Stream stream, ResponseSpecialDayGift instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestCheckDMSBonus
+	{
+		public static void Serialize(Stream stream, RequestCheckDMSBonus instance) { Serializer.Serialize(stream, instance); }
+		public static RequestCheckDMSBonus Deserialize(Stream stream) { return Serializer.Deserialize<RequestCheckDMSBonus>(stream); }
+		public static RequestCheckDMSBonus Deserialize(Stream stream, RequestCheckDMSBonus instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseCheckDMSBonus
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public MsgUserPromotionShop Promotion { get; set; }
+		public static void Serialize(Stream stream, ResponseCheckDMSBonus instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseCheckDMSBonus Deserialize(Stream stream) { return Serializer.Deserialize<ResponseCheckDMSBonus>(stream); }
+		public static ResponseCheckDMSBonus Deserialize(Stream stream, ResponseCheckDMSBonus instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestDMSConst
+	{
+		public static void Serialize(Stream stream, RequestDMSConst instance) { Serializer.Serialize(stream, instance); }
+		public static RequestDMSConst Deserialize(Stream stream) { return Serializer.Deserialize<RequestDMSConst>(stream); }
+		public static RequestDMSConst Deserialize(Stream stream, RequestDMSConst instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestZaloTrans
+	{
+		[ProtoMember(1)] public string Amount { get; set; }
+		[ProtoMember(2)] public string Channel { get; set; }
+		[ProtoMember(3)] public string ProductId { get; set; }
+		public static void Serialize(Stream stream, RequestZaloTrans instance) { Serializer.Serialize(stream, instance); }
+		public static RequestZaloTrans Deserialize(Stream stream) { return Serializer.Deserialize<RequestZaloTrans>(stream); }
+		public static RequestZaloTrans Deserialize(Stream stream, RequestZaloTrans instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseZaloTrans
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public UserIndexerMsg Indexer { get; set; }
+		public static void Serialize(Stream stream, ResponseZaloTrans instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseZaloTrans Deserialize(Stream stream) { return Serializer.Deserialize<ResponseZaloTrans>(stream); }
+		public static ResponseZaloTrans Deserialize(Stream stream, ResponseZaloTrans instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestConfirmAppleIAP
+	{
+		[ProtoMember(1)] public string ProductId { get; set; }
+		[ProtoMember(2)] public string TransactionId { get; set; }
+		[ProtoMember(3)] public string Receipt { get; set; }
+		public static void Serialize(Stream stream, RequestConfirmAppleIAP instance) { Serializer.Serialize(stream, instance); }
+		public static RequestConfirmAppleIAP Deserialize(Stream stream) { return Serializer.Deserialize<RequestConfirmAppleIAP>(stream); }
+		public static RequestConfirmAppleIAP Deserialize(Stream stream, RequestConfirmAppleIAP instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseConfirmAppleIAP
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public string TransactionId { get; set; }
+		[ProtoMember(3)] public UserIndexerMsg Indexer { get; set; }
+		public static void Serialize(Stream stream, ResponseConfirmAppleIAP instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseConfirmAppleIAP Deserialize(Stream stream) { return Serializer.Deserialize<ResponseConfirmAppleIAP>(stream); }
+		public static ResponseConfirmAppleIAP Deserialize(Stream stream, ResponseConfirmAppleIAP instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestEventLuckyDrawInfo
+	{
+		public static void Serialize(Stream stream, RequestEventLuckyDrawInfo instance) { Serializer.Serialize(stream, instance); }
+		public static RequestEventLuckyDrawInfo Deserialize(Stream stream) { return Serializer.Deserialize<RequestEventLuckyDrawInfo>(stream); }
+		public static RequestEventLuckyDrawInfo Deserialize(Stream stream, RequestEventLuckyDrawInfo instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseEventLuckyDrawInfo
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public MsgEventCollectItem Event { get; set; }
+		[ProtoMember(3)] public List<MsgItem> Gifts { get; set; } = new List<MsgItem>();
+		public static void Serialize(Stream stream, ResponseEventLuckyDrawInfo instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseEventLuckyDrawInfo Deserialize(Stream stream) { return Serializer.Deserialize<ResponseEventLuckyDrawInfo>(stream); }
+		public static ResponseEventLuckyDrawInfo Deserialize(Stream stream, ResponseEventLuckyDrawInfo instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseEventLuckyDraw
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public MsgItem UsedItem { get; set; }
+		[ProtoMember(3)] public List<MsgItem> Items { get; set; } = new List<MsgItem>();
+		public static void Serialize(Stream stream, ResponseEventLuckyDraw instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseEventLuckyDraw Deserialize(Stream stream) { return Serializer.Deserialize<ResponseEventLuckyDraw>(stream); }
+		public static ResponseEventLuckyDraw Deserialize(Stream stream, ResponseEventLuckyDraw instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestLuckyRouletteInfo
+	{
+		public static void Serialize(Stream stream, RequestLuckyRouletteInfo instance) { Serializer.Serialize(stream, instance); }
+		public static RequestLuckyRouletteInfo Deserialize(Stream stream) { return Serializer.Deserialize<RequestLuckyRouletteInfo>(stream); }
+		public static RequestLuckyRouletteInfo Deserialize(Stream stream, RequestLuckyRouletteInfo instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseLuckyRouletteInfo
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public List<MsgItem> SpecialGifts { get; set; } = new List<MsgItem>();
+		public static void Serialize(Stream stream, ResponseLuckyRouletteInfo instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseLuckyRouletteInfo Deserialize(Stream stream) { return Serializer.Deserialize<ResponseLuckyRouletteInfo>(stream); }
+		public static ResponseLuckyRouletteInfo Deserialize(Stream stream, ResponseLuckyRouletteInfo instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseLuckyRouletteFreeChip
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public List<MsgItem> Chips { get; set; } = new List<MsgItem>();
+		public static void Serialize(Stream stream, ResponseLuckyRouletteFreeChip instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseLuckyRouletteFreeChip Deserialize(Stream stream) { return Serializer.Deserialize<ResponseLuckyRouletteFreeChip>(stream); }
+		public static ResponseLuckyRouletteFreeChip Deserialize(Stream stream, ResponseLuckyRouletteFreeChip instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseLuckyRoulettePlay
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public MsgItem UsedChip { get; set; }
+		[ProtoMember(3)] public List<MsgItem> Gifts { get; set; } = new List<MsgItem>();
+		public static void Serialize(Stream stream, ResponseLuckyRoulettePlay instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseLuckyRoulettePlay Deserialize(Stream stream) { return Serializer.Deserialize<ResponseLuckyRoulettePlay>(stream); }
+		public static ResponseLuckyRoulettePlay Deserialize(Stream stream, ResponseLuckyRoulettePlay instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseLuckyRouletteOpenSpecialGift
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public List<MsgItem> Gifts { get; set; } = new List<MsgItem>();
+		public static void Serialize(Stream stream, ResponseLuckyRouletteOpenSpecialGift instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseLuckyRouletteOpenSpecialGift Deserialize(Stream stream) { return Serializer.Deserialize<ResponseLuckyRouletteOpenSpecialGift>(stream); }
+		public static ResponseLuckyRouletteOpenSpecialGift Deserialize(Stream stream, ResponseLuckyRouletteOpenSpecialGift instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseLuckyRouletteGetBonus
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public List<MsgItem> Gifts { get; set; } = new List<MsgItem>();
+		public static void Serialize(Stream stream, ResponseLuckyRouletteGetBonus instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseLuckyRouletteGetBonus Deserialize(Stream stream) { return Serializer.Deserialize<ResponseLuckyRouletteGetBonus>(stream); }
+		public static ResponseLuckyRouletteGetBonus Deserialize(Stream stream, ResponseLuckyRouletteGetBonus instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseGetRanking
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		public static void Serialize(Stream stream, ResponseGetRanking instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseGetRanking Deserialize(Stream stream) { return Serializer.Deserialize<ResponseGetRanking>(stream); }
+		public static ResponseGetRanking Deserialize(Stream stream, ResponseGetRanking instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestSpecialDayGift
+	{
+		public static void Serialize(Stream stream, RequestSpecialDayGift instance) { Serializer.Serialize(stream, instance); }
+		public static RequestSpecialDayGift Deserialize(Stream stream) { return Serializer.Deserialize<RequestSpecialDayGift>(stream); }
+		public static RequestSpecialDayGift Deserialize(Stream stream, RequestSpecialDayGift instance) { return Serializer.Merge(stream, instance); }
 	}
 }

@@ -14,6 +14,7 @@ namespace Farm
 	{
 		[ProtoMember(1)] public int GiftId { get; set; }
 		[ProtoMember(2)] public MsgItem MGift { get; set; }
+		[ProtoMember(3)] public string SenderAvatar { get; set; }
 	}
 
 	[ProtoContract]
@@ -607,5 +608,40 @@ namespace Farm
 		public static void Serialize(Stream stream, ResponseSnsUpdate instance) { Serializer.Serialize(stream, instance); }
 		public static ResponseSnsUpdate Deserialize(Stream stream) { return Serializer.Deserialize<ResponseSnsUpdate>(stream); }
 		public static ResponseSnsUpdate Deserialize(Stream stream, ResponseSnsUpdate instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestZaloFeedUserPhoto
+	{
+		public static void Serialize(Stream stream, RequestZaloFeedUserPhoto instance) { Serializer.Serialize(stream, instance); }
+		public static RequestZaloFeedUserPhoto Deserialize(Stream stream) { return Serializer.Deserialize<RequestZaloFeedUserPhoto>(stream); }
+		public static RequestZaloFeedUserPhoto Deserialize(Stream stream, RequestZaloFeedUserPhoto instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseZaloFeedUserPhoto
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		public static void Serialize(Stream stream, ResponseZaloFeedUserPhoto instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseZaloFeedUserPhoto Deserialize(Stream stream) { return Serializer.Deserialize<ResponseZaloFeedUserPhoto>(stream); }
+		public static ResponseZaloFeedUserPhoto Deserialize(Stream stream, ResponseZaloFeedUserPhoto instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseZaloCountFeedPhoto
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public List<MsgItem> Bonus { get; set; } = new List<MsgItem>();
+		public static void Serialize(Stream stream, ResponseZaloCountFeedPhoto instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseZaloCountFeedPhoto Deserialize(Stream stream) { return Serializer.Deserialize<ResponseZaloCountFeedPhoto>(stream); }
+		public static ResponseZaloCountFeedPhoto Deserialize(Stream stream, ResponseZaloCountFeedPhoto instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestZaloCountFeedPhoto
+	{
+		public static void Serialize(Stream stream, RequestZaloCountFeedPhoto instance) { Serializer.Serialize(stream, instance); }
+		public static RequestZaloCountFeedPhoto Deserialize(Stream stream) { return Serializer.Deserialize<RequestZaloCountFeedPhoto>(stream); }
+		public static RequestZaloCountFeedPhoto Deserialize(Stream stream, RequestZaloCountFeedPhoto instance) { return Serializer.Merge(stream, instance); }
 	}
 }

@@ -7,6 +7,7 @@ namespace Farm
 	[ProtoContract]
 	public class MsgGardenBoost
 	{
+		[ProtoMember(1)] public int BoostId { get; set; }
 	}
 
 	[ProtoContract]
@@ -245,6 +246,7 @@ namespace Farm
 		[ProtoMember(2)] public int GardenId { get; set; }
 		[ProtoMember(3)] public int BackGroundId { get; set; }
 		[ProtoMember(4)] public bool IsBuy { get; set; }
+		[ProtoMember(5)] public bool IsBonus { get; set; }
 		public static void Serialize(Stream stream, RequestChangeBackground instance) { Serializer.Serialize(stream, instance); }
 		public static RequestChangeBackground Deserialize(Stream stream) { return Serializer.Deserialize<RequestChangeBackground>(stream); }
 		public static RequestChangeBackground Deserialize(Stream stream, RequestChangeBackground instance) { return Serializer.Merge(stream, instance); }
@@ -565,6 +567,7 @@ namespace Farm
 		[ProtoMember(2)] public int SlotFromId { get; set; }
 		[ProtoMember(3)] public int SlotToId { get; set; }
 		[ProtoMember(4)] public bool MixSuccess { get; set; }
+		[ProtoMember(5)] public int MixItem { get; set; }
 		public static void Serialize(Stream stream, ResponsePlantMix instance) { Serializer.Serialize(stream, instance); }
 		public static ResponsePlantMix Deserialize(Stream stream) { return Serializer.Deserialize<ResponsePlantMix>(stream); }
 		public static ResponsePlantMix Deserialize(Stream stream, ResponsePlantMix instance) { return Serializer.Merge(stream, instance); }
@@ -646,5 +649,75 @@ namespace Farm
 		public static void Serialize(Stream stream, ResponseUnlockGardenSlot instance) { Serializer.Serialize(stream, instance); }
 		public static ResponseUnlockGardenSlot Deserialize(Stream stream) { return Serializer.Deserialize<ResponseUnlockGardenSlot>(stream); }
 		public static ResponseUnlockGardenSlot Deserialize(Stream stream, ResponseUnlockGardenSlot instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestLoadDataGarden
+	{
+		[ProtoMember(1)] public int GardenId { get; set; }
+		public static void Serialize(Stream stream, RequestLoadDataGarden instance) { Serializer.Serialize(stream, instance); }
+		public static RequestLoadDataGarden Deserialize(Stream stream) { return Serializer.Deserialize<RequestLoadDataGarden>(stream); }
+		public static RequestLoadDataGarden Deserialize(Stream stream, RequestLoadDataGarden instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseLoadDataGarden
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public MsgUserGarden Garden { get; set; }
+		public static void Serialize(Stream stream, ResponseLoadDataGarden instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseLoadDataGarden Deserialize(Stream stream) { return Serializer.Deserialize<ResponseLoadDataGarden>(stream); }
+		public static ResponseLoadDataGarden Deserialize(Stream stream, ResponseLoadDataGarden instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestPlantMix
+	{
+		[ProtoMember(1)] public int SlotFromId { get; set; }
+		[ProtoMember(2)] public int SlotToId { get; set; }
+		[ProtoMember(3)] public int MixItem { get; set; }
+		[ProtoMember(4)] public int GardenId { get; set; }
+		public static void Serialize(Stream stream, RequestPlantMix instance) { Serializer.Serialize(stream, instance); }
+		public static RequestPlantMix Deserialize(Stream stream) { return Serializer.Deserialize<RequestPlantMix>(stream); }
+		public static RequestPlantMix Deserialize(Stream stream, RequestPlantMix instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestPotUpdateCombo
+	{
+		[ProtoMember(1)] public int ComboId { get; set; }
+		[ProtoMember(2)] public int GardenId { get; set; }
+		public static void Serialize(Stream stream, RequestPotUpdateCombo instance) { Serializer.Serialize(stream, instance); }
+		public static RequestPotUpdateCombo Deserialize(Stream stream) { return Serializer.Deserialize<RequestPotUpdateCombo>(stream); }
+		public static RequestPotUpdateCombo Deserialize(Stream stream, RequestPotUpdateCombo instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponsePotUpdateCombo
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public MsgUserPotCombo PotCombo { get; set; }
+		public static void Serialize(Stream stream, ResponsePotUpdateCombo instance) { Serializer.Serialize(stream, instance); }
+		public static ResponsePotUpdateCombo Deserialize(Stream stream) { return Serializer.Deserialize<ResponsePotUpdateCombo>(stream); }
+		public static ResponsePotUpdateCombo Deserialize(Stream stream, ResponsePotUpdateCombo instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestSelectGarden
+	{
+		[ProtoMember(1)] public int GardenId { get; set; }
+		public static void Serialize(Stream stream, RequestSelectGarden instance) { Serializer.Serialize(stream, instance); }
+		public static RequestSelectGarden Deserialize(Stream stream) { return Serializer.Deserialize<RequestSelectGarden>(stream); }
+		public static RequestSelectGarden Deserialize(Stream stream, RequestSelectGarden instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseSelectGarden
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public UserIndexerMsg Indexer { get; set; }
+		public static void Serialize(Stream stream, ResponseSelectGarden instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseSelectGarden Deserialize(Stream stream) { return Serializer.Deserialize<ResponseSelectGarden>(stream); }
+		public static ResponseSelectGarden Deserialize(Stream stream, ResponseSelectGarden instance) { return Serializer.Merge(stream, instance); }
 	}
 }

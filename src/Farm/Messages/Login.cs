@@ -173,6 +173,7 @@ namespace Farm
 		[ProtoMember(22)] public int TimeBanTo { get; set; }
 		[ProtoMember(23)] public string BanReason { get; set; }
 		[ProtoMember(24)] public long MSecLastLogin { get; set; }
+		[ProtoMember(25)] public bool HasBonusBg { get; set; }
 	}
 
 	[ProtoContract]
@@ -344,5 +345,93 @@ namespace Farm
 		public static void Serialize(Stream stream, ResponseGetConst instance) { Serializer.Serialize(stream, instance); }
 		public static ResponseGetConst Deserialize(Stream stream) { return Serializer.Deserialize<ResponseGetConst>(stream); }
 		public static ResponseGetConst Deserialize(Stream stream, ResponseGetConst instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseExitGame
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public ExitGameReason Reason { get; set; }
+		public static void Serialize(Stream stream, ResponseExitGame instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseExitGame Deserialize(Stream stream) { return Serializer.Deserialize<ResponseExitGame>(stream); }
+		public static ResponseExitGame Deserialize(Stream stream, ResponseExitGame instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestLoadPreviousAccount
+	{
+		[ProtoMember(1)] public AccountType SnsType { get; set; }
+		[ProtoMember(2)] public ActionType Action { get; set; }
+		public static void Serialize(Stream stream, RequestLoadPreviousAccount instance) { Serializer.Serialize(stream, instance); }
+		public static RequestLoadPreviousAccount Deserialize(Stream stream) { return Serializer.Deserialize<RequestLoadPreviousAccount>(stream); }
+		public static RequestLoadPreviousAccount Deserialize(Stream stream, RequestLoadPreviousAccount instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseLoadPreviousAccount
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public string UserId { get; set; }
+		[ProtoMember(3)] public string LoginPass { get; set; }
+		[ProtoMember(4)] public AccountType AccountType { get; set; }
+		public static void Serialize(Stream stream, ResponseLoadPreviousAccount instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseLoadPreviousAccount Deserialize(Stream stream) { return Serializer.Deserialize<ResponseLoadPreviousAccount>(stream); }
+		public static ResponseLoadPreviousAccount Deserialize(Stream stream, ResponseLoadPreviousAccount instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestSetInfo
+	{
+		[ProtoMember(1)] public int PlayTime { get; set; }
+		public static void Serialize(Stream stream, RequestSetInfo instance) { Serializer.Serialize(stream, instance); }
+		public static RequestSetInfo Deserialize(Stream stream) { return Serializer.Deserialize<RequestSetInfo>(stream); }
+		public static RequestSetInfo Deserialize(Stream stream, RequestSetInfo instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseSaveTutorialStep
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public int Step { get; set; }
+		public static void Serialize(Stream stream, ResponseSaveTutorialStep instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseSaveTutorialStep Deserialize(Stream stream) { return Serializer.Deserialize<ResponseSaveTutorialStep>(stream); }
+		public static ResponseSaveTutorialStep Deserialize(Stream stream, ResponseSaveTutorialStep instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseRedeemGiftCode
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public List<MsgItem> Items { get; set; } = new List<MsgItem>();
+		public static void Serialize(Stream stream, ResponseRedeemGiftCode instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseRedeemGiftCode Deserialize(Stream stream) { return Serializer.Deserialize<ResponseRedeemGiftCode>(stream); }
+		public static ResponseRedeemGiftCode Deserialize(Stream stream, ResponseRedeemGiftCode instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class MsgBroadcastMessage
+	{
+		[ProtoMember(1)] public int Id { get; set; }
+		[ProtoMember(2)] public string Content { get; set; }
+		[ProtoMember(3)] public long TimeStart { get; set; }
+		[ProtoMember(4)] public long TimeEnd { get; set; }
+	}
+
+	[ProtoContract]
+	public class ResponseBroadcastMessage
+	{
+		[ProtoMember(1)] public List<MsgBroadcastMessage> Messages { get; set; } = new List<MsgBroadcastMessage>();
+		public static void Serialize(Stream stream, ResponseBroadcastMessage instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseBroadcastMessage Deserialize(Stream stream) { return Serializer.Deserialize<ResponseBroadcastMessage>(stream); }
+		public static ResponseBroadcastMessage Deserialize(Stream stream, ResponseBroadcastMessage instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestSaveTutorialStep
+	{
+		[ProtoMember(1)] public int Step { get; set; }
+		public static void Serialize(Stream stream, RequestSaveTutorialStep instance) { Serializer.Serialize(stream, instance); }
+		public static RequestSaveTutorialStep Deserialize(Stream stream) { return Serializer.Deserialize<RequestSaveTutorialStep>(stream); }
+		public static RequestSaveTutorialStep Deserialize(Stream stream, RequestSaveTutorialStep instance) { return Serializer.Merge(stream, instance); }
 	}
 }

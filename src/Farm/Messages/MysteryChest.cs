@@ -10,6 +10,7 @@ namespace Farm
 		[ProtoMember(1)] public int Id { get; set; }
 		[ProtoMember(2)] public List<MsgLuckyItem> Gifts { get; set; } = new List<MsgLuckyItem>();
 		[ProtoMember(3)] public List<MsgLuckyItem> LuckyGifts { get; set; } = new List<MsgLuckyItem>();
+		[ProtoMember(4)] public int GloveRequire { get; set; }
 	}
 
 	[ProtoContract]
@@ -24,6 +25,7 @@ namespace Farm
 		[ProtoMember(1)] public int Id { get; set; }
 		[ProtoMember(2)] public int Condition { get; set; }
 		[ProtoMember(3)] public List<MsgItem> Items { get; set; } = new List<MsgItem>();
+		[ProtoMember(4)] public int RequiredLevel { get; set; }
 	}
 
 	[ProtoContract]
@@ -37,6 +39,8 @@ namespace Farm
 	{
 		[ProtoMember(1)] public List<int> ListMissionComplete { get; set; } = new List<int>();
 		[ProtoMember(2)] public List<int> ListMissionCount { get; set; } = new List<int>();
+		[ProtoMember(3)] public int ChestType { get; set; }
+		[ProtoMember(4)] public int GloveCount { get; set; }
 	}
 
 	[ProtoContract]

@@ -8,6 +8,7 @@ namespace Farm
 	public class MsgDecorautoConst
 	{
 		[ProtoMember(1)] public int MId { get; set; }
+		[ProtoMember(2)] public int Speed { get; set; }
 	}
 
 	[ProtoContract]
@@ -54,6 +55,7 @@ namespace Farm
 	{
 		[ProtoMember(1)] public int Id { get; set; }
 		[ProtoMember(2)] public int Garden { get; set; }
+		[ProtoMember(3)] public long TimeFull { get; set; }
 	}
 
 	[ProtoContract]
@@ -73,6 +75,7 @@ namespace Farm
 		[ProtoMember(6)] public List<int> HouseStore { get; set; } = new List<int>();
 		[ProtoMember(7)] public List<int> OwnWear { get; set; } = new List<int>();
 		[ProtoMember(8)] public List<MsgPetWearInfo> WearStore { get; set; } = new List<MsgPetWearInfo>();
+		[ProtoMember(9)] public List<int> HouseUsing { get; set; } = new List<int>();
 	}
 
 	[ProtoContract]
@@ -126,6 +129,7 @@ namespace Farm
 		[ProtoMember(6)] public int HappyGain { get; set; }
 		[ProtoMember(7)] public int TidyGain { get; set; }
 		[ProtoMember(8)] public List<int> SupportPetType { get; set; } = new List<int>();
+		[ProtoMember(9)] public int BuyGoldMaxDaily { get; set; }
 	}
 
 	[ProtoContract]
@@ -504,6 +508,7 @@ namespace Farm
 	{
 		[ProtoMember(1)] public ResponseCode Result { get; set; }
 		[ProtoMember(2)] public MsgPet TargetPet { get; set; }
+		[ProtoMember(3)] public MsgUserPetHouse PetHouse { get; set; }
 		public static void Serialize(Stream stream, ResponsePetChangeWear instance) { Serializer.Serialize(stream, instance); }
 		public static ResponsePetChangeWear Deserialize(Stream stream) { return Serializer.Deserialize<ResponsePetChangeWear>(stream); }
 		public static ResponsePetChangeWear Deserialize(Stream stream, ResponsePetChangeWear instance) { return Serializer.Merge(stream, instance); }
@@ -514,6 +519,9 @@ namespace Farm
 	{
 		[ProtoMember(1)] public ResponseCode Result { get; set; }
 		[ProtoMember(2)] public MsgPet TargetPet { get; set; }
+		[ProtoMember(3)] public MoneyType MoneyType { get; set; }
+		[ProtoMember(4)] public long SpendMoney { get; set; }
+		[ProtoMember(5)] public MsgUserPetHouse PetHouse { get; set; }
 		public static void Serialize(Stream stream, ResponsePetBuyWear instance) { Serializer.Serialize(stream, instance); }
 		public static ResponsePetBuyWear Deserialize(Stream stream) { return Serializer.Deserialize<ResponsePetBuyWear>(stream); }
 		public static ResponsePetBuyWear Deserialize(Stream stream, ResponsePetBuyWear instance) { return Serializer.Merge(stream, instance); }
@@ -545,5 +553,125 @@ namespace Farm
 		public static void Serialize(Stream stream, ResponsePetSniffStranger instance) { Serializer.Serialize(stream, instance); }
 		public static ResponsePetSniffStranger Deserialize(Stream stream) { return Serializer.Deserialize<ResponsePetSniffStranger>(stream); }
 		public static ResponsePetSniffStranger Deserialize(Stream stream, ResponsePetSniffStranger instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestPetBuyWear
+	{
+		[ProtoMember(1)] public int PetType { get; set; }
+		[ProtoMember(2)] public int PetId { get; set; }
+		[ProtoMember(3)] public int PetIndex { get; set; }
+		[ProtoMember(4)] public int WearId { get; set; }
+		[ProtoMember(5)] public MoneyType MoneyType { get; set; }
+		public static void Serialize(Stream stream, RequestPetBuyWear instance) { Serializer.Serialize(stream, instance); }
+		public static RequestPetBuyWear Deserialize(Stream stream) { return Serializer.Deserialize<RequestPetBuyWear>(stream); }
+		public static RequestPetBuyWear Deserialize(Stream stream, RequestPetBuyWear instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestPetSniff
+	{
+		[ProtoMember(1)] public int PetSniffType { get; set; }
+		[ProtoMember(2)] public int PetIndex { get; set; }
+		public static void Serialize(Stream stream, RequestPetSniff instance) { Serializer.Serialize(stream, instance); }
+		public static RequestPetSniff Deserialize(Stream stream) { return Serializer.Deserialize<RequestPetSniff>(stream); }
+		public static RequestPetSniff Deserialize(Stream stream, RequestPetSniff instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestPetSniffStranger
+	{
+		[ProtoMember(1)] public int PetSniffType { get; set; }
+		[ProtoMember(2)] public int PetIndex { get; set; }
+		public static void Serialize(Stream stream, RequestPetSniffStranger instance) { Serializer.Serialize(stream, instance); }
+		public static RequestPetSniffStranger Deserialize(Stream stream) { return Serializer.Deserialize<RequestPetSniffStranger>(stream); }
+		public static RequestPetSniffStranger Deserialize(Stream stream, RequestPetSniffStranger instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestPetChangeSkin
+	{
+		[ProtoMember(1)] public int PetIndex { get; set; }
+		[ProtoMember(2)] public int SkinId { get; set; }
+		public static void Serialize(Stream stream, RequestPetChangeSkin instance) { Serializer.Serialize(stream, instance); }
+		public static RequestPetChangeSkin Deserialize(Stream stream) { return Serializer.Deserialize<RequestPetChangeSkin>(stream); }
+		public static RequestPetChangeSkin Deserialize(Stream stream, RequestPetChangeSkin instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponsePetChangeSkin
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public int PetIndex { get; set; }
+		[ProtoMember(3)] public MsgPet TargetPet { get; set; }
+		public static void Serialize(Stream stream, ResponsePetChangeSkin instance) { Serializer.Serialize(stream, instance); }
+		public static ResponsePetChangeSkin Deserialize(Stream stream) { return Serializer.Deserialize<ResponsePetChangeSkin>(stream); }
+		public static ResponsePetChangeSkin Deserialize(Stream stream, ResponsePetChangeSkin instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestDiaryUpdate
+	{
+		[ProtoMember(1)] public DiaryAction Action { get; set; }
+		[ProtoMember(2)] public List<string> EntryIds { get; set; } = new List<string>();
+		public static void Serialize(Stream stream, RequestDiaryUpdate instance) { Serializer.Serialize(stream, instance); }
+		public static RequestDiaryUpdate Deserialize(Stream stream) { return Serializer.Deserialize<RequestDiaryUpdate>(stream); }
+		public static RequestDiaryUpdate Deserialize(Stream stream, RequestDiaryUpdate instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseDiaryUpdate
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public DiaryAction Action { get; set; }
+		[ProtoMember(3)] public List<MsgItem> CollectedItems { get; set; } = new List<MsgItem>();
+		[ProtoMember(4)] public MsgUserDiary Diary { get; set; }
+		public static void Serialize(Stream stream, ResponseDiaryUpdate instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseDiaryUpdate Deserialize(Stream stream) { return Serializer.Deserialize<ResponseDiaryUpdate>(stream); }
+		public static ResponseDiaryUpdate Deserialize(Stream stream, ResponseDiaryUpdate instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestPetAutoFeed
+	{
+		[ProtoMember(1)] public int PetId { get; set; }
+		[ProtoMember(2)] public int PetIndex { get; set; }
+		[ProtoMember(3)] public int FoodId { get; set; }
+		public static void Serialize(Stream stream, RequestPetAutoFeed instance) { Serializer.Serialize(stream, instance); }
+		public static RequestPetAutoFeed Deserialize(Stream stream) { return Serializer.Deserialize<RequestPetAutoFeed>(stream); }
+		public static RequestPetAutoFeed Deserialize(Stream stream, RequestPetAutoFeed instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponsePetAutoFeed
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public int FoodId { get; set; }
+		[ProtoMember(3)] public MsgPetAuto PetAuto { get; set; }
+		public static void Serialize(Stream stream, ResponsePetAutoFeed instance) { Serializer.Serialize(stream, instance); }
+		public static ResponsePetAutoFeed Deserialize(Stream stream) { return Serializer.Deserialize<ResponsePetAutoFeed>(stream); }
+		public static ResponsePetAutoFeed Deserialize(Stream stream, ResponsePetAutoFeed instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestPetAutoChange
+	{
+		[ProtoMember(1)] public int PetId { get; set; }
+		[ProtoMember(2)] public int PetIndex { get; set; }
+		[ProtoMember(3)] public int GardenId { get; set; }
+		public static void Serialize(Stream stream, RequestPetAutoChange instance) { Serializer.Serialize(stream, instance); }
+		public static RequestPetAutoChange Deserialize(Stream stream) { return Serializer.Deserialize<RequestPetAutoChange>(stream); }
+		public static RequestPetAutoChange Deserialize(Stream stream, RequestPetAutoChange instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponsePetAutoChange
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public MsgPetAuto CurPetauto { get; set; }
+		[ProtoMember(3)] public MsgPetAutoList Petautos { get; set; }
+		public static void Serialize(Stream stream, ResponsePetAutoChange instance) { Serializer.Serialize(stream, instance); }
+		public static ResponsePetAutoChange Deserialize(Stream stream) { return Serializer.Deserialize<ResponsePetAutoChange>(stream); }
+		public static ResponsePetAutoChange Deserialize(Stream stream, ResponsePetAutoChange instance) { return Serializer.Merge(stream, instance); }
 	}
 }

@@ -67,6 +67,7 @@ namespace Farm
 		[ProtoMember(2)] public long TimeUnlockNextDailyQuest { get; set; }
 		[ProtoMember(3)] public MsgQuestOrder Quest { get; set; }
 		[ProtoMember(4)] public List<MsgQuestProgressAchievement> Achievements { get; set; } = new List<MsgQuestProgressAchievement>();
+		[ProtoMember(5)] public List<int> TrophyReceived { get; set; } = new List<int>();
 	}
 
 	[ProtoContract]
@@ -283,5 +284,75 @@ namespace Farm
 		public static void Serialize(Stream stream, ResponseTrophyBonus instance) { Serializer.Serialize(stream, instance); }
 		public static ResponseTrophyBonus Deserialize(Stream stream) { return Serializer.Deserialize<ResponseTrophyBonus>(stream); }
 		public static ResponseTrophyBonus Deserialize(Stream stream, ResponseTrophyBonus instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestTrophyBonus
+	{
+		[ProtoMember(1)] public int TrophyId { get; set; }
+		public static void Serialize(Stream stream, RequestTrophyBonus instance) { Serializer.Serialize(stream, instance); }
+		public static RequestTrophyBonus Deserialize(Stream stream) { return Serializer.Deserialize<RequestTrophyBonus>(stream); }
+		public static RequestTrophyBonus Deserialize(Stream stream, RequestTrophyBonus instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestLevelUpShowPot
+	{
+		public static void Serialize(Stream stream, RequestLevelUpShowPot instance) { Serializer.Serialize(stream, instance); }
+		public static RequestLevelUpShowPot Deserialize(Stream stream) { return Serializer.Deserialize<RequestLevelUpShowPot>(stream); }
+		public static RequestLevelUpShowPot Deserialize(Stream stream, RequestLevelUpShowPot instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestLevelUpChangePot
+	{
+		[ProtoMember(1)] public bool FromGarden { get; set; }
+		[ProtoMember(2)] public int SlotId { get; set; }
+		[ProtoMember(3)] public int GardenId { get; set; }
+		public static void Serialize(Stream stream, RequestLevelUpChangePot instance) { Serializer.Serialize(stream, instance); }
+		public static RequestLevelUpChangePot Deserialize(Stream stream) { return Serializer.Deserialize<RequestLevelUpChangePot>(stream); }
+		public static RequestLevelUpChangePot Deserialize(Stream stream, RequestLevelUpChangePot instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestQuestCancel
+	{
+		[ProtoMember(1)] public QuestType Type { get; set; }
+		[ProtoMember(2)] public int Index { get; set; }
+		public static void Serialize(Stream stream, RequestQuestCancel instance) { Serializer.Serialize(stream, instance); }
+		public static RequestQuestCancel Deserialize(Stream stream) { return Serializer.Deserialize<RequestQuestCancel>(stream); }
+		public static RequestQuestCancel Deserialize(Stream stream, RequestQuestCancel instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseQuestCancel
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public MsgQuestProgress Progress { get; set; }
+		public static void Serialize(Stream stream, ResponseQuestCancel instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseQuestCancel Deserialize(Stream stream) { return Serializer.Deserialize<ResponseQuestCancel>(stream); }
+		public static ResponseQuestCancel Deserialize(Stream stream, ResponseQuestCancel instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestQuestPassWaiting
+	{
+		[ProtoMember(1)] public QuestType Type { get; set; }
+		[ProtoMember(2)] public int Index { get; set; }
+		[ProtoMember(3)] public MoneyType MoneyType { get; set; }
+		public static void Serialize(Stream stream, RequestQuestPassWaiting instance) { Serializer.Serialize(stream, instance); }
+		public static RequestQuestPassWaiting Deserialize(Stream stream) { return Serializer.Deserialize<RequestQuestPassWaiting>(stream); }
+		public static RequestQuestPassWaiting Deserialize(Stream stream, RequestQuestPassWaiting instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class ResponseQuestPassWaiting
+	{
+		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public MsgQuestProgress Progress { get; set; }
+		[ProtoMember(3)] public int PriceDiamond { get; set; }
+		public static void Serialize(Stream stream, ResponseQuestPassWaiting instance) { Serializer.Serialize(stream, instance); }
+		public static ResponseQuestPassWaiting Deserialize(Stream stream) { return Serializer.Deserialize<ResponseQuestPassWaiting>(stream); }
+		public static ResponseQuestPassWaiting Deserialize(Stream stream, ResponseQuestPassWaiting instance) { return Serializer.Merge(stream, instance); }
 	}
 }

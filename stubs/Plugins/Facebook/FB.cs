@@ -1,4 +1,4 @@
-// Stands in for the Facebook Unity SDK (FB, AccessToken, IFacebookCallbackHandler): no Facebook app here, so dialogs answer as cancelled.
+// Stands in for the Facebook Unity SDK (FB, AccessToken, IFacebookCallbackHandler): the only session is one a test profile opened; dialogs answer as cancelled.
 using System.Collections.Generic;
 using System.Text.Json;
 

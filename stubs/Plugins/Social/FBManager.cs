@@ -7,7 +7,6 @@ public class FBManager
 {
 	static readonly FBManager instance = new FBManager();
 	static string testId, testName, testToken;
-	static bool logined;
 
 	public static string s_UserID = string.Empty;
 	public static string s_UserDisplayName = string.Empty;
@@ -33,19 +32,20 @@ public class FBManager
 		testToken = token;
 	}
 
+	// signed in while the Facebook SDK holds a session (FB.LogOut ends it)
 	public static bool IsLogined()
 	{
-		return logined;
+		return AccessToken.CurrentAccessToken != null;
 	}
 
 	public static bool IsProfileLoaded()
 	{
-		return logined;
+		return IsLogined() && !string.IsNullOrEmpty(s_UserID);
 	}
 
 	public static bool IsFacebookUserValid()
 	{
-		return logined && !string.IsNullOrEmpty(s_UserID);
+		return IsProfileLoaded();
 	}
 
 	public void Login(CallbackBooleanParam callback)
@@ -56,9 +56,8 @@ public class FBManager
 			s_UserID = testId;
 			s_UserDisplayName = testName;
 			s_UserOathCode = testToken;
-			logined = true;
 		}
-		bool result = logined;
+		bool result = IsLogined();
 		if (callback != null)
 			SdkCallbacks.Later(() => callback(result));
 	}
@@ -66,7 +65,6 @@ public class FBManager
 	public void Logout()
 	{
 		FB.LogOut();
-		logined = false;
 		isPublishPermissionGranted = false;
 		s_UserID = s_UserDisplayName = s_UserOathCode = string.Empty;
 	}

@@ -1,0 +1,5 @@
+// Ids of popups kept in Global.popupList (PopuplistManager).
+public enum NOTIFY
+{
+	HintBoardControl = 7
+}
