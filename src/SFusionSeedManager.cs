@@ -225,6 +225,7 @@ public class SFusionSeedManager : MonoBehaviour
 		if (response.Result == ResponseCode.SUCCESS)
 		{
 			midHandler.UpdateSlotInfo(response.MixPlantSlot);	
+			UserData.instance.updateItemAmount(response.ReceivedItems, true);
 
 			FS_MachineSlotHander seed = midHandler.GetSlotInfo(response.MixPlantSlot);
 			Global.SpamItem.SpamObject(response.ReceivedItems, seed.transform.position,null);

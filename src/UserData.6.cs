@@ -399,7 +399,7 @@ public partial class UserData : MonoBehaviour
         ResponseBroadcastMessage response = ResponseBroadcastMessage.Deserialize(data);
         foreach (MsgBroadcastMessage message in response.Messages)
         {
-            NotifySystemScript.GetInstance().pushMessage(message.Content, message.Id, (int)message.TimeStart, (int)message.TimeEnd, 0);
+            NotifySystemScript.GetInstance().pushMessage(message.Content, 0, 0, (int)message.TimeEnd, 0);
         }
     }
 

@@ -8,7 +8,7 @@ using Farm;
 
 namespace GameServer
 {
-	static class Commands
+	static partial class Commands
 	{
 		class Row
 		{
@@ -43,7 +43,7 @@ namespace GameServer
 			[CommandId.ZALO_TRANS_2] = Refused,
 			[CommandId.CONFIRM_APPLE_IAP] = Refused,
 			[CommandId.LIST_DMS] = new Row { Res = typeof(ResponseDMSConst) },
-			[CommandId.GET_SAVING_DMS_INFO] = new Row { Res = typeof(ResponseSavingPayInfo) },
+			[CommandId.GET_SAVING_DMS_INFO] = R<RequestSavingPayInfo, ResponseSavingPayInfo>(SavingPay),
 			// garden
 			[CommandId.PLANT_START] = R<RequestPlantStart, ResponsePlantStart>(PlantStart),
 			[CommandId.PLANT_WATER] = R<RequestPlantWater, ResponsePlantWater>(),
@@ -69,54 +69,59 @@ namespace GameServer
 			[CommandId.STORAGE_UPGRADE] = R<RequestStorageUpgrade, ResponseStorageUpgrade>(),
 			[CommandId.EXCHANGE_ITEM] = R<RequestExchangeItem, ResponseExchangeItem>(),
 			[CommandId.GET_LEVEL_BONUS] = R<RequestGetLevelBonus, ResponseGetLevelBonus>(),
-			[CommandId.DAILY_GIFT_GET] = R<RequestDailyGiftGet, ResponseDailyGiftGet>(),
+			[CommandId.DAILY_GIFT_GET] = R<RequestDailyGiftGet, ResponseDailyGiftGet>(DailyGift),
 			[CommandId.GET_TROPHY_BONUS] = new Row { Res = typeof(ResponseTrophyBonus) },
 			[CommandId.REWARD] = R<RequestReward, ResponseReward>(),
-			[CommandId.CHECK_ITEM_INVITE] = new Row { Res = typeof(ResponseItemInvite) },
-			[CommandId.QUEST_LOAD] = R<RequestQuestLoad, ResponseQuestLoad>(),
-			[CommandId.QUEST_GET_BONUS] = R<RequestQuestGetBonus, ResponseQuestGetBonus>(),
+			[CommandId.CHECK_ITEM_INVITE] = R<RequestCheckItemInvite, ResponseItemInvite>(ItemInviteCheck),
+			[CommandId.GET_ITEM_INVITE] = R<RequestGetItemInvite, ResponseGetItemInvite>(ItemInviteGet),
+			[CommandId.QUEST_LOAD] = R<RequestQuestLoad, ResponseQuestLoad>(QuestLoad),
+			[CommandId.QUEST_GET_BONUS] = R<RequestQuestGetBonus, ResponseQuestGetBonus>(QuestGetBonus),
+			[CommandId.QUEST_CANCEL] = R<RequestQuestCancel, ResponseQuestCancel>(QuestCancel),
+			[CommandId.QUEST_PASS_WAITING] = R<RequestQuestPassWaiting, ResponseQuestPassWaiting>(QuestPassWaiting),
 			[CommandId.QUEST_COMPLETE_ACTION] = R<RequestQuestCompleteAction, ResponseQuestCompleteAction>(),
 			[CommandId.QUEST_UNLOCK] = R<RequestQuestUnlock, ResponseQuestUnlock>(),
 			[CommandId.QUEST_ORDER_VIP_GENERATE] = R<RequestQuestOrderVipGenerate, ResponseQuestOrderVipGenerate>(),
 			[CommandId.QUICK_BUY_LIST] = R<SendInvitationMail, ResponseQuickBuyConst>(),
 			// friends, mail, SNS
-			[CommandId.FRIEND_VISIT] = R<RequestFriendVisit, ResponseFriendVisit>(),
+			[CommandId.FRIEND_VISIT] = R<RequestFriendVisit, ResponseFriendVisit>(FriendVisit),
 			[CommandId.FRIEND_VISIT_GET_BONUS] = R<RequestFriendGetBonus, ResponseFriendGetBonus>(),
-			[CommandId.GET_FRIEND_INFO] = R<RequestGetFriendInfo, ResponseGetFriendInfo>(),
-			[CommandId.LIST_GIFT] = R<RequestListGift, ResponseListGift>(),
-			[CommandId.GIFT_FRIEND] = R<RequestGiftFriend, ResponseGiftFriend>(),
-			[CommandId.FRIEND_HELP_SPRAY] = R<RequestFriendSprayPest, ResponseFriendSprayPest>(),
-			[CommandId.FRIEND_COLLECT_GOLD] = R<RequestFriendCollectGold, ResponseFriendCollectGold>(),
-			[CommandId.FRIEND_CATCH_BUG] = R<RequestFriendCatchBug, ResponseFriendCatchBug>(),
-			[CommandId.FRIEND_PUT_WORM] = R<RequestFriendPutWorm, ResponseFriendPutWorm>(),
+			[CommandId.GET_FRIEND_INFO] = R<RequestGetFriendInfo, ResponseGetFriendInfo>(FriendsInfo),
+			[CommandId.LIST_GIFT] = R<RequestListGift, ResponseListGift>(ListGift),
+			[CommandId.GIFT_FRIEND] = R<RequestGiftFriend, ResponseGiftFriend>(GiftFriend),
+			[CommandId.FRIEND_HELP_SPRAY] = R<RequestFriendSprayPest, ResponseFriendSprayPest>(FriendSpray),
+			[CommandId.FRIEND_COLLECT_GOLD] = R<RequestFriendCollectGold, ResponseFriendCollectGold>(FriendCollectGold),
+			[CommandId.FRIEND_CATCH_BUG] = R<RequestFriendCatchBug, ResponseFriendCatchBug>(FriendCatchBug),
+			[CommandId.FRIEND_PUT_WORM] = R<RequestFriendPutWorm, ResponseFriendPutWorm>(FriendPutWorm),
 			[CommandId.FRIEND_WATER_PLANT] = R<RequestFriendWaterPlant, ResponseFriendWaterPlant>(),
-			[CommandId.ACCEPT_GIFT_CHEST] = R<RequestAcceptGiftChest, ResponseAcceptGiftChest>(),
-			[CommandId.GIFT_BOX] = R<RequestGiftBox, ResponseGiftBox>(),
-			[CommandId.ACCEPT_GIFT] = R<RequestAcceptGift, ResponseAcceptGift>(),
-			[CommandId.HIRE_GIFT_BOX] = R<RequestHireGiftBox, ResponseHireGiftBox>(),
-			[CommandId.REJECT_GIFT] = R<RequestRejectGift, ResponseRejectGift>(),
-			[CommandId.MAIL_BOX] = R<RequestUserMailBox, ResponseUserMailBox>(),
-			[CommandId.MAIL_READ] = R<RequestUserMail, ResponseUserMail>(),
-			[CommandId.MAIL_SEND] = R<RequestUserMail, ResponseUserMail>(),
-			[CommandId.MAIL_ACCEPT] = R<RequestUserMail, ResponseUserMail>(),
-			[CommandId.ASK_HELP] = R<RequestHelpFromFriend, RequestHelpFromFriend>(),
-			[CommandId.MAIL_INVITE_GAME] = R<SendInvitationMail, SendInvitationMail>(),
-			[CommandId.ZALO_INVITE_FRIEND] = R<RequestInviteFriend, ResponseInviteFriend>(),
+			[CommandId.ACCEPT_GIFT_CHEST] = R<RequestAcceptGiftChest, ResponseAcceptGiftChest>(AcceptChest),
+			[CommandId.GIFT_BOX] = R<RequestGiftBox, ResponseGiftBox>(GiftBoxInfo),
+			[CommandId.ACCEPT_GIFT] = R<RequestAcceptGift, ResponseAcceptGift>(AcceptGift),
+			[CommandId.HIRE_GIFT_BOX] = R<RequestHireGiftBox, ResponseHireGiftBox>(HireGiftBox),
+			[CommandId.REJECT_GIFT] = R<RequestRejectGift, ResponseRejectGift>(RejectGift),
+			[CommandId.MAIL_BOX] = R<RequestUserMailBox, ResponseUserMailBox>(MailBox),
+			[CommandId.MAIL_READ] = R<RequestUserMail, ResponseUserMail>(MailRead),
+			[CommandId.MAIL_SEND] = R<RequestUserMail, ResponseUserMail>(MailSend),
+			[CommandId.MAIL_ACCEPT] = R<RequestUserMail, ResponseUserMail>(MailAccept),
+			[CommandId.ASK_HELP] = R<RequestHelpFromFriend, RequestHelpFromFriend>(AskHelp),
+			[CommandId.MAIL_INVITE_GAME] = R<SendInvitationMail, SendInvitationMail>(InvitationMail),
+			[CommandId.ZALO_INVITE_FRIEND] = R<RequestInviteFriend, ResponseInviteFriend>(InviteFriend),
 			[CommandId.REWARD_FACEBOOK_INVITE] = R<RequestRewardFaceBookInvite, ResponseRewardFaceBookInvite>(),
-			[CommandId.ZALO_PUSH_FEED] = R<RequestZaloPushFeed, ResponseZaloPushFeed>(),
+			[CommandId.ZALO_PUSH_FEED] = R<RequestZaloPushFeed, ResponseZaloPushFeed>(PushFeed),
 			[CommandId.FACEBOOK_FEED] = R<RequestFaceBookPushFeed, ResponseFaceBookPushFeed>(),
 			[CommandId.UPDATE_FEED_ACTION] = R<RequestUpdateFeedAction, ResponseUpdateFeedAction>(),
 			[CommandId.SNS_MAP_ACCOUNT] = R<RequestSnsMapAccount, ResponseSnsMapAccount>(),
 			[CommandId.GET_SNS_INFO] = R<RequestGetSnsInfo, ResponseGetSnsInfo>(),
 			[CommandId.SNS_UPDATE] = new Row { Res = typeof(ResponseSnsUpdate) },
-			[CommandId.GET_STRANGER_FRIEND] = R<RequestGetStrangerFriend, ResponseGetStrangerFriend>(),
+			[CommandId.GET_STRANGER_FRIEND] = R<RequestGetStrangerFriend, ResponseGetStrangerFriend>(SearchStranger),
 			[CommandId.NOTIFY_FRIEND] = Empty<RequestNotifyFriend>(),
+			[CommandId.ZALO_FEED_USER_PHOTO] = R<RequestZaloFeedUserPhoto, ResponseZaloFeedUserPhoto>(),
+			[CommandId.ZALO_COUNT_FEED_PHOTO] = R<RequestZaloCountFeedPhoto, ResponseZaloCountFeedPhoto>(CountFeedPhoto),
 			// pets
-			[CommandId.PET_FEED] = R<RequestPetFeed, ResponsePetFeed>(),
-			[CommandId.PET_TAKE_BATH] = R<RequestPetTakeBath, ResponsePetTakeBath>(),
-			[CommandId.PET_PLAY] = R<RequestPetPlay, ResponsePetPlay>(),
-			[CommandId.PET_RESET_BATH] = R<RequestPetResetBath, ResponsePetResetBath>(),
-			[CommandId.PET_RESET_PLAY] = R<RequestPetResetPlay, ResponsePetResetPlay>(),
+			[CommandId.PET_FEED] = R<RequestPetFeed, ResponsePetFeed>(PetFeed),
+			[CommandId.PET_TAKE_BATH] = R<RequestPetTakeBath, ResponsePetTakeBath>(PetBath),
+			[CommandId.PET_PLAY] = R<RequestPetPlay, ResponsePetPlay>(PetPlay),
+			[CommandId.PET_RESET_BATH] = R<RequestPetResetBath, ResponsePetResetBath>(PetResetBath),
+			[CommandId.PET_RESET_PLAY] = R<RequestPetResetPlay, ResponsePetResetPlay>(PetResetPlay),
 			[CommandId.PET_WAKE_UP] = R<RequestPetWakeUp, ResponsePetWakeUp>(),
 			[CommandId.PET_CHANGE_WEAR] = R<RequestPetChangeWear, ResponsePetChangeWear>(),
 			[CommandId.PET_BUY_WEAR] = new Row { Res = typeof(ResponsePetBuyWear) },
@@ -127,30 +132,37 @@ namespace GameServer
 			[CommandId.PET_COLLECT_EXP] = Empty<RequestPetCollectExp>(),
 			[CommandId.PET_SELECT] = Empty<RequestPetSelect>(),
 			[CommandId.PET_HOUSE_CHANGE] = Empty<RequestPetChangeHouse>(),
-			[CommandId.PET_PENGUIN_UPDATE_ORDER] = R<RequestPenguinUpdateOrder, ResponsePenguinUpdateOrder>(),
-			[CommandId.PET_PENGUIN_EXCHANGE_ORDER] = R<RequestPenguinExchangeOrder, ResponsePenguinExchangeOrder>(),
-			[CommandId.PET_PENGUIN_CANCEL_ORDER] = R<RequestPenguinCancelOrder, ResponsePenguinCancelOrder>(),
-			[CommandId.PET_PENGUIN_SKIP_TIME_CANCEL_ORDER] = R<RequestPenguinSkipTimeCancelOrder, ResponsePenguinSkipTimeCancelOrder>(),
+			[CommandId.PET_PENGUIN_UPDATE_ORDER] = R<RequestPenguinUpdateOrder, ResponsePenguinUpdateOrder>((s, q, a) => a.PenguinOrder.AddRange(FishOrders(s))),
+			[CommandId.PET_PENGUIN_EXCHANGE_ORDER] = R<RequestPenguinExchangeOrder, ResponsePenguinExchangeOrder>(FishExchangeOrder),
+			[CommandId.PET_PENGUIN_CANCEL_ORDER] = R<RequestPenguinCancelOrder, ResponsePenguinCancelOrder>(FishCancelOrder),
+			[CommandId.PET_PENGUIN_SKIP_TIME_CANCEL_ORDER] = R<RequestPenguinSkipTimeCancelOrder, ResponsePenguinSkipTimeCancelOrder>(FishSkipWait),
 			[CommandId.PET_PENGUIN_PLAY_FISHING] = R<RequestPlayFishing, ResponsePlayFishing>(),
-			[CommandId.EXCHANGE_BIRD_EGG] = new Row { Res = typeof(ResponseExchangeBirdEgg) },
+			[CommandId.GET_BIRD_NEST_INFO] = R<RequestGetBirdNestInfo, ResponseGetBirdNestInfo>(BirdNestInfo),
+			[CommandId.EXCHANGE_BIRD_EGG] = R<RequestExchangeBirdEgg, ResponseExchangeBirdEgg>(ExchangeBirdEgg),
 			// mystery chest, nursery mix, events
 			[CommandId.MYSTERY_CHEST_LIST_MISSION_COMPLETE] = R<RequestListMissionComplete, ResponseListMissionComplete>(),
-			[CommandId.MYSTERY_CHEST_GET_GLOVES] = R<RequestGetGloves, ResponseGetGloves>(),
+			[CommandId.MYSTERY_CHEST_GET_GLOVES] = R<RequestGetGloves, ResponseGetGloves>(GetGloves),
 			[CommandId.MYSTERY_CHEST_UPDATE_STATUS] = R<RequestMysteryChestUpdateStatus, ResponseMysteryChestUpdateStatus>(),
-			[CommandId.MYSTERY_CHEST_OPEN_CHEST] = R<RequestOpenMysteryChest, ResponseOpenMysteryChest>(),
-			[CommandId.MYSTERY_CHEST_UPGRADE_CHEST] = R<RequestUpgradeMysteryChest, ResponseUpgradeMysteryChest>(),
+			[CommandId.MYSTERY_CHEST_OPEN_CHEST] = R<RequestOpenMysteryChest, ResponseOpenMysteryChest>(OpenMysteryChest),
+			[CommandId.MYSTERY_CHEST_UPGRADE_CHEST] = R<RequestUpgradeMysteryChest, ResponseUpgradeMysteryChest>(UpgradeMysteryChest),
 			[CommandId.MYSTERY_CHEST_CANCEL_UPGRADE_CHEST] = R<RequestCancelUpgradeMysteryChest, ResponseCancelUpgradeMysteryChest>(),
-			[CommandId.MIX_PLANT_SLOT_UNLOCK] = R<RequestMixPlantSlotUnlock, ResponseMixPlantSlotUnlock>(),
-			[CommandId.MIX_PLANT_SLOT_UPGRADE] = R<RequestUpgradeMixPlantSlot, ResponseUpgradeMixPlantSlot>(),
-			[CommandId.MIX_PLANT_START] = R<RequestMixPlantStart, ResponseMixPlantStart>(),
-			[CommandId.MIX_PLANT_COLLECT] = R<RequestMixPlantCollect, ResponseMixPlantCollect>(),
+			[CommandId.MIX_PLANT_SLOT_UNLOCK] = R<RequestMixPlantSlotUnlock, ResponseMixPlantSlotUnlock>(MixPlantSlotUnlock),
+			[CommandId.MIX_PLANT_SLOT_UPGRADE] = R<RequestUpgradeMixPlantSlot, ResponseUpgradeMixPlantSlot>(UpgradeMixPlantSlot),
+			[CommandId.MIX_PLANT_START] = R<RequestMixPlantStart, ResponseMixPlantStart>(MixPlantStart),
+			[CommandId.MIX_PLANT_COLLECT] = R<RequestMixPlantCollect, ResponseMixPlantCollect>(MixPlantCollect),
 			[CommandId.MIX_PLANT_CANCEL] = R<RequestMixPlantCancel, ResponseMixPlantCancel>(),
-			[CommandId.MIX_PLANT_SKIP_TIME] = R<RequestMixPlantSkipTime, ResponseMixPlantSkipTime>(),
-			[CommandId.GET_EVENT_INFO] = R<RequestGetEventInfo, ResponseGetEventInfo>(),
-			[CommandId.GET_EVENT_SHOP_INFO] = R<RequestEventShop, ResponseEventShop>(),
-			[CommandId.BUY_EVENT_ITEM] = R<RequestBuyEventItem, ResponseBuyEventItem>(),
-			[CommandId.GET_EVENT_GIFT_EXCHANGE] = R<RequestEventGiftExchange, ResponseEventGiftExchange>(),
-			[CommandId.GET_EVENT_POINT_EXCHANGE] = R<RequestEventPointExchange, ResponseEventPointExchange>(),
+			[CommandId.MIX_PLANT_SKIP_TIME] = R<RequestMixPlantSkipTime, ResponseMixPlantSkipTime>(MixPlantSkipTime),
+			[CommandId.GET_EVENT_INFO] = R<RequestGetEventInfo, ResponseGetEventInfo>(EventInfo),
+			[CommandId.GET_EVENT_SHOP_INFO] = R<RequestEventShop, ResponseEventShop>(EventShop),
+			[CommandId.BUY_EVENT_ITEM] = R<RequestBuyEventItem, ResponseBuyEventItem>(BuyEventItem),
+			[CommandId.GET_EVENT_GIFT_EXCHANGE] = R<RequestEventGiftExchange, ResponseEventGiftExchange>(EventGiftExchange),
+			[CommandId.GET_EVENT_POINT_EXCHANGE] = R<RequestEventPointExchange, ResponseEventPointExchange>(EventPointExchange),
+			[CommandId.GET_EVENT_LUCKY_DRAW_INFO] = R<RequestEventLuckyDrawInfo, ResponseEventLuckyDrawInfo>(LuckyMoneyInfo),
+			[CommandId.DO_EVENT_LUCKY_DRAW] = R<RequestEventLuckyDraw, ResponseEventLuckyDraw>(OpenLuckyMoney),
+			[CommandId.GET_EVENT_SPECIAL_DAY_INFO] = R<RequestSpecialDayInfo, ResponseSpecialDayInfo>(SpecialDayInfo),
+			[CommandId.GET_EVENT_SPECIAL_DAY_GIFT] = R<RequestSpecialDayGift, ResponseSpecialDayGift>(SpecialDayGift),
+			[CommandId.CHECK_DMS_BONUS] = R<RequestCheckDMSBonus, ResponseCheckDMSBonus>(CheckDmsBonus),
+			[CommandId.LUCKY_ROULETTE_GET_INFO] = R<RequestLuckyRouletteInfo, ResponseLuckyRouletteInfo>(LuckyRouletteInfo),
 		};
 
 		// one frame in, the reply's message bytes out (null: close the connection)
@@ -230,6 +242,7 @@ namespace GameServer
 					players[id] = new Player { Id = id, Pass = string.IsNullOrEmpty(q.Pass) ? Guid.NewGuid().ToString("N").Substring(0, 12) : q.Pass };
 				}
 				s.Player = players[id];
+				s.Player.Session = s;
 				a.NewRegister = !known;
 			}
 			Fill(s, q, a);
@@ -293,9 +306,13 @@ namespace GameServer
 		static void ShopBuy(Session s, RequestShopBuy q, ResponseShopBuy a)
 		{
 			MsgShopItem item = ShopItem(q.ShopItemId);
-			MsgItem cost = item == null || q.BuyAmount <= 0 ? null : Price(item, q.MoneyType, q.BuyAmount);
+			MsgItem cost = item == null || q.BuyAmount <= 0 ? null : PromoPrice(s, item, q.MoneyType, q.BuyAmount) ?? Price(item, q.MoneyType, q.BuyAmount);
 			if (cost == null) {
 				a.Result = item == null ? ResponseCode.ERROR_SHOP_BUY_INVALID_SHOP_ITEM : q.BuyAmount <= 0 ? ResponseCode.ERROR_SHOP_BUY_INVALID_AMOUNT : ResponseCode.ERROR_NOT_ALLOW_MONEY;
+				return;
+			}
+			if (item.SellItem.Category == 25 && s.Player.Birds.Exists(b => b.BirdId == item.SellItem.Type && b.ExpireTime > Now())) {
+				a.Result = ResponseCode.ERROR_SHOP_ALREADY_HAS_BIRD;
 				return;
 			}
 			if (!s.Player.Add(cost.Category, cost.Type, -cost.Amount)) {
@@ -403,6 +420,349 @@ namespace GameServer
 				s.Player.Garden.Slots.Add(a.UnlockedSlot);
 				a.PaidAmount = price;
 			}
+		}
+
+		// how long a customer's place on the order board stays empty after an order is delivered or refused
+		const long OrderWaitSec = 600;
+		// an order's wanted items as the client counts them: Params = { kind, type }, Value = amount
+		static readonly Dictionary<int, int> orderCategory = new Dictionary<int, int> { [1] = 20, [2] = 25, [3] = 9, [34] = 20, [35] = 14, [36] = 5 };
+
+		// the order at place Index of the order board (201: the VIP customer the cat brings)
+		static MsgQuestProgress Order(Session s, int index)
+		{
+			return s.Player.Get<MsgUserQuest>()?.Quest?.DailyOrders.Find(o => o.Id == index);
+		}
+
+		static List<MsgItem> Goods(MsgQuestProgress order)
+		{
+			return order.Actions.ConvertAll(x => new MsgItem { Category = orderCategory.GetValueOrDefault(x.Requirement.Params[0]), Type = x.Requirement.Params[1], Amount = x.Requirement.Value });
+		}
+
+		// a place whose wait is over has its customer again
+		static void QuestLoad(Session s, RequestQuestLoad q, ResponseQuestLoad a)
+		{
+			foreach (MsgQuestProgress o in a.Quest?.Quest?.DailyOrders ?? new List<MsgQuestProgress>()) {
+				if (o.Expire > 0 && o.Expire <= Now()) {
+					o.Expire = 0;
+					o.Status = MsgQuestProgress.STATUS_CREATED;
+				}
+			}
+		}
+
+		static void QuestGetBonus(Session s, RequestQuestGetBonus q, ResponseQuestGetBonus a)
+		{
+			if (q.Type == QuestType.QUEST_ORDER) DeliverOrder(s, q, a);
+		}
+
+		// the wanted items taken, the order's bonus given; the place waits for its next customer
+		static void DeliverOrder(Session s, RequestQuestGetBonus q, ResponseQuestGetBonus a)
+		{
+			MsgQuestProgress order = Order(s, q.Index);
+			if (order == null || order.Expire > 0 || order.Status == MsgQuestProgress.STATUS_REDEEMED) {
+				a.Result = ResponseCode.ERROR_QUEST_INVALID_STATUS;
+			} else if (!Goods(order).TrueForAll(g => s.Player.Count(g.Category, g.Type) >= g.Amount)) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_ITEM;
+			} else {
+				foreach (MsgItem g in Goods(order)) s.Player.Add(g.Category, g.Type, -g.Amount);
+				s.Player.Add(order.Bonus);
+				a.Bonus.AddRange(order.Bonus);
+				order.Status = MsgQuestProgress.STATUS_REDEEMED;
+				order.Expire = Now() + OrderWaitSec;
+				a.Progress = order;
+			}
+		}
+
+		// the customer sent away: the place waits for the next one
+		static void QuestCancel(Session s, RequestQuestCancel q, ResponseQuestCancel a)
+		{
+			MsgQuestProgress order = Order(s, q.Index);
+			if (order == null || order.Expire > 0 || order.Status == MsgQuestProgress.STATUS_REDEEMED) {
+				a.Result = ResponseCode.ERROR_QUEST_INVALID_STATUS;
+				return;
+			}
+			order.Expire = Now() + OrderWaitSec;
+			a.Progress = order;
+		}
+
+		// the next customer at once, for diamonds by the minutes left to wait
+		static void QuestPassWaiting(Session s, RequestQuestPassWaiting q, ResponseQuestPassWaiting a)
+		{
+			MsgQuestProgress order = Order(s, q.Index);
+			MsgQuestConfigConst c = Data.Const(ConstantType.CONSTANT_QUEST).QuestConfig;
+			long wait = order == null ? 0 : order.Expire - Now();
+			int price = (int)Math.Max(c.NormalOrderPassWaitingDiamondMin, Math.Ceiling(c.NormalOrderPassWaitingDiamondPerMinute * wait / 60f));
+			if (wait <= 0) {
+				a.Result = ResponseCode.ERROR_QUEST_INVALID_STATUS;
+			} else if (!s.Player.Add(3, 0, -price)) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_DIAMOND;
+			} else {
+				order.Expire = 0;
+				order.Status = MsgQuestProgress.STATUS_CREATED;
+				a.Progress = order;
+				a.PriceDiamond = price;
+			}
+		}
+
+		// birds: a live bird lays an egg each spawning time (eggs laid while nobody looked are laid at the next look); the nest keeps them
+		static void BirdNestInfo(Session s, RequestGetBirdNestInfo q, ResponseGetBirdNestInfo a)
+		{
+			long now = Now();
+			foreach (MsgBird b in s.Player.Birds) {
+				MsgBirdsConst c = Data.Const(ConstantType.CONSTANT_PET_BIRD)?.PetBird?.Birds.Find(x => x.BirdId == b.BirdId);
+				for (; c != null && c.SpawningTime > 0 && b.SpawningTime <= Math.Min(now, b.ExpireTime); b.SpawningTime += c.SpawningTime) {
+					s.Player.Nest.Nest.Add(new MsgBirdEgg { BirdId = b.BirdId, SpawningTime = b.SpawningTime });
+				}
+			}
+			a.Birds.AddRange(s.Player.Birds.FindAll(b => b.ExpireTime > now));
+			a.Nest = s.Player.Nest;
+		}
+
+		// an egg of the nest (key "<bird id>_<spawning time>") opened: its bird's gifts and a few diamonds
+		static void ExchangeBirdEgg(Session s, RequestExchangeBirdEgg q, ResponseExchangeBirdEgg a)
+		{
+			MsgBirdEgg egg = s.Player.Nest.Nest.Find(e => e.BirdId + "_" + e.SpawningTime == q.NestKey);
+			MsgBirdGift gift = egg == null ? null : Data.Const(ConstantType.CONSTANT_PET_BIRD_GIFT)?.PetBirdGift?.BirdGifts.Find(g => g.BirdId == egg.BirdId);
+			if (gift == null) {
+				a.Result = ResponseCode.ERROR_BIRD_GIFT_IVALID_PARAM;
+				return;
+			}
+			s.Player.Nest.Nest.Remove(egg);
+			a.Gifts.AddRange(gift.GiftItems);
+			a.Gifts.Add(new MsgItem { Category = 3, Amount = Random.Shared.Next(gift.DiamondMin, gift.DiamondMax + 1) });
+			s.Player.Add(a.Gifts);
+		}
+
+		// mystery chest: chest types count from 1 in the order of the constants (as the client counts them)
+		static MsgMysteryChestConst ChestConst(int type)
+		{
+			List<MsgMysteryChestConst> chests = Data.Const(ConstantType.CONSTANT_MYSTERY_CHEST).MysteryChestConstList.MysteryChestConst;
+			return type >= 1 && type <= chests.Count ? chests[type - 1] : null;
+		}
+
+		// a mission done as often as it asks: its gloves go to the chest, once
+		static void GetGloves(Session s, RequestGetGloves q, ResponseGetGloves a)
+		{
+			MsgUserMysteryChest chest = s.Player.Get<MsgUserMysteryChest>();
+			MsgMysteryChestMissionConst m = Data.Const(ConstantType.CONSTANT_MYSTERY_CHEST).MysteryChestMissionConstList.MysteryChestMissionConst.Find(x => x.Id == q.MissionIndex);
+			int i = q.MissionIndex;
+			if (m == null || i >= chest.ListMissionCount.Count || chest.ListMissionCount[i] < m.Condition || chest.ListMissionComplete[i] == 1) {
+				a.Result = ResponseCode.ERROR_QUEST_INVALID_STATUS;
+				return;
+			}
+			chest.ListMissionComplete[i] = 1;
+			chest.GloveCount += (int)m.Items[0].Amount;
+		}
+
+		// a chest with all its gloves opened: its sure gifts (an amount within their range) and, by their luck, its lucky ones;
+		// the gloves it took are gone and the first chest comes again
+		static void OpenMysteryChest(Session s, RequestOpenMysteryChest q, ResponseOpenMysteryChest a)
+		{
+			MsgUserMysteryChest chest = s.Player.Get<MsgUserMysteryChest>();
+			MsgMysteryChestConst c = ChestConst(q.ChestType);
+			if (c == null || q.ChestType != chest.ChestType || chest.GloveCount < c.GloveRequire) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_ITEM;
+				return;
+			}
+			foreach (MsgLuckyItem g in c.Gifts) a.Items.Add(new MsgItem { Category = g.Category, Type = g.Type, Amount = g.MaxAmount > g.MinAmount ? Random.Shared.NextInt64(g.MinAmount, g.MaxAmount + 1) : g.Amount });
+			foreach (MsgLuckyItem g in c.LuckyGifts) if (Random.Shared.Next(10000) < g.LuckRate) a.Items.Add(new MsgItem { Category = g.Category, Type = g.Type, Amount = g.Amount });
+			s.Player.Add(a.Items);
+			chest.GloveCount -= c.GloveRequire;
+			chest.ChestType = 1;
+		}
+
+		// a chest with all its gloves traded for the next, better one, which asks for more gloves
+		static void UpgradeMysteryChest(Session s, RequestUpgradeMysteryChest q, ResponseUpgradeMysteryChest a)
+		{
+			MsgUserMysteryChest chest = s.Player.Get<MsgUserMysteryChest>();
+			MsgMysteryChestConst c = ChestConst(chest.ChestType);
+			if (c == null || ChestConst(q.ChestType) == null || q.ChestType != chest.ChestType + 1 || chest.GloveCount < c.GloveRequire) {
+				a.Result = ResponseCode.ERROR_NOT_ALLOW_UPGRADE;
+				return;
+			}
+			chest.ChestType = q.ChestType;
+		}
+
+		// nursery: machines count from 1; status -2/-1 locked (client only), 0 ready, 1 mixing, 2 done
+		static MsgMixPlantSlotInfo MixSlot(Session s, int id)
+		{
+			return s.Player.Get<MsgUserPlantNursery>().Slots.Find(x => x.Id == id);
+		}
+
+		// the next machine opened for the price the client shows (the first of the slot constants)
+		static void MixPlantSlotUnlock(Session s, RequestMixPlantSlotUnlock q, ResponseMixPlantSlotUnlock a)
+		{
+			List<MsgMixPlantSlotInfo> slots = s.Player.Get<MsgUserPlantNursery>().Slots;
+			MsgMixPlantSlotConst c = Data.Const(ConstantType.CONSTANT_MIX_PLANT).MixPlantSlot.Items[0];
+			bool gold = q.MoneyType == MoneyType.USE_GOLD;
+			long price = gold ? c.UnlockPriceGold : q.MoneyType == MoneyType.USE_DIAMOND ? c.UnlockPriceDiamond : 0;
+			if (q.SlotId != slots.Count + 1 || price <= 0) {
+				a.Result = ResponseCode.ERROR_MIX_PLANT_SLOT_INVALID;
+			} else if (!s.Player.Add(gold ? 2 : 3, 0, -price)) {
+				a.Result = gold ? ResponseCode.ERROR_NOT_ENOUGH_GOLD : ResponseCode.ERROR_NOT_ENOUGH_DIAMOND;
+			} else {
+				a.MixPlantSlot = new MsgMixPlantSlotInfo { Id = q.SlotId, Level = 1 };
+				slots.Add(a.MixPlantSlot);
+				a.SpendMoney = (int)price;
+			}
+		}
+
+		// a machine's next level, by its chance (each clover adds to it); a failed try costs its own, smaller price
+		static void UpgradeMixPlantSlot(Session s, RequestUpgradeMixPlantSlot q, ResponseUpgradeMixPlantSlot a)
+		{
+			MsgMixPlantSlotInfo slot = MixSlot(s, q.SlotId);
+			List<MsgMixPlantSlotLevelConst> levels = Data.Const(ConstantType.CONSTANT_MIX_PLANT).MixPlantSlotLevel.Items;
+			MsgMixPlantSlotLevelConst level = slot == null || !levels.Exists(l => l.Level == slot.Level + 1) ? null : levels.Find(l => l.Level == slot.Level);
+			MsgUpgradeInfo up = level == null ? null : q.UpgradeType == MoneyType.USE_GOLD ? level.UpgradeGold : q.UpgradeType == MoneyType.USE_DIAMOND ? level.UpgradeDiamond : null;
+			if (up == null) {
+				a.Result = ResponseCode.ERROR_MIX_PLANT_SLOT_INVALID_LEVEL;
+			} else if (s.Player.Indexer.Level < up.RequireLevel) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_LEVEL;
+			} else if (q.UseClover > up.MaxCloverAllow || s.Player.Count(13, 15) < q.UseClover || !up.CostSuccess.TrueForAll(i => s.Player.Count(i.Category, i.Type) >= i.Amount)) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_ITEM;
+			} else {
+				bool success = Random.Shared.Next(10000) < up.SuccessBasispoint + up.SuccessBasispointIncreasePerClover * q.UseClover;
+				a.SpendItems.AddRange(success ? up.CostSuccess : up.CostFail);
+				s.Player.Add(a.SpendItems, -1);
+				s.Player.Add(13, 15, -q.UseClover);
+				a.UpgradeResult = success ? UpgradeResult.UPGRADE_RESULT_SUCCESS : UpgradeResult.UPGRADE_RESULT_FAIL;
+				if (success) slot.Level++;
+				a.MixPlantSlot = slot;
+			}
+		}
+
+		// two plant products mixed in a ready machine for gold (the client's formula): as many seeds of the mix as the machine's level
+		// gives, done when the slowest of them would have grown
+		static void MixPlantStart(Session s, RequestMixPlantStart q, ResponseMixPlantStart a)
+		{
+			ResponseGetConst c = Data.Const(ConstantType.CONSTANT_MIX_PLANT);
+			MsgMixPlantSlotInfo slot = MixSlot(s, q.SlotId);
+			MsgMixPlantSlotLevelConst level = slot == null ? null : c.MixPlantSlotLevel.Items.Find(l => l.Level == slot.Level);
+			MsgMixPlantDetailConst mix = c.MixPlant.Items.Find(m => m.SeedId == q.MixFromSeedId)?.MixDetail.Find(d => d.MixToSeedId == q.MixToSeedId);
+			if (level == null || slot.Status != 0) {
+				a.Result = ResponseCode.ERROR_MIX_PLANT_SLOT_INVALID_STATUS;
+				return;
+			}
+			if (mix == null || mix.MixResultSeeds.Count == 0) {
+				a.Result = ResponseCode.ERROR_MIX_PLANT_INVALID;
+				return;
+			}
+			MsgMixPlantGeneralConst g = c.MixPlantGeneral;
+			MsgLongMapEntry from = g.MixPlantCostMixSeedPrice.Find(p => p.Key == q.MixFromSeedId), to = g.MixPlantCostMixSeedPrice.Find(p => p.Key == q.MixToSeedId);
+			float cost = g.MixPlantCostGoldPerResultSeedSeedFromCoefficient * (from != null && to != null ? from.Value : 0) + g.MixPlantCostGoldPerResultSeedSeedToCoefficient * (from != null && to != null ? to.Value : 0)
+				+ g.MixPlantCostGoldPerResultSeedBase + g.MixPlantCostGoldPerResultSeedLevelCoefficeint * s.Player.Indexer.Level;
+			List<MsgItem> spend = new List<MsgItem> {
+				new MsgItem { Category = 20, Type = q.MixFromSeedId, Amount = g.MixCostPlantProductAmount },
+				new MsgItem { Category = 20, Type = q.MixToSeedId, Amount = g.MixCostPlantProductAmount },
+				new MsgItem { Category = 2, Amount = (long)Math.Round(cost) * level.BonusIncreaseMixSeed }
+			};
+			MsgItem shortOf = spend.Find(i => s.Player.Count(i.Category, i.Type) < i.Amount);
+			if (shortOf != null) {
+				a.Result = shortOf.Category == 2 ? ResponseCode.ERROR_NOT_ENOUGH_GOLD : ResponseCode.ERROR_NOT_ENOUGH_ITEM;
+				return;
+			}
+			s.Player.Add(spend, -1);
+			List<MsgItem> seeds = new List<MsgItem>();
+			long grow = 0;
+			for (int n = 0; n < level.BonusIncreaseMixSeed; n++) {
+				int id = mix.MixResultSeeds[Random.Shared.Next(mix.MixResultSeeds.Count)];
+				MsgItem seed = seeds.Find(i => i.Type == id);
+				if (seed == null) seeds.Add(seed = new MsgItem { Category = 9, Type = id });
+				seed.Amount++;
+				grow = Math.Max(grow, PlantConst(id)?.GrowSecTotal ?? 0);
+			}
+			s.Player.Mixes[slot.Id] = (seeds, Now() + grow);
+			slot.Status = 1;
+			a.MixPlantSlot = slot;
+			a.SpendItem.AddRange(spend);
+		}
+
+		// a mix finished at once for diamonds by the minutes it had left
+		static void MixPlantSkipTime(Session s, RequestMixPlantSkipTime q, ResponseMixPlantSkipTime a)
+		{
+			MsgMixPlantSlotInfo slot = MixSlot(s, q.SlotId);
+			if (slot == null || slot.Status != 1 || !s.Player.Mixes.TryGetValue(slot.Id, out var mix)) {
+				a.Result = ResponseCode.ERROR_MIX_PLANT_SLOT_INVALID_STATUS;
+				return;
+			}
+			long left = mix.End - Now();
+			int price = left <= 0 ? 0 : (int)Math.Max(1, Math.Ceiling(left / 60f * Data.Const(ConstantType.CONSTANT_MIX_PLANT).MixPlantGeneral.SkipTimePriceDiamondPerMinute));
+			if (q.MoneyType != MoneyType.USE_DIAMOND) {
+				a.Result = ResponseCode.ERROR_NOT_ALLOW_MONEY;
+			} else if (!s.Player.Add(3, 0, -price)) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_DIAMOND;
+			} else {
+				s.Player.Mixes[slot.Id] = (mix.Seeds, Now());
+				slot.Status = 2;
+				a.SpendMoney = price;
+				a.MixPlantSlot = slot;
+			}
+		}
+
+		// the seeds of a finished mix taken out; the machine is ready again
+		static void MixPlantCollect(Session s, RequestMixPlantCollect q, ResponseMixPlantCollect a)
+		{
+			MsgMixPlantSlotInfo slot = MixSlot(s, q.SlotId);
+			if (slot == null || !s.Player.Mixes.TryGetValue(slot.Id, out var mix)) {
+				a.Result = ResponseCode.ERROR_MIX_PLANT_SLOT_INVALID_STATUS;
+			} else if (mix.End > Now()) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_TIME;
+			} else {
+				s.Player.Add(mix.Seeds);
+				s.Player.Mixes.Remove(slot.Id);
+				slot.Status = 0;
+				a.ReceivedItems.AddRange(mix.Seeds);
+				a.MixPlantSlot = slot;
+			}
+		}
+
+		// the penguin's fish orders; a place whose wait is over has its customer again
+		static List<MsgPenguinOrder> FishOrders(Session s)
+		{
+			List<MsgPenguinOrder> orders = s.Player.Get<List<MsgPenguinOrder>>() ?? new List<MsgPenguinOrder>();
+			foreach (MsgPenguinOrder o in orders) if (o.CancelTime > 0 && o.CancelTime <= Now()) o.CancelTime = 0;
+			return orders;
+		}
+
+		// the fish (kg) taken, the order's reward given; the place waits for its next customer
+		static void FishExchangeOrder(Session s, RequestPenguinExchangeOrder q, ResponsePenguinExchangeOrder a)
+		{
+			MsgPenguinOrder o = FishOrders(s).Find(x => x.OrderId == q.OrderId);
+			if (o == null || o.CancelTime > 0) {
+				a.Result = ResponseCode.ERROR_INVALID_PARAM;
+			} else if (!s.Player.Add(o.Source.Category, o.Source.Type, -o.Source.Amount)) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_ITEM;
+			} else {
+				s.Player.Add(o.Dest.Category, o.Dest.Type, o.Dest.Amount);
+				a.ItemSource.Add(o.Source);
+				a.ItemDes = o.Dest;
+				o.CancelTime = Now() + OrderWaitSec;
+			}
+			a.PenguinOrder.AddRange(FishOrders(s));
+		}
+
+		static void FishCancelOrder(Session s, RequestPenguinCancelOrder q, ResponsePenguinCancelOrder a)
+		{
+			MsgPenguinOrder o = FishOrders(s).Find(x => x.OrderId == q.OrderId);
+			if (o == null || o.CancelTime > 0) a.Result = ResponseCode.ERROR_INVALID_PARAM;
+			else o.CancelTime = Now() + OrderWaitSec;
+			a.PenguinOrder.AddRange(FishOrders(s));
+		}
+
+		// the next customer at once: one diamond for each SkipTime1Diamond seconds left
+		static void FishSkipWait(Session s, RequestPenguinSkipTimeCancelOrder q, ResponsePenguinSkipTimeCancelOrder a)
+		{
+			MsgPenguinOrder o = FishOrders(s).Find(x => x.OrderId == q.OrderId);
+			long wait = o == null ? 0 : o.CancelTime - Now();
+			int price = wait <= 0 ? 0 : (int)Math.Ceiling(wait / (double)Math.Max(1, o.SkipTime1Diamond));
+			if (wait <= 0) {
+				a.Result = ResponseCode.ERROR_INVALID_PARAM;
+			} else if (!s.Player.Add(3, 0, -price)) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_DIAMOND;
+			} else {
+				o.CancelTime = 0;
+				a.PriceDiamond = new MsgItem { Category = 3, Amount = price };
+			}
+			a.PenguinOrder.AddRange(FishOrders(s));
 		}
 
 		// only when the login said so (HasCheat); the codes that change what the reply carries

@@ -6,17 +6,19 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Farm;
 
 namespace GameServer
 {
 	public class GameServerHost
 	{
-		public static bool DmsOn, DmsGoogleOn, DmsZaloOn, HasCheat;
+		public static bool DmsOn, DmsGoogleOn, DmsZaloOn, HasCheat, EventsOn;
 		public static TextWriter Log;
 		public int TcpPort, HttpPort;
 		internal readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
 		TcpListener tcp, http;
 		readonly List<TcpClient> clients = new List<TcpClient>();
+		readonly List<BinaryWriter> games = new List<BinaryWriter>();
 		volatile bool running;
 
 		public void Start(int tcpPort, int httpPort)
@@ -66,19 +68,39 @@ namespace GameServer
 			NetworkStream s = c.GetStream();
 			BinaryReader r = new BinaryReader(s);
 			BinaryWriter w = new BinaryWriter(s);
-			Session session = new Session { Host = this };
-			while (running) {
-				int length = r.ReadInt32();
-				short id = r.ReadInt16();
-				byte[] body = r.ReadBytes(length - 2);
-				if (body.Length < length - 2) return;
-				byte[] reply = Commands.Handle(session, id, body);
-				if (reply == null) return;
-				w.Write(reply.Length + 2);
+			Session session = new Session { Host = this, Writer = w };
+			lock (games) games.Add(w);
+			try {
+				while (running) {
+					int length = r.ReadInt32();
+					short id = r.ReadInt16();
+					byte[] body = r.ReadBytes(length - 2);
+					if (body.Length < length - 2) return;
+					byte[] reply = Commands.Handle(session, id, body);
+					if (reply == null) return;
+					Send(w, id, reply);
+				}
+			} finally {
+				lock (games) games.Remove(w);
+			}
+		}
+
+		internal static void Send(BinaryWriter w, short id, byte[] message)
+		{
+			lock (w) {
+				w.Write(message.Length + 2);
 				w.Write(id);
-				w.Write(reply);
+				w.Write(message);
 				w.Flush();
 			}
+		}
+
+		// a server push (a broadcast message, a notice) to every connected game, under the push's own command id
+		public void Push(CommandId id, object message)
+		{
+			MemoryStream m = new MemoryStream();
+			message.GetType().GetMethod("Serialize", new[] { typeof(Stream), message.GetType() }).Invoke(null, new object[] { m, message });
+			lock (games) foreach (BinaryWriter w in games) Send(w, (short)id, m.ToArray());
 		}
 
 		// the CDN, reached as a proxy ("GET http://host/path HTTP/1.1") or directly ("GET /path HTTP/1.1"), for any host name

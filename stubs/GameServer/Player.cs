@@ -64,7 +64,7 @@ namespace GameServer
 		}
 	}
 
-	class Player
+	partial class Player
 	{
 		public string Id, Pass;
 		public readonly Dictionary<Type, object> State = Data.NewPlayerState();
@@ -79,6 +79,10 @@ namespace GameServer
 		public MsgUserStorage Storage { get { return Get<MsgUserStorage>(); } }
 		public MsgUserPetHouse PetHouse { get { return Get<MsgUserPetHouse>(); } }
 		public MsgUserGarden Garden { get { return Get<MsgUserGarden>(); } }
+		public List<MsgBird> Birds { get { return Get<List<MsgBird>>(); } }
+		public MsgUserBirdNest Nest { get { return Get<MsgUserBirdNest>(); } }
+		// the nursery's mixes by machine: the seeds they give and when they are done
+		public readonly Dictionary<int, (List<MsgItem> Seeds, long End)> Mixes = new Dictionary<int, (List<MsgItem>, long)>();
 
 		// storage sets as the client reads them: pots in the barn, seeds and plant products in the silo, the rest in the warehouse
 		MsgItemSetValue Stock(int cat, int type, bool create)
@@ -113,6 +117,7 @@ namespace GameServer
 				case 11: PetHouse.Pets.Add(new MsgPet { Id = type, Level = 1, Status = 3 }); break;
 				case 18: PetHouse.HouseStore.Add(type); break;
 				case 22: PetHouse.Heart += (int)amount; break;
+				case 25: AddBird(type); break;
 				default: Stock(cat, type, true).Amount += amount; break;
 			}
 			return true;
@@ -123,6 +128,15 @@ namespace GameServer
 			bool ok = true;
 			if (items != null) foreach (MsgItem i in items) ok &= Add(i.Category, i.Type, i.Amount * times);
 			return ok;
+		}
+
+		// a bird bought lives its life time and lays its first egg a spawning time later
+		void AddBird(int id)
+		{
+			MsgBirdsConst c = Data.Const(ConstantType.CONSTANT_PET_BIRD)?.PetBird?.Birds.Find(b => b.BirdId == id);
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			Birds.RemoveAll(b => b.BirdId == id);
+			if (c != null) Birds.Add(new MsgBird { BirdId = id, ExpireTime = now + c.LifeTime, SpawningTime = now + c.SpawningTime });
 		}
 
 		// exp counts within the level, as PropertyController does: a full bar moves to the next level
@@ -141,7 +155,7 @@ namespace GameServer
 		}
 	}
 
-	class Session
+	partial class Session
 	{
 		public GameServerHost Host;
 		public Player Player;

@@ -1,0 +1,293 @@
+// Stand-in for the game's server: the events' part of the command table (collect event, event shop, gift and point exchange,
+// lucky money, special day, saving pay, item invite, promotion), answered only while GameServerHost.EventsOn is set.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using Farm;
+
+namespace GameServer
+{
+	// data/event.json as one player's copy: the events and what the player has done in them
+	class Events
+	{
+		public class Gift
+		{
+			public string GiftId { get; set; }
+			public int Point { get; set; }
+			public List<MsgItem> Items { get; set; }
+		}
+
+		public class LuckyMoneyConst
+		{
+			public string EventId { get; set; }
+			public MsgItem Envelope { get; set; }
+			public List<MsgItem> Gifts { get; set; }
+		}
+
+		public List<MsgEventCollectItem> Collect { get; set; }
+		public List<Gift> Gifts { get; set; }
+		public List<MsgEventItemSale> Shop { get; set; }
+		public LuckyMoneyConst LuckyMoney { get; set; }
+		public List<MsgItem> SpecialDayGift { get; set; }
+		public List<MsgItem> LuckyRouletteGifts { get; set; }
+		public MsgItemInvite ItemInvite { get; set; }
+		public List<MsgItem> ItemInviteGift { get; set; }
+		public ResponseSavingPayInfo Saving { get; set; }
+		public MsgUserPromotionShop Promotion { get; set; }
+		public long SpecialDayTaken;
+		public bool ItemInviteTaken;
+
+		static readonly JsonSerializerOptions json = new JsonSerializerOptions {
+			PreferredObjectCreationHandling = JsonObjectCreationHandling.Populate, ReadCommentHandling = JsonCommentHandling.Skip,
+			AllowTrailingCommas = true, Converters = { new JsonStringEnumConverter() }
+		};
+
+		public static Events Load(long now)
+		{
+			Events e = JsonSerializer.Deserialize<Events>(File.ReadAllText(Path.Combine(Data.Dir, "event.json")), json);
+			foreach (MsgEventCollectItem c in e.Collect) {
+				c.StartDate += now;
+				c.EndDate += now;
+			}
+			e.ItemInvite.StartTime += now;
+			e.ItemInvite.EndTime += now;
+			e.Saving.StartDate += now;
+			e.Saving.EndDate += now;
+			e.Promotion.TimeStart += now;
+			e.Promotion.TimeEnd += now;
+			return e;
+		}
+	}
+
+	static partial class Commands
+	{
+		// the player's events (null: the server runs none now)
+		static Events Ev(Session s)
+		{
+			if (!GameServerHost.EventsOn) return null;
+			if (!s.Player.State.TryGetValue(typeof(Events), out object e)) s.Player.State[typeof(Events)] = e = Events.Load(Now());
+			return (Events)e;
+		}
+
+		static MsgEventCollectItem Running(Events e, string id)
+		{
+			return e?.Collect.Find(c => c.EventId == id && c.StartDate <= Now() && Now() < c.EndDate);
+		}
+
+		static void Collect(MsgEventCollectItem ev, MsgItem item)
+		{
+			MsgItem have = ev.CollectedItems.Find(i => i.Category == item.Category && i.Type == item.Type);
+			if (have == null) ev.CollectedItems.Add(have = new MsgItem { Category = item.Category, Type = item.Type });
+			have.Amount += item.Amount;
+		}
+
+		// every event, the asked one first (the client opens the first)
+		static void EventInfo(Session s, RequestGetEventInfo q, ResponseGetEventInfo a)
+		{
+			Events e = Ev(s);
+			if (e == null) return;
+			a.Event.AddRange(e.Collect);
+			int i = a.Event.FindIndex(c => c.EventId == q.EventId);
+			if (i > 0) {
+				a.Event.Insert(0, a.Event[i]);
+				a.Event.RemoveAt(i + 1);
+			}
+		}
+
+		static void EventShop(Session s, RequestEventShop q, ResponseEventShop a)
+		{
+			Events e = Ev(s);
+			if (e != null) a.ShopItem.AddRange(e.Shop);
+		}
+
+		// price x amount in gold, stamps or diamonds; the event items go to the event's collection
+		static void BuyEventItem(Session s, RequestBuyEventItem q, ResponseBuyEventItem a)
+		{
+			Events e = Ev(s);
+			MsgEventItemSale sale = e?.Shop.Find(x => x.ShopId == q.ShopId);
+			MsgEventCollectItem ev = sale == null ? null : Running(e, sale.EventId);
+			a.CurrentBuyItem = sale == null ? new MsgItem() : new MsgItem { Category = sale.EventItem.Category, Type = sale.EventItem.Type, Amount = sale.EventItem.Amount * q.Amount };
+			long price = sale == null ? 0 : q.UseGold ? sale.GoldValue : q.UserStamp ? sale.StampValue : sale.DiamondValue;
+			MsgItem cost = new MsgItem { Category = q.UseGold ? 2 : q.UserStamp ? 7 : 3, Type = q.UserStamp ? 7 : 0, Amount = price * q.Amount };
+			if (ev == null || q.Amount <= 0) {
+				a.Result = ev == null ? ResponseCode.ERROR_INVALID_EVENT_ID : ResponseCode.ERROR_SHOP_BUY_INVALID_AMOUNT;
+			} else if (price <= 0) {
+				a.Result = ResponseCode.ERROR_NOT_ALLOW_MONEY;
+			} else if (!s.Player.Add(cost.Category, cost.Type, -cost.Amount)) {
+				a.Result = Short(cost);
+			} else {
+				Collect(ev, a.CurrentBuyItem);
+				a.ShopItem = sale;
+				a.Currency = cost;
+				a.CurrentCollectedItem.AddRange(ev.CollectedItems);
+			}
+		}
+
+		// a gift box for one of each item collected: its gifts and its points
+		static void EventGiftExchange(Session s, RequestEventGiftExchange q, ResponseEventGiftExchange a)
+		{
+			Events e = Ev(s);
+			MsgEventCollectItem ev = Running(e, q.EventId);
+			Events.Gift gift = ev != null && ev.GiftInfo.Exists(g => g.GiftId == q.GiftId) ? e.Gifts.Find(g => g.GiftId == q.GiftId) : null;
+			if (gift == null) {
+				a.Result = ResponseCode.ERROR_INVALID_EVENT_ID;
+			} else if (ev.CollectedItems.Count == 0 || ev.CollectedItems.Exists(i => i.Amount < 1)) {
+				a.Result = ResponseCode.ERROR_INVALID_EVENT_ITEMS;
+			} else {
+				foreach (MsgItem i in ev.CollectedItems) i.Amount--;
+				s.Player.Add(gift.Items);
+				ev.TotalGiftPoint += gift.Point;
+				a.GiftInfo.AddRange(ev.GiftInfo);
+				a.CollectedItems.AddRange(ev.CollectedItems);
+				a.TotalGiftPoint = ev.TotalGiftPoint;
+				a.GiftItem.AddRange(gift.Items);
+			}
+		}
+
+		// the gift of a point mark the event's points have reached, once
+		static void EventPointExchange(Session s, RequestEventPointExchange q, ResponseEventPointExchange a)
+		{
+			MsgEventCollectItem ev = Running(Ev(s), q.EventId);
+			MsgEventSaving mark = ev?.SavingGifts.Find(m => m.PointMark == q.PointMark);
+			if (mark == null) {
+				a.Result = ResponseCode.ERROR_INVALID_EVENT_ID;
+			} else if (ev.TotalGiftPoint < mark.PointMark) {
+				a.Result = ResponseCode.ERROR_ACTION_DENIED;
+			} else if (mark.IsReceived) {
+				a.Result = ResponseCode.ERROR_ALREADY_GET_THIS_GIFT;
+			} else {
+				mark.IsReceived = true;
+				s.Player.Add(mark.ListItem);
+				a.ListItem.AddRange(mark.ListItem);
+			}
+		}
+
+		// the lucky money event and the gifts an envelope may hold
+		static void LuckyMoneyInfo(Session s, RequestEventLuckyDrawInfo q, ResponseEventLuckyDrawInfo a)
+		{
+			Events e = Ev(s);
+			a.Event = Running(e, e?.LuckyMoney.EventId);
+			if (a.Event != null) a.Gifts.AddRange(e.LuckyMoney.Gifts);
+		}
+
+		// an envelope of the event's collection opened: one of its gifts
+		static void OpenLuckyMoney(Session s, RequestEventLuckyDraw q, ResponseEventLuckyDraw a)
+		{
+			Events e = Ev(s);
+			MsgEventCollectItem ev = Running(e, e?.LuckyMoney.EventId);
+			MsgItem envelope = ev?.CollectedItems.Find(i => i.Category == e.LuckyMoney.Envelope.Category && i.Type == e.LuckyMoney.Envelope.Type);
+			if (ev == null) {
+				a.Result = ResponseCode.ERROR_INVALID_EVENT_ID;
+			} else if (envelope == null || envelope.Amount < e.LuckyMoney.Envelope.Amount) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_ITEM;
+			} else {
+				envelope.Amount -= e.LuckyMoney.Envelope.Amount;
+				MsgItem gift = e.LuckyMoney.Gifts[Random.Shared.Next(e.LuckyMoney.Gifts.Count)];
+				s.Player.Add(gift.Category, gift.Type, gift.Amount);
+				a.UsedItem = e.LuckyMoney.Envelope;
+				a.Items.Add(gift);
+			}
+		}
+
+		// the lucky roulette's special gifts (its chests)
+		static void LuckyRouletteInfo(Session s, RequestLuckyRouletteInfo q, ResponseLuckyRouletteInfo a)
+		{
+			Events e = Ev(s);
+			if (e == null) a.Result = ResponseCode.ERROR_EVENT_EXPIRE;
+			else a.SpecialGifts.AddRange(e.LuckyRouletteGifts);
+		}
+
+		// the special day's gift, once a day while an event runs
+		static void SpecialDayInfo(Session s, RequestSpecialDayInfo q, ResponseSpecialDayInfo a)
+		{
+			Events e = Ev(s);
+			a.HasBonus = e != null && e.Collect.Exists(c => Running(e, c.EventId) != null) && e.SpecialDayTaken != Now() / 86400;
+		}
+
+		static void SpecialDayGift(Session s, RequestSpecialDayGift q, ResponseSpecialDayGift a)
+		{
+			ResponseSpecialDayInfo info = new ResponseSpecialDayInfo();
+			SpecialDayInfo(s, null, info);
+			if (!info.HasBonus) {
+				a.Result = Ev(s) == null ? ResponseCode.ERROR_EVENT_EXPIRE : ResponseCode.ERROR_BONUS_RECEIVED;
+				return;
+			}
+			Ev(s).SpecialDayTaken = Now() / 86400;
+			s.Player.Add(Ev(s).SpecialDayGift);
+			a.Items.AddRange(Ev(s).SpecialDayGift);
+		}
+
+		// the saving event: the diamonds the player has bought (payments are refused here, so none) against its marks
+		static void SavingPay(Session s, RequestSavingPayInfo q, ResponseSavingPayInfo a)
+		{
+			ResponseSavingPayInfo sv = Ev(s)?.Saving;
+			MsgSavingPayItem mark = sv?.ListMark.Find(m => m.DiamondMark == q.DiamondMark);
+			if (sv == null || Now() >= sv.EndDate) {
+				a.Result = ResponseCode.ERROR_EVENT_EXPIRE;
+				return;
+			}
+			if (q.DiamondMark > 0) {
+				a.Result = mark == null ? ResponseCode.ERROR_INVALID_PARAM : mark.IsReceived ? ResponseCode.ERROR_BONUS_RECEIVED
+					: sv.CurrentExchangeTime >= sv.MaxExchangeTime ? ResponseCode.ERROR_REACH_MAX_ACTION_TIME
+					: sv.CurrentDiamond < mark.DiamondMark ? ResponseCode.ERROR_NOT_ENOUGH_DIAMOND_SPEND : ResponseCode.SUCCESS;
+				if (a.Result != ResponseCode.SUCCESS) return;
+				mark.IsReceived = true;
+				sv.CurrentExchangeTime++;
+				s.Player.Add(mark.ListReward);
+			}
+			Data.Merge(sv, a);
+		}
+
+		static void ItemInviteCheck(Session s, RequestCheckItemInvite q, ResponseItemInvite a)
+		{
+			Events e = Ev(s);
+			if (e != null) a.ItemInvite.Add(e.ItemInvite);
+		}
+
+		// the item invite's gifts, once while it runs
+		static void ItemInviteGet(Session s, RequestGetItemInvite q, ResponseGetItemInvite a)
+		{
+			Events e = Ev(s);
+			if (e == null || Now() < e.ItemInvite.StartTime || Now() >= e.ItemInvite.EndTime) {
+				a.Result = ResponseCode.ERROR_EVENT_EXPIRE;
+			} else if (e.ItemInviteTaken) {
+				a.Result = ResponseCode.ERROR_ALREADY_GET_THIS_GIFT;
+			} else {
+				e.ItemInviteTaken = true;
+				s.Player.Add(e.ItemInviteGift);
+				a.Items.AddRange(e.ItemInviteGift);
+			}
+		}
+
+		// the promotion offered to the player; it stays in the player's data (sync) until it ends
+		static void CheckDmsBonus(Session s, RequestCheckDMSBonus q, ResponseCheckDMSBonus a)
+		{
+			Events e = Ev(s);
+			if (e == null || Now() >= e.Promotion.TimeEnd) return;
+			s.Player.State[typeof(MsgUserPromotionShop)] = a.Promotion = e.Promotion;
+		}
+
+		// today's login gift (the gift box's DailyGift), once: it leaves the gift box
+		static void DailyGift(Session s, RequestDailyGiftGet q, ResponseDailyGiftGet a)
+		{
+			MsgGift gift = s.Player.Get<MsgUserGiftBox>()?.DailyGift;
+			if (gift?.MGift == null || gift.GiftId != q.Day) {
+				a.Result = ResponseCode.ERROR_DAILY_GIFT_INVALID_STATUS;
+				return;
+			}
+			s.Player.Add(gift.MGift.Category, gift.MGift.Type, gift.MGift.Amount);
+			a.ReceivedBonus.Add(gift.MGift);
+			s.Player.Get<MsgUserGiftBox>().DailyGift = null;
+		}
+
+		// a shop item on the player's running promotion costs its promotion price in the promotion's money
+		static MsgItem PromoPrice(Session s, MsgShopItem item, MoneyType money, long amount)
+		{
+			MsgUserPromotionShop p = s.Player.Get<MsgUserPromotionShop>();
+			MsgPromotionShopItemConst promo = p == null || Now() < p.TimeStart || Now() >= p.TimeEnd ? null : p.PromoItems.Find(i => i.ShopId == item.Id && i.MoneyType == money);
+			return promo == null ? null : new MsgItem { Category = money == MoneyType.USE_GOLD ? 2 : 3, Amount = promo.Price * amount };
+		}
+	}
+}
