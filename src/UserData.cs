@@ -1764,10 +1764,13 @@ public partial class UserData : MonoBehaviour {
 		}
 	}
 
-	// isAdd false takes the amount away (a price paid in items)
+	// isAdd false takes the amount away (a price paid in items); money may also come as CAT_CURRENCY with the MoneyType as its type
 	public void updateItemAmount(int category, int type, long amount, bool isAdd = true) {
 		if (!isAdd) {
 			amount = -amount;
+		}
+		if (category == (int)EnumItemCat.CAT_CURRENCY) {
+			category = type == (int)MoneyType.USE_DIAMOND ? (int)ItemCategory.DIAMOND : (int)ItemCategory.GOLD;
 		}
 		if (category == (int)ItemCategory.GOLD) {
 			UpdateGold(amount);

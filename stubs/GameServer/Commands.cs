@@ -28,7 +28,10 @@ namespace GameServer
 		}
 
 		// payments: refused, whatever is asked
-		static readonly Row Refused = new Row { Logic = (s, q, a) => { if (a != null) Set(a, "Result", ResponseCode.ERROR_PAYING_FAIL); } };
+		static Row Refused<TReq, TRes>()
+		{
+			return R<TReq, TRes>((s, q, a) => Set(a, "Result", ResponseCode.ERROR_PAYING_FAIL));
+		}
 
 		// send id (the CommandId the client sends) -> request type, the type its handler deserializes, the server's part
 		static readonly Dictionary<CommandId, Row> table = new Dictionary<CommandId, Row> {
@@ -39,35 +42,37 @@ namespace GameServer
 			[CommandId.SHOP_BUY_MULTI] = R<RequestShopBuyMulti, ResponseShopBuyMulti>(ShopBuyMulti),
 			[CommandId.CHEAT] = R<RequestCheat, ResponseCheat>(Cheat),
 			// payments
-			[CommandId.ZALO_TRANS] = Refused,
-			[CommandId.ZALO_TRANS_2] = Refused,
-			[CommandId.CONFIRM_APPLE_IAP] = Refused,
-			[CommandId.LIST_DMS] = new Row { Res = typeof(ResponseDMSConst) },
+			[CommandId.ZALO_TRANS] = Refused<RequestZaloTrans, ResponseZaloTrans>(),
+			[CommandId.ZALO_TRANS_2] = Refused<RequestZaloTrans, ResponseZaloTrans>(),
+			[CommandId.CONFIRM_APPLE_IAP] = Refused<RequestConfirmAppleIAP, ResponseConfirmAppleIAP>(),
+			[CommandId.LIST_DMS] = R<RequestDMSConst, ResponseDMSConst>((s, q, a) => { Data.Merge(dmsPacks, a); DiamondRush(s, a); }),
 			[CommandId.GET_SAVING_DMS_INFO] = R<RequestSavingPayInfo, ResponseSavingPayInfo>(SavingPay),
 			// garden
 			[CommandId.PLANT_START] = R<RequestPlantStart, ResponsePlantStart>(PlantStart),
-			[CommandId.PLANT_WATER] = R<RequestPlantWater, ResponsePlantWater>(),
-			[CommandId.PLANT_COLLECT_BUG] = R<RequestPlantCollectBug, ResponsePlantCollectBug>(),
-			[CommandId.PLANT_SPRAY_PEST] = R<RequestPlantSprayPest, ResponsePlantSprayPest>(),
-			[CommandId.PLANT_COLLECT_GOLD] = R<RequestPlantCollectGold, ResponsePlantCollectGold>(),
-			[CommandId.PLANT_COLLECT_GOLD_MULTI_SLOT] = R<RequestPlantCollectGoldsMultiSlots, ResponsePlantCollectGoldsMultiSlots>(),
-			[CommandId.PLANT_FERTILIZE] = R<RequestPlantFertilize, ResponsePlantFertilize>(),
-			[CommandId.PLANT_CANCEL] = R<RequestPlantCancel, ResponsePlantCancel>(),
+			[CommandId.PLANT_WATER] = R<RequestPlantWater, ResponsePlantWater>(PlantWater),
+			[CommandId.PLANT_COLLECT_BUG] = R<RequestPlantCollectBug, ResponsePlantCollectBug>(PlantCollectBug),
+			[CommandId.PLANT_SPRAY_PEST] = R<RequestPlantSprayPest, ResponsePlantSprayPest>(PlantSprayPest),
+			[CommandId.PLANT_COLLECT_GOLD] = R<RequestPlantCollectGold, ResponsePlantCollectGold>(PlantCollectGold),
+			[CommandId.PLANT_COLLECT_GOLD_MULTI_SLOT] = R<RequestPlantCollectGoldsMultiSlots, ResponsePlantCollectGoldsMultiSlots>(PlantCollectGoldsMultiSlots),
+			[CommandId.PLANT_FERTILIZE] = R<RequestPlantFertilize, ResponsePlantFertilize>(PlantFertilize),
+			[CommandId.PLANT_CANCEL] = R<RequestPlantCancel, ResponsePlantCancel>(PlantCancel),
 			[CommandId.PLANT_HARVEST] = R<RequestPlantHarvest, ResponsePlantHarvest>(PlantHarvest),
-			[CommandId.PLANT_MIX] = new Row { Res = typeof(ResponsePlantMix) },
+			[CommandId.PLANT_MIX] = R<RequestPlantMix, ResponsePlantMix>(PlantMix),
 			[CommandId.UNLOCK_GARDEN_SLOT] = R<RequestUnlockGardenSlot, ResponseUnlockGardenSlot>(UnlockGardenSlot),
 			[CommandId.LOAD_GARDEN_SLOT] = R<RequestLoadGardenSlot, ResponseLoadGardenSlot>((s, q, a) => a.Slots.AddRange(s.Player.Garden.Slots.FindAll(x => q.SlotIds.Contains(x.Pos)))),
-			[CommandId.POT_MOVE] = R<RequestPotMove, ResponsePotMove>(),
-			[CommandId.POT_UPGRADE] = R<RequestPotUpgrade, ResponsePotUpgrade>(),
-			[CommandId.CHANGE_BACKGROUND] = R<RequestChangeBackground, ResponseChangeBackground>(),
-			[CommandId.GET_GARDEN_INFO] = R<RequestGetGardenInfo, ResponseGetGardenInfo>(),
-			[CommandId.GARDEN_BOOST_USE] = R<RequestGardenBoostUse, ResponseGardenBoostUse>(),
-			[CommandId.GARDEN_BOOST_UPDATE] = R<RequestGardenBoostUpdate, ResponseGardenBoostUpdate>(),
+			[CommandId.POT_MOVE] = R<RequestPotMove, ResponsePotMove>(PotMove),
+			[CommandId.POT_UPGRADE] = R<RequestPotUpgrade, ResponsePotUpgrade>(PotUpgrade),
+			[CommandId.POT_UPDATE_COMBO] = R<RequestPotUpdateCombo, ResponsePotUpdateCombo>(PotUpdateCombo),
+			[CommandId.SELECT_GARDEN] = R<RequestSelectGarden, ResponseSelectGarden>(SelectGarden),
+			[CommandId.CHANGE_BACKGROUND] = R<RequestChangeBackground, ResponseChangeBackground>(ChangeBackground),
+			[CommandId.GET_GARDEN_INFO] = R<RequestGetGardenInfo, ResponseGetGardenInfo>(GetGardenInfo),
+			[CommandId.GARDEN_BOOST_USE] = R<RequestGardenBoostUse, ResponseGardenBoostUse>(GardenBoostUse),
+			[CommandId.GARDEN_BOOST_UPDATE] = R<RequestGardenBoostUpdate, ResponseGardenBoostUpdate>(GardenBoostUpdate),
 			[CommandId.LEVELUP_SHOW_POT] = new Row { Res = typeof(ResponseLevelUpShowPot) },
 			[CommandId.LEVELUP_CHANGE_POT] = new Row { Res = typeof(ResponseLevelUpChangePot) },
 			// storage, rewards, quests
-			[CommandId.STORAGE_UPGRADE] = R<RequestStorageUpgrade, ResponseStorageUpgrade>(),
-			[CommandId.EXCHANGE_ITEM] = R<RequestExchangeItem, ResponseExchangeItem>(),
+			[CommandId.STORAGE_UPGRADE] = R<RequestStorageUpgrade, ResponseStorageUpgrade>(StorageUpgrade),
+			[CommandId.EXCHANGE_ITEM] = R<RequestExchangeItem, ResponseExchangeItem>(ExchangeItem),
 			[CommandId.GET_LEVEL_BONUS] = R<RequestGetLevelBonus, ResponseGetLevelBonus>(),
 			[CommandId.DAILY_GIFT_GET] = R<RequestDailyGiftGet, ResponseDailyGiftGet>(DailyGift),
 			[CommandId.GET_TROPHY_BONUS] = new Row { Res = typeof(ResponseTrophyBonus) },
@@ -78,10 +83,10 @@ namespace GameServer
 			[CommandId.QUEST_GET_BONUS] = R<RequestQuestGetBonus, ResponseQuestGetBonus>(QuestGetBonus),
 			[CommandId.QUEST_CANCEL] = R<RequestQuestCancel, ResponseQuestCancel>(QuestCancel),
 			[CommandId.QUEST_PASS_WAITING] = R<RequestQuestPassWaiting, ResponseQuestPassWaiting>(QuestPassWaiting),
-			[CommandId.QUEST_COMPLETE_ACTION] = R<RequestQuestCompleteAction, ResponseQuestCompleteAction>(),
-			[CommandId.QUEST_UNLOCK] = R<RequestQuestUnlock, ResponseQuestUnlock>(),
+			[CommandId.QUEST_COMPLETE_ACTION] = R<RequestQuestCompleteAction, ResponseQuestCompleteAction>(QuestCompleteAction),
+			[CommandId.QUEST_UNLOCK] = R<RequestQuestUnlock, ResponseQuestUnlock>(QuestUnlock),
 			[CommandId.QUEST_ORDER_VIP_GENERATE] = R<RequestQuestOrderVipGenerate, ResponseQuestOrderVipGenerate>(),
-			[CommandId.QUICK_BUY_LIST] = R<SendInvitationMail, ResponseQuickBuyConst>(),
+			[CommandId.QUICK_BUY_LIST] = R<SendInvitationMail, ResponseQuickBuyConst>(QuickBuyList),
 			// friends, mail, SNS
 			[CommandId.FRIEND_VISIT] = R<RequestFriendVisit, ResponseFriendVisit>(FriendVisit),
 			[CommandId.FRIEND_VISIT_GET_BONUS] = R<RequestFriendGetBonus, ResponseFriendGetBonus>(),
@@ -109,8 +114,11 @@ namespace GameServer
 			[CommandId.ZALO_PUSH_FEED] = R<RequestZaloPushFeed, ResponseZaloPushFeed>(PushFeed),
 			[CommandId.FACEBOOK_FEED] = R<RequestFaceBookPushFeed, ResponseFaceBookPushFeed>(),
 			[CommandId.UPDATE_FEED_ACTION] = R<RequestUpdateFeedAction, ResponseUpdateFeedAction>(),
-			[CommandId.SNS_MAP_ACCOUNT] = R<RequestSnsMapAccount, ResponseSnsMapAccount>(),
-			[CommandId.GET_SNS_INFO] = R<RequestGetSnsInfo, ResponseGetSnsInfo>(),
+			[CommandId.SNS_MAP_ACCOUNT] = R<RequestSnsMapAccount, ResponseSnsMapAccount>(SnsMap),
+			[CommandId.GET_SNS_INFO] = R<RequestGetSnsInfo, ResponseGetSnsInfo>(SnsInfo),
+			[CommandId.LOAD_PREVIOUS_ACCOUNT] = R<RequestLoadPreviousAccount, ResponseLoadPreviousAccount>(ChangeAccount),
+			[CommandId.SAVE_TUTORIAL_STEP] = R<RequestSaveTutorialStep, ResponseSaveTutorialStep>((s, q, a) => s.Player.Indexer.TutorialStep = q.Step),
+			[CommandId.SET_INFO] = new Row { Req = typeof(RequestSetInfo), Logic = (s, q, a) => s.Player.Indexer.PlayTime = Math.Max(0, ((RequestSetInfo)q).PlayTime) },
 			[CommandId.SNS_UPDATE] = new Row { Res = typeof(ResponseSnsUpdate) },
 			[CommandId.GET_STRANGER_FRIEND] = R<RequestGetStrangerFriend, ResponseGetStrangerFriend>(SearchStranger),
 			[CommandId.NOTIFY_FRIEND] = Empty<RequestNotifyFriend>(),
@@ -178,6 +186,7 @@ namespace GameServer
 				if (res != null) Fill(s, req, res);
 				if (s.Player == null && cmd != CommandId.LOGIN) Set(res, "Result", ResponseCode.ERROR_LOGIN_NO_INFO);
 				else row?.Logic?.Invoke(s, req, res);
+				if (res != null && Equals(Get(res, "Result"), ResponseCode.SUCCESS)) QuestProgress(s, cmd);
 				GameServerHost.Log?.WriteLine("cmd " + id + " " + (row == null ? "(not in the table)" : req?.GetType().Name) + " -> " + (res == null ? "empty" : res.GetType().Name + " " + Get(res, "Result")));
 				if (res == null) return new byte[0];
 				MemoryStream m = new MemoryStream();
@@ -249,6 +258,8 @@ namespace GameServer
 			a.UserId = s.Player.Id;
 			a.LoginPass = s.Player.Pass;
 			a.Servertime = Now();
+			s.Player.Indexer.MSecLastLogin = a.Servertime;
+			a.ControlFlags = new MsgClientControlFlags { CLIENTFEATURECOLECTGOLDMULTISLOTS = true };
 			a.DmsOn = GameServerHost.DmsOn;
 			a.DmsGoogleOn = GameServerHost.DmsGoogleOn;
 			a.DmsZaloOn = GameServerHost.DmsZaloOn;
@@ -306,7 +317,7 @@ namespace GameServer
 		static void ShopBuy(Session s, RequestShopBuy q, ResponseShopBuy a)
 		{
 			MsgShopItem item = ShopItem(q.ShopItemId);
-			MsgItem cost = item == null || q.BuyAmount <= 0 ? null : PromoPrice(s, item, q.MoneyType, q.BuyAmount) ?? Price(item, q.MoneyType, q.BuyAmount);
+			MsgItem cost = item == null || q.BuyAmount <= 0 ? null : PromoPrice(s, q, item) ?? Price(item, q.MoneyType, q.BuyAmount);
 			if (cost == null) {
 				a.Result = item == null ? ResponseCode.ERROR_SHOP_BUY_INVALID_SHOP_ITEM : q.BuyAmount <= 0 ? ResponseCode.ERROR_SHOP_BUY_INVALID_AMOUNT : ResponseCode.ERROR_NOT_ALLOW_MONEY;
 				return;
@@ -378,7 +389,8 @@ namespace GameServer
 			} else if (!s.Player.Add(9, q.PlantId, -1)) {
 				a.Result = ResponseCode.ERROR_NOT_ENOUGH_ITEM;
 			} else {
-				slot.Plant = new MsgGardenPlant { Id = q.PlantId, Status = PlantStatus.STATUS_SEED, DropCoinValue = plant.DropCoinValue, DropCoinInterval = plant.DropCoinInterval };
+				slot.Plant = new MsgGardenPlant { Id = q.PlantId, Status = PlantStatus.STATUS_SEED, SecGrow = plant.GrowSecTotal, DropCoinValue = plant.DropCoinValue, DropCoinInterval = plant.DropCoinInterval };
+				slot.Plant.GoldDropTotal = plant.DropCoinInterval > 0 ? (plant.GrowSecTotal - YoungSec(slot.Plant)) / plant.DropCoinInterval : 0;
 				s.Player.Planted[slot.Pos] = Now();
 				a.UpdateSlot = slot;
 			}
@@ -389,8 +401,7 @@ namespace GameServer
 		{
 			MsgGardenSlot slot = Slot(s, q.SlotId);
 			MsgPlantConst plant = slot?.Plant == null ? null : PlantConst(slot.Plant.Id);
-			bool grown = plant != null && s.Player.Planted.TryGetValue(slot.Pos, out long at) && Now() - at >= plant.GrowSecTotal;
-			if (plant == null || (slot.Plant.Status != PlantStatus.STATUS_RIPEN && !grown)) {
+			if (plant == null || StatusNow(slot.Plant) != PlantStatus.STATUS_RIPEN) {
 				a.Result = ResponseCode.ERROR_GARDEN_PLANT_INVALID_STATUS;
 				return;
 			}
@@ -398,6 +409,7 @@ namespace GameServer
 			if (plant.HarvestGainGold > 0) a.GainItems.Add(new MsgItem { Category = 2, Amount = plant.HarvestGainGold });
 			if (plant.HarvestGainExp > 0) a.GainItems.Add(new MsgItem { Category = 4, Amount = plant.HarvestGainExp });
 			s.Player.Add(a.GainItems);
+			Unmix(s, slot);
 			slot.Plant = null;
 			s.Player.Planted.Remove(slot.Pos);
 		}
@@ -416,353 +428,10 @@ namespace GameServer
 			} else if (!s.Player.Add(q.MoneyType == MoneyType.USE_GOLD ? 2 : 3, 0, -price)) {
 				a.Result = q.MoneyType == MoneyType.USE_GOLD ? ResponseCode.ERROR_NOT_ENOUGH_GOLD : ResponseCode.ERROR_NOT_ENOUGH_DIAMOND;
 			} else {
-				a.UnlockedSlot = new MsgGardenSlot { Pos = q.SlotId };
+				a.UnlockedSlot = new MsgGardenSlot { Pos = q.SlotId, MixToSlot = -1 };
 				s.Player.Garden.Slots.Add(a.UnlockedSlot);
 				a.PaidAmount = price;
 			}
-		}
-
-		// how long a customer's place on the order board stays empty after an order is delivered or refused
-		const long OrderWaitSec = 600;
-		// an order's wanted items as the client counts them: Params = { kind, type }, Value = amount
-		static readonly Dictionary<int, int> orderCategory = new Dictionary<int, int> { [1] = 20, [2] = 25, [3] = 9, [34] = 20, [35] = 14, [36] = 5 };
-
-		// the order at place Index of the order board (201: the VIP customer the cat brings)
-		static MsgQuestProgress Order(Session s, int index)
-		{
-			return s.Player.Get<MsgUserQuest>()?.Quest?.DailyOrders.Find(o => o.Id == index);
-		}
-
-		static List<MsgItem> Goods(MsgQuestProgress order)
-		{
-			return order.Actions.ConvertAll(x => new MsgItem { Category = orderCategory.GetValueOrDefault(x.Requirement.Params[0]), Type = x.Requirement.Params[1], Amount = x.Requirement.Value });
-		}
-
-		// a place whose wait is over has its customer again
-		static void QuestLoad(Session s, RequestQuestLoad q, ResponseQuestLoad a)
-		{
-			foreach (MsgQuestProgress o in a.Quest?.Quest?.DailyOrders ?? new List<MsgQuestProgress>()) {
-				if (o.Expire > 0 && o.Expire <= Now()) {
-					o.Expire = 0;
-					o.Status = MsgQuestProgress.STATUS_CREATED;
-				}
-			}
-		}
-
-		static void QuestGetBonus(Session s, RequestQuestGetBonus q, ResponseQuestGetBonus a)
-		{
-			if (q.Type == QuestType.QUEST_ORDER) DeliverOrder(s, q, a);
-		}
-
-		// the wanted items taken, the order's bonus given; the place waits for its next customer
-		static void DeliverOrder(Session s, RequestQuestGetBonus q, ResponseQuestGetBonus a)
-		{
-			MsgQuestProgress order = Order(s, q.Index);
-			if (order == null || order.Expire > 0 || order.Status == MsgQuestProgress.STATUS_REDEEMED) {
-				a.Result = ResponseCode.ERROR_QUEST_INVALID_STATUS;
-			} else if (!Goods(order).TrueForAll(g => s.Player.Count(g.Category, g.Type) >= g.Amount)) {
-				a.Result = ResponseCode.ERROR_NOT_ENOUGH_ITEM;
-			} else {
-				foreach (MsgItem g in Goods(order)) s.Player.Add(g.Category, g.Type, -g.Amount);
-				s.Player.Add(order.Bonus);
-				a.Bonus.AddRange(order.Bonus);
-				order.Status = MsgQuestProgress.STATUS_REDEEMED;
-				order.Expire = Now() + OrderWaitSec;
-				a.Progress = order;
-			}
-		}
-
-		// the customer sent away: the place waits for the next one
-		static void QuestCancel(Session s, RequestQuestCancel q, ResponseQuestCancel a)
-		{
-			MsgQuestProgress order = Order(s, q.Index);
-			if (order == null || order.Expire > 0 || order.Status == MsgQuestProgress.STATUS_REDEEMED) {
-				a.Result = ResponseCode.ERROR_QUEST_INVALID_STATUS;
-				return;
-			}
-			order.Expire = Now() + OrderWaitSec;
-			a.Progress = order;
-		}
-
-		// the next customer at once, for diamonds by the minutes left to wait
-		static void QuestPassWaiting(Session s, RequestQuestPassWaiting q, ResponseQuestPassWaiting a)
-		{
-			MsgQuestProgress order = Order(s, q.Index);
-			MsgQuestConfigConst c = Data.Const(ConstantType.CONSTANT_QUEST).QuestConfig;
-			long wait = order == null ? 0 : order.Expire - Now();
-			int price = (int)Math.Max(c.NormalOrderPassWaitingDiamondMin, Math.Ceiling(c.NormalOrderPassWaitingDiamondPerMinute * wait / 60f));
-			if (wait <= 0) {
-				a.Result = ResponseCode.ERROR_QUEST_INVALID_STATUS;
-			} else if (!s.Player.Add(3, 0, -price)) {
-				a.Result = ResponseCode.ERROR_NOT_ENOUGH_DIAMOND;
-			} else {
-				order.Expire = 0;
-				order.Status = MsgQuestProgress.STATUS_CREATED;
-				a.Progress = order;
-				a.PriceDiamond = price;
-			}
-		}
-
-		// birds: a live bird lays an egg each spawning time (eggs laid while nobody looked are laid at the next look); the nest keeps them
-		static void BirdNestInfo(Session s, RequestGetBirdNestInfo q, ResponseGetBirdNestInfo a)
-		{
-			long now = Now();
-			foreach (MsgBird b in s.Player.Birds) {
-				MsgBirdsConst c = Data.Const(ConstantType.CONSTANT_PET_BIRD)?.PetBird?.Birds.Find(x => x.BirdId == b.BirdId);
-				for (; c != null && c.SpawningTime > 0 && b.SpawningTime <= Math.Min(now, b.ExpireTime); b.SpawningTime += c.SpawningTime) {
-					s.Player.Nest.Nest.Add(new MsgBirdEgg { BirdId = b.BirdId, SpawningTime = b.SpawningTime });
-				}
-			}
-			a.Birds.AddRange(s.Player.Birds.FindAll(b => b.ExpireTime > now));
-			a.Nest = s.Player.Nest;
-		}
-
-		// an egg of the nest (key "<bird id>_<spawning time>") opened: its bird's gifts and a few diamonds
-		static void ExchangeBirdEgg(Session s, RequestExchangeBirdEgg q, ResponseExchangeBirdEgg a)
-		{
-			MsgBirdEgg egg = s.Player.Nest.Nest.Find(e => e.BirdId + "_" + e.SpawningTime == q.NestKey);
-			MsgBirdGift gift = egg == null ? null : Data.Const(ConstantType.CONSTANT_PET_BIRD_GIFT)?.PetBirdGift?.BirdGifts.Find(g => g.BirdId == egg.BirdId);
-			if (gift == null) {
-				a.Result = ResponseCode.ERROR_BIRD_GIFT_IVALID_PARAM;
-				return;
-			}
-			s.Player.Nest.Nest.Remove(egg);
-			a.Gifts.AddRange(gift.GiftItems);
-			a.Gifts.Add(new MsgItem { Category = 3, Amount = Random.Shared.Next(gift.DiamondMin, gift.DiamondMax + 1) });
-			s.Player.Add(a.Gifts);
-		}
-
-		// mystery chest: chest types count from 1 in the order of the constants (as the client counts them)
-		static MsgMysteryChestConst ChestConst(int type)
-		{
-			List<MsgMysteryChestConst> chests = Data.Const(ConstantType.CONSTANT_MYSTERY_CHEST).MysteryChestConstList.MysteryChestConst;
-			return type >= 1 && type <= chests.Count ? chests[type - 1] : null;
-		}
-
-		// a mission done as often as it asks: its gloves go to the chest, once
-		static void GetGloves(Session s, RequestGetGloves q, ResponseGetGloves a)
-		{
-			MsgUserMysteryChest chest = s.Player.Get<MsgUserMysteryChest>();
-			MsgMysteryChestMissionConst m = Data.Const(ConstantType.CONSTANT_MYSTERY_CHEST).MysteryChestMissionConstList.MysteryChestMissionConst.Find(x => x.Id == q.MissionIndex);
-			int i = q.MissionIndex;
-			if (m == null || i >= chest.ListMissionCount.Count || chest.ListMissionCount[i] < m.Condition || chest.ListMissionComplete[i] == 1) {
-				a.Result = ResponseCode.ERROR_QUEST_INVALID_STATUS;
-				return;
-			}
-			chest.ListMissionComplete[i] = 1;
-			chest.GloveCount += (int)m.Items[0].Amount;
-		}
-
-		// a chest with all its gloves opened: its sure gifts (an amount within their range) and, by their luck, its lucky ones;
-		// the gloves it took are gone and the first chest comes again
-		static void OpenMysteryChest(Session s, RequestOpenMysteryChest q, ResponseOpenMysteryChest a)
-		{
-			MsgUserMysteryChest chest = s.Player.Get<MsgUserMysteryChest>();
-			MsgMysteryChestConst c = ChestConst(q.ChestType);
-			if (c == null || q.ChestType != chest.ChestType || chest.GloveCount < c.GloveRequire) {
-				a.Result = ResponseCode.ERROR_NOT_ENOUGH_ITEM;
-				return;
-			}
-			foreach (MsgLuckyItem g in c.Gifts) a.Items.Add(new MsgItem { Category = g.Category, Type = g.Type, Amount = g.MaxAmount > g.MinAmount ? Random.Shared.NextInt64(g.MinAmount, g.MaxAmount + 1) : g.Amount });
-			foreach (MsgLuckyItem g in c.LuckyGifts) if (Random.Shared.Next(10000) < g.LuckRate) a.Items.Add(new MsgItem { Category = g.Category, Type = g.Type, Amount = g.Amount });
-			s.Player.Add(a.Items);
-			chest.GloveCount -= c.GloveRequire;
-			chest.ChestType = 1;
-		}
-
-		// a chest with all its gloves traded for the next, better one, which asks for more gloves
-		static void UpgradeMysteryChest(Session s, RequestUpgradeMysteryChest q, ResponseUpgradeMysteryChest a)
-		{
-			MsgUserMysteryChest chest = s.Player.Get<MsgUserMysteryChest>();
-			MsgMysteryChestConst c = ChestConst(chest.ChestType);
-			if (c == null || ChestConst(q.ChestType) == null || q.ChestType != chest.ChestType + 1 || chest.GloveCount < c.GloveRequire) {
-				a.Result = ResponseCode.ERROR_NOT_ALLOW_UPGRADE;
-				return;
-			}
-			chest.ChestType = q.ChestType;
-		}
-
-		// nursery: machines count from 1; status -2/-1 locked (client only), 0 ready, 1 mixing, 2 done
-		static MsgMixPlantSlotInfo MixSlot(Session s, int id)
-		{
-			return s.Player.Get<MsgUserPlantNursery>().Slots.Find(x => x.Id == id);
-		}
-
-		// the next machine opened for the price the client shows (the first of the slot constants)
-		static void MixPlantSlotUnlock(Session s, RequestMixPlantSlotUnlock q, ResponseMixPlantSlotUnlock a)
-		{
-			List<MsgMixPlantSlotInfo> slots = s.Player.Get<MsgUserPlantNursery>().Slots;
-			MsgMixPlantSlotConst c = Data.Const(ConstantType.CONSTANT_MIX_PLANT).MixPlantSlot.Items[0];
-			bool gold = q.MoneyType == MoneyType.USE_GOLD;
-			long price = gold ? c.UnlockPriceGold : q.MoneyType == MoneyType.USE_DIAMOND ? c.UnlockPriceDiamond : 0;
-			if (q.SlotId != slots.Count + 1 || price <= 0) {
-				a.Result = ResponseCode.ERROR_MIX_PLANT_SLOT_INVALID;
-			} else if (!s.Player.Add(gold ? 2 : 3, 0, -price)) {
-				a.Result = gold ? ResponseCode.ERROR_NOT_ENOUGH_GOLD : ResponseCode.ERROR_NOT_ENOUGH_DIAMOND;
-			} else {
-				a.MixPlantSlot = new MsgMixPlantSlotInfo { Id = q.SlotId, Level = 1 };
-				slots.Add(a.MixPlantSlot);
-				a.SpendMoney = (int)price;
-			}
-		}
-
-		// a machine's next level, by its chance (each clover adds to it); a failed try costs its own, smaller price
-		static void UpgradeMixPlantSlot(Session s, RequestUpgradeMixPlantSlot q, ResponseUpgradeMixPlantSlot a)
-		{
-			MsgMixPlantSlotInfo slot = MixSlot(s, q.SlotId);
-			List<MsgMixPlantSlotLevelConst> levels = Data.Const(ConstantType.CONSTANT_MIX_PLANT).MixPlantSlotLevel.Items;
-			MsgMixPlantSlotLevelConst level = slot == null || !levels.Exists(l => l.Level == slot.Level + 1) ? null : levels.Find(l => l.Level == slot.Level);
-			MsgUpgradeInfo up = level == null ? null : q.UpgradeType == MoneyType.USE_GOLD ? level.UpgradeGold : q.UpgradeType == MoneyType.USE_DIAMOND ? level.UpgradeDiamond : null;
-			if (up == null) {
-				a.Result = ResponseCode.ERROR_MIX_PLANT_SLOT_INVALID_LEVEL;
-			} else if (s.Player.Indexer.Level < up.RequireLevel) {
-				a.Result = ResponseCode.ERROR_NOT_ENOUGH_LEVEL;
-			} else if (q.UseClover > up.MaxCloverAllow || s.Player.Count(13, 15) < q.UseClover || !up.CostSuccess.TrueForAll(i => s.Player.Count(i.Category, i.Type) >= i.Amount)) {
-				a.Result = ResponseCode.ERROR_NOT_ENOUGH_ITEM;
-			} else {
-				bool success = Random.Shared.Next(10000) < up.SuccessBasispoint + up.SuccessBasispointIncreasePerClover * q.UseClover;
-				a.SpendItems.AddRange(success ? up.CostSuccess : up.CostFail);
-				s.Player.Add(a.SpendItems, -1);
-				s.Player.Add(13, 15, -q.UseClover);
-				a.UpgradeResult = success ? UpgradeResult.UPGRADE_RESULT_SUCCESS : UpgradeResult.UPGRADE_RESULT_FAIL;
-				if (success) slot.Level++;
-				a.MixPlantSlot = slot;
-			}
-		}
-
-		// two plant products mixed in a ready machine for gold (the client's formula): as many seeds of the mix as the machine's level
-		// gives, done when the slowest of them would have grown
-		static void MixPlantStart(Session s, RequestMixPlantStart q, ResponseMixPlantStart a)
-		{
-			ResponseGetConst c = Data.Const(ConstantType.CONSTANT_MIX_PLANT);
-			MsgMixPlantSlotInfo slot = MixSlot(s, q.SlotId);
-			MsgMixPlantSlotLevelConst level = slot == null ? null : c.MixPlantSlotLevel.Items.Find(l => l.Level == slot.Level);
-			MsgMixPlantDetailConst mix = c.MixPlant.Items.Find(m => m.SeedId == q.MixFromSeedId)?.MixDetail.Find(d => d.MixToSeedId == q.MixToSeedId);
-			if (level == null || slot.Status != 0) {
-				a.Result = ResponseCode.ERROR_MIX_PLANT_SLOT_INVALID_STATUS;
-				return;
-			}
-			if (mix == null || mix.MixResultSeeds.Count == 0) {
-				a.Result = ResponseCode.ERROR_MIX_PLANT_INVALID;
-				return;
-			}
-			MsgMixPlantGeneralConst g = c.MixPlantGeneral;
-			MsgLongMapEntry from = g.MixPlantCostMixSeedPrice.Find(p => p.Key == q.MixFromSeedId), to = g.MixPlantCostMixSeedPrice.Find(p => p.Key == q.MixToSeedId);
-			float cost = g.MixPlantCostGoldPerResultSeedSeedFromCoefficient * (from != null && to != null ? from.Value : 0) + g.MixPlantCostGoldPerResultSeedSeedToCoefficient * (from != null && to != null ? to.Value : 0)
-				+ g.MixPlantCostGoldPerResultSeedBase + g.MixPlantCostGoldPerResultSeedLevelCoefficeint * s.Player.Indexer.Level;
-			List<MsgItem> spend = new List<MsgItem> {
-				new MsgItem { Category = 20, Type = q.MixFromSeedId, Amount = g.MixCostPlantProductAmount },
-				new MsgItem { Category = 20, Type = q.MixToSeedId, Amount = g.MixCostPlantProductAmount },
-				new MsgItem { Category = 2, Amount = (long)Math.Round(cost) * level.BonusIncreaseMixSeed }
-			};
-			MsgItem shortOf = spend.Find(i => s.Player.Count(i.Category, i.Type) < i.Amount);
-			if (shortOf != null) {
-				a.Result = shortOf.Category == 2 ? ResponseCode.ERROR_NOT_ENOUGH_GOLD : ResponseCode.ERROR_NOT_ENOUGH_ITEM;
-				return;
-			}
-			s.Player.Add(spend, -1);
-			List<MsgItem> seeds = new List<MsgItem>();
-			long grow = 0;
-			for (int n = 0; n < level.BonusIncreaseMixSeed; n++) {
-				int id = mix.MixResultSeeds[Random.Shared.Next(mix.MixResultSeeds.Count)];
-				MsgItem seed = seeds.Find(i => i.Type == id);
-				if (seed == null) seeds.Add(seed = new MsgItem { Category = 9, Type = id });
-				seed.Amount++;
-				grow = Math.Max(grow, PlantConst(id)?.GrowSecTotal ?? 0);
-			}
-			s.Player.Mixes[slot.Id] = (seeds, Now() + grow);
-			slot.Status = 1;
-			a.MixPlantSlot = slot;
-			a.SpendItem.AddRange(spend);
-		}
-
-		// a mix finished at once for diamonds by the minutes it had left
-		static void MixPlantSkipTime(Session s, RequestMixPlantSkipTime q, ResponseMixPlantSkipTime a)
-		{
-			MsgMixPlantSlotInfo slot = MixSlot(s, q.SlotId);
-			if (slot == null || slot.Status != 1 || !s.Player.Mixes.TryGetValue(slot.Id, out var mix)) {
-				a.Result = ResponseCode.ERROR_MIX_PLANT_SLOT_INVALID_STATUS;
-				return;
-			}
-			long left = mix.End - Now();
-			int price = left <= 0 ? 0 : (int)Math.Max(1, Math.Ceiling(left / 60f * Data.Const(ConstantType.CONSTANT_MIX_PLANT).MixPlantGeneral.SkipTimePriceDiamondPerMinute));
-			if (q.MoneyType != MoneyType.USE_DIAMOND) {
-				a.Result = ResponseCode.ERROR_NOT_ALLOW_MONEY;
-			} else if (!s.Player.Add(3, 0, -price)) {
-				a.Result = ResponseCode.ERROR_NOT_ENOUGH_DIAMOND;
-			} else {
-				s.Player.Mixes[slot.Id] = (mix.Seeds, Now());
-				slot.Status = 2;
-				a.SpendMoney = price;
-				a.MixPlantSlot = slot;
-			}
-		}
-
-		// the seeds of a finished mix taken out; the machine is ready again
-		static void MixPlantCollect(Session s, RequestMixPlantCollect q, ResponseMixPlantCollect a)
-		{
-			MsgMixPlantSlotInfo slot = MixSlot(s, q.SlotId);
-			if (slot == null || !s.Player.Mixes.TryGetValue(slot.Id, out var mix)) {
-				a.Result = ResponseCode.ERROR_MIX_PLANT_SLOT_INVALID_STATUS;
-			} else if (mix.End > Now()) {
-				a.Result = ResponseCode.ERROR_NOT_ENOUGH_TIME;
-			} else {
-				s.Player.Add(mix.Seeds);
-				s.Player.Mixes.Remove(slot.Id);
-				slot.Status = 0;
-				a.ReceivedItems.AddRange(mix.Seeds);
-				a.MixPlantSlot = slot;
-			}
-		}
-
-		// the penguin's fish orders; a place whose wait is over has its customer again
-		static List<MsgPenguinOrder> FishOrders(Session s)
-		{
-			List<MsgPenguinOrder> orders = s.Player.Get<List<MsgPenguinOrder>>() ?? new List<MsgPenguinOrder>();
-			foreach (MsgPenguinOrder o in orders) if (o.CancelTime > 0 && o.CancelTime <= Now()) o.CancelTime = 0;
-			return orders;
-		}
-
-		// the fish (kg) taken, the order's reward given; the place waits for its next customer
-		static void FishExchangeOrder(Session s, RequestPenguinExchangeOrder q, ResponsePenguinExchangeOrder a)
-		{
-			MsgPenguinOrder o = FishOrders(s).Find(x => x.OrderId == q.OrderId);
-			if (o == null || o.CancelTime > 0) {
-				a.Result = ResponseCode.ERROR_INVALID_PARAM;
-			} else if (!s.Player.Add(o.Source.Category, o.Source.Type, -o.Source.Amount)) {
-				a.Result = ResponseCode.ERROR_NOT_ENOUGH_ITEM;
-			} else {
-				s.Player.Add(o.Dest.Category, o.Dest.Type, o.Dest.Amount);
-				a.ItemSource.Add(o.Source);
-				a.ItemDes = o.Dest;
-				o.CancelTime = Now() + OrderWaitSec;
-			}
-			a.PenguinOrder.AddRange(FishOrders(s));
-		}
-
-		static void FishCancelOrder(Session s, RequestPenguinCancelOrder q, ResponsePenguinCancelOrder a)
-		{
-			MsgPenguinOrder o = FishOrders(s).Find(x => x.OrderId == q.OrderId);
-			if (o == null || o.CancelTime > 0) a.Result = ResponseCode.ERROR_INVALID_PARAM;
-			else o.CancelTime = Now() + OrderWaitSec;
-			a.PenguinOrder.AddRange(FishOrders(s));
-		}
-
-		// the next customer at once: one diamond for each SkipTime1Diamond seconds left
-		static void FishSkipWait(Session s, RequestPenguinSkipTimeCancelOrder q, ResponsePenguinSkipTimeCancelOrder a)
-		{
-			MsgPenguinOrder o = FishOrders(s).Find(x => x.OrderId == q.OrderId);
-			long wait = o == null ? 0 : o.CancelTime - Now();
-			int price = wait <= 0 ? 0 : (int)Math.Ceiling(wait / (double)Math.Max(1, o.SkipTime1Diamond));
-			if (wait <= 0) {
-				a.Result = ResponseCode.ERROR_INVALID_PARAM;
-			} else if (!s.Player.Add(3, 0, -price)) {
-				a.Result = ResponseCode.ERROR_NOT_ENOUGH_DIAMOND;
-			} else {
-				o.CancelTime = 0;
-				a.PriceDiamond = new MsgItem { Category = 3, Amount = price };
-			}
-			a.PenguinOrder.AddRange(FishOrders(s));
 		}
 
 		// only when the login said so (HasCheat); the codes that change what the reply carries
@@ -783,6 +452,7 @@ namespace GameServer
 					}
 					break;
 				case "pet_heart": s.Player.Add(22, 0, 100); break;
+				default: CheatStock(s, q.Code, q.Value); break;
 				case "instant_ripen": foreach (MsgGardenSlot g in s.Player.Garden.Slots) if (g.Plant != null && g.Plant.Id != 0) g.Plant.Status = PlantStatus.STATUS_RIPEN; break;
 			}
 		}

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the events' part of the command table (collect event, event shop, gift and point exchange,
-// lucky money, special day, saving pay, item invite, promotion), answered only while GameServerHost.EventsOn is set.
+// lucky money, special day, saving pay, item invite, promotion, diamond rush), answered only while GameServerHost.EventsOn is set.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,6 +36,7 @@ namespace GameServer
 		public List<MsgItem> ItemInviteGift { get; set; }
 		public ResponseSavingPayInfo Saving { get; set; }
 		public MsgUserPromotionShop Promotion { get; set; }
+		public ResponseDMSConst DiamondRush { get; set; }
 		public long SpecialDayTaken;
 		public bool ItemInviteTaken;
 
@@ -57,6 +58,8 @@ namespace GameServer
 			e.Saving.EndDate += now;
 			e.Promotion.TimeStart += now;
 			e.Promotion.TimeEnd += now;
+			e.DiamondRush.StartTime = (now + long.Parse(e.DiamondRush.StartTime)).ToString();
+			e.DiamondRush.EndTime = (now + long.Parse(e.DiamondRush.EndTime)).ToString();
 			return e;
 		}
 	}
@@ -269,6 +272,16 @@ namespace GameServer
 			s.Player.State[typeof(MsgUserPromotionShop)] = a.Promotion = e.Promotion;
 		}
 
+		// the diamond rush: its bonus on the diamond packs while it runs (buying them stays refused)
+		static void DiamondRush(Session s, ResponseDMSConst a)
+		{
+			ResponseDMSConst rush = Ev(s)?.DiamondRush;
+			if (rush == null) return;
+			a.AddBonus = rush.AddBonus;
+			a.StartTime = rush.StartTime;
+			a.EndTime = rush.EndTime;
+		}
+
 		// today's login gift (the gift box's DailyGift), once: it leaves the gift box
 		static void DailyGift(Session s, RequestDailyGiftGet q, ResponseDailyGiftGet a)
 		{
@@ -282,12 +295,13 @@ namespace GameServer
 			s.Player.Get<MsgUserGiftBox>().DailyGift = null;
 		}
 
-		// a shop item on the player's running promotion costs its promotion price in the promotion's money
-		static MsgItem PromoPrice(Session s, MsgShopItem item, MoneyType money, long amount)
+		// a shop item bought as the item of the player's running promotion that the request names costs its promotion price
+		static MsgItem PromoPrice(Session s, RequestShopBuy q, MsgShopItem item)
 		{
 			MsgUserPromotionShop p = s.Player.Get<MsgUserPromotionShop>();
-			MsgPromotionShopItemConst promo = p == null || Now() < p.TimeStart || Now() >= p.TimeEnd ? null : p.PromoItems.Find(i => i.ShopId == item.Id && i.MoneyType == money);
-			return promo == null ? null : new MsgItem { Category = money == MoneyType.USE_GOLD ? 2 : 3, Amount = promo.Price * amount };
+			MsgPromotionShopItemConst promo = p == null || p.PromoId != q.PromotionId || Now() < p.TimeStart || Now() >= p.TimeEnd ? null
+				: p.PromoItems.Find(i => i.PromoItemId == q.PromotionItemId && i.ShopId == item.Id && i.MoneyType == q.MoneyType);
+			return promo == null ? null : new MsgItem { Category = q.MoneyType == MoneyType.USE_GOLD ? 2 : 3, Amount = promo.Price * q.BuyAmount };
 		}
 	}
 }

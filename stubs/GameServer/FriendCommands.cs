@@ -139,7 +139,8 @@ namespace GameServer
 				return;
 			}
 			MsgGardenPlant p = slot.Plant;
-			int share = Data.Const(ConstantType.CONSTANT_PLANT)?.PlantGrowConst?.GoldCanBeCollectedByFriendBasispoint ?? 0;
+			int share = GrowConst().GoldCanBeCollectedByFriendBasispoint;
+			p.GoldDropCurrent = CoinsDropped(p);
 			long cap = share > 0 ? Math.Min(p.GoldDropCurrent, share * p.GoldDropTotal / 10000) : p.GoldDropCurrent;
 			long coins = Math.Min(q.CollectAmount, Math.Min(cap - p.GoldDropStolen, p.GoldDropCurrent - p.GoldDropCollected - p.GoldDropStolen));
 			a.OwnerSlot = slot;

@@ -19,6 +19,8 @@ public abstract class UITweener : MonoBehaviour
 	float mFactor;
 	Direction mDirection = Direction.Forward;
 	EventDelegate.Callback mOnFinished;
+	// the tween whose onFinished runs now: a tween that finishes inside it does not call its own (as in NGUI)
+	static UITweener current;
 
 	float amountPerDelta
 	{
@@ -74,8 +76,12 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = Mathf.Clamp01(mFactor);
 			OnUpdate(mFactor, true);
 			enabled = false;
-			if (mOnFinished != null)
-				mOnFinished();
+			if (mOnFinished != null && current == null)
+			{
+				current = this;
+				try { mOnFinished(); }
+				finally { current = null; }
+			}
 		}
 		else
 		{

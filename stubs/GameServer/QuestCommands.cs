@@ -1,0 +1,233 @@
+// Stand-in for the game's server: orders (the customers' order board, the penguin's fish store) and quests (daily quests and the pushes that advance them).
+using System;
+using System.Collections.Generic;
+using Farm;
+
+namespace GameServer
+{
+	static partial class Commands
+	{
+		// how long a customer's place on the order board stays empty after an order is delivered or refused
+		const long OrderWaitSec = 600;
+		// an order's wanted items as the client counts them: Params = { kind, type }, Value = amount
+		static readonly Dictionary<int, int> orderCategory = new Dictionary<int, int> { [1] = 20, [2] = 25, [3] = 9, [34] = 20, [35] = 14, [36] = 5 };
+
+		// the order at place Index of the order board (201: the VIP customer the cat brings)
+		static MsgQuestProgress Order(Session s, int index)
+		{
+			return s.Player.Get<MsgUserQuest>()?.Quest?.DailyOrders.Find(o => o.Id == index);
+		}
+
+		static List<MsgItem> Goods(MsgQuestProgress order)
+		{
+			return order.Actions.ConvertAll(x => new MsgItem { Category = orderCategory.GetValueOrDefault(x.Requirement.Params[0]), Type = x.Requirement.Params[1], Amount = x.Requirement.Value });
+		}
+
+		// a place whose wait is over has its customer again
+		static void QuestLoad(Session s, RequestQuestLoad q, ResponseQuestLoad a)
+		{
+			foreach (MsgQuestProgress o in a.Quest?.Quest?.DailyOrders ?? new List<MsgQuestProgress>()) {
+				if (o.Expire > 0 && o.Expire <= Now()) {
+					o.Expire = 0;
+					o.Status = MsgQuestProgress.STATUS_CREATED;
+				}
+			}
+		}
+
+		static void QuestGetBonus(Session s, RequestQuestGetBonus q, ResponseQuestGetBonus a)
+		{
+			if (q.Type == QuestType.QUEST_ORDER) DeliverOrder(s, q, a);
+			else if (q.Type == QuestType.QUEST_DAILY) DailyQuestReward(s, q, a);
+		}
+
+		// the wanted items taken, the order's bonus given; the place waits for its next customer
+		static void DeliverOrder(Session s, RequestQuestGetBonus q, ResponseQuestGetBonus a)
+		{
+			MsgQuestProgress order = Order(s, q.Index);
+			if (order == null || order.Expire > 0 || order.Status == MsgQuestProgress.STATUS_REDEEMED) {
+				a.Result = ResponseCode.ERROR_QUEST_INVALID_STATUS;
+			} else if (!Goods(order).TrueForAll(g => s.Player.Count(g.Category, g.Type) >= g.Amount)) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_ITEM;
+			} else {
+				foreach (MsgItem g in Goods(order)) s.Player.Add(g.Category, g.Type, -g.Amount);
+				s.Player.Add(order.Bonus);
+				a.Bonus.AddRange(order.Bonus);
+				order.Status = MsgQuestProgress.STATUS_REDEEMED;
+				order.Expire = Now() + OrderWaitSec;
+				a.Progress = order;
+			}
+		}
+
+		// the customer sent away: the place waits for the next one
+		static void QuestCancel(Session s, RequestQuestCancel q, ResponseQuestCancel a)
+		{
+			MsgQuestProgress order = Order(s, q.Index);
+			if (order == null || order.Expire > 0 || order.Status == MsgQuestProgress.STATUS_REDEEMED) {
+				a.Result = ResponseCode.ERROR_QUEST_INVALID_STATUS;
+				return;
+			}
+			order.Expire = Now() + OrderWaitSec;
+			a.Progress = order;
+		}
+
+		// the next customer at once, for diamonds by the minutes left to wait
+		static void QuestPassWaiting(Session s, RequestQuestPassWaiting q, ResponseQuestPassWaiting a)
+		{
+			MsgQuestProgress order = Order(s, q.Index);
+			MsgQuestConfigConst c = Data.Const(ConstantType.CONSTANT_QUEST).QuestConfig;
+			long wait = order == null ? 0 : order.Expire - Now();
+			int price = (int)Math.Max(c.NormalOrderPassWaitingDiamondMin, Math.Ceiling(c.NormalOrderPassWaitingDiamondPerMinute * wait / 60f));
+			if (wait <= 0) {
+				a.Result = ResponseCode.ERROR_QUEST_INVALID_STATUS;
+			} else if (!s.Player.Add(3, 0, -price)) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_DIAMOND;
+			} else {
+				order.Expire = 0;
+				order.Status = MsgQuestProgress.STATUS_CREATED;
+				a.Progress = order;
+				a.PriceDiamond = price;
+			}
+		}
+
+		// the penguin's fish orders; a place whose wait is over has its customer again
+		static List<MsgPenguinOrder> FishOrders(Session s)
+		{
+			List<MsgPenguinOrder> orders = s.Player.Get<List<MsgPenguinOrder>>() ?? new List<MsgPenguinOrder>();
+			foreach (MsgPenguinOrder o in orders) if (o.CancelTime > 0 && o.CancelTime <= Now()) o.CancelTime = 0;
+			return orders;
+		}
+
+		// the fish (kg) taken, the order's reward given; the place waits for its next customer
+		static void FishExchangeOrder(Session s, RequestPenguinExchangeOrder q, ResponsePenguinExchangeOrder a)
+		{
+			MsgPenguinOrder o = FishOrders(s).Find(x => x.OrderId == q.OrderId);
+			if (o == null || o.CancelTime > 0) {
+				a.Result = ResponseCode.ERROR_INVALID_PARAM;
+			} else if (!s.Player.Add(o.Source.Category, o.Source.Type, -o.Source.Amount)) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_ITEM;
+			} else {
+				s.Player.Add(o.Dest.Category, o.Dest.Type, o.Dest.Amount);
+				a.ItemSource.Add(o.Source);
+				a.ItemDes = o.Dest;
+				o.CancelTime = Now() + OrderWaitSec;
+			}
+			a.PenguinOrder.AddRange(FishOrders(s));
+		}
+
+		static void FishCancelOrder(Session s, RequestPenguinCancelOrder q, ResponsePenguinCancelOrder a)
+		{
+			MsgPenguinOrder o = FishOrders(s).Find(x => x.OrderId == q.OrderId);
+			if (o == null || o.CancelTime > 0) a.Result = ResponseCode.ERROR_INVALID_PARAM;
+			else o.CancelTime = Now() + OrderWaitSec;
+			a.PenguinOrder.AddRange(FishOrders(s));
+		}
+
+		// the next customer at once: one diamond for each SkipTime1Diamond seconds left
+		static void FishSkipWait(Session s, RequestPenguinSkipTimeCancelOrder q, ResponsePenguinSkipTimeCancelOrder a)
+		{
+			MsgPenguinOrder o = FishOrders(s).Find(x => x.OrderId == q.OrderId);
+			long wait = o == null ? 0 : o.CancelTime - Now();
+			int price = wait <= 0 ? 0 : (int)Math.Ceiling(wait / (double)Math.Max(1, o.SkipTime1Diamond));
+			if (wait <= 0) {
+				a.Result = ResponseCode.ERROR_INVALID_PARAM;
+			} else if (!s.Player.Add(3, 0, -price)) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_DIAMOND;
+			} else {
+				o.CancelTime = 0;
+				a.PriceDiamond = new MsgItem { Category = 3, Amount = price };
+			}
+			a.PenguinOrder.AddRange(FishOrders(s));
+		}
+
+		// how long after a daily quest's reward the next one opens by itself
+		const long DailyQuestWaitSec = 3600;
+		// what a daily quest action counts (its Params[0]), by the command that does it
+		static readonly Dictionary<CommandId, EnumQuestType> questKinds = new Dictionary<CommandId, EnumQuestType> {
+			[CommandId.SHOP_BUY] = EnumQuestType.QUEST_SHOP, [CommandId.PLANT_HARVEST] = EnumQuestType.QUEST_PLANT_HARVEST
+		};
+
+		static MsgUserQuest Quests(Session s)
+		{
+			return s.Player.Get<MsgUserQuest>();
+		}
+
+		static MsgQuestProgress DailyQuest(Session s, int id)
+		{
+			return Quests(s).DailyQuest.Find(x => x.Id == id);
+		}
+
+		// a quest in progress whose actions are all done waits for its reward
+		static void Progressed(MsgQuestProgress quest)
+		{
+			if (quest.Status == (int)QuestStatus.QUEST_PROGRESSING && quest.Actions.TrueForAll(x => x.Complete >= x.Requirement.Value)) {
+				quest.Status = (int)QuestStatus.QUEST_READY_TO_COMPLETE;
+			}
+		}
+
+		static void DailyQuestReward(Session s, RequestQuestGetBonus q, ResponseQuestGetBonus a)
+		{
+			MsgQuestProgress quest = DailyQuest(s, q.Index);
+			if (quest == null || quest.Status != (int)QuestStatus.QUEST_READY_TO_COMPLETE) {
+				a.Result = ResponseCode.ERROR_QUEST_NOT_COMPLETE;
+				return;
+			}
+			s.Player.Add(quest.Bonus);
+			a.Bonus.AddRange(quest.Bonus);
+			quest.Status = (int)QuestStatus.QUEST_COMPLETE;
+			a.Progress = quest;
+			a.TimeUnlockNextDailyQuest = Quests(s).TimeUnlockNextDailyQuest = Now() + DailyQuestWaitSec;
+		}
+
+		// the next daily quest, once the one before is complete: free when its time has come, or for its gold, or for diamonds by the minutes left
+		static void QuestUnlock(Session s, RequestQuestUnlock q, ResponseQuestUnlock a)
+		{
+			MsgQuestProgress quest = DailyQuest(s, q.Index), before = DailyQuest(s, q.Index - 1);
+			long wait = Math.Max(0, Quests(s).TimeUnlockNextDailyQuest - Now());
+			long price = q.MoneyType == MoneyType.USE_GOLD ? quest?.PriceUnlockGold ?? 0
+				: (long)Math.Ceiling(wait / 60.0 * Data.Const(ConstantType.CONSTANT_QUEST).QuestConfig.DailyQuestQuickUnlockDiamondPerMinute);
+			if (quest == null || quest.Status != (int)QuestStatus.QUEST_READY_TO_START || (before != null && before.Status != (int)QuestStatus.QUEST_COMPLETE)) {
+				a.Result = ResponseCode.ERROR_QUEST_INVALID_STATUS;
+			} else if (q.MoneyType == MoneyType.FREE ? wait > 0 : price <= 0 && wait > 0) {
+				a.Result = ResponseCode.ERROR_INVALID_MONEY;
+			} else if (q.MoneyType != MoneyType.FREE && !s.Player.Add(q.MoneyType == MoneyType.USE_GOLD ? 2 : 3, 0, -price)) {
+				a.Result = q.MoneyType == MoneyType.USE_GOLD ? ResponseCode.ERROR_NOT_ENOUGH_GOLD : ResponseCode.ERROR_NOT_ENOUGH_DIAMOND;
+			} else {
+				quest.Status = (int)QuestStatus.QUEST_PROGRESSING;
+				Progressed(quest);
+				a.Progress = quest;
+				a.TimeUnlockNextDailyQuest = Quests(s).TimeUnlockNextDailyQuest;
+			}
+		}
+
+		// one action of a quest in progress done at once for the quest's diamond price
+		static void QuestCompleteAction(Session s, RequestQuestCompleteAction q, ResponseQuestCompleteAction a)
+		{
+			MsgQuestProgress quest = DailyQuest(s, q.Index);
+			MsgQuestAction action = quest == null || q.ActionIndex < 0 || q.ActionIndex >= quest.Actions.Count ? null : quest.Actions[q.ActionIndex];
+			if (action == null || quest.Status != (int)QuestStatus.QUEST_PROGRESSING || action.Complete >= action.Requirement.Value) {
+				a.Result = ResponseCode.ERROR_QUEST_INVALID_STATUS;
+			} else if (!s.Player.Add(3, 0, -quest.PriceDiamondCompleteAnAction)) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_DIAMOND;
+			} else {
+				action.Complete = action.Requirement.Value;
+				Progressed(quest);
+				a.Progress = quest;
+			}
+		}
+
+		// a command done counts for the daily quests in progress that ask for it; the client hears of it by a push
+		static void QuestProgress(Session s, CommandId cmd)
+		{
+			if (!questKinds.TryGetValue(cmd, out EnumQuestType kind) || Quests(s) == null) return;
+			ResponseQuestUpdateNotify notify = new ResponseQuestUpdateNotify();
+			foreach (MsgQuestProgress quest in Quests(s).DailyQuest) {
+				MsgQuestAction action = quest.Status == (int)QuestStatus.QUEST_PROGRESSING ? quest.Actions.Find(x => x.Requirement.Params[0] == (int)kind && x.Complete < x.Requirement.Value) : null;
+				if (action == null) continue;
+				action.Complete++;
+				Progressed(quest);
+				notify.UpdatedProgress.Add(quest);
+			}
+			if (notify.UpdatedProgress.Count > 0) Push(s.Player, CommandId.QUEST_UPDATE_NOTIFY, notify);
+		}
+	}
+}
