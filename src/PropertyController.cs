@@ -258,7 +258,7 @@ public class PropertyController : MonoBehaviour
         curGold = (long)newValue;		
 		txtGold.text = Utils.convertNumberINHUDToStringWithCommas(curGold);
     }
-    private void tweenOnUpdateCallBack_Diamond (int newValue)
+    private void tweenOnUpdateCallBack_Diamond (float newValue)
     {
         curDiamond = (int)newValue;
         txtDiamond.text = Utils.convertNumberINHUDToStringWithCommas(curDiamond);

@@ -278,17 +278,9 @@ public partial class UserData : MonoBehaviour {
 		}
 		// the nest key of an egg is "<bird id>_<spawning time>" (BirdNestEggItem.init)
 		userNest.Nest.RemoveAll(egg => egg.BirdId + "_" + egg.SpawningTime == resp.NestKey);
-		BirdNestEggItem eggItem = null;
-		if (BirdNestEggControl.instance != null) {
-			foreach (BirdNestEggItem item in BirdNestEggControl.instance.GetComponentsInChildren<BirdNestEggItem>()) {
-				if (item.Nest_Key == resp.NestKey) {
-					eggItem = item;
-					break;
-				}
-			}
-		}
-		if (eggItem != null) {
-			eggItem.CallBackOpenEgg(resp.Gifts);
+		// the nest's egg breaks and gives its gifts (BirdNestEggItem.CallBackOpenEgg)
+		if (BirdNestEggControl.isShow) {
+			BirdNestEggControl.instance.BirdNestExchangeCallback(resp);
 		} else {
 			updateItemAmount(resp.Gifts, true);
 			refreshHUD();

@@ -22,9 +22,9 @@ namespace GameServer
 		}
 
 		// a request whose reply the client reads no body of (or whose types are not known yet): an empty reply
-		static Row Empty<TReq>()
+		static Row Empty<TReq>(Action<Session, TReq> logic = null)
 		{
-			return new Row { Req = typeof(TReq) };
+			return new Row { Req = typeof(TReq), Logic = logic == null ? null : (s, q, a) => logic(s, (TReq)q) };
 		}
 
 		// payments: refused, whatever is asked
@@ -130,16 +130,20 @@ namespace GameServer
 			[CommandId.PET_PLAY] = R<RequestPetPlay, ResponsePetPlay>(PetPlay),
 			[CommandId.PET_RESET_BATH] = R<RequestPetResetBath, ResponsePetResetBath>(PetResetBath),
 			[CommandId.PET_RESET_PLAY] = R<RequestPetResetPlay, ResponsePetResetPlay>(PetResetPlay),
-			[CommandId.PET_WAKE_UP] = R<RequestPetWakeUp, ResponsePetWakeUp>(),
-			[CommandId.PET_CHANGE_WEAR] = R<RequestPetChangeWear, ResponsePetChangeWear>(),
-			[CommandId.PET_BUY_WEAR] = new Row { Res = typeof(ResponsePetBuyWear) },
-			[CommandId.PET_SNIFF] = new Row { Res = typeof(ResponsePetSniff) },
-			[CommandId.PET_SNIFF_SRANGER] = new Row { Res = typeof(ResponsePetSniffStranger) },
-			[CommandId.PET_RESCUE] = R<RequestRescuePet, ResponseRescuePet>(),
-			[CommandId.ADD_PET_RESCUER] = R<RequestAddPetRescuer, ResponseAddPetRescuer>(),
-			[CommandId.PET_COLLECT_EXP] = Empty<RequestPetCollectExp>(),
-			[CommandId.PET_SELECT] = Empty<RequestPetSelect>(),
-			[CommandId.PET_HOUSE_CHANGE] = Empty<RequestPetChangeHouse>(),
+			[CommandId.PET_WAKE_UP] = R<RequestPetWakeUp, ResponsePetWakeUp>(PetWakeUp),
+			[CommandId.PET_CHANGE_WEAR] = R<RequestPetChangeWear, ResponsePetChangeWear>(PetChangeWear),
+			[CommandId.PET_BUY_WEAR] = R<RequestPetBuyWear, ResponsePetBuyWear>(PetBuyWear),
+			[CommandId.PET_CHANGE_SKIN] = R<RequestPetChangeSkin, ResponsePetChangeSkin>(PetChangeSkin),
+			[CommandId.PET_SNIFF] = R<RequestPetSniff, ResponsePetSniff>(PetSniff),
+			[CommandId.PET_SNIFF_SRANGER] = R<RequestPetSniffStranger, ResponsePetSniffStranger>(PetSniffStranger),
+			[CommandId.PET_RESCUE] = R<RequestRescuePet, ResponseRescuePet>(PetRescue),
+			[CommandId.ADD_PET_RESCUER] = R<RequestAddPetRescuer, ResponseAddPetRescuer>(AddPetRescuer),
+			[CommandId.PET_COLLECT_EXP] = Empty<RequestPetCollectExp>(PetCollectExp),
+			[CommandId.PET_SELECT] = Empty<RequestPetSelect>(PetSelect),
+			[CommandId.PET_HOUSE_CHANGE] = Empty<RequestPetChangeHouse>(PetChangeHouse),
+			[CommandId.DIARY_UPDATE] = R<RequestDiaryUpdate, ResponseDiaryUpdate>(DiaryUpdate),
+			[CommandId.PET_AUTO_FEED] = R<RequestPetAutoFeed, ResponsePetAutoFeed>(PetAutoFeed),
+			[CommandId.PET_AUTO_CHANGE] = R<RequestPetAutoChange, ResponsePetAutoChange>(PetAutoChange),
 			[CommandId.PET_PENGUIN_UPDATE_ORDER] = R<RequestPenguinUpdateOrder, ResponsePenguinUpdateOrder>((s, q, a) => a.PenguinOrder.AddRange(FishOrders(s))),
 			[CommandId.PET_PENGUIN_EXCHANGE_ORDER] = R<RequestPenguinExchangeOrder, ResponsePenguinExchangeOrder>(FishExchangeOrder),
 			[CommandId.PET_PENGUIN_CANCEL_ORDER] = R<RequestPenguinCancelOrder, ResponsePenguinCancelOrder>(FishCancelOrder),

@@ -1,10 +1,15 @@
-// Stand-in for the game's server: the pets' part of the command table (feed, bathe, play, resets, wake, wear and skin).
+// Stand-in for the game's server: the pets' part of the command table (care, wake, wear and skin, skills, house, rescue, diary, pet autos).
 using System;
 using System.Collections.Generic;
 using Farm;
 
 namespace GameServer
 {
+	partial class Player
+	{
+		public int PetRescuers;
+	}
+
 	static partial class Commands
 	{
 		static readonly ConstantType[] petConsts = { ConstantType.CONSTANT_PET_ONLY, ConstantType.CONSTANT_PET_CAT_ONLY, ConstantType.CONSTANT_PET_PENGUIN_ONLY };
@@ -163,6 +168,186 @@ namespace GameServer
 			a.Result = pet == null ? ResponseCode.ERROR_PET_INVALID : ResetMeter(s, pet, q.BuyType, false, out spent);
 			a.SpentMoney = spent;
 			a.TargetPet = pet;
+		}
+
+		// a cat or a penguin asleep since it came (TimeLastGrow) wakes at once for diamonds: a price per minute of sleep left
+		static void PetWakeUp(Session s, RequestPetWakeUp q, ResponsePetWakeUp a)
+		{
+			MsgPet pet = q.PetType > 0 ? Pet(s, q.PetType, q.PetIndex, q.PetId) : null;
+			MsgPetConst c = pet == null ? null : PetConst(pet);
+			long left = c == null ? 0 : pet.TimeLastGrow + c.SecSleep - Now();
+			a.Cost = Math.Max(c?.WakeUpDiamondMin ?? 0, (left + 59) / 60 * (c?.WakeUpDiamondPerMinute ?? 0));
+			a.Result = pet == null ? ResponseCode.ERROR_PET_INVALID : pet.Status != 3 || left <= 0 ? ResponseCode.ERROR_PET_INVALID_STATUS
+				: q.MoneyType != MoneyType.USE_DIAMOND ? ResponseCode.ERROR_NOT_ALLOW_MONEY : !s.Player.Add(3, 0, -a.Cost) ? ResponseCode.ERROR_NOT_ENOUGH_DIAMOND : ResponseCode.SUCCESS;
+			if (a.Result != ResponseCode.SUCCESS) return;
+			pet.Status = 10;
+			a.Pet = pet;
+		}
+
+		// a wear of the house's store put on the pet (WearIndex -1: the pet's own look)
+		static void PetChangeWear(Session s, RequestPetChangeWear q, ResponsePetChangeWear a)
+		{
+			MsgPet pet = Pet(s, q.PetType, q.PetIndex, q.PetId);
+			List<MsgPetWearInfo> store = s.Player.PetHouse.WearStore;
+			if (pet == null || q.WearIndex >= store.Count || (q.WearIndex >= 0 && PetWear(q.PetType, store[q.WearIndex].Id)?.RequirePetId != pet.Id)) {
+				a.Result = pet == null ? ResponseCode.ERROR_PET_INVALID : ResponseCode.ERROR_PET_WEAR_NOT_FIT;
+				return;
+			}
+			pet.Wear = q.WearIndex < 0 ? null : store[q.WearIndex];
+			a.TargetPet = pet;
+		}
+
+		// a wear made for the pet bought for its gold or diamond price, kept in the house's store and put on
+		static void PetBuyWear(Session s, RequestPetBuyWear q, ResponsePetBuyWear a)
+		{
+			MsgPet pet = Pet(s, q.PetType, q.PetIndex, q.PetId);
+			MsgPetWearConst wear = PetWear(q.PetType, q.WearId);
+			MsgUserPetHouse house = s.Player.PetHouse;
+			a.SpendMoney = wear == null ? 0 : q.MoneyType == MoneyType.USE_GOLD ? wear.PriceGold : q.MoneyType == MoneyType.USE_DIAMOND ? wear.PriceDiamond : 0;
+			a.Result = pet == null ? ResponseCode.ERROR_PET_INVALID : wear == null ? ResponseCode.ERROR_PET_WEAR_INVALID : wear.RequirePetId != pet.Id ? ResponseCode.ERROR_PET_WEAR_NOT_FIT
+				: house.OwnWear.Contains(wear.Id) ? ResponseCode.ERROR_PET_WEAR_OWNED : a.SpendMoney <= 0 ? ResponseCode.ERROR_NOT_ALLOW_MONEY
+				: !s.Player.Add(q.MoneyType == MoneyType.USE_GOLD ? 2 : 3, 0, -a.SpendMoney) ? Short(new MsgItem { Category = q.MoneyType == MoneyType.USE_GOLD ? 2 : 3 }) : ResponseCode.SUCCESS;
+			if (a.Result != ResponseCode.SUCCESS) return;
+			house.OwnWear.Add(wear.Id);
+			house.WearStore.Add(pet.Wear = new MsgPetWearInfo { Id = wear.Id });
+			a.TargetPet = pet;
+		}
+
+		// the dog in use takes the look of another dog while it stays fed; its own id takes its own look back
+		static void PetChangeSkin(Session s, RequestPetChangeSkin q, ResponsePetChangeSkin a)
+		{
+			MsgUserPetHouse house = s.Player.PetHouse;
+			MsgPet pet = q.PetIndex >= 0 && q.PetIndex < house.Pets.Count ? house.Pets[q.PetIndex] : null;
+			bool own = pet != null && q.SkinId == pet.Id;
+			a.Result = pet == null ? ResponseCode.ERROR_PET_INVALID : !PetConst(pet).CanChangeSkin ? ResponseCode.ERROR_PET_NOT_HAS_ABILITY
+				: !own && PetConst(new MsgPet { Id = q.SkinId }) == null ? ResponseCode.ERROR_INVALID_PARAM : !own && pet.TimeFull < Now() ? ResponseCode.ERROR_PET_HUNGRY : ResponseCode.SUCCESS;
+			if (a.Result != ResponseCode.SUCCESS) return;
+			pet.CurSkin = own ? 0 : q.SkinId;
+			pet.TimeSkin = own ? 0 : pet.TimeFull;
+			a.TargetPet = pet;
+		}
+
+		// the other players of this server with what the dog sniffs for: coins under a plant, a bug, a worm, a hungry dog
+		static List<Player> Sniff(Session s, int type, out ResponseCode result)
+		{
+			MsgUserPetHouse house = s.Player.PetHouse;
+			MsgPet dog = house.Pets.Count > 0 ? house.Pets[Math.Clamp(house.ActivePetIndex, 0, house.Pets.Count - 1)] : null;
+			result = dog == null ? ResponseCode.ERROR_PET_NOT_ACTIVE : dog.TimeFull < Now() ? ResponseCode.ERROR_PET_HUNGRY : ResponseCode.SUCCESS;
+			List<Player> found = new List<Player>();
+			if (result != ResponseCode.SUCCESS) return found;
+			int kind = type > 5 && type < 9 ? type - 5 : type == 12 ? 11 : type;
+			lock (s.Host.players) {
+				foreach (Player p in s.Host.players.Values) {
+					if (p == s.Player) continue;
+					bool hungry = p.PetHouse.Pets.Exists(d => d.TimeFull < Now());
+					if (kind == 11 ? hungry : p.Garden.Slots.Exists(g => g.Plant != null && g.Plant.Id > 0
+						&& (kind == 1 ? CoinsDropped(g.Plant) > g.Plant.GoldDropCollected + g.Plant.GoldDropStolen : kind == 2 ? g.Plant.BugId > 0 : kind == 3 && g.Plant.PestId > 0))) found.Add(p);
+				}
+			}
+			return found;
+		}
+
+		static void PetSniff(Session s, RequestPetSniff q, ResponsePetSniff a)
+		{
+			List<string> ids = Sniff(s, q.PetSniffType, out ResponseCode result).ConvertAll(p => p.Id);
+			a.Result = result;
+			(q.PetSniffType == 1 ? a.FriendHasGold : q.PetSniffType == 2 ? a.FriendHasBug : q.PetSniffType == 3 ? a.FriendHasWorm : a.FriendHasHungryPet).AddRange(ids);
+		}
+
+		static void PetSniffStranger(Session s, RequestPetSniffStranger q, ResponsePetSniffStranger a)
+		{
+			List<MsgUserAvatar> found = Sniff(s, q.PetSniffType, out ResponseCode result).ConvertAll(Avatar);
+			a.Result = result;
+			(q.PetSniffType == 6 ? a.StrangerfriendHasGold : q.PetSniffType == 7 ? a.StrangerfriendHasBug : q.PetSniffType == 8 ? a.StrangerfriendHasWorm : a.StrangerfriendHasHungryPet).AddRange(found);
+		}
+
+		// the dog of the first days waits for four rescuers; asked to check, it is let out once they are there (or let go)
+		static void PetRescue(Session s, RequestRescuePet q, ResponseRescuePet a)
+		{
+			for (int i = 0; i < s.Player.PetRescuers; i++) a.FriendList.Add(new MsgFriend());
+			if (q.CheckActivated && (s.Player.PetRescuers >= 4 || q.LetItGo)) s.Player.PetHouse.Activated = true;
+		}
+
+		// a rescuer of the emergency team costs ten diamonds, as the client counts
+		static void AddPetRescuer(Session s, RequestAddPetRescuer q, ResponseAddPetRescuer a)
+		{
+			if (!s.Player.Add(3, 0, -10)) a.Result = ResponseCode.ERROR_NOT_ENOUGH_DIAMOND;
+			else s.Player.PetRescuers++;
+		}
+
+		// the exp the pet dropped while fed goes to the player
+		static void PetCollectExp(Session s, RequestPetCollectExp q)
+		{
+			MsgPet pet = Pet(s, q.PetType, q.PetIndex, q.PetId);
+			if (pet == null || pet.DropExpCurrent <= pet.DropExpCollected) return;
+			s.Player.AddExp(pet.DropExpCurrent - pet.DropExpCollected);
+			pet.DropExpCollected = pet.DropExpCurrent;
+		}
+
+		static void PetSelect(Session s, RequestPetSelect q)
+		{
+			if (q.PetType == 0 && q.PetIndex >= 0 && q.PetIndex < s.Player.PetHouse.Pets.Count) s.Player.PetHouse.ActivePetIndex = q.PetIndex;
+		}
+
+		// a house of the store put up in a garden (1 dog, 2 cat, 3 penguin)
+		static void PetChangeHouse(Session s, RequestPetChangeHouse q)
+		{
+			MsgUserPetHouse house = s.Player.PetHouse;
+			if (!house.HouseStore.Contains(q.HouseId) || q.GardenId < 1 || q.GardenId > 3) return;
+			while (house.HouseUsing.Count < q.GardenId) house.HouseUsing.Add(0);
+			house.HouseUsing[q.GardenId - 1] = q.HouseId;
+		}
+
+		// the diary of what visitors did: read, counted, shared, deleted; the gold and ladybugs the pets kept from thieves collected
+		static void DiaryUpdate(Session s, RequestDiaryUpdate q, ResponseDiaryUpdate a)
+		{
+			MsgUserDiary diary = s.Player.Get<MsgUserDiary>();
+			List<MsgUserDiaryEntry> entries = diary.Entries.FindAll(e => q.EntryIds.Contains(e.Id));
+			if (q.Action == DiaryAction.DIARY_ACTION_FEED && entries.Exists(e => e.Feed)) {
+				a.Result = ResponseCode.ERROR_DIARY_ENTRY_ALREADY_FEED;
+				return;
+			}
+			foreach (MsgUserDiaryEntry e in entries) {
+				if (q.Action == DiaryAction.DIARY_ACTION_READ) e.Read = true;
+				else if (q.Action == DiaryAction.DIARY_ACTION_COUNT) e.Count = true;
+				else if (q.Action == DiaryAction.DIARY_ACTION_FEED) e.Feed = true;
+				else if (q.Action == DiaryAction.DIARY_ACTION_DELETE) diary.Entries.Remove(e);
+			}
+			if (q.Action == DiaryAction.DIARY_ACTION_COLLECT_GOLD) {
+				if (diary.CollectedGold > 0) a.CollectedItems.Add(new MsgItem { Category = 2, Amount = diary.CollectedGold });
+				if (diary.CollectLadyBug > 0) a.CollectedItems.Add(new MsgItem { Category = 14, Type = 1, Amount = diary.CollectLadyBug });
+				s.Player.Add(a.CollectedItems);
+				diary.CollectedGold = diary.CollectLadyBug = 0;
+			}
+			a.Diary = diary;
+		}
+
+		// the pet autos that came with backgrounds: one works in a garden, eating the food made for it (a pet item of no pet type)
+		static void PetAutoFeed(Session s, RequestPetAutoFeed q, ResponsePetAutoFeed a)
+		{
+			MsgPetAuto pet = s.Player.Get<MsgPetAutoList>()?.Pets.Find(p => p.Id == q.PetId);
+			MsgPetItemConst food = Data.Const(ConstantType.CONSTANT_PET_ITEM)?.PetItem?.Items.Find(x => x.Id == q.FoodId && x.SupportPetType.Count == 0);
+			a.Result = pet == null ? ResponseCode.ERROR_PET_INVALID : food == null || food.SecPetFull <= 0 ? ResponseCode.ERROR_PET_ITEM_INVALID
+				: pet.TimeFull > Now() ? ResponseCode.ERROR_PET_FULL : !s.Player.Add(17, q.FoodId, -1) ? ResponseCode.ERROR_NOT_ENOUGH_ITEM : ResponseCode.SUCCESS;
+			if (a.Result != ResponseCode.SUCCESS) return;
+			pet.TimeFull = Now() + food.SecPetFull;
+			if (s.Player.Get<MsgPetAuto>()?.Id == pet.Id) s.Player.State[typeof(MsgPetAuto)] = pet;
+			a.PetAuto = pet;
+		}
+
+		// the pet auto sent to work in the garden, the one there before going back to the list
+		static void PetAutoChange(Session s, RequestPetAutoChange q, ResponsePetAutoChange a)
+		{
+			MsgPetAutoList list = s.Player.Get<MsgPetAutoList>();
+			MsgPetAuto pet = list?.Pets.Find(p => p.Id == q.PetId);
+			if (pet == null) {
+				a.Result = ResponseCode.ERROR_PET_INVALID;
+				return;
+			}
+			foreach (MsgPetAuto p in list.Pets) if (p.Garden == q.GardenId) p.Garden = 0;
+			pet.Garden = q.GardenId;
+			s.Player.State[typeof(MsgPetAuto)] = a.CurPetauto = pet;
+			a.Petautos = list;
 		}
 	}
 }
