@@ -118,6 +118,7 @@ namespace GameServer
 			List<MsgMixPlantSlotLevelConst> levels = Data.Const(ConstantType.CONSTANT_MIX_PLANT).MixPlantSlotLevel.Items;
 			MsgMixPlantSlotLevelConst level = slot == null || !levels.Exists(l => l.Level == slot.Level + 1) ? null : levels.Find(l => l.Level == slot.Level);
 			MsgUpgradeInfo up = level == null ? null : q.UpgradeType == MoneyType.USE_GOLD ? level.UpgradeGold : q.UpgradeType == MoneyType.USE_DIAMOND ? level.UpgradeDiamond : null;
+			a.MixPlantSlot = slot;
 			if (up == null) {
 				a.Result = ResponseCode.ERROR_MIX_PLANT_SLOT_INVALID_LEVEL;
 			} else if (s.Player.Indexer.Level < up.RequireLevel) {
@@ -131,7 +132,6 @@ namespace GameServer
 				s.Player.Add(13, 15, -q.UseClover);
 				a.UpgradeResult = success ? UpgradeResult.UPGRADE_RESULT_SUCCESS : UpgradeResult.UPGRADE_RESULT_FAIL;
 				if (success) slot.Level++;
-				a.MixPlantSlot = slot;
 			}
 		}
 
