@@ -466,7 +466,7 @@ public partial class UserData : MonoBehaviour
 
 			updateItemAmount(response.ListItem);
 			refreshHUD();
-			GardenManager.SprayPest(response.OwnerSlotId, response.OwnerSlot);
+			GardenManager.SprayPest(response.OwnerSlotId, response.OwnerSlot, true);
 			if (response.EventItem != null)
 			{
 				float delay = 0;
@@ -525,7 +525,7 @@ public partial class UserData : MonoBehaviour
 				
 				updateItemAmount(2, 0, (int)response.CollectedGold);
 				refreshHUD();
-				GardenManager.LoadCoinStack(response.OwnerSlot);
+				GardenManager.LoadCoinStack(response.OwnerSlot, true);
 				if(response.CollectedGold < response.OwnerSlot.Plant.DropCoinValue)
 				{
 					NotifyController.print(ResourceManager.getText("all_coins_gone", Languages.Package.INGAME));
@@ -580,12 +580,12 @@ public partial class UserData : MonoBehaviour
 			{
 				if (response.ActionResult == FriendActionResult.FRIEND_ACTION_RESULT_SUCCESS)
 				{
-					GardenManager.CollectBug(response.SlotId);
+					GardenManager.CollectBug(response.SlotId, true);
 
 					Global.SpamItem.SpamResource(response.ListItem, GardenManager.GetSlotPosition(response.SlotId), 0);
 					updateItemAmount(response.ListItem);
 					refreshHUD();
-					GardenManager.LoadSlot(response.OwnerSlot);
+					GardenManager.LoadSlot(response.OwnerSlot, true);
 				}
 				else if (response.ActionResult == FriendActionResult.FRIEND_ACTION_RESULT_BITEN_BY_DOG)
 				{
@@ -636,13 +636,13 @@ public partial class UserData : MonoBehaviour
 				updateItemAmount(response.ListItem);
 				updateItemAmount(15, 1, wormCount); //update local item list
 				refreshHUD();
-				GardenManager.LoadSlot(response.OwnerSlot);
+				GardenManager.LoadSlot(response.OwnerSlot, true);
 			}
 			else if (response.ActionResult == FriendActionResult.FRIEND_ACTION_RESULT_BITEN_BY_DOG)
 			{
 				int pType = GetPetTypeFromSlotId(response.SlotId);
 				petBite(pType, (int)response.LostGold, (int)response.LostLadyBug, response.SlotId, response.OwnerSlot);
-				GardenManager.LoadSlot(response.OwnerSlot);
+				GardenManager.LoadSlot(response.OwnerSlot, true);
 				updateItemAmount(15, 1, 1);
 			}
 			else
@@ -695,7 +695,7 @@ public partial class UserData : MonoBehaviour
 		refreshHUD();
 		if (ownerSlot != null)
 		{
-			GardenManager.LoadCoinStack(ownerSlot);
+			GardenManager.LoadCoinStack(ownerSlot, true);
 		}
 	}
 
@@ -855,6 +855,7 @@ public partial class UserData : MonoBehaviour
 			else
 			{
 				Global.SpamItem.SpamObject(response.Gift.MGift.Category, response.Gift.MGift.Type, (int)(response.Gift.MGift.Amount), initPosition);
+				updateItemAmount(response.Gift.MGift);
 			}
 		}
 	}

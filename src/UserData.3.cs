@@ -117,6 +117,7 @@ public partial class UserData : MonoBehaviour
 				else
 				{
 					Global.SpamItem.SpamObject(item,acceptMailItemPos);	
+					updateItemAmount(item);
 				}
 			}
 		}

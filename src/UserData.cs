@@ -1776,6 +1776,8 @@ public partial class UserData : MonoBehaviour {
 			UpdateGold(amount);
 		} else if (category == (int)ItemCategory.DIAMOND) {
 			UpdateDiamond(amount);
+		} else if (category == (int)ItemCategory.USER_EXP) {
+			updateExp(amount);
 		} else {
 			long count = getItemCount(category, type) + amount;
 			saveItemToData(category, type, count < 0 ? 0 : count);

@@ -75,7 +75,7 @@ namespace GameServer
 			[CommandId.EXCHANGE_ITEM] = R<RequestExchangeItem, ResponseExchangeItem>(ExchangeItem),
 			[CommandId.GET_LEVEL_BONUS] = R<RequestGetLevelBonus, ResponseGetLevelBonus>(),
 			[CommandId.DAILY_GIFT_GET] = R<RequestDailyGiftGet, ResponseDailyGiftGet>(DailyGift),
-			[CommandId.GET_TROPHY_BONUS] = new Row { Res = typeof(ResponseTrophyBonus) },
+			[CommandId.GET_TROPHY_BONUS] = R<RequestTrophyBonus, ResponseTrophyBonus>(TrophyBonus),
 			[CommandId.REWARD] = R<RequestReward, ResponseReward>(),
 			[CommandId.CHECK_ITEM_INVITE] = R<RequestCheckItemInvite, ResponseItemInvite>(ItemInviteCheck),
 			[CommandId.GET_ITEM_INVITE] = R<RequestGetItemInvite, ResponseGetItemInvite>(ItemInviteGet),
@@ -85,7 +85,7 @@ namespace GameServer
 			[CommandId.QUEST_PASS_WAITING] = R<RequestQuestPassWaiting, ResponseQuestPassWaiting>(QuestPassWaiting),
 			[CommandId.QUEST_COMPLETE_ACTION] = R<RequestQuestCompleteAction, ResponseQuestCompleteAction>(QuestCompleteAction),
 			[CommandId.QUEST_UNLOCK] = R<RequestQuestUnlock, ResponseQuestUnlock>(QuestUnlock),
-			[CommandId.QUEST_ORDER_VIP_GENERATE] = R<RequestQuestOrderVipGenerate, ResponseQuestOrderVipGenerate>(),
+			[CommandId.QUEST_ORDER_VIP_GENERATE] = R<RequestQuestOrderVipGenerate, ResponseQuestOrderVipGenerate>(VipOrderGenerate),
 			[CommandId.QUICK_BUY_LIST] = R<SendInvitationMail, ResponseQuickBuyConst>(QuickBuyList),
 			// friends, mail, SNS
 			[CommandId.FRIEND_VISIT] = R<RequestFriendVisit, ResponseFriendVisit>(FriendVisit),

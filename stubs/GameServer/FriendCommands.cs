@@ -155,12 +155,13 @@ namespace GameServer
 			GardenChanged(owner, slot.Pos);
 		}
 
-		// a worm of the visitor's (item 15/1) put on a friend's plant that has none
+		// a worm of the visitor's (item 15/1) put on a friend's growing plant that has none
 		static void FriendPutWorm(Session s, RequestFriendPutWorm q, ResponseFriendPutWorm a)
 		{
 			MsgGardenSlot slot = FriendSlot(s, q.FriendId, q.SlotId, out Player owner);
 			a.OwnerSlot = slot;
-			if (slot == null || slot.Plant.PestHealth > 0) {
+			PlantStatus status = slot == null ? PlantStatus.STATUS_INVALID : StatusNow(slot.Plant);
+			if (status <= PlantStatus.STATUS_GROWING_BUD || status >= PlantStatus.STATUS_RIPEN || slot.Plant.PestHealth > 0) {
 				a.Result = ResponseCode.ERROR_GARDEN_PLANT_INVALID_STATUS;
 			} else if (!s.Player.Add(15, 1, -1)) {
 				a.Result = ResponseCode.ERROR_NOT_ENOUGH_ITEM;
@@ -191,7 +192,7 @@ namespace GameServer
 			}
 		}
 
-		// the lady bug on a friend's plant caught by the visitor
+		// the ladybug on a friend's plant caught by the visitor (item 14/1)
 		static void FriendCatchBug(Session s, RequestFriendCatchBug q, ResponseFriendCatchBug a)
 		{
 			MsgGardenSlot slot = FriendSlot(s, q.FriendId, q.SlotId, out Player owner);
@@ -200,7 +201,7 @@ namespace GameServer
 				a.ActionResult = FriendActionResult.FRIEND_ACTION_RESULT_FAILED;
 				return;
 			}
-			a.ListItem.Add(new MsgItem { Category = (int)ItemCategory.LADYBOSS, Type = slot.Plant.BugId, Amount = 1 });
+			a.ListItem.Add(new MsgItem { Category = (int)ItemCategory.LADYBOSS, Type = 1, Amount = 1 });
 			s.Player.Add(a.ListItem);
 			slot.Plant.BugId = 0;
 			a.ActionResult = FriendActionResult.FRIEND_ACTION_RESULT_SUCCESS;
@@ -221,6 +222,8 @@ namespace GameServer
 			} else {
 				s.Player.FreeChestUsed |= price == 0;
 				s.Player.ChestsOpened.Add(f.Id);
+				a.CurrencyCat = price > 0 ? q.CurrencyCat : 0;
+				a.CurrencyAmount = price;
 				a.RewardItems.AddRange(friends.ChestRewards);
 				s.Player.Add(a.RewardItems);
 			}
@@ -234,6 +237,7 @@ namespace GameServer
 		static void GiftBoxInfo(Session s, RequestGiftBox q, ResponseGiftBox a)
 		{
 			a.HirePriceList.AddRange(friends.HirePrices);
+			a.GiftBox = s.Player.Get<MsgUserGiftBox>();
 		}
 
 		// a gift box of the garden hired for one of the hire prices; friends who visit may put a gift in it
@@ -249,6 +253,8 @@ namespace GameServer
 				a.Result = c.Category == 2 ? ResponseCode.ERROR_NOT_ENOUGH_GOLD : c.Category == 3 ? ResponseCode.ERROR_NOT_ENOUGH_DIAMOND : ResponseCode.ERROR_NOT_ENOUGH_ITEM;
 			} else {
 				s.Player.Get<MsgUserGiftBox>().GBox.Add(new MsgGift { GiftId = q.GiftId });
+				a.Indexer = s.Player.Indexer;
+				a.GiftBox = s.Player.Get<MsgUserGiftBox>();
 			}
 		}
 
@@ -267,12 +273,14 @@ namespace GameServer
 		{
 			TakeGift(s, q.GiftId, true, out MsgGift taken);
 			a.Gift = taken;
+			a.GiftBox = s.Player.Get<MsgUserGiftBox>();
 			if (taken == null) a.Result = ResponseCode.ERROR_ACTION_DENIED;
 		}
 
 		static void RejectGift(Session s, RequestRejectGift q, ResponseRejectGift a)
 		{
 			TakeGift(s, q.GiftId, false, out MsgGift taken);
+			a.GiftBox = s.Player.Get<MsgUserGiftBox>();
 			if (taken == null) a.Result = ResponseCode.ERROR_ACTION_DENIED;
 		}
 

@@ -10,7 +10,13 @@ namespace GameServer
 	{
 		// the gardens the player is not in, by id (the one he is in is Garden)
 		public readonly Dictionary<int, MsgUserGarden> Gardens = new Dictionary<int, MsgUserGarden>();
-		public bool AutoUseGardenBoost;
+
+		// the start garden's plants were watered before the player came: data/player.json holds their TimeWater as -seconds
+		public Player()
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			foreach (MsgGardenSlot slot in Garden.Slots) if (slot.Plant != null && slot.Plant.TimeWater < 0) slot.Plant.TimeWater += now;
+		}
 	}
 
 	static partial class Commands
@@ -303,8 +309,9 @@ namespace GameServer
 
 		static void GardenBoostUpdate(Session s, RequestGardenBoostUpdate q, ResponseGardenBoostUpdate a)
 		{
-			if (q.UpdateConfig) s.Player.AutoUseGardenBoost = q.AutoUseGardenBoost;
-			a.AutoUseGardenBoost = s.Player.AutoUseGardenBoost;
+			// kept in the storage, which the client reads it from (UserData.readStorage) with each reply that carries one
+			if (q.UpdateConfig) s.Player.Storage.AutoUseGardenBoost = q.AutoUseGardenBoost;
+			a.AutoUseGardenBoost = s.Player.Storage.AutoUseGardenBoost;
 		}
 
 		// to garden 2 or 3: the next one opens at its level, with the slots its garden slot constants give free

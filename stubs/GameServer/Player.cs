@@ -115,7 +115,7 @@ namespace GameServer
 				case 3: ix.Diamond += (int)amount; break;
 				case 4: AddExp(amount); break;
 				case 11: PetHouse.Pets.Add(new MsgPet { Id = type, Level = 1, Status = 3 }); break;
-				case 24: case 27: PetHouse.PetCollection[cat == 24 ? 0 : 1].Pets.Add(new MsgPet { Id = type, Type = cat == 24 ? 1 : 2, Level = 1, Status = 3, TimeLastGrow = DateTimeOffset.UtcNow.ToUnixTimeSeconds() }); break;
+				case 24: case 27: PetHouse.PetCollection[cat == 24 ? 0 : 1].Pets.Add(new MsgPet { Id = type, Type = cat == 24 ? 1 : 2, Level = 1, Status = 3, TimeLastGrow = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), VipCustomerInviteToday = cat == 24 ? Commands.VipInvitesDaily(type, 1) : 0 }); break;
 				case 18: PetHouse.HouseStore.Add(type); break;
 				case 22: PetHouse.Heart += (int)amount; break;
 				case 25: AddBird(type); break;

@@ -12,6 +12,47 @@ namespace GameServer
 		// an order's wanted items as the client counts them: Params = { kind, type }, Value = amount
 		static readonly Dictionary<int, int> orderCategory = new Dictionary<int, int> { [1] = 20, [2] = 25, [3] = 9, [34] = 20, [35] = 14, [36] = 5 };
 
+		const int VipOrder = 201, VipOrderInProgress = 1, VipOrderAmount = 2;
+
+		// the VIP customers a cat brings a day, by its level
+		internal static int VipInvitesDaily(int catId, int level)
+		{
+			MsgPetLevelConst c = Data.Const(ConstantType.CONSTANT_PET_CAT_LEVEL)?.PetCatLevel?.Items.Find(x => x.Level == level);
+			return c?.PetSkills.Find(x => x.PetId == catId)?.VipCustomerInviteDaily ?? 0;
+		}
+
+		// the fed cat brings a VIP customer who wants two of each product the player offers (the allowed ones he holds)
+		// and pays twice their harvest gold; the order takes the VIP place 201 of the order list
+		static void VipOrderGenerate(Session s, RequestQuestOrderVipGenerate q, ResponseQuestOrderVipGenerate a)
+		{
+			MsgPet cat = Pets(s, 1)?.Count > 0 ? Pets(s, 1)[0] : null;
+			List<MsgMapEntryList> allowed = Data.Const(ConstantType.CONSTANT_QUEST).OrderVipConst.AllowItems;
+			// none offered (the client sends none when the player holds products): the customer picks one of the products held
+			List<int> held = allowed.Find(m => m.Key == 20)?.Values.FindAll(t => s.Player.Count(20, t) > 0) ?? new List<int>();
+			if (q.ItemToSell.Count == 0 && held.Count > 0) q.ItemToSell.Add(new MsgItem { Category = 20, Type = held[Random.Shared.Next(held.Count)], Amount = 1 });
+			if (cat == null) {
+				a.Result = ResponseCode.ERROR_PET_INVALID;
+			} else if (cat.TimeFull < Now()) {
+				a.Result = ResponseCode.ERROR_PET_HUNGRY;
+			} else if (cat.VipCustomerInviteToday <= 0) {
+				a.Result = ResponseCode.ERROR_PET_TOO_MANY_ACTION_TODAY;
+			} else if (q.ItemToSell.Count == 0 || !q.ItemToSell.TrueForAll(i => s.Player.Count(i.Category, i.Type) > 0 && allowed.Exists(m => m.Key == i.Category && m.Values.Contains(i.Type)))) {
+				a.Result = ResponseCode.ERROR_INVALID_DATA;
+			} else {
+				MsgQuestProgress order = new MsgQuestProgress { Id = VipOrder, Type = QuestType.QUEST_ORDER, Status = VipOrderInProgress };
+				long gold = 0;
+				foreach (MsgItem i in q.ItemToSell) {
+					order.Actions.Add(new MsgQuestAction { Requirement = new MsgQuestRequirement { Params = { 34, i.Type }, Value = VipOrderAmount } });
+					gold += 2 * VipOrderAmount * (PlantConst(i.Type)?.HarvestGainGold ?? 0);
+				}
+				order.Bonus.Add(new MsgItem { Category = 2, Amount = gold });
+				List<MsgQuestProgress> orders = Quests(s).Quest.DailyOrders;
+				orders.RemoveAll(o => o.Id == VipOrder);
+				orders.Add(order);
+				a.NewOrder = order;
+			}
+		}
+
 		// the order at place Index of the order board (201: the VIP customer the cat brings)
 		static MsgQuestProgress Order(Session s, int index)
 		{
@@ -38,6 +79,7 @@ namespace GameServer
 		{
 			if (q.Type == QuestType.QUEST_ORDER) DeliverOrder(s, q, a);
 			else if (q.Type == QuestType.QUEST_DAILY) DailyQuestReward(s, q, a);
+			else if (q.Type == QuestType.QUEST_ACHIEVEMENT) AchievementReward(s, q, a);
 		}
 
 		// the wanted items taken, the order's bonus given; the place waits for its next customer
@@ -53,8 +95,9 @@ namespace GameServer
 				s.Player.Add(order.Bonus);
 				a.Bonus.AddRange(order.Bonus);
 				order.Status = MsgQuestProgress.STATUS_REDEEMED;
-				order.Expire = Now() + OrderWaitSec;
+				order.Expire = q.Index == VipOrder ? 0 : Now() + OrderWaitSec;
 				a.Progress = order;
+				if (q.Index == VipOrder) Pets(s, 1)[0].VipCustomerInviteToday--;
 			}
 		}
 
@@ -66,7 +109,8 @@ namespace GameServer
 				a.Result = ResponseCode.ERROR_QUEST_INVALID_STATUS;
 				return;
 			}
-			order.Expire = Now() + OrderWaitSec;
+			if (q.Index == VipOrder) order.Status = MsgQuestProgress.STATUS_CREATED;
+			else order.Expire = Now() + OrderWaitSec;
 			a.Progress = order;
 		}
 
@@ -228,6 +272,41 @@ namespace GameServer
 				notify.UpdatedProgress.Add(quest);
 			}
 			if (notify.UpdatedProgress.Count > 0) Push(s.Player, CommandId.QUEST_UPDATE_NOTIFY, notify);
+		}
+
+		// an achievement whose action is done gives its bonus and asks twice as much for the next level; taken at level 4 it is done
+		static void AchievementReward(Session s, RequestQuestGetBonus q, ResponseQuestGetBonus a)
+		{
+			MsgQuestProgressAchievement ach = Quests(s).Achievements.Find(x => x.Id == q.Index);
+			MsgQuestAction action = ach == null || ach.Actions.Count == 0 ? null : ach.Actions[0];
+			if (action == null || action.Complete < action.Requirement.Value || ach.Status == (int)QuestStatus.QUEST_DONE) {
+				a.Result = ResponseCode.ERROR_QUEST_NOT_COMPLETE;
+				return;
+			}
+			s.Player.Add(ach.Bonus);
+			a.Bonus.AddRange(ach.Bonus);
+			if (ach.Level >= 4) {
+				ach.Status = (int)QuestStatus.QUEST_DONE;
+			} else {
+				ach.Level++;
+				action.Requirement.Value *= 2;
+			}
+			a.ProgressNext = new MsgQuestProgress { Id = ach.Id, Type = QuestType.QUEST_ACHIEVEMENT, Level = ach.Level, Status = ach.Status, Actions = ach.Actions, Bonus = ach.Bonus };
+		}
+
+		// a level trophy (Id 7000 + its place on the trophy tree), once the player's level reaches it; each is taken once
+		static void TrophyBonus(Session s, RequestTrophyBonus q, ResponseTrophyBonus a)
+		{
+			MsgTrophyConst trophy = Data.Const(ConstantType.CONSTANT_TROPHY)?.TrophyLevel?.Trophy.Find(x => x.Id == q.TrophyId);
+			if (trophy == null || Quests(s).TrophyReceived.Contains(q.TrophyId)) {
+				a.Result = ResponseCode.ERROR_ACTION_ALREADY_PERFORMED;
+			} else if (s.Player.Indexer.Level < trophy.NeededValue) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_LEVEL;
+			} else {
+				Quests(s).TrophyReceived.Add(q.TrophyId);
+				s.Player.Add(trophy.Bonuses);
+				a.ReceivedBonus.AddRange(trophy.Bonuses);
+			}
 		}
 	}
 }

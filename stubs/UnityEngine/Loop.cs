@@ -15,7 +15,7 @@ namespace UnityEngine
 	//   Engine.Step() / Step(deltaTime)       runs one frame (no argument: the wall-clock time since the previous frame)
 	//   Engine.RunFrames(n[, deltaTime])      runs n frames
 	//   Engine.RunUntil(condition, seconds)   runs frames in real time until condition holds (true) or the seconds pass (false)
-	//   Engine.Reset()                        destroys every object, forgets scenes and PlayerPrefs in memory, sets Time back to 0
+	//   Engine.Reset()                        destroys every object, forgets scenes and PlayerPrefs in memory; the clocks go on, as the process and its statics do
 	//   Engine.persistentDataPath             the folder behind Application.persistentDataPath (settable)
 	//   Engine.quitRequested                  true once the code has called Application.Quit()
 	public static class Engine
@@ -399,9 +399,8 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = fixedTime = s_LevelLoadTime = 0f;
+			deltaTime = unscaledDeltaTime = 0f;
 			timeScale = 1f;
-			frameCount = 0;
 		}
 	}
 

@@ -11,26 +11,7 @@ using Xunit.Abstractions;
 // the events (issue 16): each job from the handler its screen's button calls, the server stand-in running its events (EventsOn)
 public class EventTests : GameTest
 {
-	readonly List<string> errors = new List<string>();
-	readonly ITestOutputHelper output;
-
-	public EventTests(ITestOutputHelper output)
-	{
-		this.output = output;
-		Application.logMessageReceived += OnLog;
-	}
-
-	void OnLog(string text, string stack, LogType type)
-	{
-		if (type != LogType.Log && type != LogType.Warning) errors.Add(text + " | " + stack);
-	}
-
-	public override void Dispose()
-	{
-		Application.logMessageReceived -= OnLog;
-		foreach (string e in errors) output.WriteLine(e);
-		base.Dispose();
-	}
+	public EventTests(ITestOutputHelper output) : base(output) { }
 
 	Transform root, prefabs;
 	InterfaceHandler hud;
@@ -384,6 +365,23 @@ public class EventTests : GameTest
 		chip.onBuyGold();
 		RunUntil(() => events.txtChips[0].text == (chips + 1).ToString());
 		Assert.Equal(gold - 50, Count(2));
+		Assert.Empty(errors);
+	}
+
+	// no screen of the first commit sends a gift code or a lucky chest request: their replies, when the server sends them, still give the gifts
+	[Fact]
+	public void GiftCodeAndLuckyChestRepliesGiveTheirGifts()
+	{
+		PlayScene();
+		long chips = Count(7, 1);
+		ResponseRedeemGiftCode code = new ResponseRedeemGiftCode { Result = ResponseCode.SUCCESS };
+		code.Items.Add(new MsgItem { Category = 7, Type = 1, Amount = 3 });
+		server.Push(CommandId.GIFTCODE_REWARD_REQUEST_RETURN, code);
+		RunUntil(() => Count(7, 1) == chips + 3);
+		ResponseLuckyRouletteOpenSpecialGift chest = new ResponseLuckyRouletteOpenSpecialGift { Result = ResponseCode.SUCCESS };
+		chest.Gifts.Add(new MsgItem { Category = 7, Type = 1, Amount = 2 });
+		server.Push(CommandId.LUCKY_OPEN_CHEST, chest);
+		RunUntil(() => Count(7, 1) == chips + 5);
 		Assert.Empty(errors);
 	}
 

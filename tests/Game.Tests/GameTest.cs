@@ -1,6 +1,7 @@
 // The jobs' tests start alike: a fresh scene, a fresh server stand-in on free loopback ports (its CDN reached as the HTTP proxy),
 // and the loading scene that the player builds, run by the game's own code until it loads the play scene.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -8,6 +9,7 @@ using System.Reflection;
 using GameServer;
 using UnityEngine;
 using Xunit;
+using Xunit.Abstractions;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -16,8 +18,14 @@ public abstract class GameTest : IDisposable
 	protected GameServerHost server = new GameServerHost();
 	readonly IWebProxy defaultProxy = HttpClient.DefaultProxy;
 
-	protected GameTest()
+	// what the game logs as an error while the test runs, written to the test's output at its end
+	protected readonly List<string> errors = new List<string>();
+	readonly ITestOutputHelper output;
+
+	protected GameTest(ITestOutputHelper output = null)
 	{
+		this.output = output;
+		Application.logMessageReceived += OnLog;
 		Engine.Reset();
 		Engine.persistentDataPath = Path.Combine(Path.GetTempPath(), "farm-test-" + Guid.NewGuid().ToString("N"));
 		server.Start(0, 0);
@@ -29,9 +37,14 @@ public abstract class GameTest : IDisposable
 	// the start as the player runs it: the loading scene to PlayScene, the player logged in and synced
 	protected void LoadToPlayScene()
 	{
+		var log = new System.Collections.Generic.List<string>();
+		Application.LogCallback keep = (message, stack, type) => { lock (log) log.Add(message); };
+		Application.logMessageReceived += keep;
 		Engine.LoadScene("LoadingScene");
 		string gaveUp = null;
-		Assert.True(Engine.RunUntil(() => Application.loadedLevelName == "PlayScene" || (gaveUp = Program.GaveUp()) != null, 60f), "PlayScene not reached");
+		bool reached = Engine.RunUntil(() => Application.loadedLevelName == "PlayScene" || (gaveUp = Program.GaveUp()) != null, 60f);
+		Application.logMessageReceived -= keep;
+		Assert.True(reached, "PlayScene not reached; last log: " + string.Join(" | ", log.GetRange(Math.Max(0, log.Count - 15), Math.Min(15, log.Count))));
 		Assert.Null(gaveUp);
 	}
 
@@ -72,8 +85,19 @@ public abstract class GameTest : IDisposable
 		return made;
 	}
 
+	protected virtual void OnLog(string text, string stack, LogType type)
+	{
+		if (type != LogType.Log && type != LogType.Warning) lock (errors) errors.Add((text + " | " + stack).Replace("\n", " / "));
+	}
+
 	public virtual void Dispose()
 	{
+		Application.logMessageReceived -= OnLog;
+		foreach (string e in new HashSet<string>(errors)) output?.WriteLine(e);
+		// the screens' static flags outlive the scene: back to a new game's, with every screen closed
+		ShopHandler.isShow = PotAlbumManager.isShow = PotAlbumManager.s_bIsAlbumReady = BirdHouseControl.isShow = DogHouseControl.isShow = false;
+		DogSkillControl.isShow = LevelUpControl.isShow = PetController.isShow = UITrophyControl.isShow = UserData.s_isInFriendGarden = false;
+		InterfaceHandler.s_havePopUp.Clear();
 		Engine.Reset();
 		server.Stop();
 		HttpClient.DefaultProxy = defaultProxy;

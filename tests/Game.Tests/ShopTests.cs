@@ -8,27 +8,9 @@ using Xunit.Abstractions;
 
 public class ShopTests : GameTest
 {
-	readonly List<string> errors = new List<string>();
-	readonly ITestOutputHelper output;
 	Transform root, prefabs;
 
-	public ShopTests(ITestOutputHelper output)
-	{
-		this.output = output;
-		Application.logMessageReceived += OnLog;
-	}
-
-	void OnLog(string text, string stack, LogType type)
-	{
-		if (type != LogType.Log && type != LogType.Warning) errors.Add(text + " " + stack);
-	}
-
-	public override void Dispose()
-	{
-		Application.logMessageReceived -= OnLog;
-		foreach (string e in errors) output.WriteLine(e);
-		base.Dispose();
-	}
+	public ShopTests(ITestOutputHelper output) : base(output) { }
 
 	static UserData User { get { return UserData.instance; } }
 
@@ -88,8 +70,7 @@ public class ShopTests : GameTest
 		birds.pf_item = Make<BirdHouseShopItem>(prefabs).gameObject;
 		birds.pf_iEggPotItem = Make<EggShopItemHandler>(prefabs).gameObject;
 		birds.container.SetActive(false);
-		// a new game's screens start closed; the play scene starts the events
-		ShopHandler.isShow = PotAlbumManager.isShow = BirdHouseControl.isShow = PotAlbumManager.s_bIsAlbumReady = false;
+		// the play scene starts the events
 		User.InitEvent();
 		root.gameObject.SetActive(true);
 		Engine.RunFrames(2);

@@ -1,0 +1,374 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using Farm;
+using ProtoBuf;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class FriendTests : GameTest
+{
+	public FriendTests(Xunit.Abstractions.ITestOutputHelper output) : base(output)
+	{
+		SNSFriendInfo.instance.ClearAllFriendsData();
+	}
+
+	// another player of the same server, on a connection of its own
+	sealed class OtherPlayer : IDisposable
+	{
+		readonly TcpClient client;
+		readonly BinaryReader reader;
+		readonly BinaryWriter writer;
+		public readonly string Id;
+
+		public OtherPlayer(int port)
+		{
+			client = new TcpClient("127.0.0.1", port);
+			reader = new BinaryReader(client.GetStream());
+			writer = new BinaryWriter(client.GetStream());
+			Id = Send<LoginRequest, LoginResponse>(CommandId.LOGIN, new LoginRequest()).UserId;
+		}
+
+		public TRes Send<TReq, TRes>(CommandId id, TReq request)
+		{
+			MemoryStream m = new MemoryStream();
+			Serializer.Serialize(m, request);
+			writer.Write((int)m.Length + 2);
+			writer.Write((short)id);
+			writer.Write(m.ToArray());
+			writer.Flush();
+			while (true) {
+				int length = reader.ReadInt32();
+				short got = reader.ReadInt16();
+				byte[] body = reader.ReadBytes(length - 2);
+				if (got == (short)id) return Serializer.Deserialize<TRes>(new MemoryStream(body));
+			}
+		}
+
+		public void Dispose()
+		{
+			client.Close();
+		}
+	}
+
+	[Fact]
+	public void SearchStrangersListsOtherPlayers()
+	{
+		LoadToPlayScene();
+		using OtherPlayer other = new OtherPlayer(server.TcpPort);
+		SoundManager sound = Make<SoundManager>();
+		UpgradePotBtnHandler up = Make<UpgradePotBtnHandler>();
+		FocusController focus = Make<FocusController>();
+		InterfaceHandler hud = Make<InterfaceHandler>();
+		FriendStrangerListPanel panel = Make<FriendStrangerListPanel>();
+		Engine.RunFrames(2);
+		hud.tBtnEffect.gameObject.SetActive(false);
+		panel.mainContainer.SetActive(false);
+		hud.onClickSearchOther();
+		RunUntil(() => panel.isShow);
+		Assert.True(panel.mainContainer.activeSelf);
+		Assert.Contains(SNSFriendInfo.instance.NeighborStrangerList, f => f.userGameInfo.UserId == other.Id);
+		Assert.Equal(1, UserData.instance.remainFindStranger);
+	}
+
+	// the play scene's objects that a visit and the return home go through
+	InterfaceHandler hud;
+	GardenManager garden;
+	BGObjectsHandler bg;
+	FriendListPanel friendPanel;
+	FriendStrangerListPanel strangerPanel;
+	MailPanelHandler mail;
+
+	static void Drop(params Component[] parts)
+	{
+		foreach (Component c in parts) UnityEngine.Object.DestroyImmediate(c.gameObject);
+	}
+
+	// a scroll view as the panels hold one: its rect, container and page dots
+	static ScrollViewController Scroll(Transform parent)
+	{
+		ScrollViewController sv = Make<ScrollViewController>(parent, depth: 1);
+		sv.prefab_dotBarItem.AddComponent<Image>();
+		sv.container_item.AddComponent<RectTransform>();
+		return sv;
+	}
+
+	void PlayScene()
+	{
+		LoadToPlayScene();
+		Transform root = new GameObject("PlayScene", typeof(RectTransform)).transform;
+		root.gameObject.SetActive(false);
+		Transform prefabs = new GameObject("prefabs", typeof(RectTransform)).transform;
+		prefabs.gameObject.SetActive(false);
+		Make<Camera>(root);
+		Make<SoundManager>(root); Make<NotifyController>(root); FlyingObjectControl fly = Make<FlyingObjectControl>(root);
+		fly.prefabResource = Make<FlyingResourceItem>(prefabs).gameObject;
+		fly.prefabObject = Make<TweenPosition>(prefabs).gameObject;
+		fly.prefabObject.AddComponent<Image>();
+		Make<DecorManager>(root); Make<EffectBackgroundController>(root); Make<UpgradePotBtnHandler>(root); Make<FocusController>(root); Make<PopuplistManager>(root);
+		Make<InteractiveDialogHandler>(root); Make<ShelfHandler>(root, depth: 1); Make<PetController>(root, depth: 1); Make<FriendInfoHandler>(root, depth: 1);
+		PropertyController props = Make<PropertyController>(root, depth: 1);
+		foreach (GameObject go in new[] { props.goGold, props.goDiamond, props.goExp, props.goHappyExp }) go.AddComponent<Animation>();
+		WeatherController weather = Make<WeatherController>(root, depth: 1);
+		foreach (GameObject go in new[] { weather.bgDay, weather.bgNight, weather.day_change, weather.night_change }) go.AddComponent<SpriteRenderer>();
+		Make<PopUpUnlockChestHandler>(root);
+		friendPanel = Make<FriendListPanel>(root, depth: 1);
+		Drop(friendPanel.scrollViewNeighbors, friendPanel.cPanelFB);
+		friendPanel.scrollViewNeighbors = Scroll(friendPanel.transform);
+		strangerPanel = Make<FriendStrangerListPanel>(root, depth: 1);
+		Drop(strangerPanel.scrollViewNeighbors);
+		strangerPanel.scrollViewNeighbors = Scroll(strangerPanel.transform);
+		mail = Make<MailPanelHandler>(root, depth: 1);
+		Drop(mail.viewContainer, mail.viewContainerLog, mail.cPanel);
+		mail.viewContainer = Scroll(mail.transform);
+		mail.viewContainerLog = Scroll(mail.transform);
+		mail.connectZaloItem.AddComponent<Button>(); mail.connectFacebookItem.AddComponent<Button>();
+		hud = Make<InterfaceHandler>(root, depth: 1);
+		Drop(hud.shopScript, hud.eventBonusDiamonScript, hud.stockScript, hud.trophyScript, hud.setttingScript, hud.questScript, hud.friendListScript,
+			hud.dailyRewardScript, hud.helpNewScript, hud.gardenPotHintController);
+		hud.trophyScript = Make<UITrophyControl>(hud.transform, depth: 0);
+		hud.friendListScript = friendPanel;
+		hud.enabled = false;
+		bg = Make<BGObjectsHandler>(root);
+		bg.enabled = false;
+		bg.dogBehaviour.petSke = bg.dogSke; bg.dogBehaviour.foodSke = bg.boneSke;
+		bg.catBehaviour.petSke = bg.catSke; bg.catBehaviour.foodSke = bg.catFoodSke;
+		bg.penguinBehaviour.petSke = bg.penguinSke; bg.penguinBehaviour.foodSke = bg.penguinFoodSke;
+		garden = Make<GardenManager>(root, depth: 1);
+		SlotHandler slot = Make<SlotHandler>(prefabs);
+		slot.gameObject.AddComponent<BoxCollider2D>();
+		slot.gameObject.AddComponent<Animation>();
+		slot.goldStack.pickZoneScript.script = slot.goldStack;
+		slot.goldStack.prefabCoin = Make<CoinHandler>(prefabs).gameObject;
+		garden.slotPrefab = slot.gameObject;
+		foreach (Transform t in new[] { root, prefabs })
+			foreach (SkeletonRenderer anim in t.GetComponentsInChildren<SkeletonRenderer>(true)) anim.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+		root.gameObject.SetActive(true);
+		Engine.RunFrames(2);
+		hud.tBtnEffect.gameObject.SetActive(false);
+	}
+
+	// KimChi, the neighbour every player has, visited from the friend list (no other friends: VisitAnyFriend goes to her)
+	void VisitKimChi()
+	{
+		PlayScene();
+		FriendListPanel.instance.VisitAnyFriend();
+		RunUntil(() => UserData.s_isInFriendGarden && !UserData.instance.isLoadingFriend);
+	}
+
+	// a slot of the friend's garden (or of one's own) whose plant is as asked
+	SlotHandler FriendSlot(Predicate<MsgGardenPlant> plant)
+	{
+		return Array.Find(garden.FriendGardenContainer.GetComponentsInChildren<SlotHandler>(), s => s.slotData.Plant != null && s.slotData.Plant.Id > 0 && plant(s.slotData.Plant));
+	}
+
+	static bool Growing(MsgGardenPlant p)
+	{
+		return p.Status > PlantStatus.STATUS_GROWING_BUD && p.Status < PlantStatus.STATUS_RIPEN && p.PestHealth == 0;
+	}
+
+	static string Notice()
+	{
+		return NotifyController.instance.container.activeSelf ? NotifyController.instance.messageText.text : null;
+	}
+
+	[Fact]
+	public void VisitKimChiAndReturnHome()
+	{
+		VisitKimChi();
+		Assert.Equal("KimChi", UserData.instance.currentFriendGameID);
+		Assert.True(garden.FriendGardenContainer.gameObject.activeSelf);
+		Assert.False(garden.UserGardenContainer.gameObject.activeSelf);
+		Func<MsgGardenSlot, string> plant = s => s.Pos + ":" + (s.Plant?.Id ?? 0);
+		Assert.Equal(UserData.instance.userGarden.Slots.FindAll(s => s.Plant?.Id > 0).ConvertAll(x => plant(x)), garden.friendGarden.Slots.FindAll(s => s.Plant?.Id > 0).ConvertAll(x => plant(x)));
+		Assert.NotNull(FriendSlot(p => p.Status == PlantStatus.STATUS_RIPEN));
+		Assert.Equal("KimChi", Global.friendHudProperties.displayName.text);
+		Assert.Equal(UserData.instance.level.ToString(), Global.friendHudProperties.txtLevel.text);
+		Assert.True(hud.BtnHome.activeSelf);
+		Assert.False(hud.BtnShop.activeSelf);
+		Global.friendHudProperties.ReturnHome();
+		RunUntil(() => !UserData.s_isInFriendGarden && garden.UserGardenContainer.gameObject.activeSelf);
+		Assert.Equal(UserData.instance.userGameID, UserData.instance.currentFriendGameID);
+		Assert.False(garden.FriendGardenContainer.gameObject.activeSelf);
+		Assert.False(hud.BtnHome.activeSelf);
+		Assert.True(hud.BtnShop.activeSelf);
+	}
+
+	[Fact]
+	public void VisitOfAnUnknownPlayerStaysHome()
+	{
+		PlayScene();
+		UserData.instance.send_visitFriend("123", 0);
+		Assert.True(InteractiveDialogHandler.instance.loadingFrameObj.activeSelf);
+		RunUntil(() => !InteractiveDialogHandler.instance.loadingFrameObj.activeSelf);
+		Assert.False(UserData.s_isInFriendGarden);
+		Assert.True(garden.UserGardenContainer.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void StealGoldLayWormSprayAndCatchBugInKimChisGarden()
+	{
+		VisitKimChi();
+		UserData user = UserData.instance;
+		long gold = user.gold;
+		SlotHandler coins = FriendSlot(p => Growing(p) && p.GoldDropTotal > 0);
+		user.requestFriendGold(coins.slotData.Pos, 1);
+		RunUntil(() => user.gold > gold);
+		Assert.Equal(1, coins.slotData.Plant.GoldDropStolen);
+		Assert.Equal(gold + coins.slotData.Plant.DropCoinValue, user.gold);
+
+		SlotHandler growing = FriendSlot(Growing);
+		MsgGardenSlot before = growing.slotData;
+		growing.LayingPest();
+		Assert.Equal(1, user.getItemCount(15, 1));
+		RunUntil(() => growing.slotData != before);
+		Assert.Equal(1, growing.slotData.Plant.PestHealth);
+		Assert.Equal(1, user.getItemCount(15, 1));
+
+		SlotHandler pest = FriendSlot(p => p.PestHealth > 0 && p != growing.slotData.Plant);
+		pest.pestScript.SendMessage("OnMouseDown");
+		RunUntil(() => pest.slotData.Plant.PestHealth == 0);
+		Assert.Equal(0, pest.slotData.Plant.PestId);
+
+		SlotHandler bug = FriendSlot(p => p.BugId > 0);
+		long bugs = user.getItemCount(14, 1);
+		bug.ladybugScript.SendMessage("OnMouseDown");
+		RunUntil(() => user.getItemCount(14, 1) > bugs);
+		Assert.Equal(0, bug.slotData.Plant.BugId);
+		Assert.Equal(bugs + 1, user.getItemCount(14, 1));
+	}
+
+	[Fact]
+	public void NoCoinsLeftAndARipePlantTakeNoWorm()
+	{
+		VisitKimChi();
+		UserData user = UserData.instance;
+		SlotHandler coins = FriendSlot(p => Growing(p) && p.GoldDropTotal > 0);
+		long gold = user.gold;
+		for (int i = 0; i < 10 && Notice() == null; i++) {
+			user.requestFriendGold(coins.slotData.Pos, 1);
+			Engine.RunUntil(() => Notice() != null || coins.slotData.Plant.GoldDropStolen > i, 10f);
+		}
+		Assert.Equal(ResourceManager.getText("all_coins_gone", Languages.Package.INGAME), Notice());
+		Assert.Equal(gold + coins.slotData.Plant.DropCoinValue * coins.slotData.Plant.GoldDropStolen, user.gold);
+
+		FriendSlot(p => p.Status == PlantStatus.STATUS_RIPEN).LayingPest();
+		Assert.Equal(ResourceManager.getText("can_not_lay_pest_too_old", Languages.Package.INGAME, Languages.Lang.NONE), Notice());
+		Assert.Equal(2, user.getItemCount(15, 1));
+	}
+
+	// each friend's chest opens once: KimChi's the first of the day free, another player's for the gold price the scene sets
+	[Fact]
+	public void FriendsChestOpensFreeThenForGold()
+	{
+		VisitKimChi();
+		using OtherPlayer other = new OtherPlayer(server.TcpPort);
+		UserData user = UserData.instance;
+		PopUpUnlockChestHandler chest = Global.unlockChestHandler;
+		Assert.True(chest.container.activeSelf);
+		long gold = user.gold, seeds = user.getItemCount(9, 2);
+		chest.OnClickFree();
+		RunUntil(() => user.getItemCount(9, 2) == seeds + 2);
+		Assert.Equal(gold + 50, user.gold);
+		Assert.False(chest.container.activeSelf);
+		// the opened chest goes away after its animation (its HideChest would cancel the next chest's gifts)
+		RunUntil(() => !BGObjectsHandler.instance.chestBtn.activeSelf);
+
+		user.send_visitFriend(other.Id);
+		RunUntil(() => user.currentFriendGameID == other.Id && !user.isLoadingFriend && chest.container.activeSelf);
+		chest.priceGold = 200;
+		chest.OnClickGold();
+		RunUntil(() => user.getItemCount(9, 2) == seeds + 4);
+		Assert.Equal(gold + 50 - 200 + 50, user.gold);
+	}
+
+	static MsgMail Ask(string to, int cat, int type)
+	{
+		MsgMail m = new MsgMail { ReceiverId = to, MailText = "help" };
+		m.MList.Add(new MsgItem { Category = cat, Type = type, Amount = 1 });
+		return m;
+	}
+
+	// the mail panel's buttons (each mail item's accept and send)
+	void Click(string method, params object[] args)
+	{
+		typeof(MailPanelHandler).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(mail, args);
+	}
+
+	// I ask a friend for a seed, he sends it (the mail push brings it to my box) and asks me for a fertilizer; I accept and send back
+	[Fact]
+	public void AskHelpThenAcceptAGiftMailAndSendARequestBack()
+	{
+		PlayScene();
+		using OtherPlayer other = new OtherPlayer(server.TcpPort);
+		UserData user = UserData.instance;
+		MailManager box = UserData.s_mailManager;
+		user.send_MailBoxAsk(new List<MsgMail> { Ask(other.Id, 9, 1) });
+		RunUntil(() => Notice() == ResourceManager.getText("send_request_success", Languages.Package.INGAME));
+
+		ResponseUserMailBox his = other.Send<RequestUserMailBox, ResponseUserMailBox>(CommandId.MAIL_BOX, new RequestUserMailBox());
+		Assert.Equal(Defines.Mail.MAIL_TYPE_REQUEST, Assert.Single(his.Mail).Type);
+		other.Send<RequestUserMail, ResponseUserMail>(CommandId.MAIL_SEND, new RequestUserMail { ListMailId = { his.Mail[0].MailId } });
+		other.Send<RequestHelpFromFriend, RequestHelpFromFriend>(CommandId.ASK_HELP, new RequestHelpFromFriend { Mail = { Ask(user.userGameID, 7, 1) } });
+		RunUntil(() => box.displayMailList.Count == 2 && box.GetUnreadMailIds().Count == 2);
+		mail.ShowTab(MailPanelHandler.TAB_ID.MESSAGE_TAB);
+		RunUntil(() => box.GetUnreadMailIds().Count == 0 && box.displayMailList.Count == 2);
+
+		DisplayMailItem gift = box.displayMailList.Find(d => d.getGroupType() == Defines.Mail.MAIL_TYPE_GIFT);
+		long seeds = user.getItemCount(9, 1);
+		Click("onClickAccept", gift, mail.gameObject);
+		RunUntil(() => box.displayMailList.Count == 1);
+		Assert.Equal(seeds + 1, user.getItemCount(9, 1));
+
+		Click("onClickSend", box.displayMailList[0]);
+		RunUntil(() => box.displayMailList.Count == 0);
+		his = other.Send<RequestUserMailBox, ResponseUserMailBox>(CommandId.MAIL_BOX, new RequestUserMailBox());
+		Assert.Equal(7, Assert.Single(his.Mail).MList[0].Category);
+	}
+
+	// a gift box of my garden hired for gold; a friend puts two seeds in it (the mail push reloads my boxes) and I accept them
+	[Fact]
+	public void HireAGiftBoxAFriendFillsAndAcceptTheGift()
+	{
+		PlayScene();
+		using OtherPlayer other = new OtherPlayer(server.TcpPort);
+		FriendGiftboxesHandler gifts = Make<FriendGiftboxesHandler>(n: 2, depth: 1);
+		Drop(gifts.scrollView);
+		gifts.scrollView = Scroll(gifts.transform);
+		for (int i = 0; i < gifts.giftBoxes.Length; i++) gifts.giftBoxes[i] = Make<GiftboxHandler>(gifts.transform).gameObject;
+		Engine.RunFrames(1);
+		UserData user = UserData.instance;
+		user.requestUserGiftboxesInfo();
+		RunUntil(() => bg.userHireGiftInfo != null && bg.userHireGiftInfo.Count == 2);
+		long gold = user.gold, seeds = user.getItemCount(9, 1);
+		gifts.ShowPopUpHire(new MsgGift { GiftId = 1 });
+		gifts.OnHire(0);
+		RunUntil(() => user.gold == gold - 100);
+		Assert.False(gifts.popUpHireBox.activeSelf);
+		GiftboxHandler box = gifts.giftBoxes[0].GetComponent<GiftboxHandler>();
+		Assert.True(box.hiredObj.activeSelf);
+
+		MsgGiftVisitConst gift = new MsgGiftVisitConst { GiftId = 1, Gift = new MsgItem { Category = 9, Type = 1, Amount = 2 } };
+		ResponseGiftFriend put = other.Send<RequestGiftFriend, ResponseGiftFriend>(CommandId.GIFT_FRIEND, new RequestGiftFriend { FriendId = user.userGameID, GiftsList = { gift } });
+		Assert.Equal(ResponseCode.SUCCESS, put.Result);
+		RunUntil(() => bg.userGiftboxInfo.GBox.Exists(b => b.GiftId == 1 && b.MGift?.Amount == 2));
+		user.requestAcceptGiftbox(1);
+		RunUntil(() => user.getItemCount(9, 1) == seeds + 2);
+		Assert.False(box.giftObj.activeSelf);
+	}
+
+	[Fact]
+	public void AFriendsWormShowsInMyGarden()
+	{
+		PlayScene();
+		using OtherPlayer other = new OtherPlayer(server.TcpPort);
+		int pos = UserData.instance.userGarden.Slots.Find(s => s.Plant != null && s.Plant.Id > 0 && Growing(s.Plant)).Pos;
+		ResponseFriendPutWorm put = other.Send<RequestFriendPutWorm, ResponseFriendPutWorm>(CommandId.FRIEND_PUT_WORM,
+			new RequestFriendPutWorm { FriendId = UserData.instance.userGameID, SlotId = pos });
+		Assert.Equal(FriendActionResult.FRIEND_ACTION_RESULT_SUCCESS, put.ActionResult);
+		RunUntil(() => garden.GetSlotHandler(pos).slotData.Plant.PestHealth == 1);
+		Assert.Equal(1, garden.GetSlotHandler(pos).slotData.Plant.PestId);
+	}
+}
