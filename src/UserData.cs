@@ -1650,7 +1650,7 @@ public partial class UserData : MonoBehaviour {
 		if (types.Contains(DataType.DATA_TYPE_GARDEN) && response.Garden != null) {
 			userGarden = response.Garden;
 			if (showGarden && GardenManager.instance != null) {
-				GardenManager.instance.LoadGarden(userGarden, false);
+				GardenManager.instance.LoadGarden(userGarden);
 			}
 		}
 		if (types.Contains(DataType.DATA_TYPE_GIFTBOX) && response.GiftBox != null) {

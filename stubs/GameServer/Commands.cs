@@ -148,7 +148,7 @@ namespace GameServer
 			[CommandId.PET_PENGUIN_EXCHANGE_ORDER] = R<RequestPenguinExchangeOrder, ResponsePenguinExchangeOrder>(FishExchangeOrder),
 			[CommandId.PET_PENGUIN_CANCEL_ORDER] = R<RequestPenguinCancelOrder, ResponsePenguinCancelOrder>(FishCancelOrder),
 			[CommandId.PET_PENGUIN_SKIP_TIME_CANCEL_ORDER] = R<RequestPenguinSkipTimeCancelOrder, ResponsePenguinSkipTimeCancelOrder>(FishSkipWait),
-			[CommandId.PET_PENGUIN_PLAY_FISHING] = R<RequestPlayFishing, ResponsePlayFishing>(),
+			[CommandId.PET_PENGUIN_PLAY_FISHING] = R<RequestPlayFishing, ResponsePlayFishing>(PlayFishing),
 			[CommandId.GET_BIRD_NEST_INFO] = R<RequestGetBirdNestInfo, ResponseGetBirdNestInfo>(BirdNestInfo),
 			[CommandId.EXCHANGE_BIRD_EGG] = R<RequestExchangeBirdEgg, ResponseExchangeBirdEgg>(ExchangeBirdEgg),
 			// mystery chest, nursery mix, events

@@ -322,6 +322,30 @@ namespace GameServer
 			a.Diary = diary;
 		}
 
+		// the fed penguin casts once each TotalFishingTime / FishDaily seconds since LastFishing (FishDaily casts at most in store);
+		// the exchange's rod is paid with one held or its gold or diamond price, its fish (Amount: kg) goes to the fish weight 17:607
+		static void PlayFishing(Session s, RequestPlayFishing q, ResponsePlayFishing a)
+		{
+			MsgPet pet = Pets(s, 2)?.Count > 0 ? Pets(s, 2)[0] : null;
+			MsgExchangeConst ex = Data.Const(ConstantType.CONSTANT_EXCHANGE_ITEMS)?.ExchangeConstList?.ExchangeConst.Find(x => x.Id == q.IdExchange);
+			MsgItem rodItem = ex?.ItemsSource.Find(i => i.Category == 17), fish = ex?.ItemsDest.Find(i => i.Category == 17);
+			MsgPetItemConst rod = rodItem == null ? null : PetItem(2, rodItem.Type);
+			int daily = pet == null ? 0 : Data.Const(ConstantType.CONSTANT_PET_PENGUIN_LEVEL)?.PetPenguinLevel?.Items.Find(x => x.Level == pet.Level)?.PetSkills.Find(x => x.PetId == pet.Id)?.FishDaily ?? 0;
+			int interval = daily <= 0 ? 0 : Math.Max(1, PetConst(pet).TotalFishingTime / daily);
+			long casts = interval == 0 ? 0 : Math.Min(daily, (Now() - pet.LastFishing) / interval);
+			long spent = 0;
+			a.Result = pet == null ? ResponseCode.ERROR_PET_INVALID : rod == null || fish == null ? ResponseCode.ERROR_PET_ITEM_INVALID
+				: pet.TimeFull < Now() ? ResponseCode.ERROR_PET_HUNGRY : casts <= 0 ? ResponseCode.ERROR_PET_TOO_MANY_ACTION_TODAY : PayPetItem(s, rod, q.MoneyType, out spent);
+			if (a.Result != ResponseCode.SUCCESS) return;
+			pet.LastFishing = (int)(casts >= daily ? Now() - (daily - 1) * interval : pet.LastFishing + interval);
+			s.Player.Add(17, 607, fish.Amount);
+			a.ListItemsSource.Add(q.MoneyType == MoneyType.USE_ITEM ? new MsgItem { Category = 17, Type = rod.Id, Amount = 1 } : new MsgItem { Category = q.MoneyType == MoneyType.USE_GOLD ? 2 : 3, Amount = spent });
+			a.Fish = fish;
+			a.FishWeight = (int)fish.Amount;
+			a.TotalWeight = s.Player.Count(17, 607);
+			a.LastFishing = pet.LastFishing;
+		}
+
 		// the pet autos that came with backgrounds: one works in a garden, eating the food made for it (a pet item of no pet type)
 		static void PetAutoFeed(Session s, RequestPetAutoFeed q, ResponsePetAutoFeed a)
 		{

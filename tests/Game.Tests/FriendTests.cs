@@ -359,6 +359,83 @@ public class FriendTests : GameTest
 		Assert.False(box.giftObj.activeSelf);
 	}
 
+	// the gift box screen as the scene holds it: two boxes of mine and two of the visited friend's, the list of gifts to give
+	FriendGiftboxesHandler GiftBoxScreen()
+	{
+		Make<UIManager>(depth: 0).enabled = false;
+		FriendGiftboxesHandler gifts = Make<FriendGiftboxesHandler>(n: 2, depth: 1);
+		gifts.gameObject.SetActive(false);
+		Drop(gifts.scrollView);
+		gifts.scrollView = Scroll(gifts.transform);
+		gifts.prefabItem = Make<ItemHandler>(gifts.transform).gameObject;
+		for (int i = 0; i < gifts.giftBoxes.Length; i++) {
+			gifts.giftBoxes[i] = Make<GiftboxHandler>(gifts.transform).gameObject;
+			gifts.friendGiftBoxes[i] = Make<GiftboxHandler>(gifts.transform).gameObject;
+			gifts.friendGiftBoxes[i].AddComponent<BoxCollider2D>();
+		}
+		gifts.gameObject.SetActive(true);
+		Engine.RunFrames(1);
+		return gifts;
+	}
+
+	// a friend's gift in my hired box, seen on the gift box screen, rejected: the box stays hired and empty, nothing comes to my storage
+	[Fact]
+	public void RejectAFriendsGiftEmptiesMyBox()
+	{
+		PlayScene();
+		using OtherPlayer other = new OtherPlayer(server.TcpPort);
+		FriendGiftboxesHandler gifts = GiftBoxScreen();
+		UserData user = UserData.instance;
+		user.requestUserGiftboxesInfo();
+		RunUntil(() => bg.userHireGiftInfo != null && bg.userHireGiftInfo.Count == 2);
+		gifts.ShowPopUpHire(new MsgGift { GiftId = 1 });
+		gifts.OnHire(0);
+		GiftboxHandler box = gifts.giftBoxes[0].GetComponent<GiftboxHandler>();
+		RunUntil(() => box.currentBoxInfo != null);
+		MsgGiftVisitConst gift = new MsgGiftVisitConst { GiftId = 1, Gift = new MsgItem { Category = 9, Type = 1, Amount = 2 } };
+		other.Send<RequestGiftFriend, ResponseGiftFriend>(CommandId.GIFT_FRIEND, new RequestGiftFriend { FriendId = user.userGameID, GiftsList = { gift } });
+		RunUntil(() => bg.userGiftboxInfo.GBox.Exists(b => b.GiftId == 1 && b.MGift?.Amount == 2));
+		bg.OnClickGiftBox();
+		Assert.False(gifts.friendObj.activeSelf);
+		Assert.True(box.giftObj.activeSelf);
+		long seeds = user.getItemCount(9, 1);
+		user.requestRejectGiftbox(1);
+		RunUntil(() => !box.giftObj.activeSelf);
+		Assert.True(box.hiredObj.activeSelf);
+		Assert.Null(bg.userGiftboxInfo.GBox.Find(b => b.GiftId == 1).MGift);
+		Assert.Equal(seeds, user.getItemCount(9, 1));
+	}
+
+	// visiting a friend with a hired box: the gift list shows my seeds; two of them dragged onto his box leave my storage and fill it
+	[Fact]
+	public void GiveAGiftInAFriendsBoxWhileVisiting()
+	{
+		PlayScene();
+		using OtherPlayer other = new OtherPlayer(server.TcpPort);
+		ResponseGiftBox his = other.Send<RequestGiftBox, ResponseGiftBox>(CommandId.GIFT_BOX, new RequestGiftBox());
+		other.Send<RequestHireGiftBox, ResponseHireGiftBox>(CommandId.HIRE_GIFT_BOX, new RequestHireGiftBox { GiftId = 1, HirePrice = his.HirePriceList[0] });
+		FriendGiftboxesHandler gifts = GiftBoxScreen();
+		UserData user = UserData.instance;
+		user.send_visitFriend(other.Id);
+		RunUntil(() => user.currentFriendGameID == other.Id && !user.isLoadingFriend);
+		bg.OnClickGiftBox();
+		Assert.False(gifts.userObj.activeSelf);
+		GiftboxHandler box = gifts.friendGiftBoxes[0].GetComponent<GiftboxHandler>();
+		Assert.False(box.giftObj.activeSelf);
+		ItemHandler seed = null;
+		RunUntil(() => (seed = Array.Find(gifts.scrollView.container_item.GetComponentsInChildren<ItemHandler>(true), i => i.itemCat == 9 && i.itemType == 1)) != null);
+		long seeds = user.getItemCount(9, 1);
+		Assert.Equal(seeds, seed.itemAmount);
+		seed.OnPointerDown(null);
+		Make<FriendGiftboxEventHandler>().OnPointerUp(null);
+		RunUntil(() => user.getItemCount(9, 1) == seeds - 2);
+		Assert.True(box.giftObj.activeSelf);
+		Assert.Equal(seeds - 2, seed.itemAmount);
+		Assert.True(gifts.TextAlreadyGift.activeSelf);
+		his = other.Send<RequestGiftBox, ResponseGiftBox>(CommandId.GIFT_BOX, new RequestGiftBox());
+		Assert.Equal(2, his.GiftBox.GBox.Find(b => b.GiftId == 1).MGift.Amount);
+	}
+
 	[Fact]
 	public void AFriendsWormShowsInMyGarden()
 	{

@@ -97,6 +97,11 @@ public abstract class GameTest : IDisposable
 		// the screens' static flags outlive the scene: back to a new game's, with every screen closed
 		ShopHandler.isShow = PotAlbumManager.isShow = PotAlbumManager.s_bIsAlbumReady = BirdHouseControl.isShow = DogHouseControl.isShow = false;
 		DogSkillControl.isShow = LevelUpControl.isShow = PetController.isShow = UITrophyControl.isShow = UserData.s_isInFriendGarden = false;
+		InterfaceHandler.s_isStateLock = DogPlayHouseHandler.isLockItem = PetRoomController.s_lockAllBtns = PetInfo.lockLevelUpPopUp = false;
+		PopUpUnlockChestHandler.lockChest = true;
+		// nor does a next start know this server: its port may be another listener's by then
+		UserData.serverIP = string.Empty;
+		UserData.serverPort = 0;
 		InterfaceHandler.s_havePopUp.Clear();
 		Engine.Reset();
 		server.Stop();

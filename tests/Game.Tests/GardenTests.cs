@@ -27,6 +27,7 @@ public class GardenTests : GameTest
 		ShelfHandler.s_iCursorID = 0;
 		ShelfHandler.s_iCurPotMix = -1;
 		DecorManager.sAutoUse = DecorManager.sIsSendingAutoActivate = false;
+		SNSFriendInfo.LastAddedNeighborIndexFLPanel = -1;
 		base.Dispose();
 	}
 
@@ -561,6 +562,102 @@ public class GardenTests : GameTest
 		Answered();
 		Assert.Equal(1, User.GetBackgroundGardenUse(1));
 		Assert.True(AutoBehavior._instance.gameObject.activeSelf);
+		Assert.Empty(errors);
+	}
+
+	static void Drop(params Component[] parts)
+	{
+		foreach (Component c in parts) UnityEngine.Object.DestroyImmediate(c.gameObject);
+	}
+
+	static ScrollViewController Scroll(Transform parent)
+	{
+		ScrollViewController sv = Make<ScrollViewController>(parent, depth: 1);
+		sv.prefab_dotBarItem.AddComponent<Image>();
+		sv.container_item.AddComponent<RectTransform>();
+		return sv;
+	}
+
+	// the minimap, its unlock notice, and what the move to another garden goes through (returnHomeGarden, LoadInterface):
+	// the HUD, the pets' corner, the friends' panels and the weather as FriendTests.PlayScene builds them, for the garden's bare ones
+	void Minimap()
+	{
+		Drop(hud, root.GetComponentInChildren<BGObjectsHandler>(true));
+		ProgressBarController loading = root.GetComponentInChildren<InteractiveDialogHandler>(true).loadingProgressBar;
+		loading.fill = Make<Image>(loading.transform);
+		Make<ShelfHandler>(root, depth: 1); Make<FriendInfoHandler>(root, depth: 1);
+		PropertyController props = Make<PropertyController>(root, depth: 1);
+		foreach (GameObject go in new[] { props.goGold, props.goDiamond, props.goExp, props.goHappyExp }) go.AddComponent<Animation>();
+		WeatherController weather = Make<WeatherController>(root, depth: 1);
+		foreach (GameObject go in new[] { weather.bgDay, weather.bgNight, weather.day_change, weather.night_change }) go.AddComponent<SpriteRenderer>();
+		FriendListPanel friends = Make<FriendListPanel>(root, depth: 1);
+		Drop(friends.scrollViewNeighbors, friends.cPanelFB);
+		friends.scrollViewNeighbors = Scroll(friends.transform);
+		FriendStrangerListPanel strangers = Make<FriendStrangerListPanel>(root, depth: 1);
+		Drop(strangers.scrollViewNeighbors);
+		strangers.scrollViewNeighbors = Scroll(strangers.transform);
+		MailPanelHandler mail = Make<MailPanelHandler>(root, depth: 1);
+		Drop(mail.viewContainer, mail.viewContainerLog, mail.cPanel);
+		mail.viewContainer = Scroll(mail.transform);
+		mail.viewContainerLog = Scroll(mail.transform);
+		mail.connectZaloItem.AddComponent<Button>(); mail.connectFacebookItem.AddComponent<Button>();
+		hud = Make<InterfaceHandler>(root, depth: 1);
+		Drop(hud.shopScript, hud.eventBonusDiamonScript, hud.stockScript, hud.trophyScript, hud.setttingScript, hud.questScript, hud.friendListScript,
+			hud.dailyRewardScript, hud.helpNewScript, hud.gardenPotHintController);
+		hud.trophyScript = Make<UITrophyControl>(hud.transform, depth: 0);
+		hud.friendListScript = friends;
+		hud.enabled = false;
+		BGObjectsHandler bg = Make<BGObjectsHandler>(root);
+		bg.enabled = false;
+		bg.dogBehaviour.petSke = bg.dogSke; bg.dogBehaviour.foodSke = bg.boneSke;
+		bg.catBehaviour.petSke = bg.catSke; bg.catBehaviour.foodSke = bg.catFoodSke;
+		bg.penguinBehaviour.petSke = bg.penguinSke; bg.penguinBehaviour.foodSke = bg.penguinFoodSke;
+		foreach (SkeletonRenderer anim in bg.GetComponentsInChildren<SkeletonRenderer>(true)) anim.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+		Make<UIMinimapController>(root, n: 7, depth: 1);
+		Make<UINotifyUnlockGarden>(root, depth: 1).bgGarden.AddComponent<Image>();
+		FS_ContainerScript nursery = Make<FS_ContainerScript>(root, depth: 1);
+		nursery.content.SetActive(false);
+		Make<SFusionSeedManager>(root, depth: 0).containerScript = nursery;
+		Make<BirdsBankHandler>(root, depth: 0).enabled = false;
+	}
+
+	// garden 2 opens at level 5 and the player goes there from the minimap; garden 3 waits for level 30 (the notice's OK opens
+	// the minimap again, and the server refuses it too); then back to garden 1
+	[Fact]
+	public void MinimapMovesToGarden2AndGarden3WaitsForItsLevel()
+	{
+		Garden(Minimap);
+		UIMinimapController map = UIMinimapController.instance;
+		hud.onClickMinimap();
+		Assert.True(map.listLocation[0].activeSelf);
+		map.onChooseLocation(2, UIMinimapController.MAIN_HOUSE);
+		Assert.False(map.container.activeSelf);
+		RunUntil(() => User.CurrentGardenId == 2 && Slot(17) != null);
+		Answered();
+		Assert.Equal(2, User.CurrentGardenUnlocked);
+		Assert.Null(Slot(1));
+		Assert.True(Slot(20).HavePot());
+		Assert.Equal(20, garden.currentUnlockSlots);
+		Assert.EndsWith(" 2", hud.currentGarden.text);
+		Assert.True(BGObjectsHandler.instance.catContainer.activeSelf);
+
+		hud.onClickMinimap();
+		Assert.True(map.listLocation[2].activeSelf);
+		map.onChooseLocation(3, UIMinimapController.MAIN_HOUSE);
+		UINotifyUnlockGarden notice = UINotifyUnlockGarden.instance;
+		Assert.True(notice.container.activeSelf);
+		Assert.Equal("unlockgarden_content_3 30", notice.txtNotify.text);
+		notice.OnClickOK();
+		Assert.False(notice.container.activeSelf);
+		Assert.True(map.isShow);
+		User.SelectGardenLocation(3);
+		RunUntil(() => Notified() == "fail");
+		Assert.Equal(2, User.CurrentGardenId);
+
+		map.onChooseLocation(1, UIMinimapController.MAIN_HOUSE);
+		RunUntil(() => User.CurrentGardenId == 1 && Slot(1) != null);
+		Answered();
+		Assert.True(Slot(1).HavePlant());
 		Assert.Empty(errors);
 	}
 }

@@ -142,6 +142,7 @@ public class OrderTests : GameTest
 		CatDialog dialog = Make<CatDialog>(root);
 		dialog.scrollView.prefab_dotBarItem.AddComponent<Image>();
 		CatSkillDialogItemHandler item = Make<CatSkillDialogItemHandler>(prefabs);
+		item.checkedIcon.SetActive(false);
 		item.pf_RewardItem = Make<RewardItem>(item.transform).gameObject;
 		dialog.pf_OrderItem = item.gameObject;
 		vip.catDialog = dialog.gameObject;
@@ -155,6 +156,34 @@ public class OrderTests : GameTest
 		root.gameObject.SetActive(true);
 		Engine.Step();
 		return Make<OrderButtonCatHandler>();
+	}
+
+	// the penguin, bought in the shop and fed, in its fishing room (PetRoomController.EnterSubRoom opens it so)
+	static DogPlayHouseHandler FishingRoom()
+	{
+		Hud();
+		UserData.instance.send_ShopBuy(27001, 1, MoneyType.USE_GOLD);
+		UserData.instance.send_SyncDataOne(DataType.DATA_TYPE_PET_HOUSE);
+		RunUntil(() => UserData.instance.GetActivePet(2) != null);
+		UserData.instance.send_FeedPet(UserData.instance.GetActivePet(2), 402, MoneyType.USE_GOLD);
+		RunUntil(() => UserData.instance.GetActivePet(2).TimeFull > UserData.getServerTimeLong());
+		Make<PetController>(depth: 0);
+		Make<CameraManager>();
+		PropertyController hud = Make<PropertyController>();
+		foreach (GameObject go in new[] { hud.goGold, hud.goDiamond, hud.goExp, hud.goHappyExp }) go.AddComponent<Animation>();
+		DogPlayHouseHandler room = Make<DogPlayHouseHandler>(null, 8);
+		room.selectedDog = Make<PetInfo>(room.transform).gameObject;
+		room.commonItemPrefab = Make<CommonItemHandler>(room.transform).gameObject;
+		room.cursorItem.AddComponent<SpriteRenderer>();
+		room.boneTween.gameObject.AddComponent<SkeletonAnimation>();
+		foreach (System.Type part in new[] { typeof(TweenPosition), typeof(TweenPosition), typeof(SpriteRenderer), typeof(OnMouseEnterEvent) }) room.dropAnims.itemDropAnimPrefab.AddComponent(part);
+		room.dropAnims.itemDropAnimPrefab.SetActive(false);
+		room.mainContainer.SetActive(false);
+		room.selectedDog.SetActive(false);
+		Engine.Step();
+		room.Show(2, 1, DogPlayHouseHandler.RoomName.FishingRoom);
+		Engine.Step();
+		return room;
 	}
 
 	static QuestActionHandler Action(DailyQuestManager quests, int index)
@@ -440,5 +469,54 @@ public class OrderTests : GameTest
 		RunUntil(() => UserData.instance.userOrderQuestData.Quest.DailyOrders.Exists(o => o.Id == 201 && o.Status == MsgQuestProgress.STATUS_CREATED));
 		Assert.Equal(1, vip.GetInviteRemain());
 		Assert.Equal(2, Count(20, 2));
+	}
+
+	[Fact]
+	public void PenguinFishesWithARodBoughtForGold()
+	{
+		LoadToPlayScene();
+		DogPlayHouseHandler room = FishingRoom();
+		InteractiveDialogHandler dialog = Dialog();
+		dialog.fishPopUpContainer.SetActive(false);
+		long gold = UserData.instance.gold;
+
+		// the rod dragged onto the penguin: none held, so bought for its gold; the fish's kilos go to the fish store
+		System.Array.Find(room.menuContainer.GetComponentsInChildren<CommonItemHandler>(), i => i.curData.Id == 601).OnPointerDown(null);
+		CommonItemHandler.canPlaypet = true;
+		room.OnDropItemOnDog();
+		RunUntil(() => dialog.fishPopUpContainer.activeSelf);
+		Assert.Equal("3 kg", dialog.fishWeight.text);
+		Assert.Equal(11, Count(17, 607));
+		Assert.Equal(gold - 30, UserData.instance.gold);
+	}
+
+	[Fact]
+	public void VipCustomerGetsTheMissingGoodsForDiamonds()
+	{
+		LoadToPlayScene();
+		InteractiveDialogHandler confirm = Dialog();
+		OrderButtonCatHandler button = CatOrders();
+		// one of product 1 held; the customer the cat brings wants two
+		UserData.instance.send_ShopBuy(40, 1, MoneyType.USE_DIAMOND);
+		RunUntil(() => Count(20, 1) == 1);
+		button.OnClickCatSkillOrderButton();
+		CatSkillOrderManager vip = CatSkillOrderManager.GetInstance();
+		CatDialog dialog = vip.catDialog.GetComponent<CatDialog>();
+		RunUntil(() => dialog.scrollView.getAllChild().Count == 3);
+		CatSkillDialogItemHandler product1 = dialog.scrollView.getAllChild().Find(c => c.GetComponent<CatSkillDialogItemHandler>().pf_RewardItem.GetComponent<RewardItem>().type == 1).GetComponent<CatSkillDialogItemHandler>();
+		product1.OnClickItem();
+		dialog.OnClickBtnFindCustomer();
+		RunUntil(() => vip.GetCurrentQuestProgress() != null);
+		Assert.Equal(80, vip.GetCurrentQuestProgress().Bonus[0].Amount);
+		long gold = UserData.instance.gold, diamond = UserData.instance.diamond;
+
+		// the missing one bought with diamonds (OnConfirmFastDelivery), then the order sold
+		CatSkillOrderTopManager.GetInstance().OnClickButtonSell();
+		Assert.Equal("2", confirm.okBtnText.text);
+		confirm.okBtn.onClick.Invoke();
+		RunUntil(() => UserData.instance.gold == gold + 80);
+		Assert.Equal(diamond - 2, UserData.instance.diamond);
+		Assert.Equal(0, Count(20, 1));
+		Assert.Null(vip.GetCurrentQuestProgress());
 	}
 }
