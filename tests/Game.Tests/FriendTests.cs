@@ -81,20 +81,6 @@ public class FriendTests : GameTest
 	FriendStrangerListPanel strangerPanel;
 	MailPanelHandler mail;
 
-	static void Drop(params Component[] parts)
-	{
-		foreach (Component c in parts) UnityEngine.Object.DestroyImmediate(c.gameObject);
-	}
-
-	// a scroll view as the panels hold one: its rect, container and page dots
-	static ScrollViewController Scroll(Transform parent)
-	{
-		ScrollViewController sv = Make<ScrollViewController>(parent, depth: 1);
-		sv.prefab_dotBarItem.AddComponent<Image>();
-		sv.container_item.AddComponent<RectTransform>();
-		return sv;
-	}
-
 	void PlayScene()
 	{
 		LoadToPlayScene();

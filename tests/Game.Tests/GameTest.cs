@@ -8,6 +8,7 @@ using System.Net.Http;
 using System.Reflection;
 using GameServer;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Xunit.Abstractions;
 
@@ -59,6 +60,21 @@ public abstract class GameTest : IDisposable
 	protected static T Make<T>(Transform parent = null, int n = 4, int depth = 2) where T : Component
 	{
 		return (T)Make(typeof(T), parent, n, depth);
+	}
+
+	// scene objects taken out of what Make built
+	protected static void Drop(params Component[] parts)
+	{
+		foreach (Component c in parts) UnityEngine.Object.DestroyImmediate(c.gameObject);
+	}
+
+	// a scroll view as the panels hold one: its rect, container and page dots
+	protected static ScrollViewController Scroll(Transform parent)
+	{
+		ScrollViewController sv = Make<ScrollViewController>(parent, depth: 1);
+		sv.prefab_dotBarItem.AddComponent<Image>();
+		sv.container_item.AddComponent<RectTransform>();
+		return sv;
 	}
 
 	static object Make(Type type, Transform parent, int n, int depth)

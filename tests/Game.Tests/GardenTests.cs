@@ -565,19 +565,6 @@ public class GardenTests : GameTest
 		Assert.Empty(errors);
 	}
 
-	static void Drop(params Component[] parts)
-	{
-		foreach (Component c in parts) UnityEngine.Object.DestroyImmediate(c.gameObject);
-	}
-
-	static ScrollViewController Scroll(Transform parent)
-	{
-		ScrollViewController sv = Make<ScrollViewController>(parent, depth: 1);
-		sv.prefab_dotBarItem.AddComponent<Image>();
-		sv.container_item.AddComponent<RectTransform>();
-		return sv;
-	}
-
 	// the minimap, its unlock notice, and what the move to another garden goes through (returnHomeGarden, LoadInterface):
 	// the HUD, the pets' corner, the friends' panels and the weather as FriendTests.PlayScene builds them, for the garden's bare ones
 	void Minimap()
