@@ -199,6 +199,7 @@ public class FriendStrangerListPanel : MonoBehaviour {
                         listSortHave.Add(anInfo);
                     }
                 }
+                SNSFriendInfo.LastAddedStrangerIndexFLPanel = -1;
                 show(false);
             }
         }

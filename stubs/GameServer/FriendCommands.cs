@@ -11,7 +11,9 @@ namespace GameServer
 	{
 		public Session Session;
 		public int StrangerSearches;
-		public bool FreeChestUsed, PhotoShared;
+		public bool FreeChestUsed;
+		// the day (server days since 1970) of the last shared photo and of the last feed on each network's wall
+		public long PhotoDay = -1, ZaloFeedDay = -1, FacebookFeedDay = -1;
 		public readonly HashSet<string> ChestsOpened = new HashSet<string>();
 		public readonly List<MsgMail> Mails = new List<MsgMail>();
 	}
@@ -31,6 +33,7 @@ namespace GameServer
 		public int ChestPriceGold { get; set; }
 		public int ChestPriceDiamond { get; set; }
 		public List<MsgItem> PhotoBonus { get; set; }
+		public List<MsgItem> FeedBonus { get; set; }
 	}
 
 	static partial class Commands
@@ -396,16 +399,34 @@ namespace GameServer
 			a.Result = Sent(q.UserSnsId, q.FriendSnsId.Count);
 		}
 
+		// a post on the player's own wall: the first of the day on each network gives the feed bonus
 		static void PushFeed(Session s, RequestZaloPushFeed q, ResponseZaloPushFeed a)
 		{
 			a.Result.AddRange(Sent(q.UserZaloId, q.FriendZaloId.Count));
+			if (q.FriendZaloId.Count == 1 && q.FriendZaloId[0] == q.UserZaloId && a.Result[0] == ResponseCode.SUCCESS) FeedBonus(s, ref s.Player.ZaloFeedDay, a.ListItem);
 		}
 
-		// a shared photo is counted; the first of the day gives its bonus
+		static void FacebookFeed(Session s, RequestFaceBookPushFeed q, ResponseFaceBookPushFeed a)
+		{
+			if (!string.IsNullOrEmpty(q.FacebookId) && !string.IsNullOrEmpty(q.AccessToken)) FeedBonus(s, ref s.Player.FacebookFeedDay, a.ListItem);
+		}
+
+		static void FeedBonus(Session s, ref long day, List<MsgItem> bonus)
+		{
+			if (day == Now() / 86400) return;
+			day = Now() / 86400;
+			bonus.AddRange(friends.FeedBonus);
+			s.Player.Add(bonus);
+		}
+
+		// a shared photo is counted; the first of the day gives its bonus, the next ones are refused
 		static void CountFeedPhoto(Session s, RequestZaloCountFeedPhoto q, ResponseZaloCountFeedPhoto a)
 		{
-			if (s.Player.PhotoShared) return;
-			s.Player.PhotoShared = true;
+			if (s.Player.PhotoDay == Now() / 86400) {
+				a.Result = ResponseCode.ERROR_ACTION_ALREADY_PERFORMED;
+				return;
+			}
+			s.Player.PhotoDay = Now() / 86400;
 			a.Bonus.AddRange(friends.PhotoBonus);
 			s.Player.Add(a.Bonus);
 		}

@@ -308,5 +308,79 @@ namespace GameServer
 				a.ReceivedBonus.AddRange(trophy.Bonuses);
 			}
 		}
+
+		// the bonus of the next level not yet taken, once that level is reached (the request names none)
+		static void GetLevelBonus(Session s, RequestGetLevelBonus q, ResponseGetLevelBonus a)
+		{
+			UserIndexerMsg ix = s.Player.Indexer;
+			MsgLevelConst level = Data.Const(ConstantType.CONSTANT_LEVEL)?.Levels?.Items.Find(l => l.Level == ix.LevelBonusReceived + 1);
+			if (level == null || level.Level > ix.Level) {
+				a.Result = ResponseCode.ERROR_BONUS_RECEIVED;
+			} else {
+				s.Player.Add(level.Bonus);
+				ix.LevelBonusReceived = level.Level;
+			}
+			a.Indexer = ix;
+		}
+
+		// how long the pot change that a level unlocking a pot offers stays open (no constant of the client holds it)
+		const long ChangePotOfferSec = 3600;
+
+		// the offer of the highest level reached that unlocks a pot: a pot of the type below it (LevelUpControl.showChangePot
+		// names NewPot.Type - 1) becomes the new one; it opens when first asked for and stays open its time
+		static ResponseLevelUpShowPot ChangePotOffer(Session s)
+		{
+			UserIndexerMsg ix = s.Player.Indexer;
+			MsgLevelConst level = Data.Const(ConstantType.CONSTANT_LEVEL)?.Levels?.Items.FindLast(l => l.Level <= ix.Level && l.Unlock.Exists(u => u.Category == 5 && u.Type > 1));
+			if (level == null) return null;
+			int pot = level.Unlock.Find(u => u.Category == 5 && u.Type > 1).Type;
+			if (!s.Player.PotOffers.TryGetValue(level.Level, out long start)) s.Player.PotOffers[level.Level] = start = Now();
+			long remain = start + ChangePotOfferSec - Now();
+			if (remain <= 0) return null;
+			int garden = s.Player.Indexer.CurrentGardenId;
+			return new ResponseLevelUpShowPot {
+				UnlockedLevel = level.Level, RequiredPot = new MsgItem { Category = 5, Type = pot - 1, Amount = 1 }, NewPot = new MsgItem { Category = 5, Type = pot, Amount = 1 },
+				SlotPot = new MsgItem { Category = 5, Type = pot - 1, Amount = GardenPots(s, garden, pot - 1).Count },
+				StoragePot = new MsgItem { Category = 5, Type = pot - 1, Amount = s.Player.Count(5, pot - 1) },
+				FullTime = ChangePotOfferSec, RemainTime = remain
+			};
+		}
+
+		// the slots of a garden (1-3; 16 places each) holding a pot of the type
+		static List<MsgGardenSlot> GardenPots(Session s, int garden, int pot)
+		{
+			return s.Player.Garden.Slots.FindAll(x => (x.Pos - 1) / 16 + 1 == garden && x.Pot != null && x.Pot.Id == pot);
+		}
+
+		static void LevelUpShowPot(Session s, RequestLevelUpShowPot q, ResponseLevelUpShowPot a)
+		{
+			ResponseLevelUpShowPot offer = ChangePotOffer(s);
+			if (offer == null) a.Result = ResponseCode.ERROR_INVALID_LEVEL;
+			else Data.Merge(offer, a);
+		}
+
+		// while the offer is open, one pot of the required type (from the garden: its first slot holding one) becomes the new pot
+		static void LevelUpChangePot(Session s, RequestLevelUpChangePot q, ResponseLevelUpChangePot a)
+		{
+			ResponseLevelUpShowPot offer = ChangePotOffer(s);
+			int from = offer?.RequiredPot.Type ?? 0, to = offer?.NewPot.Type ?? 0;
+			MsgGardenSlot slot = offer == null || !q.FromGarden ? null : q.SlotId > 0 ? GardenPots(s, q.GardenId, from).Find(x => x.Pos == q.SlotId) : GardenPots(s, q.GardenId, from).Find(x => true);
+			if (offer == null) {
+				a.Result = ResponseCode.ERROR_INVALID_LEVEL;
+			} else if (q.FromGarden ? slot == null : !s.Player.Add(5, from, -1)) {
+				a.Result = ResponseCode.ERROR_POT_NOT_ENOUGH;
+			} else if (slot != null) {
+				slot.Pot.Id = to;
+				a.Slot = slot;
+			} else {
+				s.Player.Add(5, to, 1);
+			}
+		}
+	}
+
+	partial class Player
+	{
+		// the pot change offers opened: the level that unlocked the pot -> when the offer opened
+		public readonly Dictionary<int, long> PotOffers = new Dictionary<int, long>();
 	}
 }

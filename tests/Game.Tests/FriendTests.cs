@@ -15,6 +15,17 @@ public class FriendTests : GameTest
 		SNSFriendInfo.instance.ClearAllFriendsData();
 	}
 
+	public override void Dispose()
+	{
+		// the sign-in SDKs live in statics: back to a device that never signed in
+		Zalo.SetTestProfile(null, null, null);
+		Zalo.getInstance().Logout();
+		FBManager.SetTestProfile(null, null, null);
+		FBManager.getInstance().Logout();
+		SNSFriendInfo.instance.ClearAllFriendsData();
+		base.Dispose();
+	}
+
 	// another player of the same server, on a connection of its own
 	sealed class OtherPlayer : IDisposable
 	{
@@ -433,5 +444,152 @@ public class FriendTests : GameTest
 		Assert.Equal(FriendActionResult.FRIEND_ACTION_RESULT_SUCCESS, put.ActionResult);
 		RunUntil(() => garden.GetSlotHandler(pos).slotData.Plant.PestHealth == 1);
 		Assert.Equal(1, garden.GetSlotHandler(pos).slotData.Plant.PestId);
+	}
+
+	// the invite / share list the scene holds (friend items with their check mark), the friends' and the neighbours' tabs
+	FriendListHandler InviteList()
+	{
+		Make<UIManager>(depth: 0).enabled = false;
+		Transform root = new GameObject("InviteList", typeof(RectTransform)).transform;
+		root.gameObject.SetActive(false);
+		FriendListHandler list = Make<FriendListHandler>(root, depth: 1);
+		Drop(list.scrollViewFriends, list.scrollViewNeighbors);
+		list.scrollViewFriends = Scroll(list.transform);
+		list.scrollViewNeighbors = Scroll(list.transform);
+		list.friendsBtn.gameObject.AddComponent<Image>(); list.neighborsBtn.gameObject.AddComponent<Image>();
+		list.friendObject = Make<FriendSnsInfo>(root).gameObject;
+		list.friendObject.AddComponent<Button>();
+		GameObject check = new GameObject("IconCheckSelected", typeof(RectTransform));
+		check.transform.SetParent(list.friendObject.transform, false);
+		check.SetActive(false);
+		list.container.SetActive(false);
+		root.gameObject.SetActive(true);
+		Engine.RunFrames(1);
+		return list;
+	}
+
+	// Zalo friends who do not play yet, as the Zalo SDK lists them
+	static SNSFriendInfoDetail[] ZaloFriends(params string[] ids)
+	{
+		return Array.ConvertAll(ids, id => {
+			SNSFriendInfoDetail f = new SNSFriendInfoDetail(SNSFriendInfo.SNS_ZALO, id, id, null, false);
+			SNSFriendInfo.instance.NotIngameFriendList.Add(f);
+			SNSFriendInfo.instance.NotIngameFriendDict[id] = f;
+			return f;
+		});
+	}
+
+	static void SignInZalo()
+	{
+		Zalo.SetTestProfile("zalo-1", "Lan", "code-1");
+		Zalo.getInstance().Login(null);
+	}
+
+	// the friend list's invite button: one of two Zalo friends checked and invited; the reply closes the list, that friend counts
+	// one invite today and the list shows only the other
+	[Fact]
+	public void InviteAZaloFriendFromTheFriendList()
+	{
+		PlayScene();
+		FriendListHandler list = InviteList();
+		SignInZalo();
+		SNSFriendInfoDetail[] zalo = ZaloFriends("zalo-a", "zalo-b");
+		friendPanel.onClickAddFriend();
+		Assert.True(list.container.activeSelf);
+		RunUntil(() => list.scrollViewFriends.Allchilds.Count == 2);
+		list.scrollViewFriends.Allchilds.Find(c => c.name == "zalo-a").GetComponent<Button>().onClick.Invoke();
+		list.sendRequests();
+		RunUntil(() => !list.container.activeSelf);
+		Assert.Equal(1, zalo[0].m_iSendInvite);
+		Assert.Equal(0, zalo[1].m_iSendInvite);
+		// the event's invite for an item (its screen is not in the repo: the panel's call with the item): the mails go out after the reply
+		UserData user = UserData.instance;
+		friendPanel.onClickAddFriend(new MsgItem { Category = 9, Type = 1, Amount = 1 }, ActionType.EVENT_INVITE_GET_ITEM);
+		RunUntil(() => list.scrollViewFriends.Allchilds.Count == 1);
+		Assert.Equal("zalo-b", list.scrollViewFriends.Allchilds[0].name);
+		list.selectAll();
+		list.sendRequests();
+		RunUntil(() => !list.container.activeSelf && user.requestMessageListID.Count == 0 && user.handleMessageList.Count == 0);
+		Assert.Equal(ResourceManager.getText("invite_friend_rescue_dog_success", Languages.Package.INGAME), Notice());
+		Assert.Equal(1, zalo[1].m_iSendInvite);
+	}
+
+	// not signed in to Zalo or Facebook: the invite and the photo buttons ask to sign in first, nothing is sent
+	[Fact]
+	public void InviteAndPhotoWithoutSignInAskToSignIn()
+	{
+		PlayScene();
+		FriendListHandler list = InviteList();
+		ConnectSocialPanel sns = Make<ConnectSocialPanel>();
+		sns.chooseSnsTypeDialog.SetActive(false);
+		friendPanel.cPanelFB = sns;
+		Engine.RunFrames(1);
+		friendPanel.onClickAddFriend();
+		Assert.True(sns.chooseSnsTypeDialog.activeSelf);
+		Assert.False(list.container.activeSelf);
+		sns.chooseSnsTypeDialog.SetActive(false);
+		friendPanel.onTakeScreenShot();
+		Assert.True(sns.chooseSnsTypeDialog.activeSelf);
+		Assert.Empty(UserData.instance.requestMessageListID);
+	}
+
+	// the dog level-up popup's share: the feed dialog posted on the Zalo wall, then on Facebook (posted once the publish permission
+	// is given); each network's first feed of the day gives the feed bonus, a second Zalo feed nothing
+	[Fact]
+	public void ShareToTheZaloAndFacebookWallsGivesTheFeedBonusOnceADay()
+	{
+		PlayScene();
+		InviteList();
+		SignInZalo();
+		FBManager.SetTestProfile("fb-1", "Minh", "token-1");
+		FBManager.getInstance().Login(null);
+		InteractiveDialogHandler dialog = InteractiveDialogHandler.instance;
+		UserData user = UserData.instance;
+		long gold = user.gold;
+		dialog.OnClickSharePopUpDogLevelUp();
+		Assert.True(dialog.containerShare.activeSelf);
+		dialog.OnPostOnWallZalo();
+		RunUntil(() => user.gold == gold + 50 && !dialog.containerShare.activeSelf);
+
+		dialog.OnClickSharePopUpDogLevelUp();
+		dialog.OnPostOnWallFacebook();
+		RunUntil(() => FBManager.isPublishPermissionGranted && user.gold == gold + 100);
+
+		dialog.OnClickSharePopUpDogLevelUp();
+		dialog.OnPostOnWallZalo();
+		RunUntil(() => user.requestMessageListID.Count == 0 && user.handleMessageList.Count == 0);
+		Assert.Equal(gold + 100, user.gold);
+	}
+
+	// the friend list's photo button: the photo screen shows with the HUD hidden; shared, the HUD is back with the day's photo bonus;
+	// a second photo the same day is counted no more
+	[Fact]
+	public void SharedPhotoGivesItsBonusOnceADay()
+	{
+		PlayScene();
+		InviteList();
+		UIManager ui = UIManager.instance;
+		ui.hud = Make<Image>().gameObject;
+		ui.takeScreenshot = Make<TakeScreenShotControl>();
+		ui.takeScreenshot.panel.SetActive(false);
+		Make<BirdsBankHandler>(depth: 0).enabled = false;
+		Make<NotifySystemScript>();
+		SignInZalo();
+		UserData user = UserData.instance;
+		long gold = user.gold;
+		friendPanel.onTakeScreenShot();
+		RunUntil(() => ui.takeScreenshot.panel.activeSelf);
+		Assert.False(ui.hud.activeSelf);
+		Assert.False(friendPanel.gameObject.activeSelf);
+		ui.takeScreenshot.onClickShare();
+		Assert.True(ui.hud.activeSelf);
+		Assert.True(friendPanel.gameObject.activeSelf);
+		RunUntil(() => user.gold == gold + 100);
+
+		friendPanel.onTakeScreenShot();
+		RunUntil(() => ui.takeScreenshot.panel.activeSelf);
+		ui.takeScreenshot.onClickShare();
+		RunUntil(() => user.requestMessageListID.Count == 0 && user.handleMessageList.Count == 0);
+		Assert.Equal(gold + 100, user.gold);
 	}
 }

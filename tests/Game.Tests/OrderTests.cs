@@ -519,4 +519,219 @@ public class OrderTests : GameTest
 		Assert.Equal(0, Count(20, 1));
 		Assert.Null(vip.GetCurrentQuestProgress());
 	}
+
+	// the level-up screen (UIManager.levelup) and the play scene's parts its show, OK and close reach: the HUD's bars and
+	// buttons, the change-pot screen it offers, the garden with its slots, the decor base; the bonus background's frame work is off
+	static LevelUpControl LevelUpScreen()
+	{
+		Hud();
+		Transform root = new GameObject("PlayScene", typeof(RectTransform)).transform, prefabs = new GameObject("prefabs").transform;
+		root.gameObject.SetActive(false);
+		prefabs.gameObject.SetActive(false);
+		Make<FocusController>(root, depth: 1).content.SetActive(false);
+		PropertyController bars = Make<PropertyController>(root);
+		foreach (GameObject go in new[] { bars.goGold, bars.goDiamond, bars.goExp, bars.goHappyExp }) go.AddComponent<Animation>();
+		InterfaceHandler hud = Make<InterfaceHandler>(root, depth: 1);
+		Drop(hud.shopScript, hud.eventBonusDiamonScript, hud.stockScript, hud.trophyScript, hud.setttingScript, hud.questScript, hud.friendListScript,
+			hud.dailyRewardScript, hud.helpNewScript, hud.gardenPotHintController);
+		hud.trophyScript = Make<UITrophyControl>(hud.transform);
+		hud.trophyScript.leaderboard.enabled = false;
+		hud.btnItemInvite = Make<TicTacEvent>(hud.transform).gameObject;
+		hud.btnItemInviteOutside = Make<TicTacEvent>(hud.transform).gameObject;
+		hud.btnChangePot.SetActive(false);
+		hud.enabled = false;
+		Make<BonusBGHandler>(root, depth: 0).enabled = false;
+		Make<DecorManager>(root, depth: 1).selectionDialog.SetActive(false);
+		GardenManager garden = Make<GardenManager>(root, depth: 1);
+		SlotHandler slot = Make<SlotHandler>(prefabs);
+		slot.gameObject.AddComponent<BoxCollider2D>();
+		slot.gameObject.AddComponent<Animation>();
+		slot.goldStack.pickZoneScript.script = slot.goldStack;
+		CoinHandler coin = Make<CoinHandler>(prefabs, depth: 0);
+		coin.tDropOut = Make<TweenPosition>(coin.transform);
+		coin.tFlyUp = Make<TweenPosition>(coin.transform);
+		coin.coinSprite = Make<SpriteRenderer>(coin.transform);
+		slot.goldStack.prefabCoin = coin.gameObject;
+		garden.slotPrefab = slot.gameObject;
+		BGObjectsHandler bg = Make<BGObjectsHandler>(root, depth: 0);
+		bg.dogContainer = Make<Transform>(bg.transform).gameObject;
+		bg.catContainer = Make<Transform>(bg.transform).gameObject;
+		bg.penguinContainer = Make<Transform>(bg.transform).gameObject;
+		bg.enabled = false;
+		UIManager ui = Make<UIManager>(root, depth: 0);
+		ui.enabled = false;
+		ui.notifyBtnTrophy = new GameObject("notifyBtnTrophy");
+		ui.ChangePotControl = Make<ChangePotController>(root, depth: 1);
+		foreach (Image pot in new[] { ui.ChangePotControl.ImagePotFrom, ui.ChangePotControl.ImagePotTo, ui.ChangePotControl.ImagePotInStorage, ui.ChangePotControl.ImagePotInGarden }) pot.gameObject.AddComponent<ItemHintController>();
+		ui.ChangePotControl.gameObject.SetActive(false);
+		LevelUpControl screen = ui.levelup = Make<LevelUpControl>(root, depth: 1);
+		screen.pf_itemReward = Make<RewardItemControl>(prefabs).gameObject;
+		screen.gameObject.SetActive(false);
+		foreach (SkeletonRenderer anim in prefabs.GetComponentsInChildren<SkeletonRenderer>(true)) anim.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+		root.gameObject.SetActive(true);
+		Engine.RunFrames(2);
+		return screen;
+	}
+
+	// level 6 reached: the server's new level comes with the indexer and readIndexer shows the screen (the exp is given by the
+	// cheat GardenTests levels with too: the start player lacks 80 exp and no single play job gives that much)
+	static LevelUpControl LevelReached(LevelUpControl screen = null)
+	{
+		screen = screen ?? LevelUpScreen();
+		GameServer.GameServerHost.HasCheat = true;
+		UserData.instance.send_cheat("+level");
+		RunUntil(() => screen.gameObject.activeSelf && UserData.instance.infoChangePot != null);
+		return screen;
+	}
+
+	[Fact]
+	public void LevelUpBonusIsTakenOnceAndItsPotChangeOffered()
+	{
+		LoadToPlayScene();
+		LevelUpControl screen = LevelReached();
+		Assert.True(LevelUpControl.isShow);
+		Assert.Equal("6", screen.level.text);
+		Assert.Equal(2, screen.container.GetComponentsInChildren<RewardItemControl>().Length);
+		Assert.True(screen.containerChangePot.gameObject.activeSelf);
+		Assert.True(Global.interfaceHandler.btnChangePot.activeSelf);
+		long gold = UserData.instance.gold;
+
+		screen.onClickOK();
+		Assert.Equal(gold + 150, UserData.instance.gold);
+		RunUntil(() => UserData.instance.requestMessageListID.Count == 0 && UserData.instance.handleMessageList.Count == 0 && !screen.gameObject.activeSelf);
+		Assert.Equal(6, UserData.instance.levelReceive);
+		Assert.Equal(150, UserData.instance.expNext);
+		Assert.False(LevelUpControl.isShow);
+
+		Assert.Empty(errors);
+
+		// the server gave it too, and gives it once: asked again, it refuses
+		UserData.instance.send_getLevelBonus();
+		UserData.instance.send_SyncDataOne(DataType.DATA_TYPE_INDEXER);
+		RunUntil(() => UserData.instance.requestMessageListID.Count == 0 && UserData.instance.handleMessageList.Count == 0);
+		Assert.Equal(gold + 150, UserData.instance.gold);
+		Assert.Equal(6, UserData.instance.levelReceive);
+		Assert.Contains(errors, e => e.Contains("handle_getLevelBonus fail"));
+	}
+
+	[Fact]
+	public void LevelUpShareAsksAGuestToSignInAndPostsForAZaloPlayer()
+	{
+		LoadToPlayScene();
+		LevelUpControl screen = LevelReached();
+		ConnectSocialPanel panel = Make<ConnectSocialPanel>();
+		foreach (GameObject go in new[] { panel.container, panel.panelConnecting, panel.panelSuccess, panel.panelFail, panel.chooseSnsTypeDialog }) go.SetActive(false);
+		// the friend list the feed's reply closes, as its Start registers it (its frame work is not on show here)
+		FriendListHandler friends = FriendListHandler.instance = Make<FriendListHandler>(depth: 0);
+		friends.enabled = false;
+		friends.container = new GameObject("friends");
+		friends.container.SetActive(false);
+		Engine.Step();
+		List<string> log = new List<string>();
+		Application.logMessageReceived += (text, stack, type) => log.Add(text);
+
+		// a guest: the share stops at the choice of network to sign in with; the bonus is not taken
+		screen.onClickOKAndShare();
+		Assert.True(panel.chooseSnsTypeDialog.activeSelf);
+		Assert.True(screen.gameObject.activeSelf);
+		Assert.Equal(5, UserData.instance.levelReceive);
+
+		// signed in to Zalo: the level goes to the wall (as a feed action too) and the bonus is taken
+		Zalo.SetTestProfile("zalo-1", "Lan", "code-1");
+		Zalo.getInstance().Login(null);
+		try {
+			long gold = UserData.instance.gold;
+			screen.onClickOKAndShare();
+			Assert.False(screen.btnShare.interactable);
+			RunUntil(() => UserData.instance.requestMessageListID.Count == 0 && UserData.instance.handleMessageList.Count == 0 && !screen.gameObject.activeSelf);
+			Assert.Contains(log, l => l.Contains("ZALO requestSNSFeed") && l.Contains("ZALO_FEED_LEVEL_UP") && l.Contains("request.UserZaloId:zalo-1"));
+			Assert.Contains(log, l => l.Contains("ZALO_FEED_LEVEL_UP response.Result[0]:SUCCESS"));
+			Assert.Equal(6, UserData.instance.levelReceive);
+			// the level's gold and the day's wall post bonus, held alike by the client and the server
+			long held = UserData.instance.gold;
+			Assert.Equal(gold + 150 + 50, held);
+			UserData.instance.send_SyncDataOne(DataType.DATA_TYPE_INDEXER);
+			RunUntil(() => UserData.instance.requestMessageListID.Count == 0 && UserData.instance.handleMessageList.Count == 0);
+			Assert.Equal(held, UserData.instance.gold);
+			Assert.Empty(errors);
+		} finally {
+			Zalo.SetTestProfile(null, null, null);
+			Zalo.getInstance().Logout();
+		}
+	}
+
+	// the change-pot screen opened by the HUD's clock button; the HUD's frame code (not run here) keeps the time left, from the clock
+	// that the offer started (InterfaceHandler.ShowChangePotClock)
+	static ChangePotController OpenChangePot()
+	{
+		ChangePotController change = Global.UImanager.ChangePotControl;
+		Global.interfaceHandler.remainTimeChangePot = (int)UserData.instance.infoChangePot.RemainTime;
+		change.show();
+		RunUntil(() => change.isShow && UserData.instance.requestMessageListID.Count == 0 && UserData.instance.handleMessageList.Count == 0);
+		return change;
+	}
+
+	[Fact]
+	public void LevelUpPotChangeTurnsAPotOfStorageOrGardenIntoTheNewOne()
+	{
+		LoadToPlayScene();
+		LevelUpControl screen = LevelReached();
+		Assert.Equal(2, UserData.instance.infoChangePot.NewPot.Type);
+		Assert.Equal(3600, UserData.instance.infoChangePot.FullTime);
+		screen.onClickOK();
+		RunUntil(() => !screen.gameObject.activeSelf);
+
+		// from the storage: one of its two pots 1 becomes a pot 2
+		ChangePotController change = OpenChangePot();
+		Assert.Equal("2", change.textAmountInStorage.text);
+		Assert.Equal("9", change.textAmountInGarden.text);
+		change.onClickChooseInStorage();
+		Assert.True(change.btnTransfer.gameObject.activeSelf);
+		change.OnClickDoTransferPot();
+		RunUntil(() => Count(5, 2) == 2);
+		Assert.Equal(1, Count(5, 1));
+		RunUntil(() => !change.isShow, 20f);
+
+		// from the garden: the first slot with a pot 1 gets the pot 2, its plant stays
+		change = OpenChangePot();
+		Assert.Equal("1", change.textAmountInStorage.text);
+		SlotHandler slot = GardenManager.instance.GetSlotHandler(1);
+		change.onClickChooseInGarden();
+		change.OnClickDoTransferPot();
+		RunUntil(() => slot.GetPotId() == 2);
+		Assert.True(slot.HavePlant());
+		Assert.Equal(1, Count(5, 1));
+		RunUntil(() => !change.isShow, 20f);
+		Assert.Empty(errors);
+	}
+
+	[Fact]
+	public void LevelBonusAndPotChangeNeedTheLevelThePotAndTheTime()
+	{
+		LoadToPlayScene();
+		LevelUpControl screen = LevelUpScreen();
+		// level 5, its bonus taken: no bonus to take, and no level reached unlocks a pot
+		UserData.instance.send_getLevelBonus();
+		UserData.instance.sendRequestLevelUpChangePotShow();
+		RunUntil(() => UserData.instance.requestMessageListID.Count == 0 && UserData.instance.handleMessageList.Count == 0);
+		Assert.Equal(5, UserData.instance.levelReceive);
+		Assert.Contains(errors, e => e.Contains("handle_getLevelBonus fail"));
+		Assert.Null(UserData.instance.infoChangePot);
+		Assert.False(Global.interfaceHandler.btnChangePot.activeSelf);
+
+		// level 6 offers it; a slot with no pot 1 (slot 4 has none) is refused and the screen shows the offer again
+		LevelReached(screen).onClickOK();
+		RunUntil(() => !screen.gameObject.activeSelf);
+		ChangePotController change = OpenChangePot();
+		UserData.instance.sendRequestLevelUpChangePot(true, 4);
+		RunUntil(() => NotifyController.instance.container.activeSelf);
+		Assert.Equal("fail", NotifyController.instance.messageText.text);
+		Assert.False(GardenManager.instance.GetSlotHandler(4).HavePot());
+		Assert.Equal("9", change.textAmountInGarden.text);
+
+		// its time out (the HUD's clock at zero): the screen closes with a notice
+		Global.interfaceHandler.remainTimeChangePot = 0;
+		RunUntil(() => !change.isShow);
+		Assert.Equal("change_pot_outoftime", NotifyController.instance.messageText.text);
+	}
 }

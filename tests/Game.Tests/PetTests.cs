@@ -7,6 +7,8 @@ using Xunit;
 
 public class PetTests : GameTest
 {
+	public PetTests(Xunit.Abstractions.ITestOutputHelper output) : base(output) { }
+
 	static UserData User { get { return UserData.instance; } }
 
 	// the play scene's parts every pet job reaches: flying rewards, sounds, the short notice, the HUD
@@ -273,7 +275,11 @@ public class PetTests : GameTest
 	// the dog's skills board over the garden, as a touch on the dog opens it
 	DogSkillControl Skills(out BGObjectsHandler g)
 	{
-		g = Garden();
+		return Skills(g = Garden());
+	}
+
+	DogSkillControl Skills(BGObjectsHandler g)
+	{
 		DogSkillControl skills = Make<DogSkillControl>();
 		skills.pf_item = Make<SkillPetEntry>(skills.transform);
 		Engine.Step();
@@ -307,13 +313,17 @@ public class PetTests : GameTest
 	[Fact]
 	public void TheDogSniffsOutStrangersWithCoins()
 	{
-		PlayScene();
-		FriendStrangerListPanel strangers = WithScroll<FriendStrangerListPanel>(p => p.scrollViewNeighbors);
-		DogSkillControl skills = Skills(out BGObjectsHandler g);
+		BGObjectsHandler g = GardenScene();
+		string other = OtherPlayer();
+		// the strangers listed first, as the search button lists them, then sniffed among
+		UserData.instance.sendRequestSearchStranger();
+		RunUntil(() => strangers.isShow && strangers.scrollViewNeighbors.container_item.transform.Find(other) != null);
+		DogSkillControl skills = Skills(g);
 		Choose(skills, PetSniffType.PET_SNIFF_STRANGERFRIEND_HAS_GOLD);
 		skills.onClickSearch();
 
-		RunUntil(() => strangers.isShow);
+		// the list made again in the sniffed order: the stranger marked with the coins
+		RunUntil(() => strangers.scrollViewNeighbors.container_item.transform.Find(other)?.Find("ImageGold").gameObject.activeSelf == true);
 		NoErrors();
 	}
 
@@ -567,6 +577,268 @@ public class PetTests : GameTest
 		bitten.onClickShare();
 		RunUntil(() => User.petDiary.Entries.Count == 1);
 		Assert.Single(mail.viewContainerLog.container_item.GetComponentsInChildren<DogLogItem>(true));
+		NoErrors();
+	}
+
+	public override void Dispose()
+	{
+		// the sign-in SDK and the friend lists live in statics: back to a device that never signed in
+		Zalo.SetTestProfile(null, null, null);
+		Zalo.getInstance().Logout();
+		SNSFriendInfo.instance.ClearAllFriendsData();
+		SNSFriendInfo.LastAddedNeighborIndexFLPanel = -1;
+		base.Dispose();
+	}
+
+	// another player of this server, logged in on a connection of its own: its game id
+	string OtherPlayer()
+	{
+		using System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient("127.0.0.1", server.TcpPort);
+		System.IO.BinaryReader reader = new System.IO.BinaryReader(client.GetStream());
+		System.IO.BinaryWriter writer = new System.IO.BinaryWriter(client.GetStream());
+		System.IO.MemoryStream m = new System.IO.MemoryStream();
+		ProtoBuf.Serializer.Serialize(m, new LoginRequest());
+		writer.Write((int)m.Length + 2);
+		writer.Write((short)CommandId.LOGIN);
+		writer.Write(m.ToArray());
+		writer.Flush();
+		while (true) {
+			int length = reader.ReadInt32();
+			short got = reader.ReadInt16();
+			byte[] body = reader.ReadBytes(length - 2);
+			if (got == (short)CommandId.LOGIN) return ProtoBuf.Serializer.Deserialize<LoginResponse>(new System.IO.MemoryStream(body)).UserId;
+		}
+	}
+
+	// the play scene's garden with its slots, the friend lists and the mail panel, and what a visit goes through (as FriendTests builds it)
+	GardenManager garden;
+	FriendListPanel friends;
+	FriendStrangerListPanel strangers;
+	MailPanelHandler mail;
+
+	BGObjectsHandler GardenScene()
+	{
+		LoadToPlayScene();
+		Transform root = new GameObject("PlayScene", typeof(RectTransform)).transform;
+		root.gameObject.SetActive(false);
+		Transform prefabs = new GameObject("prefabs", typeof(RectTransform)).transform;
+		prefabs.gameObject.SetActive(false);
+		Make<Camera>(root);
+		Make<SoundManager>(root); notify = Make<NotifyController>(root); FlyingObjectControl fly = Make<FlyingObjectControl>(root);
+		fly.prefabResource = Make<FlyingResourceItem>(prefabs).gameObject;
+		fly.prefabObject = Make<TweenPosition>(prefabs).gameObject;
+		fly.prefabObject.AddComponent<Image>();
+		Make<FlyingObjectControl2>(root).prefabResource = Make<FlyingResourceItem>(prefabs).gameObject;
+		Make<DecorManager>(root); Make<EffectBackgroundController>(root); Make<UpgradePotBtnHandler>(root); Make<FocusController>(root); Make<PopuplistManager>(root);
+		Make<InteractiveDialogHandler>(root); Make<ShelfHandler>(root, depth: 1); Make<PetController>(root, depth: 1); Make<FriendInfoHandler>(root, depth: 1);
+		hud = Make<PropertyController>(root, depth: 1);
+		foreach (GameObject go in new[] { hud.goGold, hud.goDiamond, hud.goExp, hud.goHappyExp }) go.AddComponent<Animation>();
+		WeatherController weather = Make<WeatherController>(root, depth: 1);
+		foreach (GameObject go in new[] { weather.bgDay, weather.bgNight, weather.day_change, weather.night_change }) go.AddComponent<SpriteRenderer>();
+		Make<PopUpUnlockChestHandler>(root);
+		friends = Make<FriendListPanel>(root, depth: 1);
+		Drop(friends.scrollViewNeighbors, friends.cPanelFB);
+		friends.scrollViewNeighbors = Scroll(friends.transform);
+		friends.friendAvatarObj = FriendItem(prefabs);
+		friends.JennyAvatar = FriendItem(prefabs);
+		friends.zaloConnect.AddComponent<Button>(); friends.facebookConnect.AddComponent<Button>();
+		strangers = Make<FriendStrangerListPanel>(root, depth: 1);
+		Drop(strangers.scrollViewNeighbors);
+		strangers.scrollViewNeighbors = Scroll(strangers.transform);
+		strangers.friendAvatarObj = FriendItem(prefabs);
+		mail = Make<MailPanelHandler>(root, depth: 1);
+		Drop(mail.viewContainer, mail.viewContainerLog, mail.cPanel);
+		mail.viewContainer = Scroll(mail.transform);
+		mail.viewContainerLog = Scroll(mail.transform);
+		mail.connectZaloItem.AddComponent<Button>(); mail.connectFacebookItem.AddComponent<Button>();
+		mail.logItemPrefab = Make<DogLogItem>(prefabs).gameObject;
+		InterfaceHandler menu = Make<InterfaceHandler>(root, depth: 1);
+		Drop(menu.shopScript, menu.eventBonusDiamonScript, menu.stockScript, menu.trophyScript, menu.setttingScript, menu.questScript, menu.friendListScript,
+			menu.dailyRewardScript, menu.helpNewScript, menu.gardenPotHintController);
+		menu.trophyScript = Make<UITrophyControl>(menu.transform, depth: 0);
+		menu.friendListScript = friends;
+		menu.enabled = false;
+		BGObjectsHandler bg = Make<BGObjectsHandler>(root);
+		bg.enabled = false;
+		bg.dogBehaviour.petSke = bg.dogSke; bg.dogBehaviour.foodSke = bg.boneSke;
+		bg.catBehaviour.petSke = bg.catSke; bg.catBehaviour.foodSke = bg.catFoodSke;
+		bg.penguinBehaviour.petSke = bg.penguinSke; bg.penguinBehaviour.foodSke = bg.penguinFoodSke;
+		garden = Make<GardenManager>(root, depth: 1);
+		SlotHandler slot = Make<SlotHandler>(prefabs);
+		slot.gameObject.AddComponent<BoxCollider2D>();
+		slot.gameObject.AddComponent<Animation>();
+		slot.goldStack.pickZoneScript.script = slot.goldStack;
+		CoinHandler coin = Make<CoinHandler>(prefabs, depth: 0);
+		coin.tDropOut = Make<TweenPosition>(coin.transform);
+		coin.tFlyUp = Make<TweenPosition>(coin.transform);
+		coin.coinSprite = Make<SpriteRenderer>(coin.transform);
+		coin.tDropOut.enabled = coin.tFlyUp.enabled = false;
+		coin.pf_effect = Make<Transform>(prefabs).gameObject;
+		coin.tDropOut.SetOnFinished(coin.OnCoinDroppedOut);
+		slot.goldStack.prefabCoin = coin.gameObject;
+		garden.slotPrefab = slot.gameObject;
+		foreach (Transform t in new[] { root, prefabs })
+			foreach (SkeletonRenderer anim in t.GetComponentsInChildren<SkeletonRenderer>(true)) anim.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+		root.gameObject.SetActive(true);
+		Engine.RunFrames(2);
+		menu.tBtnEffect.gameObject.SetActive(false);
+		return bg;
+	}
+
+	// a friend's avatar in the friend list: its picture, frame, name, level and the marks of what the dog sniffed out
+	static GameObject FriendItem(Transform parent)
+	{
+		GameObject item = Make<Button>(parent).gameObject;
+		item.AddComponent<Image>();
+		foreach (string mark in new[] { "ImageGold", "ImageBug", "ImageWorm", "ImageDog" }) Make<Image>(item.transform).gameObject.name = mark;
+		foreach (Transform mark in item.transform) mark.gameObject.SetActive(false);
+		Make<Image>(item.transform).gameObject.name = "FrameAvatar";
+		Make<Text>(item.transform).gameObject.name = "FriendName";
+		Make<Text>(item.transform).gameObject.name = "LevelText";
+		return item;
+	}
+
+	// the dog of a player signed in with Zalo, whose Zalo friend plays here, sniffs out the friends with coins under their plants
+	[Fact]
+	public void TheDogSniffsOutZaloFriendsWithCoins()
+	{
+		BGObjectsHandler g = GardenScene();
+		string friend = OtherPlayer();
+		Zalo.SetTestProfile("zalo-1", "Lan", "code-1");
+		Zalo.getInstance().Login(null);
+		// the Zalo friend list as the SDK hands it over, with the game accounts of those who play
+		User.send_RequestFriendsInfo(new List<MsgUserAvatar> { new MsgUserAvatar { UserId = friend, SnsId = "zalo-f", AccountType = AccountType.ZALO } }, true);
+		RunUntil(() => SNSFriendInfo.instance.NeighborList.Count == 1);
+		DogSkillControl skills = Skills(g);
+		Choose(skills, PetSniffType.PET_SNIFF_FRIEND_HAS_GOLD);
+
+		skills.onClickSearch();
+		RunUntil(() => friends.isShow);
+		// the list made again in the sniffed order: the friend first, marked with the coins
+		RunUntil(() => friends.scrollViewNeighbors.container_item.transform.Find(friend)?.Find("ImageGold").gameObject.activeSelf == true);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AHungryDogSniffsForNoOne()
+	{
+		PlayScene();
+		Zalo.SetTestProfile("zalo-1", "Lan", "code-1");
+		Zalo.getInstance().Login(null);
+		DogSkillControl skills = Skills(out BGObjectsHandler g);
+		User.GetActivePet(0).TimeFull = 0;
+		foreach (PetSniffType skill in new[] { PetSniffType.PET_SNIFF_FRIEND_HAS_GOLD, PetSniffType.PET_SNIFF_STRANGERFRIEND_HAS_GOLD }) {
+			Choose(skills, skill);
+			skills.onClickSearch();
+			Assert.Equal(ResourceManager.getText("dog_hungry", Languages.Package.INGAME, Languages.Lang.NONE), notify.messageText.text);
+			Engine.RunFrames(3);
+			Assert.True(Replied());
+		}
+	}
+
+	// the thief of the dog's diary visited from his entry: his garden shown with the coins lying there to take back
+	[Fact]
+	public void StealingBackFromTheThiefInTheDiary()
+	{
+		GardenScene();
+		ShopParts();
+		mail.ShowLog();
+		DogLogItem thief = Array.Find(mail.viewContainerLog.container_item.GetComponentsInChildren<DogLogItem>(true), i => i.btnSteal.activeSelf);
+
+		thief.onClickSteal();
+		RunUntil(() => UserData.s_isInFriendGarden && !User.isLoadingFriend);
+		Assert.Equal("KimChi", User.currentFriendGameID);
+		Assert.True(garden.FriendGardenContainer.gameObject.activeSelf);
+		Assert.False(garden.UserGardenContainer.gameObject.activeSelf);
+		RunUntil(() => Array.Exists(garden.FriendGardenContainer.GetComponentsInChildren<SlotHandler>(), s => s.goldStack.getCurrentCoinOnFloor() > 0));
+		// his entry taken out of the diary
+		RunUntil(() => !User.petDiary.Entries.Exists(e => e.Id == "d1"));
+		NoErrors();
+	}
+
+	// a thief the server no longer knows: the visit is refused and the player stays home
+	[Fact]
+	public void StealingBackFromAThiefWhoLeftStaysHome()
+	{
+		GardenScene();
+		ShopParts();
+		User.petDiary.Entries.Find(e => e.Id == "d1").FriendId = "gone";
+		mail.ShowLog();
+		DogLogItem thief = Array.Find(mail.viewContainerLog.container_item.GetComponentsInChildren<DogLogItem>(true), i => i.btnSteal.activeSelf);
+
+		thief.onClickSteal();
+		Assert.True(InteractiveDialogHandler.instance.loadingFrameObj.activeSelf);
+		RunUntil(() => !InteractiveDialogHandler.instance.loadingFrameObj.activeSelf);
+		Assert.False(UserData.s_isInFriendGarden);
+		Assert.True(garden.UserGardenContainer.gameObject.activeSelf);
+		NoErrors();
+	}
+
+	// the pet auto of the garden, waiting at its place while the screens a coin pick checks (dialog, bank, minimap) stay closed
+	AutoBehavior PetAuto()
+	{
+		Make<BirdsBankHandler>(null, depth: 0).enabled = false;
+		Make<UIMinimapController>(null, depth: 1);
+		InteractiveDialogHandler.instance.container.SetActive(false);
+		AutoBehavior auto = Make<AutoBehavior>();
+		auto.pet.hungryNotify.SetActive(false);
+		Engine.Step();
+		return auto;
+	}
+
+	// the hungry pet auto touched: the list of pet autos, whose feed button feeds it; then it picks the coins lying under the plants
+	[Fact]
+	public void ThePetAutoFedFromItsListPicksTheCoinsOfTheGarden()
+	{
+		GardenScene();
+		UIPetAutoController list = WithScroll<UIPetAutoController>(c => c.scrollViewcontroller);
+		list.petGameObjectList = new List<GameObject>();
+		list.cell_petsellect = Make<CellPetController>().gameObject;
+		list.cell_petsellect.SetActive(false);
+		AutoBehavior auto = PetAuto();
+		SlotHandler[] coins = { garden.GetSlotHandler(9), garden.GetSlotHandler(10) };
+		RunUntil(() => Array.TrueForAll(coins, s => s.goldStack.getCurrentCoinOnFloor() == 4));
+		// hungry, it waits at its place and picks nothing
+		RunUntil(() => auto.pet.hungryNotify.activeSelf);
+		Engine.RunFrames(100);
+		Assert.True(Array.TrueForAll(coins, s => s.goldStack.getCurrentCoinOnFloor() == 4));
+		long gold = User.gold;
+
+		auto.SendMessage("onClickAuto");
+		Assert.True(list.isShow);
+		Assert.Equal(2, list.petGameObjectList.Count);
+		list.FeedPet();
+		RunUntil(() => !User.PetIsHungry(1));
+		Assert.False(list.isShow);
+
+		// it goes from plant to plant and picks all their coins for the player
+		RunUntil(() => Array.TrueForAll(coins, s => s.goldStack.getCurrentCoinOnFloor() == 0), 30f);
+		RunUntil(() => User.gold == gold + 24 && Replied());
+		Assert.False(auto.pet.hungryNotify.activeSelf);
+		NoErrors();
+	}
+
+	// a player with a single pet auto: a touch on the hungry pet feeds it at once with food in stock; fed, the touch tells how long it stays fed
+	[Fact]
+	public void TouchingTheOnlyPetAutoFeedsItThenTellsItsTime()
+	{
+		PlayScene();
+		GameObject place = new GameObject();
+		place.SetActive(false);
+		GardenManager.instance = Make<GardenManager>(place.transform, depth: 1);
+		AutoBehavior auto = Make<AutoBehavior>();
+		auto.petStatus.container.SetActive(false);
+		User.listPetAuto.Pets.RemoveAt(1);
+
+		auto.SendMessage("onClickAuto");
+		RunUntil(() => !User.PetIsHungry(1));
+		Assert.Equal(1, User.getItemCount(17, 3));
+		Assert.False(auto.petStatus.container.activeSelf);
+
+		auto.SendMessage("onClickAuto");
+		Assert.True(auto.petStatus.container.activeSelf);
+		Assert.True(Replied());
+		Assert.Equal(1, User.getItemCount(17, 3));
 		NoErrors();
 	}
 }

@@ -72,6 +72,13 @@ public class FBManager
 	public void onGetPermissionReturn(ILoginResult result)
 	{
 		isPublishPermissionGranted = !result.Cancelled && string.IsNullOrEmpty(result.Error) && result.AccessToken != null;
+		// the feeds that waited for the permission are posted now
+		UserData user = UserData.instance;
+		for (int i = 0; isPublishPermissionGranted && i < user.feedMessages.Count; i++)
+			user.requestFeedFacebook(user.feedMessages[i], user.feedActionTypes[i], user.feedImageNames[i]);
+		user.feedMessages.Clear();
+		user.feedActionTypes.Clear();
+		user.feedImageNames.Clear();
 	}
 
 	public void UpdateFriendsList()
