@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net.Sockets;
 using Farm;
-using ProtoBuf;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -24,44 +21,6 @@ public class FriendTests : GameTest
 		FBManager.getInstance().Logout();
 		SNSFriendInfo.instance.ClearAllFriendsData();
 		base.Dispose();
-	}
-
-	// another player of the same server, on a connection of its own
-	sealed class OtherPlayer : IDisposable
-	{
-		readonly TcpClient client;
-		readonly BinaryReader reader;
-		readonly BinaryWriter writer;
-		public readonly string Id;
-
-		public OtherPlayer(int port)
-		{
-			client = new TcpClient("127.0.0.1", port);
-			reader = new BinaryReader(client.GetStream());
-			writer = new BinaryWriter(client.GetStream());
-			Id = Send<LoginRequest, LoginResponse>(CommandId.LOGIN, new LoginRequest()).UserId;
-		}
-
-		public TRes Send<TReq, TRes>(CommandId id, TReq request)
-		{
-			MemoryStream m = new MemoryStream();
-			Serializer.Serialize(m, request);
-			writer.Write((int)m.Length + 2);
-			writer.Write((short)id);
-			writer.Write(m.ToArray());
-			writer.Flush();
-			while (true) {
-				int length = reader.ReadInt32();
-				short got = reader.ReadInt16();
-				byte[] body = reader.ReadBytes(length - 2);
-				if (got == (short)id) return Serializer.Deserialize<TRes>(new MemoryStream(body));
-			}
-		}
-
-		public void Dispose()
-		{
-			client.Close();
-		}
 	}
 
 	[Fact]
@@ -95,56 +54,13 @@ public class FriendTests : GameTest
 	void PlayScene()
 	{
 		LoadToPlayScene();
-		Transform root = new GameObject("PlayScene", typeof(RectTransform)).transform;
-		root.gameObject.SetActive(false);
-		Transform prefabs = new GameObject("prefabs", typeof(RectTransform)).transform;
-		prefabs.gameObject.SetActive(false);
-		Make<Camera>(root);
-		Make<SoundManager>(root); Make<NotifyController>(root); FlyingObjectControl fly = Make<FlyingObjectControl>(root);
-		fly.prefabResource = Make<FlyingResourceItem>(prefabs).gameObject;
-		fly.prefabObject = Make<TweenPosition>(prefabs).gameObject;
-		fly.prefabObject.AddComponent<Image>();
-		Make<DecorManager>(root); Make<EffectBackgroundController>(root); Make<UpgradePotBtnHandler>(root); Make<FocusController>(root); Make<PopuplistManager>(root);
-		Make<InteractiveDialogHandler>(root); Make<ShelfHandler>(root, depth: 1); Make<PetController>(root, depth: 1); Make<FriendInfoHandler>(root, depth: 1);
-		PropertyController props = Make<PropertyController>(root, depth: 1);
-		foreach (GameObject go in new[] { props.goGold, props.goDiamond, props.goExp, props.goHappyExp }) go.AddComponent<Animation>();
-		WeatherController weather = Make<WeatherController>(root, depth: 1);
-		foreach (GameObject go in new[] { weather.bgDay, weather.bgNight, weather.day_change, weather.night_change }) go.AddComponent<SpriteRenderer>();
-		Make<PopUpUnlockChestHandler>(root);
-		friendPanel = Make<FriendListPanel>(root, depth: 1);
-		Drop(friendPanel.scrollViewNeighbors, friendPanel.cPanelFB);
-		friendPanel.scrollViewNeighbors = Scroll(friendPanel.transform);
-		strangerPanel = Make<FriendStrangerListPanel>(root, depth: 1);
-		Drop(strangerPanel.scrollViewNeighbors);
-		strangerPanel.scrollViewNeighbors = Scroll(strangerPanel.transform);
-		mail = Make<MailPanelHandler>(root, depth: 1);
-		Drop(mail.viewContainer, mail.viewContainerLog, mail.cPanel);
-		mail.viewContainer = Scroll(mail.transform);
-		mail.viewContainerLog = Scroll(mail.transform);
-		mail.connectZaloItem.AddComponent<Button>(); mail.connectFacebookItem.AddComponent<Button>();
-		hud = Make<InterfaceHandler>(root, depth: 1);
-		Drop(hud.shopScript, hud.eventBonusDiamonScript, hud.stockScript, hud.trophyScript, hud.setttingScript, hud.questScript, hud.friendListScript,
-			hud.dailyRewardScript, hud.helpNewScript, hud.gardenPotHintController);
-		hud.trophyScript = Make<UITrophyControl>(hud.transform, depth: 0);
-		hud.friendListScript = friendPanel;
-		hud.enabled = false;
-		bg = Make<BGObjectsHandler>(root);
-		bg.enabled = false;
-		bg.dogBehaviour.petSke = bg.dogSke; bg.dogBehaviour.foodSke = bg.boneSke;
-		bg.catBehaviour.petSke = bg.catSke; bg.catBehaviour.foodSke = bg.catFoodSke;
-		bg.penguinBehaviour.petSke = bg.penguinSke; bg.penguinBehaviour.foodSke = bg.penguinFoodSke;
-		garden = Make<GardenManager>(root, depth: 1);
-		SlotHandler slot = Make<SlotHandler>(prefabs);
-		slot.gameObject.AddComponent<BoxCollider2D>();
-		slot.gameObject.AddComponent<Animation>();
-		slot.goldStack.pickZoneScript.script = slot.goldStack;
-		slot.goldStack.prefabCoin = Make<CoinHandler>(prefabs).gameObject;
-		garden.slotPrefab = slot.gameObject;
-		foreach (Transform t in new[] { root, prefabs })
-			foreach (SkeletonRenderer anim in t.GetComponentsInChildren<SkeletonRenderer>(true)) anim.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-		root.gameObject.SetActive(true);
-		Engine.RunFrames(2);
-		hud.tBtnEffect.gameObject.SetActive(false);
+		PlayGarden scene = BuildGarden();
+		hud = scene.menu;
+		garden = scene.garden;
+		bg = scene.bg;
+		friendPanel = scene.friends;
+		strangerPanel = scene.strangers;
+		mail = scene.mail;
 	}
 
 	// KimChi, the neighbour every player has, visited from the friend list (no other friends: VisitAnyFriend goes to her)
@@ -523,7 +439,7 @@ public class FriendTests : GameTest
 		ConnectSocialPanel sns = Make<ConnectSocialPanel>();
 		sns.chooseSnsTypeDialog.SetActive(false);
 		friendPanel.cPanelFB = sns;
-		Engine.RunFrames(1);
+		RunUntil(() => UserData.instance.requestMessageListID.Count == 0);
 		friendPanel.onClickAddFriend();
 		Assert.True(sns.chooseSnsTypeDialog.activeSelf);
 		Assert.False(list.container.activeSelf);

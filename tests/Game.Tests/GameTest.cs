@@ -77,6 +77,146 @@ public abstract class GameTest : IDisposable
 		return sv;
 	}
 
+	// a coin that a slot's gold stack drops: it falls, then waits to be picked
+	protected static CoinHandler Coin(Transform prefabs)
+	{
+		CoinHandler coin = Make<CoinHandler>(prefabs, depth: 0);
+		coin.tDropOut = Make<TweenPosition>(coin.transform);
+		coin.tFlyUp = Make<TweenPosition>(coin.transform);
+		coin.coinSprite = Make<SpriteRenderer>(coin.transform);
+		coin.tDropOut.enabled = coin.tFlyUp.enabled = false;
+		coin.pf_effect = Make<Transform>(prefabs).gameObject;
+		coin.tDropOut.SetOnFinished(coin.OnCoinDroppedOut);
+		return coin;
+	}
+
+	// the play scene's garden that the friend and pet jobs go through: the HUD's menu and money, the garden with its slot and coin,
+	// the pets, the friend and stranger lists and the mail panel with its diary
+	protected class PlayGarden
+	{
+		public InterfaceHandler menu;
+		public PropertyController props;
+		public NotifyController notify;
+		public GardenManager garden;
+		public BGObjectsHandler bg;
+		public FriendListPanel friends;
+		public FriendStrangerListPanel strangers;
+		public MailPanelHandler mail;
+	}
+
+	protected static PlayGarden BuildGarden()
+	{
+		PlayGarden s = new PlayGarden();
+		Transform root = new GameObject("PlayScene", typeof(RectTransform)).transform;
+		root.gameObject.SetActive(false);
+		Transform prefabs = new GameObject("prefabs", typeof(RectTransform)).transform;
+		prefabs.gameObject.SetActive(false);
+		Make<Camera>(root);
+		Make<SoundManager>(root); s.notify = Make<NotifyController>(root); FlyingObjectControl fly = Make<FlyingObjectControl>(root);
+		fly.prefabResource = Make<FlyingResourceItem>(prefabs).gameObject;
+		fly.prefabObject = Make<TweenPosition>(prefabs).gameObject;
+		fly.prefabObject.AddComponent<Image>();
+		Make<FlyingObjectControl2>(root).prefabResource = Make<FlyingResourceItem>(prefabs).gameObject;
+		Make<DecorManager>(root); Make<EffectBackgroundController>(root); Make<UpgradePotBtnHandler>(root); Make<FocusController>(root); Make<PopuplistManager>(root);
+		Make<InteractiveDialogHandler>(root); Make<ShelfHandler>(root, depth: 1); Make<PetController>(root, depth: 1); Make<FriendInfoHandler>(root, depth: 1);
+		s.props = Make<PropertyController>(root, depth: 1);
+		foreach (GameObject go in new[] { s.props.goGold, s.props.goDiamond, s.props.goExp, s.props.goHappyExp }) go.AddComponent<Animation>();
+		WeatherController weather = Make<WeatherController>(root, depth: 1);
+		foreach (GameObject go in new[] { weather.bgDay, weather.bgNight, weather.day_change, weather.night_change }) go.AddComponent<SpriteRenderer>();
+		Make<PopUpUnlockChestHandler>(root);
+		FriendListPanel friends = s.friends = Make<FriendListPanel>(root, depth: 1);
+		Drop(friends.scrollViewNeighbors, friends.cPanelFB);
+		friends.scrollViewNeighbors = Scroll(friends.transform);
+		friends.friendAvatarObj = FriendItem(prefabs);
+		friends.JennyAvatar = FriendItem(prefabs);
+		friends.zaloConnect.AddComponent<Button>(); friends.facebookConnect.AddComponent<Button>();
+		FriendStrangerListPanel strangers = s.strangers = Make<FriendStrangerListPanel>(root, depth: 1);
+		Drop(strangers.scrollViewNeighbors);
+		strangers.scrollViewNeighbors = Scroll(strangers.transform);
+		strangers.friendAvatarObj = FriendItem(prefabs);
+		MailPanelHandler mail = s.mail = Make<MailPanelHandler>(root, depth: 1);
+		Drop(mail.viewContainer, mail.viewContainerLog, mail.cPanel);
+		mail.viewContainer = Scroll(mail.transform);
+		mail.viewContainerLog = Scroll(mail.transform);
+		mail.connectZaloItem.AddComponent<Button>(); mail.connectFacebookItem.AddComponent<Button>();
+		mail.logItemPrefab = Make<DogLogItem>(prefabs).gameObject;
+		InterfaceHandler menu = s.menu = Make<InterfaceHandler>(root, depth: 1);
+		Drop(menu.shopScript, menu.eventBonusDiamonScript, menu.stockScript, menu.trophyScript, menu.setttingScript, menu.questScript, menu.friendListScript,
+			menu.dailyRewardScript, menu.helpNewScript, menu.gardenPotHintController);
+		menu.trophyScript = Make<UITrophyControl>(menu.transform, depth: 0);
+		menu.friendListScript = friends;
+		menu.enabled = false;
+		BGObjectsHandler bg = s.bg = Make<BGObjectsHandler>(root);
+		bg.enabled = false;
+		bg.dogBehaviour.petSke = bg.dogSke; bg.dogBehaviour.foodSke = bg.boneSke;
+		bg.catBehaviour.petSke = bg.catSke; bg.catBehaviour.foodSke = bg.catFoodSke;
+		bg.penguinBehaviour.petSke = bg.penguinSke; bg.penguinBehaviour.foodSke = bg.penguinFoodSke;
+		s.garden = Make<GardenManager>(root, depth: 1);
+		SlotHandler slot = Make<SlotHandler>(prefabs);
+		slot.gameObject.AddComponent<BoxCollider2D>();
+		slot.gameObject.AddComponent<Animation>();
+		slot.goldStack.pickZoneScript.script = slot.goldStack;
+		slot.goldStack.prefabCoin = Coin(prefabs).gameObject;
+		s.garden.slotPrefab = slot.gameObject;
+		foreach (Transform t in new[] { root, prefabs })
+			foreach (SkeletonRenderer anim in t.GetComponentsInChildren<SkeletonRenderer>(true)) anim.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+		root.gameObject.SetActive(true);
+		Engine.RunFrames(2);
+		menu.tBtnEffect.gameObject.SetActive(false);
+		return s;
+	}
+
+	// a friend's avatar in the friend lists: its picture, frame, name, level and the marks of what the dog sniffed out
+	protected static GameObject FriendItem(Transform parent)
+	{
+		GameObject item = Make<Button>(parent).gameObject;
+		item.AddComponent<Image>();
+		foreach (string mark in new[] { "ImageGold", "ImageBug", "ImageWorm", "ImageDog" }) Make<Image>(item.transform).gameObject.name = mark;
+		foreach (Transform mark in item.transform) mark.gameObject.SetActive(false);
+		Make<Image>(item.transform).gameObject.name = "FrameAvatar";
+		Make<Text>(item.transform).gameObject.name = "FriendName";
+		Make<Text>(item.transform).gameObject.name = "LevelText";
+		return item;
+	}
+
+	// another player of the same server, on a connection of its own
+	protected sealed class OtherPlayer : IDisposable
+	{
+		readonly System.Net.Sockets.TcpClient client;
+		readonly BinaryReader reader;
+		readonly BinaryWriter writer;
+		public readonly string Id;
+
+		public OtherPlayer(int port)
+		{
+			client = new System.Net.Sockets.TcpClient("127.0.0.1", port);
+			reader = new BinaryReader(client.GetStream());
+			writer = new BinaryWriter(client.GetStream());
+			Id = Send<Farm.LoginRequest, Farm.LoginResponse>(Farm.CommandId.LOGIN, new Farm.LoginRequest()).UserId;
+		}
+
+		public TRes Send<TReq, TRes>(Farm.CommandId id, TReq request)
+		{
+			MemoryStream m = new MemoryStream();
+			ProtoBuf.Serializer.Serialize(m, request);
+			writer.Write((int)m.Length + 2);
+			writer.Write((short)id);
+			writer.Write(m.ToArray());
+			writer.Flush();
+			while (true) {
+				int length = reader.ReadInt32();
+				short got = reader.ReadInt16();
+				byte[] body = reader.ReadBytes(length - 2);
+				if (got == (short)id) return ProtoBuf.Serializer.Deserialize<TRes>(new MemoryStream(body));
+			}
+		}
+
+		public void Dispose()
+		{
+			client.Close();
+		}
+	}
+
 	static object Make(Type type, Transform parent, int n, int depth)
 	{
 		GameObject go = new GameObject(type.Name, typeof(RectTransform));

@@ -90,14 +90,7 @@ public class GardenTests : GameTest
 		foreach (UITweener tween in slot.GetComponentsInChildren<UITweener>(true)) tween.enabled = false;
 		foreach (GameObject go in new[] { slot.glowObject, slot.glowForSelectObjectBlue, slot.glowForSelectObjectPink, slot.selectedGlow, slot.upgradeArrow, slot.needWaterAnim, slot.timePanel, slot.timePanel_pest }) go.SetActive(false);
 		slot.goldStack.pickZoneScript.script = slot.goldStack;
-		CoinHandler coin = Make<CoinHandler>(prefabs, depth: 0);
-		coin.tDropOut = Make<TweenPosition>(coin.transform);
-		coin.tFlyUp = Make<TweenPosition>(coin.transform);
-		coin.coinSprite = Make<SpriteRenderer>(coin.transform);
-		coin.tDropOut.enabled = coin.tFlyUp.enabled = false;
-		coin.pf_effect = Make<Transform>(prefabs).gameObject;
-		coin.tDropOut.SetOnFinished(coin.OnCoinDroppedOut);
-		slot.goldStack.prefabCoin = coin.gameObject;
+		slot.goldStack.prefabCoin = Coin(prefabs).gameObject;
 		garden.slotPrefab = slot.gameObject;
 		if (more != null) more();
 		root.gameObject.SetActive(true);

@@ -547,11 +547,7 @@ public class OrderTests : GameTest
 		slot.gameObject.AddComponent<BoxCollider2D>();
 		slot.gameObject.AddComponent<Animation>();
 		slot.goldStack.pickZoneScript.script = slot.goldStack;
-		CoinHandler coin = Make<CoinHandler>(prefabs, depth: 0);
-		coin.tDropOut = Make<TweenPosition>(coin.transform);
-		coin.tFlyUp = Make<TweenPosition>(coin.transform);
-		coin.coinSprite = Make<SpriteRenderer>(coin.transform);
-		slot.goldStack.prefabCoin = coin.gameObject;
+		slot.goldStack.prefabCoin = Coin(prefabs).gameObject;
 		garden.slotPrefab = slot.gameObject;
 		BGObjectsHandler bg = Make<BGObjectsHandler>(root, depth: 0);
 		bg.dogContainer = Make<Transform>(bg.transform).gameObject;

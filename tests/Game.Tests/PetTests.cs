@@ -314,16 +314,16 @@ public class PetTests : GameTest
 	public void TheDogSniffsOutStrangersWithCoins()
 	{
 		BGObjectsHandler g = GardenScene();
-		string other = OtherPlayer();
+		using OtherPlayer other = new OtherPlayer(server.TcpPort);
 		// the strangers listed first, as the search button lists them, then sniffed among
 		UserData.instance.sendRequestSearchStranger();
-		RunUntil(() => strangers.isShow && strangers.scrollViewNeighbors.container_item.transform.Find(other) != null);
+		RunUntil(() => strangers.isShow && strangers.scrollViewNeighbors.container_item.transform.Find(other.Id) != null);
 		DogSkillControl skills = Skills(g);
 		Choose(skills, PetSniffType.PET_SNIFF_STRANGERFRIEND_HAS_GOLD);
 		skills.onClickSearch();
 
 		// the list made again in the sniffed order: the stranger marked with the coins
-		RunUntil(() => strangers.scrollViewNeighbors.container_item.transform.Find(other)?.Find("ImageGold").gameObject.activeSelf == true);
+		RunUntil(() => strangers.scrollViewNeighbors.container_item.transform.Find(other.Id)?.Find("ImageGold").gameObject.activeSelf == true);
 		NoErrors();
 	}
 
@@ -590,27 +590,8 @@ public class PetTests : GameTest
 		base.Dispose();
 	}
 
-	// another player of this server, logged in on a connection of its own: its game id
-	string OtherPlayer()
-	{
-		using System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient("127.0.0.1", server.TcpPort);
-		System.IO.BinaryReader reader = new System.IO.BinaryReader(client.GetStream());
-		System.IO.BinaryWriter writer = new System.IO.BinaryWriter(client.GetStream());
-		System.IO.MemoryStream m = new System.IO.MemoryStream();
-		ProtoBuf.Serializer.Serialize(m, new LoginRequest());
-		writer.Write((int)m.Length + 2);
-		writer.Write((short)CommandId.LOGIN);
-		writer.Write(m.ToArray());
-		writer.Flush();
-		while (true) {
-			int length = reader.ReadInt32();
-			short got = reader.ReadInt16();
-			byte[] body = reader.ReadBytes(length - 2);
-			if (got == (short)CommandId.LOGIN) return ProtoBuf.Serializer.Deserialize<LoginResponse>(new System.IO.MemoryStream(body)).UserId;
-		}
-	}
 
-	// the play scene's garden with its slots, the friend lists and the mail panel, and what a visit goes through (as FriendTests builds it)
+	// the play scene's garden with its slots, the friend lists and the mail panel, and what a visit goes through
 	GardenManager garden;
 	FriendListPanel friends;
 	FriendStrangerListPanel strangers;
@@ -619,83 +600,14 @@ public class PetTests : GameTest
 	BGObjectsHandler GardenScene()
 	{
 		LoadToPlayScene();
-		Transform root = new GameObject("PlayScene", typeof(RectTransform)).transform;
-		root.gameObject.SetActive(false);
-		Transform prefabs = new GameObject("prefabs", typeof(RectTransform)).transform;
-		prefabs.gameObject.SetActive(false);
-		Make<Camera>(root);
-		Make<SoundManager>(root); notify = Make<NotifyController>(root); FlyingObjectControl fly = Make<FlyingObjectControl>(root);
-		fly.prefabResource = Make<FlyingResourceItem>(prefabs).gameObject;
-		fly.prefabObject = Make<TweenPosition>(prefabs).gameObject;
-		fly.prefabObject.AddComponent<Image>();
-		Make<FlyingObjectControl2>(root).prefabResource = Make<FlyingResourceItem>(prefabs).gameObject;
-		Make<DecorManager>(root); Make<EffectBackgroundController>(root); Make<UpgradePotBtnHandler>(root); Make<FocusController>(root); Make<PopuplistManager>(root);
-		Make<InteractiveDialogHandler>(root); Make<ShelfHandler>(root, depth: 1); Make<PetController>(root, depth: 1); Make<FriendInfoHandler>(root, depth: 1);
-		hud = Make<PropertyController>(root, depth: 1);
-		foreach (GameObject go in new[] { hud.goGold, hud.goDiamond, hud.goExp, hud.goHappyExp }) go.AddComponent<Animation>();
-		WeatherController weather = Make<WeatherController>(root, depth: 1);
-		foreach (GameObject go in new[] { weather.bgDay, weather.bgNight, weather.day_change, weather.night_change }) go.AddComponent<SpriteRenderer>();
-		Make<PopUpUnlockChestHandler>(root);
-		friends = Make<FriendListPanel>(root, depth: 1);
-		Drop(friends.scrollViewNeighbors, friends.cPanelFB);
-		friends.scrollViewNeighbors = Scroll(friends.transform);
-		friends.friendAvatarObj = FriendItem(prefabs);
-		friends.JennyAvatar = FriendItem(prefabs);
-		friends.zaloConnect.AddComponent<Button>(); friends.facebookConnect.AddComponent<Button>();
-		strangers = Make<FriendStrangerListPanel>(root, depth: 1);
-		Drop(strangers.scrollViewNeighbors);
-		strangers.scrollViewNeighbors = Scroll(strangers.transform);
-		strangers.friendAvatarObj = FriendItem(prefabs);
-		mail = Make<MailPanelHandler>(root, depth: 1);
-		Drop(mail.viewContainer, mail.viewContainerLog, mail.cPanel);
-		mail.viewContainer = Scroll(mail.transform);
-		mail.viewContainerLog = Scroll(mail.transform);
-		mail.connectZaloItem.AddComponent<Button>(); mail.connectFacebookItem.AddComponent<Button>();
-		mail.logItemPrefab = Make<DogLogItem>(prefabs).gameObject;
-		InterfaceHandler menu = Make<InterfaceHandler>(root, depth: 1);
-		Drop(menu.shopScript, menu.eventBonusDiamonScript, menu.stockScript, menu.trophyScript, menu.setttingScript, menu.questScript, menu.friendListScript,
-			menu.dailyRewardScript, menu.helpNewScript, menu.gardenPotHintController);
-		menu.trophyScript = Make<UITrophyControl>(menu.transform, depth: 0);
-		menu.friendListScript = friends;
-		menu.enabled = false;
-		BGObjectsHandler bg = Make<BGObjectsHandler>(root);
-		bg.enabled = false;
-		bg.dogBehaviour.petSke = bg.dogSke; bg.dogBehaviour.foodSke = bg.boneSke;
-		bg.catBehaviour.petSke = bg.catSke; bg.catBehaviour.foodSke = bg.catFoodSke;
-		bg.penguinBehaviour.petSke = bg.penguinSke; bg.penguinBehaviour.foodSke = bg.penguinFoodSke;
-		garden = Make<GardenManager>(root, depth: 1);
-		SlotHandler slot = Make<SlotHandler>(prefabs);
-		slot.gameObject.AddComponent<BoxCollider2D>();
-		slot.gameObject.AddComponent<Animation>();
-		slot.goldStack.pickZoneScript.script = slot.goldStack;
-		CoinHandler coin = Make<CoinHandler>(prefabs, depth: 0);
-		coin.tDropOut = Make<TweenPosition>(coin.transform);
-		coin.tFlyUp = Make<TweenPosition>(coin.transform);
-		coin.coinSprite = Make<SpriteRenderer>(coin.transform);
-		coin.tDropOut.enabled = coin.tFlyUp.enabled = false;
-		coin.pf_effect = Make<Transform>(prefabs).gameObject;
-		coin.tDropOut.SetOnFinished(coin.OnCoinDroppedOut);
-		slot.goldStack.prefabCoin = coin.gameObject;
-		garden.slotPrefab = slot.gameObject;
-		foreach (Transform t in new[] { root, prefabs })
-			foreach (SkeletonRenderer anim in t.GetComponentsInChildren<SkeletonRenderer>(true)) anim.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-		root.gameObject.SetActive(true);
-		Engine.RunFrames(2);
-		menu.tBtnEffect.gameObject.SetActive(false);
-		return bg;
-	}
-
-	// a friend's avatar in the friend list: its picture, frame, name, level and the marks of what the dog sniffed out
-	static GameObject FriendItem(Transform parent)
-	{
-		GameObject item = Make<Button>(parent).gameObject;
-		item.AddComponent<Image>();
-		foreach (string mark in new[] { "ImageGold", "ImageBug", "ImageWorm", "ImageDog" }) Make<Image>(item.transform).gameObject.name = mark;
-		foreach (Transform mark in item.transform) mark.gameObject.SetActive(false);
-		Make<Image>(item.transform).gameObject.name = "FrameAvatar";
-		Make<Text>(item.transform).gameObject.name = "FriendName";
-		Make<Text>(item.transform).gameObject.name = "LevelText";
-		return item;
+		PlayGarden scene = BuildGarden();
+		hud = scene.props;
+		notify = scene.notify;
+		garden = scene.garden;
+		friends = scene.friends;
+		strangers = scene.strangers;
+		mail = scene.mail;
+		return scene.bg;
 	}
 
 	// the dog of a player signed in with Zalo, whose Zalo friend plays here, sniffs out the friends with coins under their plants
@@ -703,11 +615,11 @@ public class PetTests : GameTest
 	public void TheDogSniffsOutZaloFriendsWithCoins()
 	{
 		BGObjectsHandler g = GardenScene();
-		string friend = OtherPlayer();
+		using OtherPlayer friend = new OtherPlayer(server.TcpPort);
 		Zalo.SetTestProfile("zalo-1", "Lan", "code-1");
 		Zalo.getInstance().Login(null);
 		// the Zalo friend list as the SDK hands it over, with the game accounts of those who play
-		User.send_RequestFriendsInfo(new List<MsgUserAvatar> { new MsgUserAvatar { UserId = friend, SnsId = "zalo-f", AccountType = AccountType.ZALO } }, true);
+		User.send_RequestFriendsInfo(new List<MsgUserAvatar> { new MsgUserAvatar { UserId = friend.Id, SnsId = "zalo-f", AccountType = AccountType.ZALO } }, true);
 		RunUntil(() => SNSFriendInfo.instance.NeighborList.Count == 1);
 		DogSkillControl skills = Skills(g);
 		Choose(skills, PetSniffType.PET_SNIFF_FRIEND_HAS_GOLD);
@@ -715,7 +627,7 @@ public class PetTests : GameTest
 		skills.onClickSearch();
 		RunUntil(() => friends.isShow);
 		// the list made again in the sniffed order: the friend first, marked with the coins
-		RunUntil(() => friends.scrollViewNeighbors.container_item.transform.Find(friend)?.Find("ImageGold").gameObject.activeSelf == true);
+		RunUntil(() => friends.scrollViewNeighbors.container_item.transform.Find(friend.Id)?.Find("ImageGold").gameObject.activeSelf == true);
 		NoErrors();
 	}
 
