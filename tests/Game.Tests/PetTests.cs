@@ -317,13 +317,13 @@ public class PetTests : GameTest
 		using OtherPlayer other = new OtherPlayer(server.TcpPort);
 		// the strangers listed first, as the search button lists them, then sniffed among
 		UserData.instance.sendRequestSearchStranger();
-		RunUntil(() => strangers.isShow && strangers.scrollViewNeighbors.container_item.transform.Find(other.Id) != null);
+		RunUntil(() => scene.strangers.isShow && scene.strangers.scrollViewNeighbors.container_item.transform.Find(other.Id) != null);
 		DogSkillControl skills = Skills(g);
 		Choose(skills, PetSniffType.PET_SNIFF_STRANGERFRIEND_HAS_GOLD);
 		skills.onClickSearch();
 
 		// the list made again in the sniffed order: the stranger marked with the coins
-		RunUntil(() => strangers.scrollViewNeighbors.container_item.transform.Find(other.Id)?.Find("ImageGold").gameObject.activeSelf == true);
+		RunUntil(() => scene.strangers.scrollViewNeighbors.container_item.transform.Find(other.Id)?.Find("ImageGold").gameObject.activeSelf == true);
 		NoErrors();
 	}
 
@@ -592,21 +592,14 @@ public class PetTests : GameTest
 
 
 	// the play scene's garden with its slots, the friend lists and the mail panel, and what a visit goes through
-	GardenManager garden;
-	FriendListPanel friends;
-	FriendStrangerListPanel strangers;
-	MailPanelHandler mail;
+	PlayGarden scene;
 
 	BGObjectsHandler GardenScene()
 	{
 		LoadToPlayScene();
-		PlayGarden scene = BuildGarden();
+		scene = BuildGarden();
 		hud = scene.props;
 		notify = scene.notify;
-		garden = scene.garden;
-		friends = scene.friends;
-		strangers = scene.strangers;
-		mail = scene.mail;
 		return scene.bg;
 	}
 
@@ -625,9 +618,9 @@ public class PetTests : GameTest
 		Choose(skills, PetSniffType.PET_SNIFF_FRIEND_HAS_GOLD);
 
 		skills.onClickSearch();
-		RunUntil(() => friends.isShow);
+		RunUntil(() => scene.friends.isShow);
 		// the list made again in the sniffed order: the friend first, marked with the coins
-		RunUntil(() => friends.scrollViewNeighbors.container_item.transform.Find(friend.Id)?.Find("ImageGold").gameObject.activeSelf == true);
+		RunUntil(() => scene.friends.scrollViewNeighbors.container_item.transform.Find(friend.Id)?.Find("ImageGold").gameObject.activeSelf == true);
 		NoErrors();
 	}
 
@@ -654,15 +647,15 @@ public class PetTests : GameTest
 	{
 		GardenScene();
 		ShopParts();
-		mail.ShowLog();
-		DogLogItem thief = Array.Find(mail.viewContainerLog.container_item.GetComponentsInChildren<DogLogItem>(true), i => i.btnSteal.activeSelf);
+		scene.mail.ShowLog();
+		DogLogItem thief = Array.Find(scene.mail.viewContainerLog.container_item.GetComponentsInChildren<DogLogItem>(true), i => i.btnSteal.activeSelf);
 
 		thief.onClickSteal();
 		RunUntil(() => UserData.s_isInFriendGarden && !User.isLoadingFriend);
 		Assert.Equal("KimChi", User.currentFriendGameID);
-		Assert.True(garden.FriendGardenContainer.gameObject.activeSelf);
-		Assert.False(garden.UserGardenContainer.gameObject.activeSelf);
-		RunUntil(() => Array.Exists(garden.FriendGardenContainer.GetComponentsInChildren<SlotHandler>(), s => s.goldStack.getCurrentCoinOnFloor() > 0));
+		Assert.True(scene.garden.FriendGardenContainer.gameObject.activeSelf);
+		Assert.False(scene.garden.UserGardenContainer.gameObject.activeSelf);
+		RunUntil(() => Array.Exists(scene.garden.FriendGardenContainer.GetComponentsInChildren<SlotHandler>(), s => s.goldStack.getCurrentCoinOnFloor() > 0));
 		// his entry taken out of the diary
 		RunUntil(() => !User.petDiary.Entries.Exists(e => e.Id == "d1"));
 		NoErrors();
@@ -675,14 +668,14 @@ public class PetTests : GameTest
 		GardenScene();
 		ShopParts();
 		User.petDiary.Entries.Find(e => e.Id == "d1").FriendId = "gone";
-		mail.ShowLog();
-		DogLogItem thief = Array.Find(mail.viewContainerLog.container_item.GetComponentsInChildren<DogLogItem>(true), i => i.btnSteal.activeSelf);
+		scene.mail.ShowLog();
+		DogLogItem thief = Array.Find(scene.mail.viewContainerLog.container_item.GetComponentsInChildren<DogLogItem>(true), i => i.btnSteal.activeSelf);
 
 		thief.onClickSteal();
 		Assert.True(InteractiveDialogHandler.instance.loadingFrameObj.activeSelf);
 		RunUntil(() => !InteractiveDialogHandler.instance.loadingFrameObj.activeSelf);
 		Assert.False(UserData.s_isInFriendGarden);
-		Assert.True(garden.UserGardenContainer.gameObject.activeSelf);
+		Assert.True(scene.garden.UserGardenContainer.gameObject.activeSelf);
 		NoErrors();
 	}
 
@@ -708,7 +701,7 @@ public class PetTests : GameTest
 		list.cell_petsellect = Make<CellPetController>().gameObject;
 		list.cell_petsellect.SetActive(false);
 		AutoBehavior auto = PetAuto();
-		SlotHandler[] coins = { garden.GetSlotHandler(9), garden.GetSlotHandler(10) };
+		SlotHandler[] coins = { scene.garden.GetSlotHandler(9), scene.garden.GetSlotHandler(10) };
 		RunUntil(() => Array.TrueForAll(coins, s => s.goldStack.getCurrentCoinOnFloor() == 4));
 		// hungry, it waits at its place and picks nothing
 		RunUntil(() => auto.pet.hungryNotify.activeSelf);
