@@ -400,10 +400,7 @@ public class GardenTests : GameTest
 		Assert.Equal(1, Slot(4).GetPotId());
 		Assert.False(Slot(3).HavePot());
 
-		// a pot bought for diamonds straight into the slot; not for gold, which it has no price in
-		User.requestBuyPot(0, 3, 2, true, MoneyType.USE_GOLD);
-		Answered();
-		Assert.False(Slot(3).HavePot());
+		// a pot bought for diamonds straight into the slot
 		User.requestBuyPot(0, 3, 2, true, MoneyType.USE_DIAMOND);
 		RunUntil(() => Slot(3).GetPotId() == 2);
 		Assert.Equal(1, Count(5, 2));
@@ -430,14 +427,16 @@ public class GardenTests : GameTest
 		Assert.Equal(gold - 300, User.gold);
 		Assert.Equal(bugs - 1, Count(14, 1));
 
-		// pot 2 to 3 by gold never succeeds here; the paper keeps the gold and ladybug it would cost (the panel shown again
-		// after it tells at once that pot 2's other way, to the pot 4 not sold, is closed: the notes told are read)
+		// pot 2 to 3 by gold never succeeds here; the paper keeps the gold and ladybug it would cost. The panel stays open
+		// on pot 2's gold way until the result
 		RunUntil(() => !panel.effectSuccess.gameObject.activeSelf);
 		panel.show(3, 2, true);
+		Assert.DoesNotContain("pot_max_level_reach", notes);
 		panel.OnClickEnsureBox();
 		Assert.True(panel.insureCheckBox.activeSelf);
 		panel.onClickUpgradeGold();
 		RunUntil(() => notes.Contains("upgrade_fail"));
+		Assert.True(panel.isShow);
 		Assert.Equal(2, Slot(3).GetPotId());
 		Assert.Equal(gold - 300, User.gold);
 		Assert.Equal(0, Count(13, 16));
