@@ -1024,6 +1024,8 @@ public class BGObjectsHandler : MonoBehaviour {
 
     public void onClickDogRescue()
     {
+        if (InterfaceHandler.s_isStateLock) return;
+        Global.dogTutorial.show();
     }
 
     public void onClickDog()

@@ -57,5 +57,21 @@ public class DogTutorial : MonoBehaviour
     void Awake()
     {
         Global.dogTutorial = this;
+        btnInvite.onClick.AddListener(() => UserData.instance.send_buyRescuer(1));
+        btnUnlock.onClick.AddListener(() => UserData.instance.send_getInfoRescuePet(1, true));
+        btnClose.onClick.AddListener(hide);
+    }
+
+    public void show()
+    {
+        isShow = true;
+        gameObject.SetActive(true);
+        UserData.instance.send_getInfoRescuePet(1);
+    }
+
+    public void hide()
+    {
+        isShow = false;
+        gameObject.SetActive(false);
     }
 }

@@ -261,11 +261,16 @@ namespace GameServer
 			(q.PetSniffType == 6 ? a.StrangerfriendHasGold : q.PetSniffType == 7 ? a.StrangerfriendHasBug : q.PetSniffType == 8 ? a.StrangerfriendHasWorm : a.StrangerfriendHasHungryPet).AddRange(found);
 		}
 
-		// the dog of the first days waits for four rescuers; asked to check, it is let out once they are there (or let go)
+		// the dog of the first days waits for four rescuers; asked to check, it is let out once they are there (or let go):
+		// the dog in use, fed for twelve hours, as the client counts
 		static void PetRescue(Session s, RequestRescuePet q, ResponseRescuePet a)
 		{
+			MsgUserPetHouse house = s.Player.PetHouse;
 			for (int i = 0; i < s.Player.PetRescuers; i++) a.FriendList.Add(new MsgFriend());
-			if (q.CheckActivated && (s.Player.PetRescuers >= 4 || q.LetItGo)) s.Player.PetHouse.Activated = true;
+			if (!q.CheckActivated || (s.Player.PetRescuers < 4 && !q.LetItGo)) return;
+			house.Activated = true;
+			house.ActivePetIndex = 0;
+			house.Pets[0].TimeFull = Now() + 43200L;
 		}
 
 		// a rescuer of the emergency team costs ten diamonds, as the client counts

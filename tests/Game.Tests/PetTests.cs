@@ -475,21 +475,34 @@ public class PetTests : GameTest
 	public void RescuersBoughtForDiamondsLetTheDogOut()
 	{
 		PlayScene();
-		Garden();
-		for (int i = 0; i < 4; i++) User.send_buyRescuer(1);
-		RunUntil(() => User.diamond == 10);
-		User.send_getInfoRescuePet(1);
-		RunUntil(() => DogTutorial.rescueInfo != null && DogTutorial.rescueInfo.FriendList.Count == 4);
-
-		User.send_getInfoRescuePet(1, true);
+		BGObjectsHandler g = Garden();
+		DogTutorial rescue = Make<DogTutorial>();
+		g.onClickDogRescue();
+		Assert.True(rescue.isShow);
 		RunUntil(Replied);
-		Assert.True(User.Pets.Activated);
+		Assert.Empty(DogTutorial.rescueInfo.FriendList);
+
+		// no rescuers yet: the dog stays in
+		rescue.btnUnlock.onClick.Invoke();
+		RunUntil(Replied);
+		Assert.Equal(1, User.Pets.ActivePetIndex);
+
+		for (int i = 0; i < 4; i++) rescue.btnInvite.onClick.Invoke();
+		RunUntil(() => User.diamond == 10 && Replied());
+		rescue.btnUnlock.onClick.Invoke();
+		RunUntil(Replied);
+		Assert.Equal(4, DogTutorial.rescueInfo.FriendList.Count);
+		Assert.Equal(0, User.Pets.ActivePetIndex);
+		Assert.True(User.Pets.Pets[0].TimeFull > UserData.getServerTimeLong());
 
 		// with ten diamonds one more rescuer, then none
-		User.send_buyRescuer(1);
-		User.send_buyRescuer(1);
+		rescue.btnInvite.onClick.Invoke();
+		rescue.btnInvite.onClick.Invoke();
 		RunUntil(Replied);
 		Assert.Equal(0, User.diamond);
+		rescue.btnClose.onClick.Invoke();
+		Assert.False(rescue.isShow || rescue.gameObject.activeSelf);
+		NoErrors();
 	}
 
 	[Fact]
