@@ -650,7 +650,8 @@ public class PetTests : GameTest
 			skills.onClickSearch();
 			Assert.Equal(ResourceManager.getText("dog_hungry", Languages.Package.INGAME, Languages.Lang.NONE), notify.messageText.text);
 			Engine.RunFrames(3);
-			Assert.True(Replied());
+			Assert.DoesNotContain(CommandId.PET_SNIFF, User.requestMessageListID);
+			Assert.DoesNotContain(CommandId.PET_SNIFF_SRANGER, User.requestMessageListID);
 		}
 	}
 
