@@ -110,6 +110,11 @@ public class UIUpgradeStorageController : MonoBehaviour {
 			allCapacity = UserData.instance.getCapacityWareHouse();
 			storageConst = UserData.instance.constStorageWareHouseUpgrade[UserData.instance.capacityWareHouseLevel];
 			capacity = storageConst.Capacity;
+		}else if (storageType == StorageController.POT) {
+			used = UserData.instance.getCountStorage(StorageController.POT);
+			allCapacity = UserData.instance.getCapacityBarn();
+			storageConst = UserData.instance.constStorageBarnUpgrade[UserData.instance.capacityBarnLevel];
+			capacity = storageConst.Capacity;
 		}
 
 		TextCapacity.text = ResourceManager.getTextWithParas("upgrade_capacity",Languages.Package.INGAME, used.ToString(), allCapacity.ToString());
@@ -155,6 +160,10 @@ public class UIUpgradeStorageController : MonoBehaviour {
 		else if(storageType == StorageController.GENERAL) {
 			storageConst = UserData.instance.constStorageWareHouseUpgrade[UserData.instance.capacityWareHouseLevel];
 			type = Farm.StorageType.STORAGE_WAREHOUSE;
+		}
+		else if(storageType == StorageController.POT) {
+			storageConst = UserData.instance.constStorageBarnUpgrade[UserData.instance.capacityBarnLevel];
+			type = Farm.StorageType.STORAGE_BARN;
 		}
 
 		bool isEnoughAllAmount = true;
@@ -211,6 +220,11 @@ public class UIUpgradeStorageController : MonoBehaviour {
 			used = UserData.instance.getCountStorage(StorageController.GENERAL);
 			allCapacity = UserData.instance.getCapacityWareHouse();
 			storageConst = UserData.instance.constStorageWareHouseUpgrade[UserData.instance.capacityWareHouseLevel];
+			capacity = storageConst.Capacity;
+		}else if (storageType == StorageController.POT) {
+			used = UserData.instance.getCountStorage(StorageController.POT);
+			allCapacity = UserData.instance.getCapacityBarn();
+			storageConst = UserData.instance.constStorageBarnUpgrade[UserData.instance.capacityBarnLevel];
 			capacity = storageConst.Capacity;
 		}
 		

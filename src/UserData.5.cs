@@ -1058,6 +1058,11 @@ public partial class UserData : MonoBehaviour
             QuickGetItemHandler.instance.UpgradeCallBackFromShopBuy(shopID, buyAmount, moneyType);
         }
 
+        if (Global.uiUpgradeStorage != null && Global.uiUpgradeStorage.isShow)
+        {
+            Global.uiUpgradeStorage.upgradeCallBackFormShopBuy();
+        }
+
         if (Global.UImanager.IBShop.isShow)
         {
             if (shopItem.SellItem.Category == 11)

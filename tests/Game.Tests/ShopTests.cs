@@ -258,7 +258,7 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void SiloIsUpgradedWithItsMaterials()
+	public void SiloThenBarnAreUpgradedWithTheirMaterials()
 	{
 		PlayScene();
 		StorageController storage = Storage();
@@ -275,6 +275,24 @@ public class ShopTests : GameTest
 		Assert.Equal(100, User.getCapacitySilo());
 		Assert.Equal(had - 2, Count(7, 1));
 		Assert.False(upgrade.isShow);
+		// the barn asks the same material, one short now: the row buys it, then the barn grows
+		storage.onClick_Pot();
+		storage.showUIUpgradeStorage();
+		Engine.RunFrames(1);
+		Assert.Equal("3/20", storage.txtAmountOnCapacity.text);
+		Assert.Equal(ResourceManager.getTextWithParas("upgrade_capacity", Languages.Package.INGAME, "3", "20"), upgrade.TextCapacity.text);
+		Assert.Equal(ResourceManager.getTextWithPara("inscrease_storage", "40", Languages.Package.INGAME), upgrade.TextIncreaseCapacity.text);
+		material = upgrade.container.GetComponentInChildren<UIItemUpgradeStorage>();
+		Assert.EndsWith(">1</color>/2", material.TextAmount.text);
+		Assert.True(material.go_btn.activeSelf);
+		material.onClickBuy();
+		Replied();
+		Assert.EndsWith(">2</color>/2", material.TextAmount.text);
+		Assert.False(material.go_btn.activeSelf);
+		upgrade.onClickUpgrade();
+		RunUntil(() => storage.txtAmountOnCapacity.text == "3/40");
+		Assert.Equal(2, User.capacityBarnLevel);
+		Assert.Equal(0, Count(7, 1));
 		Assert.Empty(errors);
 	}
 
