@@ -183,6 +183,8 @@ public partial class UserData : MonoBehaviour
 		Utils.debug("handle_getAchievementBonus");
 		if(response.Result == ResponseCode.SUCCESS)
 		{
+			updateItemAmount(response.Bonus, true);
+			refreshHUD();
 			if(response.ProgressNext != null)
 			{
                 Global.UImanager.achievement.refresh(response.ProgressNext);

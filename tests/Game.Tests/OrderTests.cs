@@ -383,8 +383,10 @@ public class OrderTests : GameTest
 		Assert.Equal("3/50", going.txtStatus.text);
 		Assert.True(panel.achivement.notifyBtn2.activeSelf);
 
+		long gold = UserData.instance.gold;
 		done.onClick();
 		RunUntil(() => done.txtStatus.text == "12/20");
+		Assert.Equal(gold + 100, UserData.instance.gold);
 		Assert.False(done.btn.activeSelf);
 		Assert.Equal(1, done.info.Level);
 		Assert.False(panel.achivement.notifyBtn2.activeSelf);
