@@ -27,6 +27,8 @@ public class UIEventCollectManager : MonoBehaviour
 	[Header("Lucky roulette")]
 	public GameObject luckyPanel;
 	public GameObject rankPanel;
+	public Text[] txtRankNames;
+	public Text[] txtRankScores;
 	public Text[] txtChips;
 	public Transform wheel;
 	public float spinTime = 3f;
@@ -202,11 +204,37 @@ public class UIEventCollectManager : MonoBehaviour
 		Global.popupList.RemovePopup(POPUP_LUCKY);
 	}
 
+	// the lucky screen's buttons (a chip type: Defines.CollectionItem.YELLOW_CHIP or PURPLE_CHIP)
+	public void OnClickFreeChip()
+	{
+		UserData.instance.LuckyDraw_sendGetFreeChip();
+	}
+
+	public void OnClickDraw(int chipType)
+	{
+		UserData.instance.LuckyDraw_sendDrawLuckyChip(chipType);
+	}
+
+	public void OnClickSpecialGift(int chipType)
+	{
+		UserData.instance.LuckyDraw_sendLuckyOpenChest(chipType);
+	}
+
+	public void OnClickRank()
+	{
+		UserData.instance.LuckyDraw_sendRankInfo();
+	}
+
+	public void OnClickTichLuyGift(int score)
+	{
+		UserData.instance.LuckyDraw_sendTichLuyGift(score);
+	}
+
 	void RefreshChips()
 	{
 		for (int i = 0; i < txtChips.Length && i < CHIP_TYPES; i++)
 		{
-			txtChips[i].text = Utils.convertNumberToStringWithCommas(UserData.instance.getItemCount((int)ItemMapping.Category.CHIP, i + 1));
+			txtChips[i].text = Utils.convertNumberToStringWithCommas(UserData.instance.getItemCount((int)ItemMapping.Category.CHIP, Defines.CollectionItem.YELLOW_CHIP + i));
 		}
 	}
 
@@ -256,6 +284,12 @@ public class UIEventCollectManager : MonoBehaviour
 	public void Lucky_HandleRank(ResponseGetRanking resp)
 	{
 		rankPanel.SetActive(resp.Result == ResponseCode.SUCCESS);
+		for (int i = 0; i < txtRankNames.Length; i++)
+		{
+			bool has = i < resp.Ranking.Count;
+			txtRankNames[i].text = has ? resp.Ranking[i].User.DisplayName : string.Empty;
+			txtRankScores[i].text = has ? Utils.convertNumberToStringWithCommas(resp.Ranking[i].Score) : string.Empty;
+		}
 	}
 
 	public void Lucky_HandleTichLuyGift(ResponseLuckyRouletteGetBonus resp)

@@ -69,4 +69,11 @@ public class UIEventIcon : MonoBehaviour
 		Global.sound.play_click_open();
 		UserData.instance.requestOpenEventDialog(EventCollectController.instance.GetEventInfoConstFromEventid(current.eventname));
 	}
+
+	// the event's lucky roulette
+	public void OnClickLucky()
+	{
+		Global.sound.play_click_open();
+		UserData.instance.LuckyDraw_getEventInfo();
+	}
 }

@@ -683,6 +683,12 @@ public partial class UserData : MonoBehaviour {
 		isEventLuckyDrawGetInfoOnly = false;
 	}
 
+	public void LuckyDraw_sendGetFreeChip()
+	{
+		RequestLuckyRouletteFreeChip request = new RequestLuckyRouletteFreeChip();
+		sendRequest(CommandId.LUCKY_ROULETTE_GET_FREE_CHIP, request);
+	}
+
 	public void LuckyDraw_handleGetFreeChip(MemoryStream data)
 	{
 		ResponseLuckyRouletteFreeChip resp = ResponseLuckyRouletteFreeChip.Deserialize(data);
@@ -694,6 +700,13 @@ public partial class UserData : MonoBehaviour {
 		if (UIEventCollectManager.instance != null) {
 			UIEventCollectManager.instance.Lucky_HandleFreeChip(resp);
 		}
+	}
+
+	public void LuckyDraw_sendDrawLuckyChip(int chipType)
+	{
+		RequestLuckyRoulettePlay request = new RequestLuckyRoulettePlay();
+		request.ChipType = chipType;
+		sendRequest(CommandId.LUCKY_ROULETTE_PLAY, request);
 	}
 
 	// the wheel turns for a chip; its gifts fly out when it stops
@@ -710,6 +723,13 @@ public partial class UserData : MonoBehaviour {
 		}
 	}
 
+	public void LuckyDraw_sendLuckyOpenChest(int chipType)
+	{
+		RequestLuckyRouletteOpenSpecialGift request = new RequestLuckyRouletteOpenSpecialGift();
+		request.ChipType = chipType;
+		sendRequest(CommandId.LUCKY_ROULETTE_OPEN_SPECIAL_GIFT, request);
+	}
+
 	public void LuckyDraw_handleLuckyOpenChest(MemoryStream data)
 	{
 		ResponseLuckyRouletteOpenSpecialGift resp = ResponseLuckyRouletteOpenSpecialGift.Deserialize(data);
@@ -723,12 +743,25 @@ public partial class UserData : MonoBehaviour {
 		}
 	}
 
+	public void LuckyDraw_sendRankInfo()
+	{
+		RequestGetRanking request = new RequestGetRanking();
+		sendRequest(CommandId.GET_RANKING, request);
+	}
+
 	public void LuckyDraw_handleRankInfo(MemoryStream data)
 	{
 		ResponseGetRanking resp = ResponseGetRanking.Deserialize(data);
 		if (UIEventCollectManager.instance != null) {
 			UIEventCollectManager.instance.Lucky_HandleRank(resp);
 		}
+	}
+
+	public void LuckyDraw_sendTichLuyGift(int score)
+	{
+		RequestLuckyRouletteGetBonus request = new RequestLuckyRouletteGetBonus();
+		request.Score = score;
+		sendRequest(CommandId.LUCKY_ROULETTE_GET_BONUS, request);
 	}
 
 	// the gift of a reached score (tich luy)

@@ -175,6 +175,11 @@ namespace GameServer
 			[CommandId.GET_EVENT_SPECIAL_DAY_GIFT] = R<RequestSpecialDayGift, ResponseSpecialDayGift>(SpecialDayGift),
 			[CommandId.CHECK_DMS_BONUS] = R<RequestCheckDMSBonus, ResponseCheckDMSBonus>(CheckDmsBonus),
 			[CommandId.LUCKY_ROULETTE_GET_INFO] = R<RequestLuckyRouletteInfo, ResponseLuckyRouletteInfo>(LuckyRouletteInfo),
+			[CommandId.LUCKY_ROULETTE_GET_FREE_CHIP] = R<RequestLuckyRouletteFreeChip, ResponseLuckyRouletteFreeChip>(LuckyFreeChip),
+			[CommandId.LUCKY_ROULETTE_PLAY] = R<RequestLuckyRoulettePlay, ResponseLuckyRoulettePlay>(LuckyDraw),
+			[CommandId.LUCKY_ROULETTE_OPEN_SPECIAL_GIFT] = R<RequestLuckyRouletteOpenSpecialGift, ResponseLuckyRouletteOpenSpecialGift>(LuckySpecialGift),
+			[CommandId.GET_RANKING] = R<RequestGetRanking, ResponseGetRanking>(LuckyRanking),
+			[CommandId.LUCKY_ROULETTE_GET_BONUS] = R<RequestLuckyRouletteGetBonus, ResponseLuckyRouletteGetBonus>(LuckyBonus),
 		};
 
 		// one frame in, the reply's message bytes out (null: close the connection)

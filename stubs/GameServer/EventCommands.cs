@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the events' part of the command table (collect event, event shop, gift and point exchange,
-// lucky money, special day, saving pay, item invite, promotion, diamond rush), answered only while GameServerHost.EventsOn is set.
+// lucky money, lucky roulette, special day, saving pay, item invite, promotion, diamond rush), answered only while GameServerHost.EventsOn is set.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,7 +31,6 @@ namespace GameServer
 		public List<MsgEventItemSale> Shop { get; set; }
 		public LuckyMoneyConst LuckyMoney { get; set; }
 		public List<MsgItem> SpecialDayGift { get; set; }
-		public List<MsgItem> LuckyRouletteGifts { get; set; }
 		public MsgItemInvite ItemInvite { get; set; }
 		public List<MsgItem> ItemInviteGift { get; set; }
 		public ResponseSavingPayInfo Saving { get; set; }
@@ -39,6 +38,11 @@ namespace GameServer
 		public ResponseDMSConst DiamondRush { get; set; }
 		public long SpecialDayTaken;
 		public bool ItemInviteTaken;
+		// the lucky roulette: the day its free chips were taken, the draws per chip type since its special gift, the score, the marks taken
+		public long FreeChipTaken;
+		public Dictionary<int, int> LuckySpins = new Dictionary<int, int>();
+		public int LuckyScore;
+		public List<int> LuckyBonusTaken = new List<int>();
 
 		static readonly JsonSerializerOptions json = new JsonSerializerOptions {
 			PreferredObjectCreationHandling = JsonObjectCreationHandling.Populate, ReadCommentHandling = JsonCommentHandling.Skip,
@@ -194,12 +198,105 @@ namespace GameServer
 			}
 		}
 
-		// the lucky roulette's special gifts (its chests)
+		// the lucky roulette's constants (CONSTANT_LUCKY_ROULETTE): a wheel per chip type, the free chips, the score marks
+		static ResponseGetConst Roulette()
+		{
+			return Data.Const(ConstantType.CONSTANT_LUCKY_ROULETTE);
+		}
+
+		static MsgLuckyRouletteConst Wheel(Events e, int chipType)
+		{
+			return e == null ? null : Roulette().LuckyRouletteConstList.LuckyRouletteConst.Find(w => w.ChipType == chipType);
+		}
+
+		// the lucky roulette's special gifts (its chests), one a wheel
 		static void LuckyRouletteInfo(Session s, RequestLuckyRouletteInfo q, ResponseLuckyRouletteInfo a)
 		{
 			Events e = Ev(s);
 			if (e == null) a.Result = ResponseCode.ERROR_EVENT_EXPIRE;
-			else a.SpecialGifts.AddRange(e.LuckyRouletteGifts);
+			else foreach (MsgLuckyRouletteConst w in Roulette().LuckyRouletteConstList.LuckyRouletteConst) a.SpecialGifts.Add(w.SpecialGift);
+		}
+
+		// the day's free chips, once a day
+		static void LuckyFreeChip(Session s, RequestLuckyRouletteFreeChip q, ResponseLuckyRouletteFreeChip a)
+		{
+			Events e = Ev(s);
+			if (e == null || e.FreeChipTaken == Now() / 86400) {
+				a.Result = e == null ? ResponseCode.ERROR_EVENT_EXPIRE : ResponseCode.ERROR_BONUS_RECEIVED;
+				return;
+			}
+			e.FreeChipTaken = Now() / 86400;
+			foreach (MsgLuckyRouletteFreeChipConst c in Roulette().LuckyRouletteFreeChipConstList.LuckyRouletteFreeChipConst) a.Chips.Add(c.Chip);
+			s.Player.Add(a.Chips);
+		}
+
+		// a chip of the kind played for one of its wheel's gifts; the draw counts toward the wheel's special gift and adds the chip's score
+		static void LuckyDraw(Session s, RequestLuckyRoulettePlay q, ResponseLuckyRoulettePlay a)
+		{
+			Events e = Ev(s);
+			MsgLuckyRouletteConst wheel = Wheel(e, q.ChipType);
+			if (wheel == null) {
+				a.Result = e == null ? ResponseCode.ERROR_EVENT_EXPIRE : ResponseCode.ERROR_INVALID_PARAM;
+			} else if (!s.Player.Add(Defines.Category.CATEGORY_COLLECTION_ITEM, q.ChipType, -1)) {
+				a.Result = ResponseCode.ERROR_NOT_ENOUGH_ITEM;
+			} else {
+				MsgItem gift = wheel.Gifts[Random.Shared.Next(wheel.Gifts.Count)];
+				s.Player.Add(gift.Category, gift.Type, gift.Amount);
+				e.LuckySpins[q.ChipType] = e.LuckySpins.GetValueOrDefault(q.ChipType) + 1;
+				e.LuckyScore += q.ChipType == Defines.CollectionItem.YELLOW_CHIP ? Roulette().YellowChipScore : Roulette().PurpleChipScore;
+				a.UsedChip = new MsgItem { Category = Defines.Category.CATEGORY_COLLECTION_ITEM, Type = q.ChipType, Amount = 1 };
+				a.Gifts.Add(gift);
+			}
+		}
+
+		// a wheel's special gift, once its draws reach the wheel's count (YellowMaxSpin, PurpleMaxSpin); its count starts again
+		static void LuckySpecialGift(Session s, RequestLuckyRouletteOpenSpecialGift q, ResponseLuckyRouletteOpenSpecialGift a)
+		{
+			Events e = Ev(s);
+			MsgLuckyRouletteConst wheel = Wheel(e, q.ChipType);
+			int count = q.ChipType == Defines.CollectionItem.YELLOW_CHIP ? Roulette().YellowMaxSpin : Roulette().PurpleMaxSpin;
+			if (wheel == null) {
+				a.Result = e == null ? ResponseCode.ERROR_EVENT_EXPIRE : ResponseCode.ERROR_INVALID_PARAM;
+			} else if (e.LuckySpins.GetValueOrDefault(q.ChipType) < count) {
+				a.Result = ResponseCode.ERROR_ACTION_DENIED;
+			} else {
+				e.LuckySpins[q.ChipType] -= count;
+				s.Player.Add(wheel.SpecialGift.Category, wheel.SpecialGift.Type, wheel.SpecialGift.Amount);
+				a.Gifts.Add(wheel.SpecialGift);
+			}
+		}
+
+		// the gifts of a score mark that the player's draws have reached, once
+		static void LuckyBonus(Session s, RequestLuckyRouletteGetBonus q, ResponseLuckyRouletteGetBonus a)
+		{
+			Events e = Ev(s);
+			MsgLuckyRouletteBonusConst mark = e == null ? null : Roulette().LuckyRouletteBonusList.LuckyRouletteBonusConst.Find(m => m.Score == q.Score);
+			if (mark == null) {
+				a.Result = e == null ? ResponseCode.ERROR_EVENT_EXPIRE : ResponseCode.ERROR_INVALID_PARAM;
+			} else if (e.LuckyScore < mark.Score) {
+				a.Result = ResponseCode.ERROR_ACTION_DENIED;
+			} else if (e.LuckyBonusTaken.Contains(mark.Score)) {
+				a.Result = ResponseCode.ERROR_ALREADY_GET_THIS_GIFT;
+			} else {
+				e.LuckyBonusTaken.Add(mark.Score);
+				s.Player.Add(mark.Gifts);
+				a.Gifts.AddRange(mark.Gifts);
+			}
+		}
+
+		// the server's players by their roulette score
+		static void LuckyRanking(Session s, RequestGetRanking q, ResponseGetRanking a)
+		{
+			if (Ev(s) == null) {
+				a.Result = ResponseCode.ERROR_EVENT_EXPIRE;
+				return;
+			}
+			lock (s.Host.players) {
+				foreach (Player p in s.Host.players.Values) {
+					a.Ranking.Add(new MsgLuckyRank { User = Avatar(p), Score = p.State.TryGetValue(typeof(Events), out object e) ? ((Events)e).LuckyScore : 0 });
+				}
+			}
+			a.Ranking.Sort((x, y) => y.Score.CompareTo(x.Score));
 		}
 
 		// the special day's gift, once a day while an event runs

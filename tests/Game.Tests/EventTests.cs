@@ -98,6 +98,15 @@ public class EventTests : GameTest
 		return events;
 	}
 
+	// the event icon's lucky roulette: its wheels, played with yellow or purple chips
+	UIEventCollectManager OpenLucky()
+	{
+		PlayScene();
+		hud.lstIconEvent[0].GetComponent<UIEventIcon>().OnClickLucky();
+		RunUntil(() => events.isShowLucky);
+		return events;
+	}
+
 	[Fact]
 	public void EventIconOpensTheRunningEvent()
 	{
@@ -354,17 +363,67 @@ public class EventTests : GameTest
 	[Fact]
 	public void LuckyDrawShowsItsChipsAndSellsThem()
 	{
-		PlayScene();
-		UserData.instance.LuckyDraw_getEventInfo();
-		RunUntil(() => events.isShowLucky);
+		OpenLucky();
 		Assert.Equal(2, events.Lucky_getListSpecialGift().Count);
-		Assert.Equal(Count(7, 1).ToString(), events.txtChips[0].text);
+		Assert.Equal("0", events.txtChips[0].text);
 		UIChipItemShop chip = Make<UIChipItemShop>(events.luckyPanel.transform);
-		chip.init(UserData.instance.getShopItem(6));
-		long gold = Count(2), chips = Count(7, 1);
+		chip.init(UserData.instance.getShopItem(19));
+		long gold = Count(2), chips = Count(7, 9);
 		chip.onBuyGold();
 		RunUntil(() => events.txtChips[0].text == (chips + 1).ToString());
 		Assert.Equal(gold - 50, Count(2));
+		Assert.Empty(errors);
+	}
+
+	[Fact]
+	public void LuckyDrawTakesAChipForOneOfItsWheelsGifts()
+	{
+		UIEventCollectManager ev = OpenLucky();
+		ev.OnClickFreeChip();
+		RunUntil(() => ev.txtChips[0].text == "2");
+		long gold = Count(2), nails = Count(7, 1), diamond = Count(3), pots = Count(5, 2);
+		ev.OnClickDraw(Defines.CollectionItem.YELLOW_CHIP);
+		RunUntil(() => ev.txtChips[0].text == "1");
+		Assert.Equal(1, (Count(2) == gold + 100 ? 1 : 0) + (Count(7, 1) == nails + 2 ? 1 : 0));
+		// no purple chip: the purple wheel gives nothing
+		ev.OnClickDraw(Defines.CollectionItem.PURPLE_CHIP);
+		RunFor(1f);
+		Assert.Equal("0", ev.txtChips[1].text);
+		Assert.Equal(new[] { diamond, pots }, new[] { Count(3), Count(5, 2) });
+		Assert.Empty(errors);
+	}
+
+	// two yellow draws open the yellow special gift, a score of 10 its gift, each once; the free chips come once a day
+	[Fact]
+	public void LuckyGiftsComeAtTheirCountsOnce_RankingByScore()
+	{
+		UIEventCollectManager ev = OpenLucky();
+		using OtherPlayer other = new OtherPlayer(server.TcpPort);
+		int yellow = Defines.CollectionItem.YELLOW_CHIP;
+		ev.OnClickFreeChip();
+		RunUntil(() => ev.txtChips[0].text == "2");
+		ev.OnClickDraw(yellow);
+		RunUntil(() => ev.txtChips[0].text == "1");
+		long diamond = Count(3), stamps = Count(7, 7);
+		ev.OnClickSpecialGift(yellow);
+		ev.OnClickTichLuyGift(10);
+		ev.OnClickFreeChip();
+		RunFor(1f);
+		Assert.Equal(new[] { diamond, stamps }, new[] { Count(3), Count(7, 7) });
+		Assert.Equal("1", ev.txtChips[0].text);
+		ev.OnClickDraw(yellow);
+		RunUntil(() => ev.txtChips[0].text == "0");
+		ev.OnClickSpecialGift(yellow);
+		ev.OnClickTichLuyGift(10);
+		RunUntil(() => Count(3) == diamond + 10 && Count(7, 7) == stamps + 3);
+		ev.OnClickSpecialGift(yellow);
+		ev.OnClickTichLuyGift(10);
+		RunFor(1f);
+		Assert.Equal(new[] { diamond + 10, stamps + 3 }, new[] { Count(3), Count(7, 7) });
+		ev.OnClickRank();
+		RunUntil(() => ev.rankPanel.activeSelf);
+		// the player, the other player and the neighbour KimChi
+		Assert.Equal(new[] { "10", "0", "0", "" }, Array.ConvertAll(ev.txtRankScores, t => t.text));
 		Assert.Empty(errors);
 	}
 

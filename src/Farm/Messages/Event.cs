@@ -466,6 +466,14 @@ namespace Farm
 	}
 
 	[ProtoContract]
+	public class RequestLuckyRouletteFreeChip
+	{
+		public static void Serialize(Stream stream, RequestLuckyRouletteFreeChip instance) { Serializer.Serialize(stream, instance); }
+		public static RequestLuckyRouletteFreeChip Deserialize(Stream stream) { return Serializer.Deserialize<RequestLuckyRouletteFreeChip>(stream); }
+		public static RequestLuckyRouletteFreeChip Deserialize(Stream stream, RequestLuckyRouletteFreeChip instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
 	public class ResponseLuckyRouletteFreeChip
 	{
 		[ProtoMember(1)] public ResponseCode Result { get; set; }
@@ -473,6 +481,15 @@ namespace Farm
 		public static void Serialize(Stream stream, ResponseLuckyRouletteFreeChip instance) { Serializer.Serialize(stream, instance); }
 		public static ResponseLuckyRouletteFreeChip Deserialize(Stream stream) { return Serializer.Deserialize<ResponseLuckyRouletteFreeChip>(stream); }
 		public static ResponseLuckyRouletteFreeChip Deserialize(Stream stream, ResponseLuckyRouletteFreeChip instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestLuckyRoulettePlay
+	{
+		[ProtoMember(1)] public int ChipType { get; set; }
+		public static void Serialize(Stream stream, RequestLuckyRoulettePlay instance) { Serializer.Serialize(stream, instance); }
+		public static RequestLuckyRoulettePlay Deserialize(Stream stream) { return Serializer.Deserialize<RequestLuckyRoulettePlay>(stream); }
+		public static RequestLuckyRoulettePlay Deserialize(Stream stream, RequestLuckyRoulettePlay instance) { return Serializer.Merge(stream, instance); }
 	}
 
 	[ProtoContract]
@@ -487,6 +504,15 @@ namespace Farm
 	}
 
 	[ProtoContract]
+	public class RequestLuckyRouletteOpenSpecialGift
+	{
+		[ProtoMember(1)] public int ChipType { get; set; }
+		public static void Serialize(Stream stream, RequestLuckyRouletteOpenSpecialGift instance) { Serializer.Serialize(stream, instance); }
+		public static RequestLuckyRouletteOpenSpecialGift Deserialize(Stream stream) { return Serializer.Deserialize<RequestLuckyRouletteOpenSpecialGift>(stream); }
+		public static RequestLuckyRouletteOpenSpecialGift Deserialize(Stream stream, RequestLuckyRouletteOpenSpecialGift instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
 	public class ResponseLuckyRouletteOpenSpecialGift
 	{
 		[ProtoMember(1)] public ResponseCode Result { get; set; }
@@ -494,6 +520,15 @@ namespace Farm
 		public static void Serialize(Stream stream, ResponseLuckyRouletteOpenSpecialGift instance) { Serializer.Serialize(stream, instance); }
 		public static ResponseLuckyRouletteOpenSpecialGift Deserialize(Stream stream) { return Serializer.Deserialize<ResponseLuckyRouletteOpenSpecialGift>(stream); }
 		public static ResponseLuckyRouletteOpenSpecialGift Deserialize(Stream stream, ResponseLuckyRouletteOpenSpecialGift instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class RequestLuckyRouletteGetBonus
+	{
+		[ProtoMember(1)] public int Score { get; set; }
+		public static void Serialize(Stream stream, RequestLuckyRouletteGetBonus instance) { Serializer.Serialize(stream, instance); }
+		public static RequestLuckyRouletteGetBonus Deserialize(Stream stream) { return Serializer.Deserialize<RequestLuckyRouletteGetBonus>(stream); }
+		public static RequestLuckyRouletteGetBonus Deserialize(Stream stream, RequestLuckyRouletteGetBonus instance) { return Serializer.Merge(stream, instance); }
 	}
 
 	[ProtoContract]
@@ -507,9 +542,25 @@ namespace Farm
 	}
 
 	[ProtoContract]
+	public class RequestGetRanking
+	{
+		public static void Serialize(Stream stream, RequestGetRanking instance) { Serializer.Serialize(stream, instance); }
+		public static RequestGetRanking Deserialize(Stream stream) { return Serializer.Deserialize<RequestGetRanking>(stream); }
+		public static RequestGetRanking Deserialize(Stream stream, RequestGetRanking instance) { return Serializer.Merge(stream, instance); }
+	}
+
+	[ProtoContract]
+	public class MsgLuckyRank
+	{
+		[ProtoMember(1)] public MsgUserAvatar User { get; set; }
+		[ProtoMember(2)] public int Score { get; set; }
+	}
+
+	[ProtoContract]
 	public class ResponseGetRanking
 	{
 		[ProtoMember(1)] public ResponseCode Result { get; set; }
+		[ProtoMember(2)] public List<MsgLuckyRank> Ranking { get; set; } = new List<MsgLuckyRank>();
 		public static void Serialize(Stream stream, ResponseGetRanking instance) { Serializer.Serialize(stream, instance); }
 		public static ResponseGetRanking Deserialize(Stream stream) { return Serializer.Deserialize<ResponseGetRanking>(stream); }
 		public static ResponseGetRanking Deserialize(Stream stream, ResponseGetRanking instance) { return Serializer.Merge(stream, instance); }

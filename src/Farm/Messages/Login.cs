@@ -77,6 +77,9 @@ namespace Farm
 	[ProtoContract]
 	public class MsgLuckyRouletteConst
 	{
+		[ProtoMember(1)] public int ChipType { get; set; }
+		[ProtoMember(2)] public List<MsgItem> Gifts { get; set; } = new List<MsgItem>();
+		[ProtoMember(3)] public MsgItem SpecialGift { get; set; }
 	}
 
 	[ProtoContract]
@@ -88,6 +91,7 @@ namespace Farm
 	[ProtoContract]
 	public class MsgLuckyRouletteFreeChipConst
 	{
+		[ProtoMember(1)] public MsgItem Chip { get; set; }
 	}
 
 	[ProtoContract]
@@ -110,6 +114,8 @@ namespace Farm
 	[ProtoContract]
 	public class MsgLuckyRouletteBonusConst
 	{
+		[ProtoMember(1)] public int Score { get; set; }
+		[ProtoMember(2)] public List<MsgItem> Gifts { get; set; } = new List<MsgItem>();
 	}
 
 	[ProtoContract]
