@@ -88,9 +88,16 @@ public class UIEventCollectManager : MonoBehaviour
 		Global.popupList.RemovePopup(POPUP_EVENT);
 	}
 
+	// a box takes one of each item collected: without one, the event shop offers the item missing
 	public void OnClickGiftBox(string giftId)
 	{
 		Global.sound.play_click_open();
+		MsgItem lack = collectedItems.Find(i => i.Amount < 1);
+		if (lack != null)
+		{
+			UIEventBuyitem.instance.show(lack, 1 - lack.Amount);
+			return;
+		}
 		UserData.instance.Event_sendExchangeGift(GetEventId(), giftId);
 	}
 
@@ -167,14 +174,10 @@ public class UIEventCollectManager : MonoBehaviour
 		tichluy.UpdatePoint(point);
 	}
 
-	// after an exchange (or a change of the items collected): the boxes can be opened while the items suffice
+	// after an exchange (or a change of the items collected): the notify mark shows while the items suffice for a box
 	public void UpdateBtnExchangeGift(string giftId)
 	{
 		bool canExchange = eventInfo != null && EventCollectController.instance.EnoughItemToExchange(eventInfo.EventId);
-		foreach (Button button in giftBoxButtons)
-		{
-			button.interactable = canExchange;
-		}
 		btnMainEventNotify.SetActive(canExchange);
 	}
 	#endregion

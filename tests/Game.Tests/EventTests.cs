@@ -155,10 +155,9 @@ public class EventTests : GameTest
 		Assert.Equal(gold + 200, Count(2));
 		Assert.Equal(stuff + 1, Count(7, 1));
 		Assert.Equal(new[] { "1", "0" }, new[] { ev.collectedAmounts[0].text, ev.collectedAmounts[1].text });
-		Assert.False(ev.giftBoxButtons[1].interactable);
 		Assert.False(ev.btnMainEventNotify.activeSelf);
 		// without one of each item the server gives no box
-		ev.OnClickGiftBox("gift_2");
+		UserData.instance.Event_sendExchangeGift("TET", "gift_2");
 		RunFor(1f);
 		Assert.Equal("10", ev.txtTotalPoint.text);
 		Assert.Equal(gold + 200, Count(2));
@@ -189,22 +188,26 @@ public class EventTests : GameTest
 	}
 
 	[Fact]
-	public void EventShopSellsEventItems()
+	public void GiftBoxLackingAnItemOpensTheEventShop()
 	{
-		PlayScene();
+		UIEventCollectManager ev = OpenEvent();
 		UIEventBuyitem shop = Make<UIEventBuyitem>(root);
 		shop.m_prefabShopItem = Make<UIItemShop>(prefabs).gameObject;
 		Hidden(shop.mainContainer);
 		Engine.RunFrames(1);
-		shop.show(new MsgItem { Category = 19, Type = 5, Amount = 1 }, 1);
+		ev.giftBoxButtons[0].onClick.Invoke();
+		RunUntil(() => ev.collectedAmounts[1].text == "0");
+		ev.giftBoxButtons[1].onClick.Invoke();
 		Assert.True(shop.mainContainer.activeSelf);
 		UIItemShop item = shop.lstItemShops[0].GetComponent<UIItemShop>();
+		Assert.Equal(ResourceManager.getName(19, 5, Languages.Lang.NONE), item.txtName.text);
 		Assert.Equal("2", item.txtPriceDiamond.text);
-		long diamond = Count(3), melons = EventCollectController.instance.GetEvenItemCount(5);
+		long diamond = Count(3);
 		item.onClickDiamond();
 		RunUntil(() => !shop.mainContainer.activeSelf);
 		Assert.Equal(diamond - 2, Count(3));
-		Assert.Equal(melons + 1, EventCollectController.instance.GetEvenItemCount(5));
+		Assert.Equal("1", ev.collectedAmounts[1].text);
+		Assert.True(ev.btnMainEventNotify.activeSelf);
 		// twenty envelopes cost more diamonds than the player has: not bought
 		shop.show(new MsgItem { Category = 19, Type = 6, Amount = 1 }, 20);
 		shop.lstItemShops[0].GetComponent<UIItemShop>().onClickDiamond();
