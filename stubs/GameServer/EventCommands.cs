@@ -316,6 +316,10 @@ namespace GameServer
 			}
 			Ev(s).SpecialDayTaken = Now() / 86400;
 			s.Player.Add(Ev(s).SpecialDayGift);
+			// its event items go to the event's collection too, as the client counts them (EventCollectController.IncreaseEventItem)
+			foreach (MsgItem g in Ev(s).SpecialDayGift.FindAll(x => x.Category == 19)) {
+				Collect(Ev(s).Collect.Find(c => c.CollectedItems.Exists(x => x.Type == g.Type)) ?? Ev(s).Collect.Find(c => Running(Ev(s), c.EventId) != null), g);
+			}
 			a.Items.AddRange(Ev(s).SpecialDayGift);
 		}
 

@@ -275,6 +275,10 @@ public class EventTests : GameTest
 		Assert.Equal(gold + 100, Count(2));
 		Assert.Equal(cakes + 1, EventCollectController.instance.GetEvenItemCount(4));
 		Assert.False(hud.eventDailyBonusBtn.activeSelf);
+		// the event screen opened again: the server has the item in the event's collection
+		hud.lstIconEvent[0].GetComponent<UIEventIcon>().OnClickIcon();
+		RunUntil(() => events.isEventCollectShow);
+		Assert.Equal((cakes + 1).ToString(), events.collectedAmounts[0].text);
 		// one a day: asked again, the server has no gift left today
 		UserData.instance.sendRequestGetSpecialDayInfo();
 		special.OnClickGetGift();
