@@ -359,8 +359,9 @@ public partial class UserData : MonoBehaviour
     }
 
     public void SendInitNotify()
-    { // in the play scene: the mail box, then MAIL_NOTIFY keeps it up to date
+    { // in the play scene: the mail box, then MAIL_NOTIFY keeps it up to date; the saving event's state (the HUD's bonus button)
         send_MailBoxInfo();
+        sendRequestGetDiamonBonus(-1);
     }
 
     public void SavePlayTime()

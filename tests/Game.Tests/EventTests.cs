@@ -289,14 +289,16 @@ public class EventTests : GameTest
 	}
 
 	[Fact]
-	public void DiamondBonusShowsItsMarksWithoutPayments()
+	public void DiamondBonusButtonShowsAfterTheStart_ItsMarksWithoutPayments()
 	{
 		PlayScene();
+		Assert.False(hud.btnBonusDiamon.activeSelf || hud.btnBonusDiamondOutside.activeSelf);
+		Make<PlaySceneControl>(root);
+		RunUntil(() => hud.btnBonusDiamon.activeSelf || hud.btnBonusDiamondOutside.activeSelf);
 		BonusDiamonController bonus = hud.eventBonusDiamonScript;
 		hud.OnClickBonusDiamon();
 		RunUntil(() => bonus.constantsItem.transform.childCount == 2);
 		Assert.Equal("0", bonus.txtCurDiamon.text);
-		Assert.True(hud.btnBonusDiamon.activeSelf || hud.btnBonusDiamondOutside.activeSelf);
 		ItemBonusDiamon mark = bonus.constantsItem.transform.GetChild(0).GetComponent<ItemBonusDiamon>();
 		Assert.Equal("50", mark.txtPoint.text);
 		Assert.False(mark.btnRevceive.activeSelf);
