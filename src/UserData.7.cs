@@ -260,6 +260,9 @@ public partial class UserData : MonoBehaviour {
 				BirdsBankHandler.instance.ShowBirdZone();
 			}
 		}
+		if (BirdHouseControl.isShow) {
+			BirdHouseControl.instance.callRefreshShopFromBuy();
+		}
 		needOpenBirdGarden = false;
 	}
 

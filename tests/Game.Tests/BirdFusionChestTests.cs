@@ -201,6 +201,8 @@ public class BirdFusionChestTests : GameTest
 		BirdHouseShopItem item = BuyChicken();
 		Assert.True(BirdHouseControl.isShow);
 		Assert.Equal("10", item.txtPrice.text);
+		Assert.False(item.btnBuy.activeSelf);
+		Assert.True(item.status.activeSelf);
 		BirdHouseControl.instance.ShowTabEgg();
 		BirdHouseControl.instance.ShowTabBird();
 		Assert.True(BirdHouseControl.instance.scrollViewControl.gameObject.activeSelf);
