@@ -346,7 +346,7 @@ public class BirdFusionChestTests : GameTest
 	{
 		PlayScene();
 		OpenNursery();
-		long gold = User.gold, ladybugs = User.getItemCount(14, 1), clovers = User.getItemCount(13, 15);
+		long gold = User.gold, diamond = User.diamond, ladybugs = User.getItemCount(14, 1), clovers = User.getItemCount(13, 15);
 		Machine(0).OnClickBtnUpgrade();
 		FS_UpgradeSlotHandler upgrade = Nurse.panelUpgradeHandler.containerUpgrade;
 		Assert.True(upgrade.IsShow());
@@ -369,6 +369,15 @@ public class BirdFusionChestTests : GameTest
 		Assert.Equal(2, Machine(0).GetSlotInfo().Level);
 		Assert.Equal(ladybugs - 1, User.getItemCount(14, 1));
 		Assert.Equal(gold - 500, User.gold);
+
+		// the panel then offers the missing ladybug for diamonds
+		RunUntil(() => !upgrade.refUpgradeResult.gameObject.activeSelf);
+		Assert.True(upgrade.btnBuyLadyBug.gameObject.activeSelf);
+		Assert.Equal("2", upgrade.txtPriceLadyBug.text);
+		upgrade.OnClickBtnBuyLadyBug();
+		RunUntil(() => User.getItemCount(14, 1) == ladybugs);
+		Assert.Equal(diamond - 2, User.diamond);
+		Assert.False(upgrade.btnBuyLadyBug.gameObject.activeSelf);
 		AssertNoFault();
 	}
 
