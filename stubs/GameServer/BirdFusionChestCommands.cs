@@ -203,6 +203,14 @@ namespace GameServer
 			}
 		}
 
+		// the machines whose mix has had its time are done
+		static void MixesDone(Session s)
+		{
+			foreach (MsgMixPlantSlotInfo slot in s.Player.Get<MsgUserPlantNursery>().Slots) {
+				if (slot.Status == 1 && s.Player.Mixes.TryGetValue(slot.Id, out var mix) && mix.End <= Now()) slot.Status = 2;
+			}
+		}
+
 		// the seeds of a finished mix taken out; the machine is ready again
 		static void MixPlantCollect(Session s, RequestMixPlantCollect q, ResponseMixPlantCollect a)
 		{

@@ -291,6 +291,7 @@ namespace GameServer
 				if (q.Types.Count > 0 && !q.Types.Contains(m.Key)) a.GetType().GetProperty(m.Value).SetValue(a, null);
 			}
 			if (q.Types.Count == 0) a.Types.AddRange(Enum.GetValues<DataType>());
+			if (a.PlantNursery != null) MixesDone(s);
 		}
 
 		// the constants of each asked type, from const.json

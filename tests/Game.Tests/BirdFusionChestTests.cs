@@ -280,14 +280,16 @@ public class BirdFusionChestTests : GameTest
 		RunUntil(() => Nurse.botHandler.scrollAlbum.getAllChild().Count == 10);
 	}
 
-	// the first machine mixes the two plant products the player has
-	void Mix()
+	// the first machine mixes the two plant products the player has (the one at index first picked first)
+	void Mix(int first = 0)
 	{
 		Machine(0).OnClickSlot();
 		Machine(0).OnClickBtnMix();
 		FS_ChooseSeedDialogHandler dialog = Nurse.chooseSeedDialogHandler;
 		RunUntil(() => dialog.scrollView.getAllChild().Count == 2);
-		foreach (RectTransform item in dialog.scrollView.getAllChild()) item.GetComponent<FS_SeedItemScript>().OnClickItem();
+		List<RectTransform> items = dialog.scrollView.getAllChild();
+		items[first].GetComponent<FS_SeedItemScript>().OnClickItem();
+		items[1 - first].GetComponent<FS_SeedItemScript>().OnClickItem();
 		dialog.OnClickBtnMix();
 		RunUntil(() => Machine(0).GetStatus() == FS_MachineSlotHander.MachineState.MIXING);
 	}
@@ -436,6 +438,36 @@ public class BirdFusionChestTests : GameTest
 		RunUntil(() => Machine(0).GetStatus() == FS_MachineSlotHander.MachineState.READY);
 		Assert.Equal(2, User.getItemCount(9, 4));
 		Assert.Equal("name_9_4", Nurse.botHandler.scrollAlbum.getAllChild()[0].GetComponent<FS_AlbumItemScript>().txtName.text);
+		AssertNoFault();
+	}
+
+	// the nursery shown again from the player's nursery as the server has it now
+	void SyncAndReopenNursery()
+	{
+		User.send_SyncDataOne(DataType.DATA_TYPE_PLANT_NURSERY);
+		RunUntil(Answered);
+		Nurse.HideByBackKey();
+		OpenNursery();
+	}
+
+	[Fact]
+	public void MixDoneInItsTimeIsCollectedWithoutSkip()
+	{
+		PlayScene();
+		OpenNursery();
+		// mixed the other way round, the two products give a seed that grows in seconds
+		Mix(1);
+		long diamond = User.diamond, done = UserData.getServerTimeLong() + 5;
+		SyncAndReopenNursery();
+		Assert.Equal(FS_MachineSlotHander.MachineState.MIXING, Machine(0).GetStatus());
+
+		RunUntil(() => UserData.getServerTimeLong() >= done, 8f);
+		SyncAndReopenNursery();
+		Assert.True(Machine(0).goDone.activeSelf);
+		Machine(0).OnClickSlot();
+		RunUntil(() => Machine(0).GetStatus() == FS_MachineSlotHander.MachineState.READY);
+		Assert.Equal(2, User.getItemCount(9, 5));
+		Assert.Equal(diamond, User.diamond);
 		AssertNoFault();
 	}
 
