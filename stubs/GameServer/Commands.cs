@@ -242,14 +242,24 @@ namespace GameServer
 			return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		}
 
-		// without a user id: a new guest; with one: that player (a new one under that id if this process has none)
+		// without a user id: a new guest, or signed in with a social account the player that holds it (none: ERROR_ZALO_ID_NOT_EXISTED);
+		// with one: that player (a new one under that id if this process has none)
 		static void Login(Session s, LoginRequest q, LoginResponse a)
 		{
 			Dictionary<string, Player> players = s.Host.players;
 			lock (players) {
 				string id = q.Userid;
+				bool sns = string.IsNullOrEmpty(id) && q.AccountType != AccountType.GUEST;
+				if (sns) {
+					Player owner = SnsOwner(s, q.AccountType, q.Snsuserid);
+					if (owner == null) {
+						a.Result = ResponseCode.ERROR_ZALO_ID_NOT_EXISTED;
+						return;
+					}
+					id = owner.Id;
+				}
 				bool known = !string.IsNullOrEmpty(id) && players.ContainsKey(id);
-				if (known && players[id].Pass != q.Pass) {
+				if (known && !sns && players[id].Pass != q.Pass) {
 					a.Result = ResponseCode.ERROR_LOGIN_WRONG_PASS;
 					return;
 				}

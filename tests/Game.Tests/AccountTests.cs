@@ -42,11 +42,12 @@ public class AccountTests : GameTest
 		return NotifyController.instance.container.activeSelf ? NotifyController.instance.messageText.text : null;
 	}
 
-	// the next start of the game on this device: a new engine and scene, the same PlayerPrefs file and server
-	void Restart()
+	// the next start of the game on this device: a new engine and scene, the same PlayerPrefs file and server (and what the player
+	// does as the loading scene starts)
+	void Restart(Action atStart = null)
 	{
 		Engine.Reset();
-		Engine.RegisterScene("LoadingScene", Program.BuildLoadingScene);
+		Engine.RegisterScene("LoadingScene", () => { Program.BuildLoadingScene(); atStart?.Invoke(); });
 		Engine.RegisterScene("PlayScene", delegate { });
 		LoadToPlayScene();
 	}
@@ -195,6 +196,32 @@ public class AccountTests : GameTest
 		Assert.Equal("facebook_diff", Notice());
 		Assert.Equal("fb-1", User.userFacebookID);
 		Assert.False(FBManager.IsLogined());
+		Assert.Empty(errors);
+	}
+
+	[Fact]
+	public void FacebookSignInOnANewDeviceReachesTheMappedAccount_AnUnknownIdStartsAGuest()
+	{
+		ConnectSocialPanel panel = null;
+		PlayScene(() => panel = SnsPanel());
+		FBManager.SetTestProfile("fb-1", "Minh", "token-1");
+		Connect(panel, false);
+		string first = User.userGameID;
+		// a new device, no game id saved: the player signs in with Facebook as the game starts
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.Save();
+		Restart(() => FBManager.getInstance().Login(User.OnLoginFacebookCallback));
+		Assert.Equal(first, User.userGameID);
+		Assert.Equal("fb-1", User.userFacebookID);
+		Assert.Equal(AccountType.FACEBOOK, User.userAccountType);
+
+		// a Facebook id no account holds is refused: the game goes on as a new guest
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.Save();
+		FBManager.SetTestProfile("fb-2", "Tuan", "token-2");
+		Restart(() => FBManager.getInstance().Login(User.OnLoginFacebookCallback));
+		Assert.NotEqual(first, User.userGameID);
+		Assert.Equal(AccountType.GUEST, User.userAccountType);
 		Assert.Empty(errors);
 	}
 
