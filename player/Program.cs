@@ -102,6 +102,7 @@ public static class Program
 		user.errorText = Add<Text>(userObject, "ErrorText");
 		user.relogDialog = Window(userObject, "RelogDialog");
 		user.chooseSnsTypeDialog = Window(userObject, "ChooseSnsTypeDialog");
+		user.webView = userObject.AddComponent<WebViewHandler>();
 
 		GameObject canvas = new GameObject("Canvas");
 		canvas.SetActive(false);

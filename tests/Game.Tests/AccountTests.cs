@@ -471,7 +471,6 @@ public class AccountTests : GameTest
 	{
 		InterfaceHandler hud = null;
 		PlayScene(() => hud = Hud());
-		User.webView = User.gameObject.AddComponent<WebViewHandler>();
 		hud.onClickFanpage();
 		Assert.Equal("notify_cannot_connect_server", Notice());
 		Engine.Step();
