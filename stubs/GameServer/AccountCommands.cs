@@ -93,7 +93,8 @@ namespace GameServer
 			if (ix.SnsIdFacebook.Length > 0 && !string.IsNullOrEmpty(q.FacebookDisplayname)) MapSns(s.Player, AccountType.FACEBOOK, ix.SnsIdFacebook, q.FacebookDisplayname, q.FacebookAvatar);
 		}
 
-		// cheat codes beyond money and level: stock from the constants, and the day's counters back to zero
+		// cheat codes beyond money and level: stock from the constants, the day's counters back to zero, a dog added or raised a level,
+		// and the promotion of that id made the one offered
 		static void CheatStock(Session s, string code, long value)
 		{
 			ResponseGetConst shop = Data.Const(ConstantType.CONSTANT_SHOP), pots = Data.Const(ConstantType.CONSTANT_POT), plants = Data.Const(ConstantType.CONSTANT_PLANT);
@@ -104,6 +105,19 @@ namespace GameServer
 				case "+pot": foreach (MsgPotConst p in pots.Pot.Items) s.Player.Add(5, p.Id, 1); break;
 				case "add_plant_product": foreach (MsgPlantConst p in plants.Plant.Items) s.Player.Add(20, p.Id, n); break;
 				case "pet_hungry": foreach (MsgPet p in s.Player.PetHouse.Pets) p.TimeFull = 0; break;
+				case "addPet":
+					MsgPetConst dog = Data.Const(ConstantType.CONSTANT_PET_ONLY).Pet.Items.Find(x => !s.Player.PetHouse.Pets.Exists(p => p.Id == x.Id));
+					if (dog != null) s.Player.Add(11, dog.Id, 1);
+					break;
+				case "pet_gain_level":
+					MsgPet active = ActiveDog(s.Player.PetHouse);
+					if (active != null && Data.Const(ConstantType.CONSTANT_PET_LEVEL).PetLevel.Items.Exists(x => x.Level == active.Level + 1)) active.Level++;
+					break;
+				case string promotion when promotion.StartsWith("promotion_shop "):
+					Events e = Ev(s);
+					MsgUserPromotionShop offer = e?.Promotions.Find(x => x.PromoId == int.Parse(promotion.Substring(15)));
+					if (offer != null) s.Player.State[typeof(MsgUserPromotionShop)] = e.Promotion = offer;
+					break;
 				case "resetdaily":
 					s.Player.Storage.ShopBuyCounters.Clear();
 					foreach (MsgPet p in s.Player.PetHouse.Pets) p.PlayToday = p.BathToday = p.VipCustomerInviteToday = 0;

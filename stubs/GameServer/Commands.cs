@@ -454,7 +454,7 @@ namespace GameServer
 			}
 		}
 
-		// only when the login said so (HasCheat); the codes that change what the reply carries
+		// only when the login said so (HasCheat); the codes that change what the reply carries, and a social account's mapping cleared
 		static void Cheat(Session s, RequestCheat q, ResponseCheat a)
 		{
 			if (!GameServerHost.HasCheat) {
@@ -472,6 +472,10 @@ namespace GameServer
 					}
 					break;
 				case "pet_heart": s.Player.Add(22, 0, 100); break;
+				case "reset_sns_map":
+					Player owner = SnsOwner(s, q.SnsType, q.SnsId);
+					if (owner != null) MapSns(owner, q.SnsType, string.Empty, null, null);
+					break;
 				default: CheatStock(s, q.Code, q.Value); break;
 				case "instant_ripen": foreach (MsgGardenSlot g in s.Player.Garden.Slots) if (g.Plant != null && g.Plant.Id != 0) g.Plant.Status = PlantStatus.STATUS_RIPEN; break;
 			}

@@ -34,6 +34,8 @@ namespace GameServer
 		public MsgItemInvite ItemInvite { get; set; }
 		public List<MsgItem> ItemInviteGift { get; set; }
 		public ResponseSavingPayInfo Saving { get; set; }
+		public List<MsgUserPromotionShop> Promotions { get; set; }
+		// the promotion offered (the first unless a cheat code chose another)
 		public MsgUserPromotionShop Promotion { get; set; }
 		public ResponseDMSConst DiamondRush { get; set; }
 		public long SpecialDayTaken;
@@ -60,8 +62,11 @@ namespace GameServer
 			e.ItemInvite.EndTime += now;
 			e.Saving.StartDate += now;
 			e.Saving.EndDate += now;
-			e.Promotion.TimeStart += now;
-			e.Promotion.TimeEnd += now;
+			foreach (MsgUserPromotionShop p in e.Promotions) {
+				p.TimeStart += now;
+				p.TimeEnd += now;
+			}
+			e.Promotion = e.Promotions[0];
 			e.DiamondRush.StartTime = (now + long.Parse(e.DiamondRush.StartTime)).ToString();
 			e.DiamondRush.EndTime = (now + long.Parse(e.DiamondRush.EndTime)).ToString();
 			return e;

@@ -227,11 +227,16 @@ namespace GameServer
 			a.TargetPet = pet;
 		}
 
+		// the house's active dog, the one that goes with the player
+		static MsgPet ActiveDog(MsgUserPetHouse house)
+		{
+			return house.Pets.Count > 0 ? house.Pets[Math.Clamp(house.ActivePetIndex, 0, house.Pets.Count - 1)] : null;
+		}
+
 		// the other players of this server with what the dog sniffs for: coins under a plant, a bug, a worm, a hungry dog
 		static List<Player> Sniff(Session s, int type, out ResponseCode result)
 		{
-			MsgUserPetHouse house = s.Player.PetHouse;
-			MsgPet dog = house.Pets.Count > 0 ? house.Pets[Math.Clamp(house.ActivePetIndex, 0, house.Pets.Count - 1)] : null;
+			MsgPet dog = ActiveDog(s.Player.PetHouse);
 			result = dog == null ? ResponseCode.ERROR_PET_NOT_ACTIVE : dog.TimeFull < Now() ? ResponseCode.ERROR_PET_HUNGRY : ResponseCode.SUCCESS;
 			List<Player> found = new List<Player>();
 			if (result != ResponseCode.SUCCESS) return found;

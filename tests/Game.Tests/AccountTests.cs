@@ -699,6 +699,39 @@ public class AccountTests : GameTest
 	}
 
 	[Fact]
+	public void CheatCodesAddADogRaiseTheActiveOneClearTheSnsMappingAndChooseThePromotion()
+	{
+		GameServerHost.HasCheat = true;
+		CheatControl cheat = null;
+		ConnectSocialPanel panel = null;
+		DogPlayHouseHandler house = null;
+		PlayScene(() => { cheat = Cheats(); panel = SnsPanel(); house = DiningRoom(); });
+		int dogs = User.Pets.Pets.Count;
+		cheat.cheatRescuePet();
+		RunUntil(() => Answered() && User.Pets.Pets.Count == dogs + 1);
+		Assert.Equal(3, User.Pets.Pets.Last().Id);
+
+		house.Show(0, 1, DogPlayHouseHandler.RoomName.DinningRoom);
+		int level = User.Pets.Pets[User.Pets.ActivePetIndex].Level;
+		house.CheatLevelDog();
+		RunUntil(() => Answered() && User.Pets.Pets[User.Pets.ActivePetIndex].Level == level + 1);
+
+		Zalo.SetTestProfile("zalo-1", "Lan", "code-1");
+		Connect(panel, true);
+		cheat.clearSNSMapping();
+		RunUntil(() => Answered() && User.userZaloID == string.Empty);
+
+		// the server runs its promotions: the one asked for becomes the player's
+		GameServerHost.EventsOn = true;
+		cheat.cheatPromotion(2);
+		RunUntil(Answered);
+		User.send_SyncDataOne(DataType.DATA_TYPE_PROMOTION);
+		RunUntil(() => User.PromoShop.Count > 0);
+		Assert.Equal(2, User.PromoShop[0].PromoId);
+		Assert.Empty(errors);
+	}
+
+	[Fact]
 	public void ItemHintShowsWhatTheItemGivesWhilePressed()
 	{
 		HintBoardControl hint = null;
