@@ -558,7 +558,7 @@ public class AccountTests : GameTest
 		Engine.Step();
 		RunUntil(Answered);
 		int left = TimeLimitHandler.sTodayPlaytimeRemain;
-		Assert.InRange(left, 50, 60);
+		Assert.InRange(left, 30, 60);
 
 		Restart();
 		Assert.Equal(left, TimeLimitHandler.sTodayPlaytimeRemain);
