@@ -730,12 +730,12 @@ public partial class UserData : MonoBehaviour
 		ResponseFriendWaterPlant response = ResponseFriendWaterPlant.Deserialize(data);
 		if (response.Result == ResponseCode.SUCCESS)
 		{
-			GardenManager.Water(response.OwnerSlot);
+			GardenManager.Water(response.OwnerSlot, true);
 			Global.SpamItem.SpamResource(response.ListItem, GardenManager.GetSlotPosition(response.SlotId), 0);
 
 			updateItemAmount(response.ListItem);
 			refreshHUD();
-			GardenManager.LoadSlot(response.OwnerSlot);
+			GardenManager.LoadSlot(response.OwnerSlot, true);
 		}
 		else if (response.Result == ResponseCode.ERROR_INVALID_FRIEND_CODE)
 		{

@@ -97,7 +97,7 @@ namespace GameServer
 			[CommandId.FRIEND_COLLECT_GOLD] = R<RequestFriendCollectGold, ResponseFriendCollectGold>(FriendCollectGold),
 			[CommandId.FRIEND_CATCH_BUG] = R<RequestFriendCatchBug, ResponseFriendCatchBug>(FriendCatchBug),
 			[CommandId.FRIEND_PUT_WORM] = R<RequestFriendPutWorm, ResponseFriendPutWorm>(FriendPutWorm),
-			[CommandId.FRIEND_WATER_PLANT] = R<RequestFriendWaterPlant, ResponseFriendWaterPlant>(),
+			[CommandId.FRIEND_WATER_PLANT] = R<RequestFriendWaterPlant, ResponseFriendWaterPlant>(FriendWater),
 			[CommandId.ACCEPT_GIFT_CHEST] = R<RequestAcceptGiftChest, ResponseAcceptGiftChest>(AcceptChest),
 			[CommandId.GIFT_BOX] = R<RequestGiftBox, ResponseGiftBox>(GiftBoxInfo),
 			[CommandId.ACCEPT_GIFT] = R<RequestAcceptGift, ResponseAcceptGift>(AcceptGift),

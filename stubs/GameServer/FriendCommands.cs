@@ -178,6 +178,20 @@ namespace GameServer
 			}
 		}
 
+		// a visitor waters a friend's seed that needs water: it starts growing
+		static void FriendWater(Session s, RequestFriendWaterPlant q, ResponseFriendWaterPlant a)
+		{
+			MsgGardenSlot slot = FriendSlot(s, q.FriendId, q.SlotId, out Player owner);
+			a.OwnerSlot = slot;
+			if (slot == null || slot.Plant.Status != PlantStatus.STATUS_SEED) {
+				a.Result = ResponseCode.ERROR_GARDEN_PLANT_INVALID_STATUS;
+				return;
+			}
+			slot.Plant.TimeWater = Now();
+			slot.Plant.Status = PlantStatus.STATUS_GROWING_BUD;
+			GardenChanged(owner, slot.Pos);
+		}
+
 		// a visitor sprays the pest on a friend's plant, once each; the pest dies when its health is spent
 		static void FriendSpray(Session s, RequestFriendSprayPest q, ResponseFriendSprayPest a)
 		{

@@ -197,6 +197,30 @@ public class FriendTests : GameTest
 		Assert.Equal(gold + 50 - 200 + 50, user.gold);
 	}
 
+	// a touch on the seed of a player visited from the strangers' list waters it: his slot grows on the server, my own garden's
+	// seed stays a seed
+	[Fact]
+	public void WaterAFriendsSeedByTouch()
+	{
+		PlayScene();
+		using OtherPlayer other = new OtherPlayer(server.TcpPort);
+		UserData user = UserData.instance;
+		user.send_visitFriend(other.Id, 0, true);
+		RunUntil(() => user.currentFriendGameID == other.Id && !user.isLoadingFriend);
+		SlotHandler seed = FriendSlot(p => p.Status == PlantStatus.STATUS_SEED);
+		int pos = seed.slotData.Pos;
+		Global.focus.seedFinger = null;
+		seed.wateringAnim.gameObject.SetActive(false);
+		seed.onClick();
+		Assert.True(seed.wateringAnim.gameObject.activeSelf);
+		RunUntil(() => !seed.wateringAnim.gameObject.activeSelf);
+		RunUntil(() => user.requestMessageListID.Count == 0 && user.handleMessageList.Count == 0);
+		MsgGardenPlant his = other.Send<RequestLoadGardenSlot, ResponseLoadGardenSlot>(CommandId.LOAD_GARDEN_SLOT, new RequestLoadGardenSlot { SlotIds = { pos } }).Slots[0].Plant;
+		Assert.Equal(PlantStatus.STATUS_GROWING_BUD, his.Status);
+		Assert.Equal(PlantStatus.STATUS_SEED, garden.GetSlotHandler(pos).slotData.Plant.Status);
+		Assert.Equal(his.TimeWater, seed.slotData.Plant.TimeWater);
+	}
+
 	static MsgMail Ask(string to, int cat, int type)
 	{
 		MsgMail m = new MsgMail { ReceiverId = to, MailText = "help" };
@@ -349,17 +373,27 @@ public class FriendTests : GameTest
 		Assert.Equal(2, his.GiftBox.GBox.Find(b => b.GiftId == 1).MGift.Amount);
 	}
 
+	// a friend's worm and watering show in my garden; his watering takes only a seed that needs water
 	[Fact]
-	public void AFriendsWormShowsInMyGarden()
+	public void AFriendsWormAndWateringShowInMyGarden()
 	{
 		PlayScene();
 		using OtherPlayer other = new OtherPlayer(server.TcpPort);
-		int pos = UserData.instance.userGarden.Slots.Find(s => s.Plant != null && s.Plant.Id > 0 && Growing(s.Plant)).Pos;
+		List<MsgGardenSlot> slots = UserData.instance.userGarden.Slots;
+		int pos = slots.Find(s => s.Plant != null && s.Plant.Id > 0 && Growing(s.Plant)).Pos;
 		ResponseFriendPutWorm put = other.Send<RequestFriendPutWorm, ResponseFriendPutWorm>(CommandId.FRIEND_PUT_WORM,
 			new RequestFriendPutWorm { FriendId = UserData.instance.userGameID, SlotId = pos });
 		Assert.Equal(FriendActionResult.FRIEND_ACTION_RESULT_SUCCESS, put.ActionResult);
 		RunUntil(() => garden.GetSlotHandler(pos).slotData.Plant.PestHealth == 1);
 		Assert.Equal(1, garden.GetSlotHandler(pos).slotData.Plant.PestId);
+
+		int seed = slots.Find(s => s.Plant?.Status == PlantStatus.STATUS_SEED).Pos;
+		Func<int, ResponseCode> water = at => other.Send<RequestFriendWaterPlant, ResponseFriendWaterPlant>(CommandId.FRIEND_WATER_PLANT,
+			new RequestFriendWaterPlant { FriendId = UserData.instance.userGameID, SlotId = at }).Result;
+		Assert.Equal(ResponseCode.SUCCESS, water(seed));
+		Assert.Equal(ResponseCode.ERROR_GARDEN_PLANT_INVALID_STATUS, water(seed));
+		Assert.Equal(ResponseCode.ERROR_GARDEN_PLANT_INVALID_STATUS, water(pos));
+		RunUntil(() => garden.GetSlotHandler(seed).slotData.Plant.Status == PlantStatus.STATUS_GROWING_BUD);
 	}
 
 	// the invite / share list the scene holds (friend items with their check mark), the friends' and the neighbours' tabs
