@@ -338,6 +338,7 @@ public class FriendGiftboxesHandler : MonoBehaviour
 		}
 		else
 		{
+			for (int i = 0; i < giftBoxes.Length; i++) giftBoxes[i].GetComponent<GiftboxHandler>().giftId = i + 1;
 			List<MsgGift> gifts = BGObjectsHandler.instance.userGiftboxInfo.GBox;
 			foreach (MsgGift gift in gifts)
 			{

@@ -12,6 +12,8 @@ public class GiftboxHandler : MonoBehaviour
 	public AvatarLoader senderAvatar;
 
 	public MsgGift currentBoxInfo;
+	// which box of the garden it is (from 1), as the gift box screen gives it
+	public int giftId;
 
 	public void LoadBoxInfo(MsgGift info)
 	{
@@ -37,6 +39,25 @@ public class GiftboxHandler : MonoBehaviour
 				senderAvatar.load(currentBoxInfo.SenderAvatar, true);
 			}
 		}
+	}
+
+	// a touch on one of my boxes: an unhired box offers the hire, a box holding a gift gives it to me
+	public void OnClickBox()
+	{
+		if (currentBoxInfo == null)
+		{
+			FriendGiftboxesHandler.instance.ShowPopUpHire(new MsgGift { GiftId = giftId });
+		}
+		else if (giftObj.activeSelf)
+		{
+			UserData.instance.requestAcceptGiftbox(giftId);
+		}
+	}
+
+	// the box's reject button: the gift in it is thrown away
+	public void OnClickReject()
+	{
+		UserData.instance.requestRejectGiftbox(giftId);
 	}
 
 	// a friend's hired box takes one gift

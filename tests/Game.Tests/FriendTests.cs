@@ -265,35 +265,44 @@ public class FriendTests : GameTest
 		Assert.Equal(7, Assert.Single(his.Mail).MList[0].Category);
 	}
 
-	// a gift box of my garden hired for gold; a friend puts two seeds in it (the mail push reloads my boxes) and I accept them
+	// my gift box screen: the first box touched offers the hire and is hired for gold; a friend puts two seeds in it (the mail push
+	// reloads my boxes), a touch takes them; he puts two more, the box's reject button throws them away and the box stays hired
 	[Fact]
-	public void HireAGiftBoxAFriendFillsAndAcceptTheGift()
+	public void GiftBoxesHiredAcceptedAndRejectedByTouch()
 	{
 		PlayScene();
 		using OtherPlayer other = new OtherPlayer(server.TcpPort);
-		FriendGiftboxesHandler gifts = Make<FriendGiftboxesHandler>(n: 2, depth: 1);
-		Drop(gifts.scrollView);
-		gifts.scrollView = Scroll(gifts.transform);
-		for (int i = 0; i < gifts.giftBoxes.Length; i++) gifts.giftBoxes[i] = Make<GiftboxHandler>(gifts.transform).gameObject;
-		Engine.RunFrames(1);
+		FriendGiftboxesHandler gifts = GiftBoxScreen();
 		UserData user = UserData.instance;
 		user.requestUserGiftboxesInfo();
 		RunUntil(() => bg.userHireGiftInfo != null && bg.userHireGiftInfo.Count == 2);
-		long gold = user.gold, seeds = user.getItemCount(9, 1);
-		gifts.ShowPopUpHire(new MsgGift { GiftId = 1 });
-		gifts.OnHire(0);
-		RunUntil(() => user.gold == gold - 100);
-		Assert.False(gifts.popUpHireBox.activeSelf);
+		bg.OnClickGiftBox();
+		Assert.False(gifts.friendObj.activeSelf);
 		GiftboxHandler box = gifts.giftBoxes[0].GetComponent<GiftboxHandler>();
+		long gold = user.gold, seeds = user.getItemCount(9, 1);
+		box.OnClickBox();
+		Assert.True(gifts.popUpHireBox.activeSelf);
+		gifts.OnHire(0);
+		RunUntil(() => user.gold == gold - 100 && !gifts.popUpHireBox.activeSelf);
 		Assert.True(box.hiredObj.activeSelf);
+		// a hired, empty box: a touch asks nothing
+		box.OnClickBox();
+		Assert.False(gifts.popUpHireBox.activeSelf);
+		Assert.Empty(user.requestMessageListID);
 
 		MsgGiftVisitConst gift = new MsgGiftVisitConst { GiftId = 1, Gift = new MsgItem { Category = 9, Type = 1, Amount = 2 } };
-		ResponseGiftFriend put = other.Send<RequestGiftFriend, ResponseGiftFriend>(CommandId.GIFT_FRIEND, new RequestGiftFriend { FriendId = user.userGameID, GiftsList = { gift } });
-		Assert.Equal(ResponseCode.SUCCESS, put.Result);
-		RunUntil(() => bg.userGiftboxInfo.GBox.Exists(b => b.GiftId == 1 && b.MGift?.Amount == 2));
-		user.requestAcceptGiftbox(1);
-		RunUntil(() => user.getItemCount(9, 1) == seeds + 2);
-		Assert.False(box.giftObj.activeSelf);
+		foreach (Action touch in new Action[] { box.OnClickBox, box.OnClickReject }) {
+			ResponseGiftFriend put = other.Send<RequestGiftFriend, ResponseGiftFriend>(CommandId.GIFT_FRIEND, new RequestGiftFriend { FriendId = user.userGameID, GiftsList = { gift } });
+			Assert.Equal(ResponseCode.SUCCESS, put.Result);
+			RunUntil(() => bg.userGiftboxInfo.GBox.Exists(b => b.GiftId == 1 && b.MGift?.Amount == 2));
+			bg.OnClickGiftBox();
+			Assert.True(box.giftObj.activeSelf);
+			touch();
+			RunUntil(() => !box.giftObj.activeSelf);
+		}
+		Assert.True(box.hiredObj.activeSelf);
+		Assert.Null(bg.userGiftboxInfo.GBox.Find(b => b.GiftId == 1).MGift);
+		Assert.Equal(seeds + 2, user.getItemCount(9, 1));
 	}
 
 	// the gift box screen as the scene holds it: two boxes of mine and two of the visited friend's, the list of gifts to give
@@ -313,34 +322,6 @@ public class FriendTests : GameTest
 		gifts.gameObject.SetActive(true);
 		Engine.RunFrames(1);
 		return gifts;
-	}
-
-	// a friend's gift in my hired box, seen on the gift box screen, rejected: the box stays hired and empty, nothing comes to my storage
-	[Fact]
-	public void RejectAFriendsGiftEmptiesMyBox()
-	{
-		PlayScene();
-		using OtherPlayer other = new OtherPlayer(server.TcpPort);
-		FriendGiftboxesHandler gifts = GiftBoxScreen();
-		UserData user = UserData.instance;
-		user.requestUserGiftboxesInfo();
-		RunUntil(() => bg.userHireGiftInfo != null && bg.userHireGiftInfo.Count == 2);
-		gifts.ShowPopUpHire(new MsgGift { GiftId = 1 });
-		gifts.OnHire(0);
-		GiftboxHandler box = gifts.giftBoxes[0].GetComponent<GiftboxHandler>();
-		RunUntil(() => box.currentBoxInfo != null);
-		MsgGiftVisitConst gift = new MsgGiftVisitConst { GiftId = 1, Gift = new MsgItem { Category = 9, Type = 1, Amount = 2 } };
-		other.Send<RequestGiftFriend, ResponseGiftFriend>(CommandId.GIFT_FRIEND, new RequestGiftFriend { FriendId = user.userGameID, GiftsList = { gift } });
-		RunUntil(() => bg.userGiftboxInfo.GBox.Exists(b => b.GiftId == 1 && b.MGift?.Amount == 2));
-		bg.OnClickGiftBox();
-		Assert.False(gifts.friendObj.activeSelf);
-		Assert.True(box.giftObj.activeSelf);
-		long seeds = user.getItemCount(9, 1);
-		user.requestRejectGiftbox(1);
-		RunUntil(() => !box.giftObj.activeSelf);
-		Assert.True(box.hiredObj.activeSelf);
-		Assert.Null(bg.userGiftboxInfo.GBox.Find(b => b.GiftId == 1).MGift);
-		Assert.Equal(seeds, user.getItemCount(9, 1));
 	}
 
 	// visiting a friend with a hired box: the gift list shows my seeds; two of them dragged onto his box leave my storage and fill it
