@@ -703,6 +703,7 @@ public class FriendListHandler : MonoBehaviour
 						MsgItem mailItem = new MsgItem();
 						mailItem.Category = requestItem.cat;
 						mailItem.Type = requestItem.type;
+						mailItem.Amount = requestItem.amount;
 						mail.MList.Add(mailItem);
 					}
 					mails.Add(mail);
@@ -762,6 +763,7 @@ public class FriendListHandler : MonoBehaviour
 							MsgItem mailItem = new MsgItem ();
 							mailItem.Category = requestItem.cat;
 							mailItem.Type = requestItem.type;
+							mailItem.Amount = requestItem.amount;
 							mail.MList.Add (mailItem);
 						}
 						mails.Add (mail);

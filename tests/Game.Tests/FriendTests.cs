@@ -445,6 +445,33 @@ public class FriendTests : GameTest
 		Assert.Equal(1, zalo[1].m_iSendInvite);
 	}
 
+	// out of fertilizer: the quick get's ask button, the neighbours' tab, a Zalo neighbour who plays here checked and asked;
+	// his mail asks for the amount the quick get offers
+	[Fact]
+	public void AskANeighbourForAnItem()
+	{
+		PlayScene();
+		using OtherPlayer other = new OtherPlayer(server.TcpPort);
+		FriendListHandler list = InviteList();
+		QuickGetItemHandler quick = Make<QuickGetItemHandler>();
+		quick.descText.AddComponent<Text>();
+		SignInZalo();
+		UserData user = UserData.instance;
+		user.send_RequestFriendsInfo(new List<MsgUserAvatar> { new MsgUserAvatar { UserId = other.Id, SnsId = "zalo-f", AccountType = AccountType.ZALO } }, true);
+		RunUntil(() => SNSFriendInfo.instance.NeighborList.Count == 1);
+		quick.Show(13, 1);
+		Assert.Equal("x2", quick.askFriendNum.text);
+		quick.OnClickAskFriend();
+		list.changeTabNeighbor();
+		RunUntil(() => list.scrollViewNeighbors.Allchilds.Count == 1);
+		list.scrollViewNeighbors.Allchilds[0].GetComponent<Button>().onClick.Invoke();
+		list.sendRequests();
+		RunUntil(() => !list.container.activeSelf && user.requestMessageListID.Count == 0 && user.handleMessageList.Count == 0);
+		MsgMail mail = Assert.Single(other.Send<RequestUserMailBox, ResponseUserMailBox>(CommandId.MAIL_BOX, new RequestUserMailBox()).Mail);
+		MsgItem asked = Assert.Single(mail.MList);
+		Assert.Equal(new long[] { 13, 1, 2 }, new long[] { asked.Category, asked.Type, asked.Amount });
+	}
+
 	// not signed in to Zalo or Facebook: the invite and the photo buttons ask to sign in first, nothing is sent
 	[Fact]
 	public void InviteAndPhotoWithoutSignInAskToSignIn()
