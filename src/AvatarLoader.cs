@@ -49,18 +49,19 @@ public class AvatarLoader : MonoBehaviour {
 			yield break;
 		}
 
-		if (www.texture != null) {
+		Texture2D tex = www.texture;
+		if (tex != null) {
 			if (this.GetComponent<SpriteRenderer> () != null) {
 				SpriteRenderer sprrender = this.GetComponent<SpriteRenderer> ();
 				float width = sprrender.sprite.rect.width * 2;
 				float height = sprrender.sprite.rect.height * 2;
-				sprrender.sprite = Sprite.Create (www.texture, new Rect (0, 0, www.texture.width, www.texture.height), Vector2.one * 0.5f);
-				this.transform.localScale = new Vector3 (width / www.texture.width, height / www.texture.height, 1);
+				sprrender.sprite = Sprite.Create (tex, new Rect (0, 0, tex.width, tex.height), Vector2.one * 0.5f);
+				this.transform.localScale = new Vector3 (width / tex.width, height / tex.height, 1);
 				isLoad = true;
 				this.enabled = false;
 			} else if (this.GetComponent<Image> () != null) {
 				Image image = this.GetComponent<Image> ();
-				image.sprite = Sprite.Create (www.texture, new Rect (0, 0, www.texture.width, www.texture.height), Vector2.one * 0.5f);;
+				image.sprite = Sprite.Create (tex, new Rect (0, 0, tex.width, tex.height), Vector2.one * 0.5f);;
 				isLoad = true;
 				this.enabled = false;
 			}
