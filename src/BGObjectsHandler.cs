@@ -406,6 +406,8 @@ public class BGObjectsHandler : MonoBehaviour {
         catStealGold.SetActive(false);
         catStealBug.SetActive(false);
 
+        penguinStealGold.SetActive(false);
+        penguinStealBug.SetActive(false);
 
 
         dogNotify.SetActive(false);
@@ -580,21 +582,25 @@ public class BGObjectsHandler : MonoBehaviour {
         {
             stealGold.SetActive(true);
             catStealGold.SetActive(true);
+            penguinStealGold.SetActive(true);
         }
         else
         {
             stealGold.SetActive(false);
             catStealGold.SetActive(false);
+            penguinStealGold.SetActive(false);
         }
         if (UserData.instance.petDiary.CollectLadyBug > 0)
         {
             stealBug.SetActive(true);
             catStealBug.SetActive(true);
+            penguinStealBug.SetActive(true);
         }
         else
         {
             stealBug.SetActive(false);
             catStealBug.SetActive(false);
+            penguinStealBug.SetActive(false);
         }
     }
 
