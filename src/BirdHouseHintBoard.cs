@@ -135,6 +135,7 @@ public class BirdHouseHintBoard : MonoBehaviour {
         }
 
         height =150 + (Mathf.CeilToInt(numiContainItem / 2f) * Mathf.Abs (vertical_lessDiech));
+        luckyGift.SetActive(false);
         if (info.SpecialGiftItems != null && info.SpecialGiftItems.Count > 0)
         {
             float x2 = normalGift.GetComponent<RectTransform>().anchoredPosition.x;
