@@ -468,7 +468,8 @@ public class BirdMoveHandler : MonoBehaviour
                     twPosition.enabled = false;
                     twPosition.SetOnFinished(OnReachWater);
                     twPosition.from = birdTransform.anchoredPosition;
-                twPosition.to = BirdsBankHandler.instance.aWaterPos[Random.Range (0, BirdsBankHandler.instance.aWaterPos.Length)].anchoredPosition;
+                RectTransform waterPos = BirdsBankHandler.instance.aWaterPos[Random.Range (0, BirdsBankHandler.instance.aWaterPos.Length)];
+                twPosition.to = new Vector2(waterPos.anchoredPosition.x, waterPos.anchoredPosition.y + SWIM_SPEED);
                 twPosition.duration = Vector2.Distance(twPosition.from, twPosition.to) / FLY_SPEED;
                     twPosition.ResetToBeginning();
                     twPosition.PlayForward();
@@ -635,6 +636,8 @@ public class BirdMoveHandler : MonoBehaviour
 		currentZone = targetZone;
         if (currentZone == Zone.Tree) {
             skeAnim.gameObject.transform.localPosition = new Vector3(oldPos.x, oldPos.y, Z_ON_BRANGE);
+        } else if (currentZone == Zone.Water) {
+            skeAnim.gameObject.transform.localPosition = new Vector3(oldPos.x, oldPos.y, Z_WATER);
         } else {
 		skeAnim.gameObject.transform.localPosition = new Vector3 (oldPos.x, oldPos.y, Z_GROUND);
         }
