@@ -222,7 +222,7 @@ public class BirdsBankHandler : MonoBehaviour
 
 	public void HideBirdZone()
 	{
-		CameraManager.ShowBackLayerCamera(true);
+		if (!UserData.s_isInPetHouse) CameraManager.ShowBackLayerCamera(true);
 		birdZoneContainer.SetActive(false);
 		Global.interfaceHandler.UnloadInterfaceBirdbank();
 		isShow = false;
