@@ -25,7 +25,7 @@ public class BonusDiamonController : MonoBehaviour {
 	{
 		Global.interfaceHandler.MoveAllOut(0.3f);
 		isShow = true;
-		if (this.gameObject.activeSelf) InterfaceHandler.ShowAPopup();
+		if (!this.gameObject.activeSelf) InterfaceHandler.ShowAPopup();
 		UIManager.instance.setEnableGround(false);
 		this.gameObject.SetActive(true);
 		UserData.instance.sendRequestGetDiamonBonus (-1);
