@@ -21,6 +21,8 @@ public class CatDialog : MonoBehaviour {
 
 	private bool m_IsHaveProduct;
 
+	private Coroutine m_AddItemCoroutine;
+
 
 	// Use this for initialization
 	void Awake () {
@@ -89,8 +91,9 @@ public class CatDialog : MonoBehaviour {
 		m_ItemList.Clear ();
 		m_IsHaveProduct = false;
 
-		StopCoroutine (AddItemToListItem ());
-		StartCoroutine (AddItemToListItem ());
+		if (m_AddItemCoroutine != null)
+			StopCoroutine (m_AddItemCoroutine);
+		m_AddItemCoroutine = StartCoroutine (AddItemToListItem ());
 	}
 
 	IEnumerator AddItemToListItem()
