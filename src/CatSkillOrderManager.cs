@@ -367,6 +367,8 @@ public class CatSkillOrderManager : MonoBehaviour {
 		foreach (MsgQuestAction item in m_CrQuestData.Actions) {
 			if (item.Requirement.Params [0] == 34) {
 				category = 20;
+			} else if (item.Requirement.Params [0] == 35) {
+				category = 14;
 			} else if (item.Requirement.Params [0] == 36) {
 				category = 5;
 			} else {
