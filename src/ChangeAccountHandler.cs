@@ -221,7 +221,7 @@ public class ChangeAccountHandler : MonoBehaviour {
 
         SocialManagerHandler.LoadPicture(currentAcctType, currentUID, currentAvatarUrl, ref avatar, 128, 128);
 
-        previousAccTextDesc.text = ResourceManager.getText("last_played", Languages.Package.INGAME).Replace("<time>", Utils.ConvertSecondToString(UserData.getElapseTime((int)previousAcc.MSecLastLogin), TIME_FORMAT.IF_SHORT_THEN_MORE_DETAILS));
+        previousAccTextDesc.text = ResourceManager.getText("last_played", Languages.Package.INGAME).Replace("<time>", Utils.ConvertSecondToString(UserData.getElapseTime((int)(previousAcc.MSecLastLogin / 1000)), TIME_FORMAT.IF_SHORT_THEN_MORE_DETAILS));
         previousAccLevel.text = previousAcc.Level.ToString();
         if (mappingAccountType == AccountType.ZALO)
         {

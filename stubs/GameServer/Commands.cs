@@ -277,7 +277,7 @@ namespace GameServer
 			a.UserId = s.Player.Id;
 			a.LoginPass = s.Player.Pass;
 			a.Servertime = Now();
-			s.Player.Indexer.MSecLastLogin = a.Servertime;
+			s.Player.Indexer.MSecLastLogin = a.Servertime * 1000L;
 			a.ControlFlags = new MsgClientControlFlags { CLIENTFEATURECOLECTGOLDMULTISLOTS = true };
 			a.DmsOn = GameServerHost.DmsOn;
 			a.DmsGoogleOn = GameServerHost.DmsGoogleOn;
