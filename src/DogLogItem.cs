@@ -60,6 +60,9 @@ public class DogLogItem : MonoBehaviour {
         if (info.FriendDisplayName == null || info.FriendDisplayName == string.Empty) {
             displayName = info.FriendId;
         }
+        else {
+            displayName = info.FriendDisplayName;
+        }
 
         Image avatarImage = this.avatar.GetComponent<Image>();
         if (avatarImage != null) {
