@@ -274,7 +274,8 @@ public class DogMainRoomControl : MonoBehaviour
 		int i = 0;
 		while (i < Pets.Pets.Count)
 		{
-			AddDog(Pets.Pets[i].Id);
+			if (listUserPets == null || listUserPets.Count <= i)
+				AddDog(Pets.Pets[i].Id);
 			Utils.debugYellow("______ADD Dog______: " + Pets.Pets[i].Id);
 			yield return new WaitForSeconds(waitTime);
 			i++;
@@ -286,7 +287,9 @@ public class DogMainRoomControl : MonoBehaviour
 		int i = 0;
 		while (i < Pets.Pets.Count)
 		{
-			AddPet(petType, Pets.Pets[i].Id);
+			List<PetInfo> currentList = petType == (int)global::PetType.PET_CAT ? listUserCats : listUserPenguins;
+			if (currentList == null || currentList.Count <= i)
+				AddPet(petType, Pets.Pets[i].Id);
 			Utils.debugYellow("______ADD Cat______: " + Pets.Pets[i].Id);
 			yield return new WaitForSeconds(waitTime);
 			i++;
