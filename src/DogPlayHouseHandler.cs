@@ -36,7 +36,7 @@ public class DogPlayHouseHandler : MonoBehaviour {
     {
 
       Farm.MsgPet petInfo = selectedDog.GetComponent<PetInfo>().GetDogInfo();
-      Farm.MsgPetConst petPetConst = UserData.instance.GetConstPet(0, petInfo.Id);
+      Farm.MsgPetConst petPetConst = UserData.instance.GetConstPet(petInfo.Type, petInfo.Id);
       if (s_currentRoom == RoomName.PlayRoom)
       {
 
@@ -994,7 +994,7 @@ public class DogPlayHouseHandler : MonoBehaviour {
   {
     PetInfo petInfo = selectedDog.GetComponent<PetInfo>();
     Farm.MsgPet petAnimal = petInfo.GetDogInfo(); // get msg of pet
-    Farm.MsgPetConst petPetConst = UserData.instance.GetConstPet(0, petAnimal.Id); // get const of petID in petAnimal
+    Farm.MsgPetConst petPetConst = UserData.instance.GetConstPet(petAnimal.Type, petAnimal.Id); // get const of petID in petAnimal
 
     int serverTime = UserData.getServerTime();
     int sec = (serverTime - (int)petAnimal.SecHappyBase);
@@ -1026,7 +1026,7 @@ public class DogPlayHouseHandler : MonoBehaviour {
   {
     PetInfo petInfo = selectedDog.GetComponent<PetInfo>();
     Farm.MsgPet petAnimal = petInfo.GetDogInfo(); // get msg of pet
-    Farm.MsgPetConst petPetConst = UserData.instance.GetConstPet(0, petAnimal.Id); // get const of petID in petAnimal
+    Farm.MsgPetConst petPetConst = UserData.instance.GetConstPet(petAnimal.Type, petAnimal.Id); // get const of petID in petAnimal
 
     int serverTime = UserData.getServerTime();
     int sec = (serverTime - (int)petAnimal.SecHappyBase);
@@ -1065,7 +1065,7 @@ public class DogPlayHouseHandler : MonoBehaviour {
 
     PetInfo petInfo = selectedDog.GetComponent<PetInfo>();
     Farm.MsgPet petAnimal = petInfo.GetDogInfo(); // get msg of pet
-    Farm.MsgPetConst petPetConst = UserData.instance.GetConstPet(0, petAnimal.Id); // get const of petID in petAnimal
+    Farm.MsgPetConst petPetConst = UserData.instance.GetConstPet(petAnimal.Type, petAnimal.Id); // get const of petID in petAnimal
 
     int serverTime = UserData.getServerTime();
     int sec = (serverTime - (int)petAnimal.SecTidyBase);
@@ -1097,7 +1097,7 @@ public class DogPlayHouseHandler : MonoBehaviour {
   {
     PetInfo petInfo = selectedDog.GetComponent<PetInfo>();
     Farm.MsgPet petAnimal = petInfo.GetDogInfo(); // get msg of pet
-    Farm.MsgPetConst petPetConst = UserData.instance.GetConstPet(0, petAnimal.Id); // get const of petID in petAnimal
+    Farm.MsgPetConst petPetConst = UserData.instance.GetConstPet(petAnimal.Type, petAnimal.Id); // get const of petID in petAnimal
 
     int serverTime = UserData.getServerTime();
     int sec = (serverTime - (int)petAnimal.SecTidyBase);
@@ -1119,12 +1119,12 @@ public class DogPlayHouseHandler : MonoBehaviour {
 
   public void OnResponseResetPlay(Farm.ResponsePetResetPlay response)
   {
-    Show(0, response.PetId, s_currentRoom);
+    Show(_petType, response.PetId, s_currentRoom);
   }
 
   public void OnResponseResetBath(Farm.ResponsePetResetBath response)
   {
-    Show(0, response.PetId, s_currentRoom);
+    Show(_petType, response.PetId, s_currentRoom);
   }
 
   public void OnResponseBathDog(Farm.ResponsePetTakeBath response)
@@ -1833,10 +1833,6 @@ public class DogPlayHouseHandler : MonoBehaviour {
         {
           if (exchange.Id == responseFishing.IdExchange)
           {
-            foreach (Farm.MsgItem source in exchange.ItemsSource)
-            {
-              UserData.instance.updateItemAmount(source, false);
-            }
             foreach (Farm.MsgItem dest in exchange.ItemsDest)
             {
               destItem = dest;
