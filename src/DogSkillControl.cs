@@ -40,7 +40,7 @@ public class DogSkillControl : MonoBehaviour
 	public void show()
 	{
         MsgPet pet = UserData.instance.GetActivePet(global::PetType.PET_DOG);
-        if (pet.Id == 1)
+        if (pet != null && pet.Id == 1)
         {
             return;
         }
