@@ -95,7 +95,7 @@ public class DogfeedPethintManager : MonoBehaviour
 		int i = 0;
 
 		string textSkill = ResourceManager.getText("pethint_skill",Package.INGAME,Lang.NONE);
-		int totalBite = _petConst.ProtectRateBasispoint + _levelCount.BiteRateBasispoint;
+		int totalBite = _petConst.ProtectRateBasispoint + (_levelCount != null ? _levelCount.BiteRateBasispoint : 0);
 
 		int hutche_id = UserData.instance.GetPetHouseID(room_type);
 		Farm.MsgPetHouseConst house_const = UserData.instance.GetPetHouseConst (hutche_id);
@@ -115,7 +115,7 @@ public class DogfeedPethintManager : MonoBehaviour
 
 			if (room_type == 1) {
 				textSkill += ResourceManager.getTextWithPara("pethint_catbite",""+((itotalBite)/100),Package.INGAME);
-				string sCus = ResourceManager.getText("pethint_cat_invite", Package.INGAME, Lang.NONE).Replace("<num>",_levelCount.VipCustomerInviteDaily.ToString());
+				string sCus = ResourceManager.getText("pethint_cat_invite", Package.INGAME, Lang.NONE).Replace("<num>",(_levelCount != null ? _levelCount.VipCustomerInviteDaily : 0).ToString());
 				textSkill += sCus;
 				i += 1;
 			} else if (room_type == 0) {
@@ -254,6 +254,9 @@ public class DogfeedPethintManager : MonoBehaviour
 			Farm.MsgPetLevelConst level = dictLevelConst [i];
 			
 			Farm.MsgPetLevelSkill nextLevelSkill = getPetSkillFromLevel (level, petID);
+			if (curSkill == null || nextLevelSkill == null) {
+				continue;
+			}
 			
 			if (nextLevelSkill.BiteRateBasispoint > curSkill.BiteRateBasispoint) {
 				nextSkill.type = PetNextSkillInfo.TYPE_BITE;
