@@ -191,7 +191,9 @@ public class FS_ChooseSeedDialogHandler : MonoBehaviour {
             float MixPlantCostGoldPerResultSeedSeedToCoefficient = SFusionSeedManager.s_ListMixGeneralConst.MixPlantCostGoldPerResultSeedSeedToCoefficient;
             float MixPlantCostGoldPerResultSeedLevelCoefficeint = SFusionSeedManager.s_ListMixGeneralConst.MixPlantCostGoldPerResultSeedLevelCoefficeint;
             float MixPlantCostGoldPerResultSeedBase = SFusionSeedManager.s_ListMixGeneralConst.MixPlantCostGoldPerResultSeedBase;
-            MsgMixPlantDetailConst mixSeedConstInfo = SFusionSeedManager.s_DictMixPlantConst[seed1][seed2];
+            MsgMixPlantDetailConst mixSeedConstInfo = (SFusionSeedManager.s_DictMixPlantConst.ContainsKey(seed1) && SFusionSeedManager.s_DictMixPlantConst[seed1].ContainsKey(seed2))
+                ? SFusionSeedManager.s_DictMixPlantConst[seed1][seed2]
+                : SFusionSeedManager.s_DictMixPlantConst[seed2][seed1];
             MsgMixPlantSlotInfo info = SFusionSeedManager.Instance.midHandler.GetSlotInfoByID(crSlotID);
             MsgMixPlantSlotLevelConst slotMixSeedConstInfo = SFusionSeedManager.GetConstSlotLevel(info.Level);
             float finalGold = MixPlantCostGoldPerResultSeedSeedFromCoefficient * priceSeed1 + MixPlantCostGoldPerResultSeedSeedToCoefficient * priceSeed2 + MixPlantCostGoldPerResultSeedBase + MixPlantCostGoldPerResultSeedLevelCoefficeint * UserData.instance.level;
