@@ -25,7 +25,7 @@ public class FS_MidHandler : MonoBehaviour {
             else {
                 Farm.MsgMixPlantSlotInfo slot = new Farm.MsgMixPlantSlotInfo();
                 slot.Id = i + 1;
-                if (listSlot[i - 1].GetStatus() == FS_MachineSlotHander.MachineState.LOCKED || listSlot[i - 1].GetStatus() == FS_MachineSlotHander.MachineState.CANNOT_UNLOCK) {
+                if (i > 0 && (listSlot[i - 1].GetStatus() == FS_MachineSlotHander.MachineState.LOCKED || listSlot[i - 1].GetStatus() == FS_MachineSlotHander.MachineState.CANNOT_UNLOCK)) {
                     slot.Status = -2;
                 }
                 else {
