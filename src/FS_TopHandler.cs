@@ -188,8 +188,8 @@ public class FS_TopHandler : MonoBehaviour {
         curGold = (long)newValue;
         txtGold.text = Utils.convertNumberINHUDToStringWithCommas(curGold);
     }
-    void tweenOnUpdateCallBack_Diamond(int newValue) {
-        curDiamond = newValue;
+    void tweenOnUpdateCallBack_Diamond(float newValue) {
+        curDiamond = (long)newValue;
         txtDiamond.text = Utils.convertNumberINHUDToStringWithCommas(curDiamond);
     }
 
