@@ -35,6 +35,7 @@ public class FlyingGloveHandler : MonoBehaviour {
         {
             CancelInvoke("OnDoneTween");
             OnDoneTween();
+            isFlying = true;
         }
         target = SMysteryChestManager.Instance.GetPositionFlyTo();
         this.gameObject.transform.parent = target.parent;
