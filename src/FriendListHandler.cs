@@ -341,7 +341,7 @@ public class FriendListHandler : MonoBehaviour
 								onClickItem (tabIndex, gameObj, snsInfo);
 							});
 
-							if (tabFriendsSelectAll) {
+							if (tabFriendsSelectAll && (info.m_iSendInvite==0 || curAction==ACTION_SHARE)) {
 								foreach (Transform child in gameObj.transform) {
 									switch (child.name) {
 									case "IconCheckSelected":
@@ -439,7 +439,11 @@ public class FriendListHandler : MonoBehaviour
 								onClickItem (tabIndex, gameObj, snsInfo);
 							});
 
-							if (tabNeighborsSelectAll) {
+							if (tabNeighborsSelectAll && (
+								(info.m_iSendAskFert<3&&info.m_iSendAskFert==info.m_iSendFert&&curAction==ACTION_ASK_FERT)
+								||(info.m_iSendAskSpray<3&&info.m_iSendAskSpray==info.m_iSendSpray&&curAction==ACTION_ASK_SPRAY)
+								||(curAction!=ACTION_ASK_FERT&&curAction!=ACTION_ASK_SPRAY)
+							)) {
 								foreach (Transform child in gameObj.transform) {
 									switch (child.name) {
 									case "IconCheckSelected":
