@@ -789,6 +789,11 @@ public class FriendListPanel : MonoBehaviour
         {
             int randomIndex = Random.Range(0, neighbors.Count);
             SNSFriendInfoDetail friend = neighbors[randomIndex];
+            if (currentVisitFriendObj != null && currentVisitFriendInfo != null)
+            {
+                loadFriendItem(ref currentVisitFriendObj, currentVisitFriendInfo, false);
+            }
+            currentVisitFriendObj = m_aNeighborItemLists.Find(o => o != null && o.name == friend.userGameInfo.UserId);
             currentVisitFriendInfo = friend;
             UserData.instance.send_visitFriend(friend.userGameInfo.UserId, friend.userGameInfo.FriendCode, false);
         }
