@@ -16,6 +16,7 @@ public class GoldStackHandler : MonoBehaviour
 
     public int              currentCoins, currentCoinPicked;
     Vector3[]               coinPos;
+    Vector3                 stackCenter;
 
     bool                    isInited;
     bool                    markedClean = false;
@@ -33,6 +34,7 @@ public class GoldStackHandler : MonoBehaviour
     void Start()
     {
         coinPos     = new Vector3[LIMIT_COINS_PER_STACK];
+        stackCenter = transform.position;
         IdleCoins   = new GameObject[LIMIT_COINS_PER_STACK];
         for(int i = 0; i < LIMIT_COINS_PER_STACK; i++)
         {
@@ -82,11 +84,12 @@ public class GoldStackHandler : MonoBehaviour
             y        = dest.y + Random.Range(-0.5f, 0.5f);
             z        = dest.z - 0.59f;
             
-            diffX = x - coinPos[index].x;
-            diffY = y - coinPos[index].y;
+            diffX = dest.x - stackCenter.x;
+            diffY = dest.y - stackCenter.y;
 
             coinPos[index] = new Vector3(x, y, z);
         }
+        stackCenter = dest;
         pickZoneScript.CalculateRect(diffX, diffY);
     }
 
