@@ -947,7 +947,7 @@ public class InteractiveDialogHandler : MonoBehaviour
 
     private void show()
     {
-        if (!containerItem.activeSelf)
+        if (!container.activeSelf)
         {
             InterfaceHandler.ShowAPopup();
         }
@@ -993,6 +993,7 @@ public class InteractiveDialogHandler : MonoBehaviour
     private void hide()
     {
         isQuickClose = true;
+        intervalTextUpdateTime = 0f;
         twAlpha.PlayReverse();
         twScale.PlayReverse();
         twAlphaBG.PlayReverse();
@@ -1111,13 +1112,13 @@ public class InteractiveDialogHandler : MonoBehaviour
             MsgPetLevelSkill mPetLevelSkill = UserData.instance.GetPetLevelSkill(levelUp, petLevelUpType, petLevelUpID);
             int numSkill = 0;
             string skillText = ResourceManager.getText("pethint_skill");
-            int biteRate = (pConstPet.ProtectRateBasispoint + mPetLevelSkill.BiteRateBasispoint);
+            int biteRate = (pConstPet.ProtectRateBasispoint + (mPetLevelSkill != null ? mPetLevelSkill.BiteRateBasispoint : 0));
             if (biteRate > 0)
             {
                 if (petLevelUpType == 1)
                 {
                     skillText += ResourceManager.getTextWithPara("pethint_catbite", ((biteRate) / 100)+"");
-                    string pethintCatInvite = ResourceManager.getText("pethint_cat_invite").Replace("<num>", mPetLevelSkill.VipCustomerInviteDaily.ToString());
+                    string pethintCatInvite = ResourceManager.getText("pethint_cat_invite").Replace("<num>", (mPetLevelSkill != null ? mPetLevelSkill.VipCustomerInviteDaily : 0).ToString());
                     skillText += pethintCatInvite;
                     numSkill++;
                 }
