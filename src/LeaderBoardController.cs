@@ -570,6 +570,10 @@ public class LeaderBoardController : MonoBehaviour
             int len = LevelList.Length;
             for (int i = 1; i < len - 1; i++)
             {
+                if (!trophyDic.ContainsKey("trophy_" + i))
+                {
+                    continue;
+                }
                 LeaderBoardTrophyItem item = trophyDic["trophy_" + i].gameObject.GetComponent<LeaderBoardTrophyItem>();
                 if (level >= i)
                 {
@@ -686,7 +690,7 @@ public class LeaderBoardController : MonoBehaviour
         {
             from = LevelList[level2];
 
-            if (level2 + 1 <= LevelList.Length)
+            if (level2 + 1 < LevelList.Length)
             {
                 to = LevelList[level2 + 1];
             }
@@ -754,7 +758,7 @@ public class LeaderBoardController : MonoBehaviour
                 return i - 1;
             }
         }
-        return LevelList.Length;
+        return LevelList.Length - 1;
     }
 
     RectTransform getBodyByLvlLevel(int lvlLevel)
