@@ -14,6 +14,7 @@ public class LeaderBoardTrophyItem : MonoBehaviour {
 	private long amount;
 	private bool isInit = false;
 	public GameObject pf_item;
+	private List<GameObject> lstClone = new List<GameObject>();
 	
 	// Use this for initialization
 	void Start () {
@@ -51,9 +52,12 @@ public class LeaderBoardTrophyItem : MonoBehaviour {
 			float start_posy = -125;
 			float z =  transform.position.z;
 			int idx = 0;
+			foreach (GameObject oldclone in lstClone) Destroy(oldclone);
+			lstClone.Clear();
 
 			foreach (MsgItem item in lstitem) {
 				GameObject itemclone = (GameObject)Instantiate(pf_item, Vector3.zero,Quaternion.identity);
+				lstClone.Add(itemclone);
 				itemclone.transform.GetComponent<RectTransform>().anchoredPosition=  new Vector2(start_posx +posx * idx,start_posy);
 				itemclone.transform.SetParent(transform,false);
 				itemclone.GetComponent<ItemUIControl>().init(item.Category,item.Type,(int)item.Amount,true);
