@@ -474,7 +474,7 @@ public class PetController : MonoBehaviour
             else if (myPet.Pets[0].Status == 3) // pet is sleeping
             {
                 state = PetState.Waiting;
-                Farm.MsgPetConst constPet = UserData.instance.GetConstPet(UserData.PET_CAT_INDEX, myPet.Pets[0].Id); // Only care about cat
+                Farm.MsgPetConst constPet = UserData.instance.GetConstPet(pType, myPet.Pets[0].Id); // Constants of this pet type
                 if (constPet != null)
                 {
                     long deltaTime = constPet.SecSleep - (UserData.getServerTimeLong() - myPet.Pets[0].TimeLastGrow); // seconds
