@@ -418,7 +418,7 @@ public class PetInfo : MonoBehaviour
 				var _time = (int)(petInfo.TimeFull - petInfo.TimeFullStart);
 				if (_time > 0)
 				{
-					ExpDrop = petInfo.DropExpTotal / (_time / petConst.DropExpInterval);
+					ExpDrop = petInfo.DropExpTotal / Math.Max (1, _time / petConst.DropExpInterval);
 					if (ExpDrop < 1)
 						ExpDrop = 1;
 				}
@@ -493,6 +493,7 @@ public class PetInfo : MonoBehaviour
 				if (_value2 == 0)
 				{
 					a = j;
+					break;
 				}
 			}
 
