@@ -366,7 +366,7 @@ public class PetRoomController : MonoBehaviour
 			oBtnFishing.SetActive(true);
 			oBtnFishStore.SetActive(true);
 		}
-		Farm.MsgPetConst constPetInfo = UserData.instance.GetConstPet(ConstantData.SPECIES_DOG, curId);
+		Farm.MsgPetConst constPetInfo = UserData.instance.GetConstPet(curType, curId);
 		int curServerTime = UserData.getServerTime();
         btnBath.SetValue(CurpetInfo.Tidy, CurpetInfo.SecTidyBase, constPetInfo.TidyDecreasePerMinute, constPetInfo.TidyMax);
         btnPlay.SetValue(CurpetInfo.Happy, CurpetInfo.SecHappyBase, constPetInfo.HappyDecreasePerMinute, constPetInfo.HappyMax);
