@@ -253,6 +253,10 @@ public class QuickGetItemHandler : MonoBehaviour {
                     buySingleObj.SetActive(false);
                 }
             }
+            else
+            {
+                buySingleObj.SetActive(false);
+            }
         }
         else
         {
