@@ -115,12 +115,12 @@ public class ScrollViewController : MonoBehaviour
             float dx;
             if (!isVertical)
             {
-                 dx = container_rectTRansform.anchoredPosition.x + idx * gap_item_x;
+                 dx = -idx * gap_item_x;
                 container_rectTRansform.anchoredPosition = new Vector2(dx, container_rectTRansform.anchoredPosition.y);
             }
             else
             {
-                dx = container_rectTRansform.anchoredPosition.y - idx * gap_item_y;
+                dx = -idx * gap_item_y;
                 container_rectTRansform.anchoredPosition = new Vector2(container_rectTRansform.anchoredPosition.x, dx);
             }
         }else{
@@ -357,7 +357,7 @@ public class ScrollViewController : MonoBehaviour
         reOrderAllItem(index);
         if (reSize)
         {
-            updateSizeOfScrollRectDependOnCount(index);
+            updateSizeOfScrollRectDependOnCount(Allchilds.Count);
         }
     }
     public void AddChildSortName(GameObject item, string name){
@@ -391,11 +391,7 @@ public class ScrollViewController : MonoBehaviour
                     item.GetComponent<RectTransform>().anchoredPosition = new Vector2(dx1, dy1);
                     for(int j = index1; j < Allchilds.Count; j++){
                         var child = Allchilds[j];
-                        if (isVertical){
-                            child.anchoredPosition = new Vector3(child.anchoredPosition.x, child.anchoredPosition.y + gap_item_y, 0);
-                        }else{
-                            child.anchoredPosition = new Vector3(child.anchoredPosition.x + gap_item_x, child.anchoredPosition.y, 0);
-                        }
+                        child.anchoredPosition = getSortedItemPosition(j + 1);
                         Utils.debug("updateNeighborsList other x:"+child.anchoredPosition.x+" y:"+child.anchoredPosition.y+" index:"+j);
                     }
 
@@ -465,11 +461,7 @@ public class ScrollViewController : MonoBehaviour
                         item.GetComponent<RectTransform>().anchoredPosition = new Vector2(dx, dy);
                         for(int j = index; j < Allchilds.Count; j++){
                             var child = Allchilds[j];
-                            if (isVertical){
-                                child.anchoredPosition = new Vector3(child.anchoredPosition.x, child.anchoredPosition.y + gap_item_y, 0);
-                            }else{
-                                child.anchoredPosition = new Vector3(child.anchoredPosition.x + gap_item_x, child.anchoredPosition.y, 0);
-                            }
+                            child.anchoredPosition = getSortedItemPosition(j + 1);
                             Utils.debug("updateNeighborsList other x:"+child.anchoredPosition.x+" y:"+child.anchoredPosition.y+" index:"+j);
                         }
 
@@ -561,6 +553,15 @@ public class ScrollViewController : MonoBehaviour
             }
         }
     }
+    private Vector2 getSortedItemPosition(int index)
+    {
+        if (!isVertical)
+        {
+            return new Vector2(begin_item_x + gap_item_x * (index % col_item) + index / (col_item * row_item) * col_item * gap_item_x,
+                begin_item_y + gap_item_y * ((index % (col_item * row_item)) / col_item));
+        }
+        return new Vector2(begin_item_x + gap_item_x * (index % col_item), begin_item_y + gap_item_y * Mathf.FloorToInt(index / col_item));
+    }
     void unloadTop(ref GameObject gameObj){
         if(gameObj != null){
             var childs = gameObj.GetComponentsInChildren<UnityEngine.Transform>();
@@ -628,7 +629,7 @@ public class ScrollViewController : MonoBehaviour
         rectTransformObj.anchoredPosition = new Vector3(dx, dy, 0);
         if (reSize)
         {
-            updateSizeOfScrollRectDependOnCount(index);
+            updateSizeOfScrollRectDependOnCount(index + 1);
         }
         Allchilds.Add(rectTransformObj);
     }
@@ -637,10 +638,13 @@ public class ScrollViewController : MonoBehaviour
     {
         if (index >= 0 && index < Allchilds.Count)
         {
+            Vector2 prevPosition = Allchilds[index].anchoredPosition;
             for (int i = index + 1; i < Allchilds.Count; i++)
             {
                 var child = Allchilds[i];
-                child.anchoredPosition = new Vector3(child.anchoredPosition.x - gap_item_x, child.anchoredPosition.y - gap_item_y, 0);
+                Vector2 curPosition = child.anchoredPosition;
+                child.anchoredPosition = prevPosition;
+                prevPosition = curPosition;
             }
             Allchilds.RemoveAt(index);
         }
@@ -705,7 +709,7 @@ public class ScrollViewController : MonoBehaviour
         }
         else
         {
-            page = Mathf.FloorToInt(-container_rectTRansform.anchoredPosition.x / gap_item_x);
+            page = Mathf.FloorToInt(-container_rectTRansform.anchoredPosition.x / (gap_item_x * col_item));
         }
         lastIndex = page;
         if (page < dotBar.Length && page >= 0)
@@ -798,7 +802,7 @@ public class ScrollViewController : MonoBehaviour
                 {
                     numCol++;
                 }
-                spaceOfScrollView = gap_item_x * (col_item >0 ?col_item -1: numCol);
+                spaceOfScrollView = gap_item_x * (numCol - 1);
                 if (spaceOfScrollView > scrollView_orginal_size)
                 {
                     container_rectTRansform.sizeDelta = new Vector2(spaceOfScrollView + gap_item_x, container_rectTRansform.sizeDelta.y);
@@ -812,7 +816,7 @@ public class ScrollViewController : MonoBehaviour
                 {
                     numRow++;
                 }
-                spaceOfScrollView = Math.Abs(gap_item_y) * (row_item > 0 ? row_item - 1 : numRow);
+                spaceOfScrollView = Math.Abs(gap_item_y) * (numRow - 1);
                 if (spaceOfScrollView > scrollView_orginal_size)
                 {
                 container_rectTRansform.sizeDelta = new Vector2(container_rectTRansform.sizeDelta.x, spaceOfScrollView + Math.Abs(gap_item_y));
@@ -882,25 +886,25 @@ public class ScrollViewController : MonoBehaviour
             {
                 if (autoAlignPage)
                 {
-                    dx = scrollRect_rectTransfrom.sizeDelta.x / 2 + gap_item_x * (index % col_item) + index / (col_item * row_item) * col_item * gap_item_x;
+                    dx = scrollRect_rectTransfrom.sizeDelta.x / 2 + gap_item_x * (i % col_item) + i / (col_item * row_item) * col_item * gap_item_x;
                 }
                 else
                 {
-                    dx = begin_item_x + gap_item_x * (index % col_item) + index / (col_item * row_item) * col_item * gap_item_x;
+                    dx = begin_item_x + gap_item_x * (i % col_item) + i / (col_item * row_item) * col_item * gap_item_x;
                 }
-                dy = begin_item_y + gap_item_y * ((index % (col_item * row_item)) / col_item);
+                dy = begin_item_y + gap_item_y * ((i % (col_item * row_item)) / col_item);
             }
             else
             {
-                dx = begin_item_x + gap_item_x * (index % col_item);
-                dy = begin_item_y + gap_item_y * Mathf.FloorToInt(index / col_item);
+                dx = begin_item_x + gap_item_x * (i % col_item);
+                dy = begin_item_y + gap_item_y * Mathf.FloorToInt(i / col_item);
             }
             
-            RectTransform rectTransformObj =  container_item.transform.GetChild(index).GetComponent<RectTransform>() ;
+            RectTransform rectTransformObj =  container_item.transform.GetChild(i).GetComponent<RectTransform>() ;
             rectTransformObj.anchoredPosition = new Vector3(dx, dy, 0);
             if (i == index)
             {
-                Allchilds.Add(rectTransformObj);
+                Allchilds.Insert(index, rectTransformObj);
             }
         }
     }
