@@ -14,7 +14,7 @@ public class ShopCamera : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        float w = Screen.width / Screen.height * delta;
+        float w = (float)Screen.width / Screen.height * delta;
         float x = (1.0f - w) / 2 * delta2;
         cam.rect = new Rect(x, 0, w, 1);
 	}
