@@ -315,6 +315,7 @@ public class ShopHandler : MonoBehaviour {
 				UIitem.SetActive(false);
 				UIitem.GetComponent<UIItemShop>().init(itemevent, shopType, true, 0);
 
+				foreach(MsgEventItemSale shops in shopInfos) if(shops.ShopId == itemevent.Id && Equals(shops.EventItem, itemevent.SellItem)) eventID = shops.EventId;
 				if(eventID.Length > 0) UIitem.GetComponent<UIItemShop>().SetEventid(eventID);
 
 				UIitem.transform.SetParent(containerSale.transform, false);
@@ -540,6 +541,7 @@ public class ShopHandler : MonoBehaviour {
 				UIitem.SetActive(false);
 				UIitem.GetComponent<UIItemShop>().init(itemevent, shopType, true, 0);
 
+				foreach(MsgEventItemSale shops in shopInfos) if(shops.ShopId == itemevent.Id && Equals(shops.EventItem, itemevent.SellItem)) eventID = shops.EventId;
 				if(eventID.Length > 0) UIitem.GetComponent<UIItemShop>().SetEventid(eventID);
 
 				UIitem.transform.SetParent(containerSupport.transform, false);
@@ -580,6 +582,7 @@ public class ShopHandler : MonoBehaviour {
 				UIitem.SetActive(false);
 				UIitem.GetComponent<UIItemShop>().init(itemevent, shopType, true, 0);
 
+				foreach(MsgEventItemSale stamp in shopInfos) if(stamp.ShopId == itemevent.Id && Equals(stamp.EventItem, itemevent.SellItem)) eventID = stamp.EventId;
 				if(eventID.Length > 0) UIitem.GetComponent<UIItemShop>().SetEventid(eventID);
 
 				UIitem.transform.SetParent(containerStamp.transform, false);
@@ -606,14 +609,14 @@ public class ShopHandler : MonoBehaviour {
 			scrollViewControl.scrollRect.content = containerSupport.GetComponent<RectTransform>();
 
 			if(supportHarscroll){
-				containerSupport.GetComponent<RectTransform>().anchoredPosition = new Vector2(supportTo, containerSupport.transform.position.y);
+				containerSupport.GetComponent<RectTransform>().anchoredPosition = new Vector2(supportTo, containerSupport.GetComponent<RectTransform>().anchoredPosition.y);
 				supportHarscroll = false;
 			}
 		}else if(shopType == SHOP_SEED) {
 			isLoadSeed = true;
 			containerSeed.GetComponent<RectTransform>().sizeDelta = new Vector2(containerSeed.transform.childCount * xx, yy);
 			scrollViewControl.scrollRect.content = containerSeed.GetComponent<RectTransform>();
-			containerSeed.GetComponent<RectTransform>().anchoredPosition = new Vector2(seedTo, containerSeed.transform.position.y);
+			containerSeed.GetComponent<RectTransform>().anchoredPosition = new Vector2(seedTo, containerSeed.GetComponent<RectTransform>().anchoredPosition.y);
 		}else if(shopType == SHOP_DECORD) {
 			isLoadDecor = true;
 			containerDecor.GetComponent<RectTransform>().sizeDelta = new Vector2(containerDecor.transform.childCount * xx, yy);
