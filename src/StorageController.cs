@@ -182,6 +182,7 @@ public class StorageController : MonoBehaviour
 			tweenalpha.PlayReverse();
 			tweenalphabgImage.PlayReverse ();
 			tweenalphablackbg.PlayReverse ();
+			CancelInvoke("HideBehind");
 			CameraManager.ShowBackLayerCamera(true);
 			CameraManager.ShowHud(true);
 			
@@ -204,6 +205,7 @@ public class StorageController : MonoBehaviour
 		tweenalpha.PlayReverse();
 		tweenalphablackbg.PlayReverse ();
 		tweenalphabgImage.PlayReverse ();
+		CancelInvoke("HideBehind");
 		CameraManager.ShowBackLayerCamera(true);
 		CameraManager.ShowHud(true);
 
@@ -526,6 +528,15 @@ public class StorageController : MonoBehaviour
 			imgpot = ResourceManager.getSpriteFromAssetBundle (url, string.Concat (name_Pot, level_storageBarn));
 			
 		}
+
+		if (imgbot != null) imgBot.sprite = imgbot;
+		if (imgtop != null) imgTop.sprite = imgtop;
+		if (imgmid != null) imgMid.sprite = imgmid;
+		if (imgsl != null) imgSideLeft.sprite = imgsl;
+		if (imgsr != null) imgSideRight.sprite = imgsr;
+		if (imgplant != null) imgPlant.sprite = imgplant;
+		if (imgother != null) imgOther.sprite = imgother;
+		if (imgpot != null) imgPot.sprite = imgpot;
 	}
 
 	public void hideUIUpgrade_____________(){
