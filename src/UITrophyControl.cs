@@ -156,6 +156,7 @@ public class UITrophyControl : MonoBehaviour
             instance.tweenalpha.PlayReverse();
             instance.tweenalphablackbg.PlayReverse();
             instance.tweenalphabgImage.PlayReverse();
+            if (instance.IsInvoking("HideBehind")) instance.CancelInvoke("HideBehind");
             CameraManager.ShowBackLayerCamera(true);
             CameraManager.ShowHud(true);
             instance.Invoke("deactive", instance.durationPlayShow + instance.delayPlayShow);
