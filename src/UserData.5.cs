@@ -493,6 +493,10 @@ public partial class UserData : MonoBehaviour
             GoldTrophyConst = response.TrophyGold.Trophy;
             LeaderBoardController.goldList = new long[GoldTrophyConst.Count + 1];
             LeaderBoardController.goldList[0] = 0;
+            for (int i = 0; i < GoldTrophyConst.Count; i++)
+            {
+                LeaderBoardController.goldList[i + 1] = GoldTrophyConst[i].NeededValue;
+            }
         }
         // Trophy Level 
         if (response.TrophyLevel != null)
@@ -995,6 +999,7 @@ public partial class UserData : MonoBehaviour
         }
         refreshHUD();
 
+        bool isPetAdded = false;
         if (ShopHandler.isShow)
         {
             Global.shopControl.refesh(shopID, buyAmount, moneyType);
@@ -1022,12 +1027,14 @@ public partial class UserData : MonoBehaviour
                     newPet.TimeFull = 0;
                     Pets.Pets.Add(newPet);
                     isNewPet = true;
+                    isPetAdded = true;
                 }
                 else if (shopItem.SellItem.Category == 18)
                 {
                     if (Pets != null && Pets.HouseStore != null)
                     {
                         Pets.HouseStore.Add(shopItem.SellItem.Type);
+                        isPetAdded = true;
                     }
                     else
                     {
@@ -1065,7 +1072,7 @@ public partial class UserData : MonoBehaviour
 
         if (Global.UImanager.IBShop.isShow)
         {
-            if (shopItem.SellItem.Category == 11)
+            if (shopItem.SellItem.Category == 11 && !isPetAdded)
             {
                 Farm.MsgPet newPet = new Farm.MsgPet();
                 newPet.Id = shopItem.SellItem.Type;
@@ -1075,7 +1082,7 @@ public partial class UserData : MonoBehaviour
                 newPet.TimeFull = 0;
                 Pets.Pets.Add(newPet);
             }
-            else if (shopItem.SellItem.Category == 18)
+            else if (shopItem.SellItem.Category == 18 && !isPetAdded)
             {
                 if (Pets != null && Pets.HouseStore != null)
                 {
