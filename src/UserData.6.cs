@@ -849,7 +849,7 @@ public partial class UserData : MonoBehaviour
             else
             {
                 Global.sound.play(enumSound.SFX_Cat);
-                List<MsgPet> pets = Pets.PetCollection[0].Pets;
+                List<MsgPet> pets = Pets.PetCollection[responseBathPet.PetType == (int)PetType.PENGUIN ? 1 : 0].Pets;
                 if (pets[responseBathPet.PetIndex].Id == responseBathPet.PetId)
                 {
                     PetInfo.lockLevelUpPopUp = true;
@@ -931,7 +931,7 @@ public partial class UserData : MonoBehaviour
             else
             {
                 Global.sound.play(enumSound.SFX_Cat);
-                List<MsgPet> pets = Pets.PetCollection[0].Pets;
+                List<MsgPet> pets = Pets.PetCollection[response.PetType == (int)PetType.PENGUIN ? 1 : 0].Pets;
                 if (pets[response.PetIndex].Id == response.PetId)
                 {
                     PetInfo.lockLevelUpPopUp = true;
@@ -978,9 +978,10 @@ public partial class UserData : MonoBehaviour
                 UpdateDiamond(-(int)response.SpentMoney, true);
                 Global.SpamItem.SpamResource(response.BuyType, -(int)response.SpentMoney, Vector3.zero);
             }
-            if (Pets.Pets[response.PetIndex].Id == response.PetId)
+            List<MsgPet> resetPets = response.PetType == 0 ? Pets.Pets : Pets.PetCollection[response.PetType == (int)PetType.PENGUIN ? 1 : 0].Pets;
+            if (resetPets[response.PetIndex].Id == response.PetId)
             {
-                Pets.Pets[response.PetIndex] = response.TargetPet;
+                resetPets[response.PetIndex] = response.TargetPet;
             }
 
             if (DogPlayHouseHandler.instance != null)
