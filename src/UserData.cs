@@ -808,7 +808,7 @@ public partial class UserData : MonoBehaviour {
 	void clearACatInventory(int cat) {
 		Dictionary <int, long> catList = getCategogy(cat, true);
 		if (catList != null) {
-			foreach(KeyValuePair<int, long> item in catList) {
+			foreach(KeyValuePair<int, long> item in new List<KeyValuePair<int, long>>(catList)) {
 				saveItemToData(cat, item.Key, 0);
 			}
 		}
