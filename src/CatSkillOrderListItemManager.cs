@@ -32,6 +32,8 @@ public class CatSkillOrderListItemManager : MonoBehaviour {
 			MsgItem msgItem = new MsgItem ();
 			if (item.Requirement.Params [0] == 34) {
 				msgItem.Category = 20;
+			} else if (item.Requirement.Params [0] == 35) {
+				msgItem.Category = 14;
 			} else if (item.Requirement.Params [0] == 36) {
 				msgItem.Category = 5;
 			}
