@@ -522,6 +522,20 @@ public class OrderTests : GameTest
 		Assert.Null(vip.GetCurrentQuestProgress());
 	}
 
+	// the VIP screen shown again while its list still fills (the pet house synced): each product listed once
+	[Fact]
+	public void VipCustomerScreenShownAgainListsEachProductOnce()
+	{
+		LoadToPlayScene();
+		CatOrders().OnClickCatSkillOrderButton();
+		CatSkillOrderManager vip = CatSkillOrderManager.GetInstance();
+		CatDialog dialog = vip.catDialog.GetComponent<CatDialog>();
+
+		vip.HandleSyncDataPetHouse();
+		Engine.RunFrames(20, 0.05f);
+		Assert.Equal(2, dialog.scrollView.getAllChild().Count);
+	}
+
 	// the level-up screen (UIManager.levelup) and the play scene's parts its show, OK and close reach: the HUD's bars and
 	// buttons, the change-pot screen it offers, the garden with its slots, the decor base; the bonus background's frame work is off
 	static LevelUpControl LevelUpScreen()

@@ -227,6 +227,39 @@ public class PetTests : GameTest
 		NoErrors();
 	}
 
+	// the kept gold collected at the penguin's bowl: the marker at its bowl gone too
+	[Fact]
+	public void CollectingTheKeptGoldAtThePenguinsBowl()
+	{
+		PlayScene();
+		BGObjectsHandler g = Garden();
+		long gold = User.gold;
+
+		g.onClickPenguinFoodBowl();
+		RunUntil(() => User.petDiary.CollectedGold == 0);
+		Assert.Equal(gold + 20, User.gold);
+		Assert.False(g.penguinStealGold.activeSelf);
+		NoErrors();
+	}
+
+	// the hint of a dog whose level lists no skills of its own (dog 3 has none past level 1): filled to the exp it needs
+	[Fact]
+	public void TheHintOfADogWithNoSkillsListedForItsLevel()
+	{
+		PlayScene();
+		DogfeedPethintManager hint = Make<DogfeedPethintManager>();
+		Engine.Step();
+		MsgPet dog = new MsgPet { Id = 3, Type = 0, Level = 1 };
+		User.Pets.Pets.Add(dog);
+
+		hint.Show(0, 3);
+		Assert.Equal(ResourceManager.getTextWithPara("pethint_nextlevelneed", "100", Languages.Package.INGAME), hint.txtNextLevel.text);
+		dog.Level = 2;
+		hint.Show(0, 3);
+		Assert.Equal(ResourceManager.getTextWithPara("pethint_nextlevelneed", "300", Languages.Package.INGAME), hint.txtNextLevel.text);
+		NoErrors();
+	}
+
 	CostumeItemHandler Wear(DogPlayHouseHandler h, int wearId)
 	{
 		return Array.Find(h.menuContainer.GetComponentsInChildren<CostumeItemHandler>(), c => c.GetInfo().Id == wearId);
