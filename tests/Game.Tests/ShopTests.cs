@@ -351,6 +351,39 @@ public class ShopTests : GameTest
 		Assert.Empty(errors);
 	}
 
+	// an item that only friends give: its quick get offers no buy button, nor that of the item asked before
+	[Fact]
+	public void QuickGetOfAnItemNotSoldOffersNoBuy()
+	{
+		PlayScene();
+		QuickGetItemHandler quick = QuickGetItemHandler.instance;
+		quick.Show(7, 3);
+		Assert.True(quick.buySingleObj.activeSelf);
+		SNSFriendInfo.instance.quickBuyInfo.Add(new Farm.MsgPriceQuickBuy { Category = 13, Type = 2, AmountAsk = 2 });
+		quick.Show(13, 2);
+		Assert.True(quick.askFriendObj.activeSelf);
+		Assert.False(quick.buySingleObj.activeSelf);
+		Assert.Empty(errors);
+	}
+
+	// the storage shows the art of its level: the silo's changes with its upgrade
+	[Fact]
+	public void StorageArtFollowsTheUpgrade()
+	{
+		PlayScene();
+		StorageController storage = Storage();
+		storage.onClick_Product();
+		string top = storage.imgTop.sprite?.name;
+		Assert.StartsWith("storage_bg_top_", top);
+		Assert.StartsWith("storage_icon_plant_", storage.imgPlant.sprite?.name);
+		storage.showUIUpgradeStorage();
+		storage.uiUpgrade.onClickUpgrade();
+		RunUntil(() => storage.txtAmountOnCapacity.text == Used(StorageController.SILO, 100));
+		Assert.StartsWith("storage_bg_top_", storage.imgTop.sprite?.name);
+		Assert.NotEqual(top, storage.imgTop.sprite?.name);
+		Assert.Empty(errors);
+	}
+
 	[Fact]
 	public void PotAlbumTabsShowTheUpgradeLines()
 	{
