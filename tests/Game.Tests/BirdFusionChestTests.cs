@@ -344,6 +344,32 @@ public class BirdFusionChestTests : GameTest
 	}
 
 	[Fact]
+	public void NurseryWithoutSlotsYetShowsItsFirstMachineToUnlock()
+	{
+		PlayScene();
+		User.plantNursery.Slots.Clear();
+		OpenNursery();
+		Assert.Equal(FS_MachineSlotHander.MachineState.LOCKED, Machine(0).GetStatus());
+		Assert.Equal(FS_MachineSlotHander.MachineState.CANNOT_UNLOCK, Machine(1).GetStatus());
+		AssertNoFault();
+	}
+
+	[Fact]
+	public void NurseryTopShowsTheDiamondsLeftAfterAnUnlock()
+	{
+		PlayScene();
+		FS_TopHandler top = Make<FS_TopHandler>(prefabs);
+		foreach (GameObject go in new[] { top.goGold, top.goDiamond, top.goExp }) go.AddComponent<Animation>();
+		top.transform.SetParent(root, false);
+		OpenNursery();
+		Machine(1).OnClickSlot();
+		Nurse.panelUpgradeHandler.unlockDialog.OnClickButtonDiamond();
+		RunUntil(() => Machine(1).GetStatus() == FS_MachineSlotHander.MachineState.READY);
+		RunUntil(() => top.txtDiamond.text == Utils.convertNumberINHUDToStringWithCommas(User.diamond));
+		AssertNoFault();
+	}
+
+	[Fact]
 	public void MachineUpgradeSucceedsOrFailsByItsChance()
 	{
 		PlayScene();
