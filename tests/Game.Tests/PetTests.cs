@@ -505,6 +505,40 @@ public class PetTests : GameTest
 	}
 
 	[Fact]
+	public void APenguinBoughtAnHourAgoSleepsOn()
+	{
+		PlayScene();
+		PetController pets = PetCorner(out BGObjectsHandler g);
+		g.onclickPenguin();
+		pets.OnClickBuyPenguinWithGold();
+		RunUntil(() => User.IsUserHaveAPet(2));
+
+		// a penguin sleeps two hours (a cat half an hour)
+		User.GetActivePet(2).TimeLastGrow -= 3600;
+		Assert.Equal(PetController.PetState.Waiting, pets.GetPetState(2));
+	}
+
+	[Fact]
+	public void TheDogRoomShownAgainBeforeAllDogsCameShowsEachOnce()
+	{
+		PlayScene();
+		PetRoomController room = Make<PetRoomController>();
+		room.gameObject.SetActive(false);
+		DogMainRoomControl dogs = room.mainRoomControl;
+		dogs.transform.SetParent(null);
+		dogs.petAnimGameObject = Make<PetInfo>(room.transform).gameObject;
+		dogs.petAnimGameObject.SetActive(false);
+		dogs.dogExpStack.prefabCoin = Make<ExpHandler>(dogs.dogExpStack.transform).gameObject;
+		Engine.Step();
+
+		dogs.Show(0);
+		dogs.Show(0);
+		Engine.RunFrames(10, 0.05f);
+		Assert.Equal(2, dogs.userHouse.GetComponentsInChildren<PetInfo>(true).Length);
+		NoErrors();
+	}
+
+	[Fact]
 	public void RescuersBoughtForDiamondsLetTheDogOut()
 	{
 		PlayScene();
