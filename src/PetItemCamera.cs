@@ -14,7 +14,7 @@ public class PetItemCamera : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        float w = Screen.width / Screen.height * deltaW;
+        float w = (float)Screen.width / Screen.height * deltaW;
         float x = (1.0f - w) / 2 * deltaX;
         cam.rect = new Rect(x, 0, w, 1);
     }
