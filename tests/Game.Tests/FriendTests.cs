@@ -472,6 +472,19 @@ public class FriendTests : GameTest
 		Assert.Equal(new long[] { 13, 1, 2 }, new long[] { asked.Category, asked.Type, asked.Amount });
 	}
 
+	// a Zalo neighbour at Jenny's level and exp comes first in the friend list: Jenny moves beside him in the first row
+	[Fact]
+	public void ANeighbourSortedBeforeJennyPutsHerBesideHim()
+	{
+		PlayScene();
+		using OtherPlayer other = new OtherPlayer(server.TcpPort);
+		SignInZalo();
+		UserData.instance.send_RequestFriendsInfo(new List<MsgUserAvatar> { new MsgUserAvatar { UserId = other.Id, SnsId = "zalo-f", AccountType = AccountType.ZALO } }, true);
+		ScrollViewController list = friendPanel.scrollViewNeighbors;
+		RunUntil(() => list.Allchilds.Count == 2 && list.Allchilds[0].name == other.Id);
+		Assert.Equal(list.Allchilds[0].anchoredPosition + new Vector2(list.gap_item_x, 0), list.Allchilds[1].anchoredPosition);
+	}
+
 	// not signed in to Zalo or Facebook: the invite and the photo buttons ask to sign in first, nothing is sent
 	[Fact]
 	public void InviteAndPhotoWithoutSignInAskToSignIn()

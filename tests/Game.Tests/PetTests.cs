@@ -427,6 +427,23 @@ public class PetTests : GameTest
 	}
 
 	[Fact]
+	public void ADogBoughtWhileThePromotionShopIsOpenIsAddedOnce()
+	{
+		PlayScene();
+		ShopParts();
+		Garden();
+		// the promotion shop (IBShopControl.showPromotion) stays open behind the dog house
+		UIManager.instance.IBShop.isShow = true;
+		int dogs = User.Pets.Pets.Count;
+
+		HouseShopItem(DogHouseControl.TAB_PET, 12).onClickBuyGold();
+		RunUntil(() => User.isGotDog(3) && Replied());
+		Assert.Equal(dogs + 1, User.Pets.Pets.Count);
+		Global.doghouseControl.hide();
+		NoErrors();
+	}
+
+	[Fact]
 	public void BuyingAHouseAndPuttingItUp()
 	{
 		PlayScene();
