@@ -43,7 +43,7 @@ public class AchievementControl : MonoBehaviour
 		items.Clear();
 		foreach (MsgQuestProgressAchievement info in UserData.instance.listAchievement)
 		{
-			GameObject go = Instantiate(pf_item, itemContainer, false) as GameObject;
+			GameObject go = Instantiate(pf_item, itemContainer, false);
 			AchievementItem item = go.GetComponent<AchievementItem>();
 			// the item builds itself when enabled
 			go.SetActive(false);

@@ -140,7 +140,7 @@ public class DecorManager : MonoBehaviour
 		foreach (KeyValuePair<int, long> owned in GetBoostItems())
 		{
 			int boostId = owned.Key;
-			GameObject go = Instantiate(pf_item, itemContainer, false) as GameObject;
+			GameObject go = Instantiate(pf_item, itemContainer, false);
 			go.SetActive(true);
 			Image icon = go.GetComponent<Image>();
 			ResourceManager.getSprite(Defines.Category.CATEGORY_GARDEN_BOOST, boostId, ref icon);

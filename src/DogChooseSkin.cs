@@ -37,7 +37,7 @@ public class DogChooseSkin : MonoBehaviour
 		skins.Sort();
 		foreach (int skin in skins)
 		{
-			GameObject go = Instantiate(pf_item, itemContainer, false) as GameObject;
+			GameObject go = Instantiate(pf_item, itemContainer, false);
 			go.SetActive(true);
 			go.GetComponent<DogSkinItem>().change(skin, dog);
 			items.Add(go);

@@ -99,7 +99,7 @@ public class DogHouseControl : MonoBehaviour
 		types.Sort();
 		foreach (int type in types)
 		{
-			GameObject go = Instantiate(pf_item, itemContainer, false) as GameObject;
+			GameObject go = Instantiate(pf_item, itemContainer, false);
 			go.SetActive(true);
 			DogHouseItem item = go.GetComponent<DogHouseItem>();
 			item.init(cat, type);

@@ -127,7 +127,7 @@ public class FlyingObjectControl : MonoBehaviour
 		FlyingResourceItem item = resourceItems.Find(i => !i.gameObject.activeSelf);
 		if (item == null)
 		{
-			GameObject go = Instantiate(prefabResource, container, false) as GameObject;
+			GameObject go = Instantiate(prefabResource, container, false);
 			item = go.GetComponent<FlyingResourceItem>();
 			item.twPos.SetOnFinished(item.callback);
 			resourceItems.Add(item);
@@ -146,10 +146,9 @@ public class FlyingObjectControl : MonoBehaviour
 		TweenPosition tween = flyingObjects.Find(t => !t.gameObject.activeSelf);
 		if (tween == null)
 		{
-			GameObject go = Instantiate(prefabObject, container, false) as GameObject;
+			GameObject go = Instantiate(prefabObject, container, false);
 			tween = go.GetComponent<TweenPosition>();
-			GameObject flown = go;
-			tween.SetOnFinished(delegate() { flown.SetActive(false); });
+			tween.SetOnFinished(delegate() { go.SetActive(false); });
 			flyingObjects.Add(tween);
 		}
 		Image icon = tween.GetComponent<Image>();

@@ -99,7 +99,7 @@ public class FocusController : MonoBehaviour
 			{
 				continue;
 			}
-			GameObject go = Instantiate(pf_item, itemContainer, false) as GameObject;
+			GameObject go = Instantiate(pf_item, itemContainer, false);
 			MsgShopItem shopItem = UserData.instance.getShopItem(curCat, kvp.Key, MoneyType.USE_GOLD, 1);
 			go.GetComponent<ItemDragController>().init(curCat, kvp.Key, kvp.Value, shopItem != null ? shopItem.PriceGold : 0);
 			items.Add(go);

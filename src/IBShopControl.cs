@@ -62,7 +62,7 @@ public class IBShopControl : MonoBehaviour
 			{
 				continue;
 			}
-			GameObject go = Instantiate(pf_item, itemContainer, false) as GameObject;
+			GameObject go = Instantiate(pf_item, itemContainer, false);
 			go.SetActive(true);
 			UIItemShop item = go.GetComponent<UIItemShop>();
 			item.init(shopItem, 0, true, 0);

@@ -66,7 +66,7 @@ public class SMysteryChestManager : MonoBehaviour
 		}
 		foreach (MsgMysteryChestMissionConst mission in s_MysteryChestMissionConstList.MysteryChestMissionConst)
 		{
-			GameObject go = Instantiate(pfQuestItem.gameObject) as GameObject;
+			GameObject go = Instantiate(pfQuestItem.gameObject);
 			go.transform.SetParent(questContainer, false);
 			go.SetActive(true);
 			MysteryChestQuestItem item = go.GetComponent<MysteryChestQuestItem>();

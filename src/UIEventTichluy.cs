@@ -26,7 +26,7 @@ public class UIEventTichluy : MonoBehaviour
 		gifts.Clear();
 		for (int i = 0; i < savings.Count; i++)
 		{
-			GameObject go = Instantiate(pfGift.gameObject) as GameObject;
+			GameObject go = Instantiate(pfGift.gameObject);
 			go.transform.SetParent(container, false);
 			go.SetActive(true);
 			EventTichLuyGift gift = go.GetComponent<EventTichLuyGift>();
