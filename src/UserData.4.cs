@@ -1173,7 +1173,7 @@ public partial class UserData : MonoBehaviour
 		if (function == (int)FunctionType.PLANTBAG_COLLECTION) return ResourceManager.CATEGORY_FLOWER;
 		if (function == (int)FunctionType.EGG_COLLECTION) return ResourceManager.CATEGORY_EGG;
 		if (function == (int)FunctionType.SEEDBAG_COLLECTION) return ResourceManager.CATEGORY_SEED;
-		if (function == 34) return 20;
+		if (function == 34) return ResourceManager.CATEGORY_FLOWER;
 		if (function == 35) return (int)ItemCategory.LADYBOSS;
 		if (function == 36) return (int)ItemCategory.SPECIAL_POT;
 		return 0;

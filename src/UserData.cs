@@ -1129,7 +1129,7 @@ public partial class UserData : MonoBehaviour {
 		ConstantType.CONSTANT_MIX_PLANT
 	};
 	// item categories kept in the warehouse (the silo keeps 9 and 20, the barn 5)
-	public static readonly int[] tagItemCountInStorage_Other = { 7, 13, 14, 15, 17 };
+	public static readonly int[] tagItemCountInStorage_Other = { Defines.Category.CATEGORY_COLLECTION_ITEM, Defines.Category.CATEGORY_BOOST, Defines.Category.CATEGORY_BUG, Defines.Category.CATEGORY_WORM, Defines.Category.CATEGORY_PET_ITEM };
 
 	public static string serverIP = string.Empty;
 	public static int serverPort;
@@ -1893,13 +1893,13 @@ public partial class UserData : MonoBehaviour {
 	public long getCountStorage(int storageType) {
 		int[] categories;
 		if (storageType == StorageController.SILO) {
-			categories = new int[] { 9, 20 };
+			categories = new int[] { Defines.Category.CATEGORY_SEED, Defines.Category.CATEGORY_PLANT_PRODUCT };
 		} else if (storageType == StorageController.GENERAL) {
 			categories = tagItemCountInStorage_Other;
 		} else if (storageType == StorageController.POT) {
-			categories = new int[] { 5 };
+			categories = new int[] { Defines.Category.CATEGORY_POT };
 		} else {
-			categories = new int[] { 10 };
+			categories = new int[] { Defines.Category.CATEGORY_DECORATION };
 		}
 		long count = 0;
 		foreach (int category in categories) {
@@ -1908,7 +1908,7 @@ public partial class UserData : MonoBehaviour {
 				continue;
 			}
 			foreach (KeyValuePair<int, long> item in items) {
-				if (category != 17 || item.Key < 605 || item.Key > 608) {
+				if (category != Defines.Category.CATEGORY_PET_ITEM || item.Key < Defines.PetItem.PET_ITEM_PENGUIN_FISH1 || item.Key > Defines.PetItem.PET_ITEM_PENGUIN_FISH3) {
 					count += item.Value;
 				}
 			}
