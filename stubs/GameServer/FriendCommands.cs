@@ -39,7 +39,6 @@ namespace GameServer
 	static partial class Commands
 	{
 		const string Npc = "KimChi";
-		const int MailNewGift = 2, MailNewRequest = 3, MailGiftBox = 6;
 
 		static readonly FriendData friends = JsonSerializer.Deserialize<FriendData>(File.ReadAllText(Path.Combine(Data.Dir, "friend.json")),
 			new JsonSerializerOptions { ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true });
@@ -325,7 +324,7 @@ namespace GameServer
 				}
 				return;
 			}
-			Push(f, CommandId.MAIL_NOTIFY, new ResponseMailNotify { NotifyType = MailGiftBox });
+			Push(f, CommandId.MAIL_NOTIFY, new ResponseMailNotify { NotifyType = Defines.Notify.NOTIFY_GIFT_BOX_NEW });
 		}
 
 		static List<MsgMail> Mails(Session s, List<string> ids, int type)
@@ -380,7 +379,7 @@ namespace GameServer
 				s.Player.Mails.Remove(m);
 				Player asker = Other(s, m.SenderId);
 				if (asker == null) continue;
-				Deliver(asker, MailFrom(s.Player, Defines.Mail.MAIL_TYPE_GIFT, m.MList, m.MailText), MailNewGift);
+				Deliver(asker, MailFrom(s.Player, Defines.Mail.MAIL_TYPE_GIFT, m.MList, m.MailText), Defines.Notify.NOTIFY_MAIL_FRIEND_GIFT);
 				a.Status = Defines.Mail.MAIL_SEND_SUCCESS;
 			}
 		}
@@ -392,7 +391,7 @@ namespace GameServer
 			foreach (MsgMail m in q.Mail) {
 				Player to = Other(s, m.ReceiverId);
 				if (to == null || to == s.Player) continue;
-				Deliver(to, MailFrom(s.Player, Defines.Mail.MAIL_TYPE_REQUEST, m.MList, m.MailText), MailNewRequest);
+				Deliver(to, MailFrom(s.Player, Defines.Mail.MAIL_TYPE_REQUEST, m.MList, m.MailText), Defines.Notify.NOTIFY_MAIL_HELP_REQUEST);
 				a.Status = Defines.Mail.MAIL_SEND_SUCCESS;
 			}
 		}

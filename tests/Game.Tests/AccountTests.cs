@@ -160,7 +160,7 @@ public class AccountTests : GameTest
 		Connect(panel, true);
 		Zalo.getInstance().Logout();
 		// the server's notice that the Zalo code expired
-		server.Push(CommandId.MAIL_NOTIFY, new ResponseMailNotify { NotifyType = 15 });
+		server.Push(CommandId.MAIL_NOTIFY, new ResponseMailNotify { NotifyType = Defines.Notify.NOTIFY_ZALO_CODE_INVALID });
 		InteractiveDialogHandler dialog = InteractiveDialogHandler.instance;
 		RunUntil(() => dialog.container.activeSelf);
 		Assert.Equal("oathcode_expire", dialog.contentText.text);

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 using Xunit.Abstractions;
 
-// the events (issue 16): each job from the handler its screen's button calls, the server stand-in running its events (EventsOn)
+// the events: each job from the handler its screen's button calls, the server stand-in running its events (EventsOn)
 public class EventTests : GameTest
 {
 	public EventTests(ITestOutputHelper output) : base(output) { }
@@ -436,7 +436,7 @@ public class EventTests : GameTest
 		Assert.Empty(errors);
 	}
 
-	// no screen of the first commit sends a gift code or a lucky chest request: their replies, when the server sends them, still give the gifts
+	// no screen sends a gift code or a lucky chest request: their replies, when the server sends them, still give the gifts
 	[Fact]
 	public void GiftCodeAndLuckyChestRepliesGiveTheirGifts()
 	{
