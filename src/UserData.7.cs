@@ -1385,7 +1385,7 @@ public partial class UserData : MonoBehaviour {
 
 	List<MsgPet> GetPetList(int petType, bool isFriend)
 	{
-		if (petType == 0)
+		if (petType == PetType.PET_DOG)
 		{
 			MsgUserPetHouse house = GetPetHouse(isFriend);
 			return house != null ? house.Pets : null;
@@ -1407,7 +1407,7 @@ public partial class UserData : MonoBehaviour {
 	// the dog in use is Pets[ActivePetIndex]; a cat or a penguin is the first of its collection
 	public MsgPet GetActivePet(int petType, bool isFriend = false)
 	{
-		if (petType == 0)
+		if (petType == PetType.PET_DOG)
 		{
 			MsgUserPetHouse house = GetPetHouse(isFriend);
 			if (house == null || house.Pets.Count == 0)
@@ -1451,7 +1451,7 @@ public partial class UserData : MonoBehaviour {
 		}
 		if (orActive)
 		{
-			return petType == 0 ? Pets.ActivePetIndex : 0;
+			return petType == PetType.PET_DOG ? Pets.ActivePetIndex : 0;
 		}
 		return -1;
 	}
@@ -1463,7 +1463,7 @@ public partial class UserData : MonoBehaviour {
 		{
 			return false;
 		}
-		return petType != 0 || GetPetHouse(isFriend).Activated;
+		return petType != PetType.PET_DOG || GetPetHouse(isFriend).Activated;
 	}
 
 	public bool isGotDog(int dogID)
