@@ -101,7 +101,7 @@ namespace GameServer
 			long n = value > 0 ? value : 10;
 			switch (code) {
 				case "+tem": s.Player.Add(7, 7, value > 0 ? value : 100); break;
-				case "+item": foreach (MsgShopItem i in shop.Shop.Items) if (Array.IndexOf(new[] { 7, 13, 14, 15, 17 }, i.SellItem.Category) >= 0) s.Player.Add(i.SellItem.Category, i.SellItem.Type, n); break;
+				case "+item": foreach (MsgShopItem i in shop.Shop.Items) if (Array.IndexOf(UserData.tagItemCountInStorage_Other, i.SellItem.Category) >= 0) s.Player.Add(i.SellItem.Category, i.SellItem.Type, n); break;
 				case "+pot": foreach (MsgPotConst p in pots.Pot.Items) s.Player.Add(5, p.Id, 1); break;
 				case "add_plant_product": foreach (MsgPlantConst p in plants.Plant.Items) s.Player.Add(20, p.Id, n); break;
 				case "pet_hungry": foreach (MsgPet p in s.Player.PetHouse.Pets) p.TimeFull = 0; break;

@@ -6,6 +6,7 @@ using System.IO;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Farm;
+using Defines;
 
 namespace GameServer
 {
@@ -87,7 +88,7 @@ namespace GameServer
 		// storage sets as the client reads them: pots in the barn, seeds and plant products in the silo, the rest in the warehouse
 		MsgItemSetValue Stock(int cat, int type, bool create)
 		{
-			MsgItemSet set = cat == 5 ? Storage.Barn : cat == 9 || cat == 20 ? Storage.Silo : Storage.Warehouse;
+			MsgItemSet set = cat == Category.CATEGORY_POT ? Storage.Barn : cat == Category.CATEGORY_SEED || cat == Category.CATEGORY_PLANT_PRODUCT ? Storage.Silo : Storage.Warehouse;
 			MsgItemSetCategory c = set.Categories.Find(x => x.Category == cat);
 			if (c == null && create) set.Categories.Add(c = new MsgItemSetCategory { Category = cat });
 			MsgItemSetValue v = c?.Items.Find(x => x.Type == type);
@@ -98,9 +99,9 @@ namespace GameServer
 		public long Count(int cat, int type)
 		{
 			switch (cat) {
-				case 2: return Indexer.Gold;
-				case 3: return Indexer.Diamond;
-				case 22: return PetHouse.Heart;
+				case Category.CATEGORY_GOLD: return Indexer.Gold;
+				case Category.CATEGORY_DIAMOND: return Indexer.Diamond;
+				case Category.CATEGORY_PET_HEART: return PetHouse.Heart;
 				default: return Stock(cat, type, false)?.Amount ?? 0;
 			}
 		}
@@ -111,14 +112,14 @@ namespace GameServer
 			if (amount < 0 && Count(cat, type) < -amount) return false;
 			UserIndexerMsg ix = Indexer;
 			switch (cat) {
-				case 2: ix.Gold += amount; break;
-				case 3: ix.Diamond += (int)amount; break;
-				case 4: AddExp(amount); break;
-				case 11: PetHouse.Pets.Add(new MsgPet { Id = type, Level = 1, Status = 3 }); break;
-				case 24: case 27: PetHouse.PetCollection[cat == 24 ? 0 : 1].Pets.Add(new MsgPet { Id = type, Type = cat == 24 ? 1 : 2, Level = 1, Status = 3, TimeLastGrow = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), VipCustomerInviteToday = cat == 24 ? Commands.VipInvitesDaily(type, 1) : 0 }); break;
-				case 18: PetHouse.HouseStore.Add(type); break;
-				case 22: PetHouse.Heart += (int)amount; break;
-				case 25: AddBird(type); break;
+				case Category.CATEGORY_GOLD: ix.Gold += amount; break;
+				case Category.CATEGORY_DIAMOND: ix.Diamond += (int)amount; break;
+				case Category.CATEGORY_EXP: AddExp(amount); break;
+				case Category.CATEGORY_PET: PetHouse.Pets.Add(new MsgPet { Id = type, Level = 1, Status = 3 }); break;
+				case Category.CATEGORY_PET_CAT: case Category.CATEGORY_PET_PENGUIN: PetHouse.PetCollection[cat == Category.CATEGORY_PET_CAT ? 0 : 1].Pets.Add(new MsgPet { Id = type, Type = cat == Category.CATEGORY_PET_CAT ? PetType.PET_CAT : PetType.PET_PENGUIN, Level = 1, Status = 3, TimeLastGrow = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), VipCustomerInviteToday = cat == Category.CATEGORY_PET_CAT ? Commands.VipInvitesDaily(type, 1) : 0 }); break;
+				case Category.CATEGORY_PET_HOUSE: PetHouse.HouseStore.Add(type); break;
+				case Category.CATEGORY_PET_HEART: PetHouse.Heart += (int)amount; break;
+				case Category.CATEGORY_PET_BIRD: AddBird(type); break;
 				default: Stock(cat, type, true).Amount += amount; break;
 			}
 			return true;
