@@ -460,9 +460,9 @@ public partial class UserData : MonoBehaviour
 			if (response.Result == ResponseCode.SUCCESS)
 			{
 				Vector3 imageLocation = GardenManager.GetSlotPosition(response.SlotId);
+				updateItemAmount(response.GainItems, true);
                 response.GainItems.AddRange(response.MixSeed);
 				Global.SpamItem.SpamResource(response.GainItems, imageLocation);
-				updateItemAmount(response.GainItems, true);
 				updateItemAmount(response.MixSeed, true);
 				refreshHUD();
 				if(response.EventItem != null)
